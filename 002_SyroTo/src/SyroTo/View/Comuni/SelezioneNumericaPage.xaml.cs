@@ -1,0 +1,61 @@
+using SyroTo.Classi.Globale;
+using SyroTo.ViewModel.Comuni;
+
+namespace SyroTo.View.Comuni;
+
+public partial class SelezioneNumericaPage : ContentPage
+{
+    private readonly SelezioneNumericaViewModel cmv;
+	public SelezioneNumericaPage(SelezioneNumericaViewModel Vm)
+	{
+		InitializeComponent();
+        // The view model is kept in a field so the shortcut handler can call it directly without
+        // casting BindingContext.
+        BindingContext = cmv = Vm;
+	}
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // Subscription lives only while the page is visible, so a page left on the stack never
+        // reacts to keys meant for another screen.
+        ShortcutDetector.SequenceDetected += ShortcutDetector_SequenceDetected;
+    }
+
+    protected override void OnDisappearing()
+    {
+        ShortcutDetector.SequenceDetected -= ShortcutDetector_SequenceDetected;
+        base.OnDisappearing();
+    }
+
+
+    private void ShortcutDetector_SequenceDetected(object? sender, string e)
+    {
+        // Only a single digit goes to the numeric input; longer sequences fall through to the
+        // named hardware keys.
+        if (e.Length == 1 && char.IsNumber(e.ToCharArray()[0]))
+        {
+            cmv.CercaLettoreCodice(e);
+        }
+        else if (e == "{S6}")
+        {
+            // Async actions are dispatched to the UI thread because the shortcut event may be
+            // raised from another thread.
+            Application.Current!.Dispatcher.Dispatch(async () =>
+            {
+                await cmv.BtnRiporta_Click();
+            });
+        }
+        else if (e == "{TE}" || e == "{TG}")
+        {
+            Application.Current!.Dispatcher.Dispatch(async () =>
+            {
+                await cmv.BtnFine_Click();
+            });
+        }
+        else if (e == "{TASTO_CANCELLA}")
+        {
+            cmv.BtnCancella_Click();
+        }
+    }
+}

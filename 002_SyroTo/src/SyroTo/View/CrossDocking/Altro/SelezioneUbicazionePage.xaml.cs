@@ -1,0 +1,68 @@
+using Microsoft.Maui.Controls;
+using SyroTo.Classi;
+using SyroTo.Classi.Enum;
+using SyroTo.Classi.Globale;
+using SyroTo.Model.DataBase;
+using SyroTo.Platforms.Receiver;
+using SyroTo.ViewModel.CrossDocking.Altro;
+
+namespace SyroTo.View.CrossDocking.Altro;
+
+public partial class SelezioneUbicazionePage
+{
+    private readonly SelezioneUbicazioneViewModel viewModel;
+
+    public SelezioneUbicazionePage(SelezioneUbicazioneViewModel Vm)
+    {
+        this.InitializeComponent();
+        this.viewModel = Vm;
+        this.BindingContext = this.viewModel;
+    }
+    
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        BarcodeReceiver.OnScann += this.Test;
+
+        MainActivity.BarcodeScanned += this.OnBarcodeScanned;
+        ShortcutDetector.SequenceDetected += this.OnSequenceDetected;
+    }
+    
+      protected override void OnDisappearing()
+    {
+        // Every handler added in OnAppearing is removed here, so a page that is hidden stops
+        // receiving scans and shortcuts, and the next appearance does not register the same
+        // handler twice.
+        BarcodeReceiver.OnScann -= this.Test;
+        MainActivity.BarcodeScanned -= this.OnBarcodeScanned;
+        ShortcutDetector.SequenceDetected -= this.OnSequenceDetected;
+        
+        base.OnDisappearing();
+
+    }
+      
+       private void OnBarcodeScanned(string code)
+       {
+           // The view model call runs on a pool thread, so the event source returns without
+           // waiting for the scan to be handled.
+           Task.Run(async () =>
+           {
+               await this.viewModel.Test(code);
+           });
+       }
+       
+       private void Test(string code, string model)
+       {
+           Task.Run(async () =>
+           {
+               await this.viewModel.Test(code);
+           });
+       }
+       
+       private void OnSequenceDetected(object? sender, string combo)
+       {
+           // Unlike scans, shortcut combinations are passed on synchronously.
+           this.viewModel.Ciao(combo);
+       }
+
+}

@@ -1,0 +1,115 @@
+using System.Threading.Tasks;
+using CommunityToolkit.Maui.Views;
+
+using SyroTo.ClassiBase;
+using SyroTo.ClassiBase.Acquisizioni;
+using SyroTo.Classi;
+using SyroTo.Classi.Collezioni;
+using SyroTo.ClassiBase.Ordine;
+using SyroTo.Platforms.Receiver;
+using SyroTo.Classi.CustomControls;
+using SyroTo.Services;
+using SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci;
+
+namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
+{
+    public partial class EseguiEntrataDocumentoRiferimentiPage : ContentPage
+    {
+        private string orientamento;
+        #region Variabili
+        readonly EseguiEntrataDocumentoRiferimentiViewModel vml;
+        #endregion
+        #region Controlli 
+        #endregion        
+        #region MetodiBase
+        public EseguiEntrataDocumentoRiferimentiPage(EseguiEntrataDocumentoRiferimentiViewModel Vm)
+        {
+            InitializeComponent();
+            BindingContext = vml = Vm;
+        }
+        protected override void OnSizeAllocated(double width, double height)
+        {
+            base.OnSizeAllocated(width, height);
+            #region .: Controllo che il dispositivo non sia stato ruotato :.                         
+            // orientamento starts null, so the first size allocation always lays out the page;
+            // later ones re-layout only when Globale.SchermoOrientamento has changed.
+            if (orientamento == Globale.SchermoOrientamento) return;
+            #endregion            
+            #region .: Aggiorno i controlli per il cambio di orientamento ({Orizzontale;Vertiale}) :.
+            GestisciOrients(height);
+            #endregion
+        }
+        #endregion
+        #region Eventi
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Subscribed only while the page is visible, so scans and shortcuts don't reach a
+            // hidden page. Each += needs its matching -= in OnDisappearing.
+            BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
+            MainActivity.BarcodeScanned += CapturaBarcode_Chiamo;
+            Globale.ShortcutDetector.SequenceDetected += KeyDetector;
+        }
+        protected override void OnDisappearing()
+        {
+            BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
+            MainActivity.BarcodeScanned -= CapturaBarcode_Chiamo;
+            Globale.ShortcutDetector.SequenceDetected -= KeyDetector;
+            base.OnDisappearing();
+        }
+
+
+        private void CapturaBarcode_Chiamo(string Barcode)
+        {
+            // CercoOggetto runs on a pool thread, so anything it changes in the UI must be
+            // marshalled to the main thread.
+            Task.Run(() =>
+            {
+                vml.CercoOggetto(Barcode);
+            });
+        }
+        private void BarcodeReceiver_OnScann(string Barcode, string Tipo)
+        {
+            Task.Run(() =>
+            {
+                vml.CercoOggetto(Barcode);
+            });
+        }
+        private void KeyDetector(object sender, string e)
+        {
+            // Shortcut sequences are handled on the main thread, and ImpostaIndice is awaited
+            // there.
+            Application.Current!.Dispatcher.Dispatch(async () =>
+            {
+                await vml.ImpostaIndice(e);
+            });
+        }
+        #endregion
+        #region Private Method
+        private void GestisciOrients(double height)
+        {
+            // Stored before the layout changes so repeated OnSizeAllocated calls in the same
+            // orientation return early.
+            orientamento = Globale.SchermoOrientamento;
+            #region .: Controlli Orizzontali :.            
+            if (orientamento == Costanti.Orizzontale)
+            {
+                ContainerVerticale.IsVisible = true;
+                ContainerOrizzontale.IsVisible = false;
+                // Size allocation can report zero or negative sizes before layout. The grid keeps
+                // 50 less than the page height, e.g. 800 gives 750.
+                if (height > 0) DataGrid_InfoVerticale.HeightRequest = height - 50;
+                return;
+            }
+            #endregion
+            #region .: Controlli Verticali :.            
+            ContainerVerticale.IsVisible = false;
+            ContainerOrizzontale.IsVisible = true;
+
+            if (height > 0) DataGrid_InfoOrizzontale.HeightRequest = height;
+            #endregion
+        }
+
+        #endregion
+    }
+}

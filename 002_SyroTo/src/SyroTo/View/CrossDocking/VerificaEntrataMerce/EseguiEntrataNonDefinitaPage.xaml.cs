@@ -1,0 +1,123 @@
+using SyroTo.Classi.CustomControls;
+using SyroTo.Classi.Stile;
+using SyroTo.Platforms.Receiver;
+using SyroTo.View.Globale;
+using SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci;
+using SyroTo.ViewModel.Globale;
+using SyroTo.ViewModel.Produzione.DichiarazioneProduzione;
+using System;
+using System.Threading.Tasks;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Controls.Xaml;
+using Microsoft.Maui.Graphics;
+
+namespace SyroTo.View.CrossDocking.VerificaEntrataMerce;
+
+public partial class EseguiEntrataNonDefinitaPage : ContentPage
+{
+    #region Proprietà
+    EseguiEntrataNonDefinitaViewModel Vm;
+    string SchermoOrientamentoCorrente;
+
+    #endregion
+
+    #region Costruttore
+    public EseguiEntrataNonDefinitaPage(EseguiEntrataNonDefinitaViewModel Vm)
+    {
+        InitializeComponent();
+        BindingContext = this.Vm = Vm;
+
+    }
+    #endregion
+
+    #region Gestione Pagina
+    protected override void OnSizeAllocated(double width, double height)
+    {
+        base.OnSizeAllocated(width, height);
+        // Layout is rebuilt only when the global orientation differs from the one last applied;
+        // OnSizeAllocated fires often, so repeated calls with an unchanged orientation do nothing.
+        if (SchermoOrientamentoCorrente == Classi.Globale.SchermoOrientamento) return;
+        ChangeLayoutConfiguration(height);
+    }
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        BarcodeReceiver.OnScann += OnS_OnScann;
+        MainActivity.BarcodeScanned += OnS_BarcodeScanned;
+        Classi.Globale.ShortcutDetector.SequenceDetected += OnSequenceDetected;
+    }
+
+    protected override void OnDisappearing()
+    {
+        // Handlers are detached here to match OnAppearing; otherwise scans would keep reaching
+        // this page after it is hidden, and a later reappearance would add duplicate
+        // subscriptions.
+        BarcodeReceiver.OnScann -= OnS_OnScann;
+        MainActivity.BarcodeScanned -= OnS_BarcodeScanned;
+        Classi.Globale.ShortcutDetector.SequenceDetected -= OnSequenceDetected;
+        base.OnDisappearing();
+    }
+
+    #endregion
+
+    #region Gestione Attività
+    private void OnS_BarcodeScanned(string scannedData)
+    {
+        // Scanner callbacks may arrive off the UI thread; the insert runs in the background and
+        // the result is discarded, so exceptions from InserisciArticoliDaEan are not observed
+        // here.
+        _ = Task.Run(async () => await Vm.InserisciArticoliDaEan(scannedData));
+    }
+
+    void OnS_OnScann(string Barcode, string SiglaBarcode)
+    {
+        // Only the barcode text is used; SiglaBarcode is ignored, so both scanner sources feed the
+        // same insert path.
+        _ = Task.Run(async () => await Vm.InserisciArticoliDaEan(Barcode));
+    }
+
+    private void OnSequenceDetected(object sender, string sequence)
+    {
+        // Shortcut handling is marshalled to the main dispatcher because PickingResiduoClick may
+        // touch bound UI state.
+        Application.Current.Dispatcher.Dispatch(async () =>
+        {
+            await Vm.PickingResiduoClick(sequence);
+        });
+    }
+
+    #endregion
+
+    #region Layout
+    void ChangeLayoutConfiguration(double height)
+    {
+        SchermoOrientamentoCorrente = Classi.Globale.SchermoOrientamento;
+
+        if (SchermoOrientamentoCorrente == $"{Orientamento.Vertical}")
+        {
+
+            ContainerVerticale.IsVisible = Convert.ToBoolean(1);
+            ContainerOrizzontale.IsVisible = Convert.ToBoolean(0);
+            // Height can be zero or negative before the first real layout pass; skipping it avoids
+            // setting an invalid HeightRequest.
+            if (height > Convert.ToDouble(0))
+            {
+                // The grid height leaves 50 units for the rows below it, e.g. a height of 700
+                // gives the grid 650.
+                DataGrid_InfoVerticale.HeightRequest = height-Convert.ToDouble(50);
+            }
+        }
+        else
+        {
+
+            ContainerVerticale.IsVisible = Convert.ToBoolean(0);
+            ContainerOrizzontale.IsVisible = Convert.ToBoolean(1);
+            if (height > Convert.ToDouble(0))
+            {
+                DataGrid_InfoOrizzontale.HeightRequest = height;
+            }
+        }
+    }
+    #endregion
+}

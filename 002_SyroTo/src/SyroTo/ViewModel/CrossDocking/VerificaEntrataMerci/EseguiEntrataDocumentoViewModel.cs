@@ -1,0 +1,191 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using Microsoft.Maui.Controls;
+using SyroTo.Classi;
+using SyroTo.Classi.Enums;
+using SyroTo.Model.Comune;
+using SyroTo.View.Comuni;
+using SyroTo.View.CrossDocking.VerificaEntrataMerce;
+using SyroTo.ViewModel.Base;
+using SyroTo.ViewModel.Comuni;
+using CyreNia.Magazzino.Mobile.Library.Base.Structs;
+using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
+{
+    public partial class EseguiEntrataDocumentoViewModel : BaseViewModel
+    {
+        #region Metodi
+        private async Task Elimina()
+        {
+            // The confirmation question is asked only when a confirmation id exists; with zero the
+            // readings are cleared without asking.
+            if (idConferma != 0)
+            {
+                if (!await ServiceClient.ShowQuestionAsync(Labels.Format(Labels.Eliminare_Tutte_Letture_Effettuate, Lettura.Barcode.Count.ToString())))
+                    return;
+            }
+            // The order data check runs after the user agrees, so a refused question never reaches
+            // the service; a failed check leaves the readings untouched.
+            if (idConferma != 0)
+            {
+                if (!await new WorkOrderService().CheckOrderData(idConferma))
+                    return;
+            }
+            // Conferma runs only after AzzeraLetture reports success; a false result stops before
+            // confirming.
+            if (!AzzeraLetture(true))
+                return;
+            await Conferma();
+        }
+
+        /// <summary>
+        /// IsBusy guards against a second tap starting the operation while one is still running.
+        /// </summary>
+        private async Task Esegui()
+        {
+            if (IsBusy)
+                return;
+            IsBusy = true;
+            await EseguiOperazione();
+            // IsBusy is reset only when EseguiOperazione returns normally; an exception leaves it
+            // set and later calls return at once.
+            IsBusy = false;
+        }
+
+        private async Task Seleziona()
+        {
+            // The selected field decides the action: quantity, anomaly, depot, sector, save, close
+            // or process.
+            if ((int)campoSelezionato == StateCodes.ToIndex(131))
+            {
+                SelezioneNumericaPage page = new SelezioneNumericaPage(new SelezioneNumericaViewModel(Labels.Format(Labels.Quantita_Udm), (decimal)Lettura.QuantitaUdm, StateCodes.ToIndex(263), false) { Riporta = RiportaQuantita });
+                await Shell.Current.Navigation.PushAsync(page);
+            }
+            else if ((int)campoSelezionato == StateCodes.ToIndex(36))
+            {
+                List<CodiceDescrizione> anomalie = Globale.Anagrafica(TipiAnagrafica.Anomalie);
+                // An empty code entry is put first so the user can clear the anomaly.
+                anomalie.Insert(0, new CodiceDescrizione("", Labels.Format(Labels.Nessuna)));
+                CodiceDescrizione anomalia = await ServiceClient.ShowSelectionAsync(Labels.Format(Labels.Selezione_Anomalia), anomalie, "", true);
+                if (anomalia != null)
+                    await ImpostaAnomalia(anomalia.Codice, anomalia.Descrizione);
+            }
+            else if ((int)campoSelezionato == StateCodes.ToIndex(116))
+            {
+                CodiceDescrizione deposito = await ServiceClient.ShowSelectionAsync(Labels.Format(Labels.Selezione_Deposito), Globale.Anagrafica(TipiAnagrafica.Depositi), "", true);
+                if (deposito != null)
+                    await ImpostaDeposito(deposito.Codice, deposito.Descrizione);
+            }
+            else if ((int)campoSelezionato == StateCodes.ToIndex(35))
+            {
+                List<CodiceDescrizione> settori = new List<CodiceDescrizione>();
+                // With no rows yet, every sector whose service matches the looked-up value is
+                // offered; otherwise only the distinct sectors already used by the rows, so a new
+                // reading cannot add another sector.
+                if (Righe.Count() == 0)
+                {
+                    foreach (Settore settore in Globale.Settori)
+                    {
+                        if (settore.Servizio == StringTable.Lookup(46938))
+                            settori.Add(new CodiceDescrizione(settore.Codice, settore.Descrizione));
+                    }
+                }
+                else
+                {
+                    foreach (string codice in Righe.Select(r => r.Settore).Distinct())
+                    {
+                        // Find returns null for a row sector missing from Globale.Settori, and
+                        // reading Descrizione then throws.
+                        settori.Add(new CodiceDescrizione { Codice = codice, Descrizione = Globale.Settori.Find(s => s.Codice == codice).Descrizione });
+                    }
+                }
+                CodiceDescrizione selezionato = await ServiceClient.ShowSelectionAsync(Labels.Format(Labels.Selezione_Settore), settori, "", false);
+                if (selezionato != null)
+                    await ImpostaSettore(selezionato.Codice, selezionato.Descrizione);
+            }
+            else if ((int)campoSelezionato == StateCodes.ToIndex(29))
+            {
+                await Salva();
+            }
+            else if ((int)campoSelezionato == StateCodes.ToIndex(194))
+            {
+                // Without a required sector, closing just flags the request and confirms.
+                if (!settoreRichiesto)
+                {
+                    chiusuraRichiesta = true;
+                    await Conferma();
+                }
+                else if (VerificaSettore())
+                {
+                    // A reading that already has a sector is saved directly; otherwise the user
+                    // picks one first.
+                    if (StringChecks.HasValue(Lettura.Settore))
+                    {
+                        await Salva();
+                    }
+                    else
+                    {
+                        List<CodiceDescrizione> settori = new List<CodiceDescrizione>();
+                        if (Righe.Count() == 0)
+                        {
+                            foreach (Settore settore in Globale.Settori)
+                            {
+                                if (settore.Servizio == StringTable.Lookup(46938))
+                                    settori.Add(new CodiceDescrizione(settore.Codice, settore.Descrizione));
+                            }
+                        }
+                        else
+                        {
+                            foreach (string codice in Righe.Select(r => r.Settore).Distinct())
+                            {
+                                settori.Add(new CodiceDescrizione { Codice = codice, Descrizione = Globale.Settori.Find(s => s.Codice == codice).Descrizione });
+                            }
+                        }
+                        CodiceDescrizione selezionato = await ServiceClient.ShowSelectionAsync(Labels.Format(Labels.Selezione_Settore), settori, "", false);
+                        if (selezionato != null)
+                        {
+                            // The out flag from AssegnaSettore is discarded, so saving goes ahead
+                            // whatever it reports.
+                            AssegnaSettore(selezionato.Codice, out bool _);
+                            await Salva();
+                        }
+                    }
+                }
+            }
+            else if ((int)campoSelezionato == StateCodes.ToIndex(5))
+            {
+                await Elabora();
+            }
+        }
+
+        private async Task Chiudi()
+        {
+            if (IsBusy)
+                return;
+            IsBusy = true;
+            // The page is popped before Chiusura fires, so the handler runs with the previous page
+            // on top.
+            await Shell.Current.Navigation.PopAsync();
+            Chiusura?.Invoke();
+            IsBusy = false;
+        }
+
+        private async Task ApriMerci()
+        {
+            if (IsBusy)
+                return;
+            IsBusy = true;
+            // Merci is copied into a new list, so the goods page edits its own list and changes
+            // come back only through RiportaMerci.
+            EseguiEntrataDocumentoMerciPage page = new EseguiEntrataDocumentoMerciPage(new EseguiEntrataDocumentoMerciViewModel(Title, documento, new List<Merce>(Lettura.Merci), opzione1, opzione2, opzione3, opzione4, opzione5, opzione6, opzione7, opzione8, opzione9) { Riporta = RiportaMerci });
+            await Shell.Current.Navigation.PushAsync(page);
+            IsBusy = false;
+        }
+        #endregion
+    }
+}

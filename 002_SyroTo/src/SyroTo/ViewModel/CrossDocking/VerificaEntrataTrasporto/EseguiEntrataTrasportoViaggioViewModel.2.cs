@@ -1,0 +1,451 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto;
+using SyroTo.DataLayer.Udm;
+using SyroTo.Services;
+using SyroTo.ViewModel.Base;
+using SyroTo.ViewModel.CrossDocking.PopUp;
+using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
+using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
+
+#pragma warning disable CA1416
+
+namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto;
+
+public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
+{
+    /// <summary>
+    /// Builds the working list for the trip: reference elements, external codes, one DettaglioKey
+    /// per load/unload, then merges in rows already saved for the trip. Any failed read returns
+    /// false and leaves the lists partly filled.
+    /// </summary>
+    private async Task<bool> Init()
+    {
+        this.IsBusy();
+
+        LoadingDetailReader calls = new LoadingDetailReader();
+        if (!await calls.LoadDetailsAsync())
+        {
+            return false;
+        }
+        LstElementi = calls.LstElementi;
+
+        LetturaDettaglio callAll = new LetturaDettaglio();
+        if (!await callAll.ReadDetailAsync(Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero))
+        {
+            return false;
+        }
+
+        LstCodiciEsterni = callAll.LstCodiciEsterni;
+
+        foreach (var item in callAll.LstCarichiScarichi)
+        {
+            DettaglioKey bbe = new DettaglioKey();
+            bbe.ctm = Viaggio.Anno;
+            bbe.ctn = Viaggio.Filiale;
+            bbe.c = Viaggio.Numero;
+            bbe.d = item.OdlNumeroRiga;
+            // Provenance fields are filled only for elements belonging to the trip; other rows get
+            // empty text and zero, so the unit match below pairs them with units recorded under
+            // zero provenance.
+            bbe.e = item.ElementoDelViaggio ? Viaggio.ProvenienzaTipo : "";
+            bbe.f = (short)(item.ElementoDelViaggio ? Viaggio.ProvenienzaAnno : 0);
+            bbe.g = item.ElementoDelViaggio ? Viaggio.ProvenienzaFiliale : "";
+            bbe.h = item.ElementoDelViaggio ? Viaggio.ProvenienzaNumero : 0;
+            bbe.i = Viaggio.CausaleCodice;
+            bbe.j = Viaggio.CausaleDescrizione;
+            bbe.k = Viaggio.Descrizione;
+            bbe.l = Viaggio.Data;
+            bbe.m = Viaggio.CorrispondenteCodice;
+            bbe.n = Viaggio.CorrispondenteRagioneSociale;
+            bbe.o = Viaggio.AssegnatoOperatore1;
+            bbe.p = Viaggio.MotriceNumeroInterno;
+            bbe.q = Viaggio.MotriceTarga;
+            bbe.r = Viaggio.RimorchioNumeroInterno;
+            bbe.s = Viaggio.RimorchioTarga;
+            bbe.t = Viaggio.VettoreCodice;
+            bbe.u = Viaggio.VettoreRagioneSociale;
+            bbe.v = Viaggio.AutistaSede;
+            bbe.w = Viaggio.AutistaCodice;
+            bbe.x = Viaggio.Autista;
+            bbe.y = item.ElementoTipo;
+            bbe.z = item.ElementoAnno;
+            bbe.aa = item.ElementoFiliale;
+            bbe.ab = item.ElementoNumero;
+            bbe.ac = item.ElementoNumeroRiga;
+            bbe.ad = item.Carico;
+            bbe.ae = item.Scarico;
+            bbe.af = item.Cliente;
+            bbe.ag = item.Ddt;
+            bbe.ah = item.Merci;
+            bbe.ai = new List<NumeroCodice>();
+            bbe.aj = new List<NumeroCodice>();
+            bbe.ak = "";
+            bbe.al = new List<byte[]>();
+            bbe.am = true;
+            bbe.an = null;
+            bbe.ap = item.MovimentoPresente;
+            bbe.aq = item.ElementoDelViaggio;
+
+            // A unit belongs to this row only when provenance (f, g, h) and all five detail-key
+            // parts match; matching units go into aj, while ai holds units already stored on a
+            // saved row.
+            foreach (var udm in callAll.LstUdms)
+            {
+                if (udm.Anno == bbe.f && udm.Filiale == bbe.g && udm.Numero == bbe.h && udm.DettaglioTipo == bbe.y && udm.DettaglioAnno == bbe.z && udm.DettaglioFiliale == bbe.aa && udm.DettaglioNumero == bbe.ab && udm.DettaglioNumeroRiga == bbe.ac)
+                {
+                    NumeroCodice num = new NumeroCodice();
+                    num.UdmNumero = udm.Udm;
+                    num.CodiceEsterno = udm.CodiceEsterno;
+                    bbe.aj.Add(num);
+                }
+            }
+
+            LstElementiDelViaggio.Add(bbe);
+        }
+
+        OdlItemService call = new OdlItemService();
+        if (!await call.LoadItems(Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero))
+        {
+            return false;
+        }
+
+        foreach (var item in call.Items)
+        {
+            // The code of the first saved row is taken as the header code for the whole trip;
+            // later saves reuse it and only a new insert replaces it.
+            if (OdlCaricoScaricoCodice == 0)
+            {
+                OdlCaricoScaricoCodice = item.Codice;
+            }
+
+            // Every saved row is recorded with its row number so Salva and SalvaRiferimenti can
+            // tell update from insert by the detail key.
+            LstElementiDelViaggioUdm_PerQuery.Add(
+                new()
+                {
+                    NumeroRiga = item.NumeroRiga,
+                    DettaglioTipo = item.ElementoTipo,
+                    DettaglioAnno = item.ElementoAnno,
+                    DettaglioFiliale = item.ElementoFiliale,
+                    DettaglioNumero = item.ElementoNumero,
+                    DettaglioNumeroRiga = item.ElementoNumeroRiga,
+                });
+
+            // A row with no element type carries only the tractor and trailer data for the trip;
+            // the last such row wins, and these values are sent with every later save.
+            if (ConvalidaDaOpzioni.CommonFunction.IsEmpyOrNull(item.ElementoTipo))
+            {
+                LocMotriceNumeroInterno = item.MotriceNumeroInterno;
+                LocMotriceTarga = item.MotriceTarga;
+                LocRimorchioNumeroInterno = item.RimorchioNumeroInterno;
+                LocRimorchioTarga = item.RimorchioTarga;
+            }
+            else
+            {
+                // Linear search on the five-part detail key; the first match is used if several
+                // rows share a key.
+                int index = -1;
+                for (int i = 0; i < LstElementiDelViaggio.Count; i++)
+                {
+                    if (LstElementiDelViaggio[i].y == item.ElementoTipo &&
+                        LstElementiDelViaggio[i].z == item.ElementoAnno &&
+                        LstElementiDelViaggio[i].aa == item.ElementoFiliale &&
+                        LstElementiDelViaggio[i].ab == item.ElementoNumero &&
+                        LstElementiDelViaggio[i].ac == item.ElementoNumeroRiga)
+                    {
+                        index = i;
+                        break;
+                    }
+                }
+
+                DettaglioKey bbe = new DettaglioKey();
+
+                // A saved row with no matching load/unload still gets an entry, built from the
+                // first element's trip data, so First() throws when the trip returned no loads or
+                // unloads.
+                if (index == -1)
+                {
+                    bbe.ctm = LstElementiDelViaggio.First().ctm;
+                    bbe.ctn = LstElementiDelViaggio.First().ctn;
+                    bbe.c = LstElementiDelViaggio.First().c;
+                    bbe.d = 0;
+                    bbe.i = LstElementiDelViaggio.First().i;
+                    bbe.f = 0;
+                    bbe.g = "";
+                    bbe.h = 0;
+                    bbe.y = StringTable.Lookup(47917);
+                    bbe.z = (short)DateTime.Now.Year;
+                    bbe.aa = "";
+                    bbe.ab = 0;
+                    bbe.ac = 0;
+                    bbe.al = new List<byte[]>();
+                    bbe.am = true;
+                    bbe.aj = new List<NumeroCodice>();
+                    bbe.ai = new List<NumeroCodice>();
+                    bbe.ap = false;
+                    bbe.aq = false;
+
+                    LstElementiDelViaggio.Add(bbe);
+                    index = LstElementiDelViaggio.Count - 1;
+                }
+
+                // Fields are then set on the list entry's own value, so new and existing entries
+                // are handled the same way.
+                bbe = LstElementiDelViaggio[index];
+
+                bbe.ak = item.AnomaliaCodice;
+                // The saved presence flag and issue code replace the defaults set while building
+                // the list.
+                bbe.am = item.Presente;
+
+                item.LstUdm.ForEach(udm =>
+                {
+                    // Units already extracted are left out, so only units still on the row show as
+                    // linked.
+                    if (!udm.Estratto)
+                    {
+                        bbe.ai.Add(new()
+                        {
+                            UdmNumero = udm.Numero,
+                            CodiceEsterno = udm.CodiceEsterno,
+                        });
+                    }
+                });
+
+                item.LstImmagini.ForEach(img =>
+                {
+                    bbe.al.Add(img);
+                });
+
+
+                // A handling-unit document is built only when the saved row reports a unit count;
+                // otherwise an stays as set earlier, null for rows built in this method.
+                if (item.QuantitaTotaleUdm != 0)
+                {
+                    OrdineDiLavoroDocumento dl = new OrdineDiLavoroDocumento();
+
+                    dl.OdlDettagliDefiniti = true;
+                    dl.OdlAnno = Viaggio.Anno;
+                    dl.OdlFiliale = Viaggio.Filiale;
+                    dl.OdlNumero = Viaggio.Numero;
+                    dl.OdlNumeroRiga = 0;
+
+                    dl.OdlCausaleCodice = Viaggio.CausaleCodice;
+
+                    dl.OdlElemento = new Elemento();
+                    dl.OdlDescrizione = Viaggio.Descrizione;
+
+                    dl.OdlData = Viaggio.Data;
+
+                    dl.OdlMerci = new List<Merce>();
+
+                    dl.OdlBarcodes = new List<Barcode>();
+
+                    dl.Tipo = bbe.y;
+                    dl.Vettore = Viaggio.VettoreRagioneSociale;
+                    dl.Autista = Viaggio.Autista;
+                    // Plates read from the trip's vehicle row take priority; the trip header
+                    // values are used only when those are empty.
+                    dl.MotriceTarga = !CommonFunction.IsEmpyOrNull(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
+                    dl.RimorchioTarga = !CommonFunction.IsEmpyOrNull(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
+
+                    dl.ProvenienzaElemento = new Elemento(TipoElemento.Viaggio, Viaggio.ProvenienzaAnno, Viaggio.ProvenienzaFiliale, Viaggio.ProvenienzaNumero, 0);
+                    dl.Elemento = new Elemento(bbe.y, bbe.z, bbe.aa, bbe.ab, bbe.ac);
+
+                    dl.Segnacolli = new List<Barcode>();
+                    dl.Riferimenti = new List<Riferimenti>();
+
+                    foreach (var codice in bbe.aj)
+                    {
+                        // The barcode source depends on the element type; types matching neither
+                        // lookup get an empty source.
+                        string src = "";
+                        if (bbe.y == StringTable.Lookup(47883))
+                        {
+                            src = StringTable.Lookup(47885);
+                        }
+
+                        if (bbe.y == StringTable.Lookup(47657))
+                        {
+                            src = StringTable.Lookup(48621);
+                        }
+
+                        Barcode bc = new Barcode(0, "", codice.CodiceEsterno, bbe.z, src, codice.UdmNumero);
+
+                        dl.Segnacolli.Add(bc);
+                    }
+
+                    // Reference-element units become Segnacolli on the document, while the row's
+                    // own units become its Barcode list.
+                    List<Barcode> b = new();
+
+                    foreach (var udm in bbe.ai)
+                    {
+                        string src = "";
+                        if (bbe.y == StringTable.Lookup(47883))
+                        {
+                            src = StringTable.Lookup(47885);
+                        }
+
+                        if (bbe.y == StringTable.Lookup(47657))
+                        {
+                            src = StringTable.Lookup(48621);
+                        }
+
+                        Barcode bc = new Barcode(0, "", udm.CodiceEsterno, bbe.z, src, udm.UdmNumero);
+                        b.Add(bc);
+                    }
+
+                    bbe.an = new(dl);
+                    bbe.an.Barcode = b;
+                    bbe.an.Ubicazione = LocUbicazione;
+                    bbe.an.Settore = LocSettore;
+                    bbe.an.QuantitaUdm = item.QuantitaTotaleUdm;
+                }
+
+                // Writes the entry back in case DettaglioKey is a value type, where the edits
+                // above would otherwise be lost.
+                LstElementiDelViaggio[index] = bbe;
+            }
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// Inserts the row on the first save of a detail key and updates it afterwards; photos are
+    /// uploaded only after a successful insert or update.
+    /// </summary>
+    public async Task Salva(DettaglioKey p, bool salvaImmagini)
+    {
+        short NumeroRiga = 0;
+        foreach (var item in LstElementiDelViaggioUdm_PerQuery)
+        {
+            if (item.DettaglioTipo == p.y && item.DettaglioAnno == p.z && item.DettaglioFiliale == p.aa && item.DettaglioNumero == p.ab && item.DettaglioNumeroRiga == p.ac)
+            {
+                NumeroRiga = item.NumeroRiga;
+                break;
+            }
+        }
+
+        int quantita = 0;
+        if (p.an != null)
+        {
+            quantita = p.an.QuantitaUdm;
+        }
+
+        // Zero means no saved row has this key yet, since row numbers taken from saved rows are
+        // used as real keys.
+        if (NumeroRiga == 0)
+        {
+            // With a header already present, the current highest row number is passed so the
+            // insert can place the new row after it; with no header, zero is sent.
+            if (OdlCaricoScaricoCodice != 0)
+            {
+                NumeroRiga = LstElementiDelViaggioUdm_PerQuery.Max(x => x.NumeroRiga);
+            }
+
+            InsertRowClient call = new InsertRowClient();
+            if (!await call.InsertRowAsync(OdlCaricoScaricoCodice, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.y, p.z, p.aa, p.ab, p.ac, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
+            {
+                return;
+            }
+
+            // The header code and row number returned by the insert are kept so later saves of the
+            // same key update instead of inserting again.
+            OdlCaricoScaricoCodice = call.CodiceInserimento;
+            NumeroRiga = call.NumeroRigaInserito;
+
+
+            LstElementiDelViaggioUdm_PerQuery.Add(
+            new()
+            {
+                NumeroRiga = NumeroRiga,
+                DettaglioTipo = p.y,
+                DettaglioAnno = p.z,
+                DettaglioFiliale = p.aa,
+                DettaglioNumero = p.ab,
+                DettaglioNumeroRiga = p.ac,
+            });
+
+            call = null;
+        }
+        else
+        {
+            OdlElementUpdateService call = new OdlElementUpdateService();
+            if (!await call.UpdateOdlElement(OdlCaricoScaricoCodice, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.y, p.z, p.aa, p.ab, p.ac, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
+            {
+                return;
+            }
+        }
+
+        if (salvaImmagini)
+        {
+            UploadImagesClient call = new UploadImagesClient();
+            // The upload result is not checked; a failed upload leaves the row saved without
+            // photos.
+            await call.UploadImagesAsync(OdlCaricoScaricoCodice, NumeroRiga, p.al);
+        }
+    }
+
+    /// <summary>
+    /// Links a unit reference at the given position to the row for this key, first inserting the
+    /// row if the key has none, so a link always has a row to attach to.
+    /// </summary>
+    public async Task SalvaRiferimenti(DettaglioKey p, int posizione, string riferimento)
+    {
+        short NumeroRiga = 0;
+        foreach (var item in LstElementiDelViaggioUdm_PerQuery)
+        {
+            if (item.DettaglioTipo == p.y && item.DettaglioAnno == p.z && item.DettaglioFiliale == p.aa && item.DettaglioNumero == p.ab && item.DettaglioNumeroRiga == p.ac)
+            {
+                NumeroRiga = item.NumeroRiga;
+                break;
+            }
+        }
+
+        if (NumeroRiga == 0)
+        {
+            if (OdlCaricoScaricoCodice != 0)
+            {
+                NumeroRiga = LstElementiDelViaggioUdm_PerQuery.Max(x => x.NumeroRiga);
+            }
+
+            int quantita = 0;
+            if (p.an != null)
+            {
+                quantita = p.an.QuantitaUdm;
+            }
+
+            InsertRowClient call = new InsertRowClient();
+            // Trip year, branch and number come from the key here, where Salva takes them from
+            // Viaggio; for list entries both hold the same values.
+            if (!await call.InsertRowAsync(OdlCaricoScaricoCodice, NumeroRiga, p.ctm, p.ctn, p.c, p.y, p.z, p.aa, p.ab, p.ac, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
+            {
+                return;
+            }
+
+            OdlCaricoScaricoCodice = call.CodiceInserimento;
+            NumeroRiga = call.NumeroRigaInserito;
+
+
+            LstElementiDelViaggioUdm_PerQuery.Add(
+            new()
+            {
+                NumeroRiga = NumeroRiga,
+                DettaglioTipo = p.y,
+                DettaglioAnno = p.z,
+                DettaglioFiliale = p.aa,
+                DettaglioNumero = p.ab,
+                DettaglioNumeroRiga = p.ac,
+            });
+
+            call = null;
+        }
+
+        UdmLinkClient link = new UdmLinkClient();
+        // Runs only when a row number exists; a failed insert returns before any link is made.
+        await link.LinkUdmAsync(OdlCaricoScaricoCodice, NumeroRiga, posizione, riferimento);
+    }
+}

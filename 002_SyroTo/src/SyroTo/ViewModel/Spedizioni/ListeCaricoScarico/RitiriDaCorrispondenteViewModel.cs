@@ -1,0 +1,135 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using SyroTo.Classi.Globale;
+using SyroTo.CustomMessage.Helpers;
+using SyroTo.DBAccess.Spedizioni.ListeCaricoScarico;
+using SyroTo.Model.Comune;
+using SyroTo.Model.Helpers.Inputs;
+using CyreNia.Magazzino.Mobile.Library.Services;
+using System.Collections.ObjectModel;
+using System.Diagnostics;
+using CommunityToolkit.Mvvm.Input;
+using Message = SyroTo.CustomMessage.Message;
+using SyroTo.Classi.CustomControls;
+using SyroTo.Model.Spedizioni;
+using CyreNia.Magazzino.Mobile.Library.Spedizioni.Structs;
+using SyroTo.View.Spedizioni.ListeCaricoScarico;
+using SyroTo.View.Spedizioni;
+using SyroTo.Classi.Helpers;
+
+namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
+{
+    public partial class RitiriDaCorrispondenteViewModel : BaseViewModel
+    {
+        public RitiriDaCorrispondenteViewModel()
+        {
+        }
+        #region Proprietà
+
+        [ObservableProperty] private string? _txtCercaDa;
+        [ObservableProperty] private string? _txtCercaA;
+        [ObservableProperty] private string? _txtCercaItnRif;
+        [ObservableProperty] private string? _txtCorrispondenteCerca;
+        #endregion
+
+        #region Metodi
+        private ObservableCollection<ListeCaricoScaricoRitiro>? _lstRitiri;
+        public ObservableCollection<ListeCaricoScaricoRitiro>? LstRitiri
+        {
+            get => _lstRitiri;
+            set => SetProperty(ref _lstRitiri, value);
+        }
+        public async Task CercaRitiriCorrispondente()
+        {
+
+            IsBusy = true;
+
+            try
+            {
+                // Dates are expected as text with hyphens. "2024-03-15" becomes 20240315. A null
+                // or non-numeric value throws here, and the error dialog shown in catch reports
+                // it.
+                int dtfrom = Convert.ToInt32(TxtCercaDa.Replace("-", ""));
+                int dtto = Convert.ToInt32(TxtCercaA.Replace("-", ""));
+
+                LstRitiri = await Services.ListeCaricoScarico.ListeCaricoScaricoBl.GetListaRitiriByCorrispondente(Utilities.Parametri, dtfrom, dtto, TxtCercaItnRif);
+            }
+            catch (Exception ex)
+            {
+                _ = Message.ErroreExDialog(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+
+            // Preferences are saved after the load whether or not it succeeded.
+            if (Tools.IsImpostazioniChanged) { await Tools.SalvaPreferenze(); }
+        }
+
+
+        #region Filtri
+        [ObservableProperty] private CodiceDescrizione _corrispondente = new();
+        [RelayCommand]
+        public async Task CercaCorrispondente()
+        {
+
+            IsBusy = true;
+
+            try
+            {
+                List<Corrispondente>? retCorr = await CorrispondentiDbAccess.GetCorrispondenti(Utilities.Parametri, TxtCorrispondenteCerca);
+                // An empty result clears the code and puts a message in the description, so the
+                // field shows that nothing was found.
+                if (retCorr == null || retCorr.Count == 0)
+                {
+                    Corrispondente.Codice = "";
+                    Corrispondente.Descrizione = "Nessun corrispondente trovato";
+                    return;
+                }
+
+                // A single match is taken directly, with no picker.
+                if (retCorr.Count == 1)
+                {
+                    Corrispondente.Codice = retCorr[0].CodCorrispondente;
+                    Corrispondente.Descrizione = retCorr[0].RagioneSociale;
+                    return;
+                }
+
+                string[] lst = new string[retCorr.Count];
+                for (int i = 0; i < retCorr.Count; i++)
+                {
+                    lst[i] = retCorr[i].CodCorrispondente + " - " + retCorr[i].RagioneSociale;
+                }
+
+                // For more than one match, the user picks a "code - name" line. The "Chiudi"
+                // button cancels and leaves the current choice as it is.
+                string lstValore = await Application.Current.MainPage.DisplayActionSheet("RICERCA CORRISPONDENTE", "Chiudi", "", lst);
+
+                Debug.WriteLine("Action: {0}", lstValore);
+                if (lstValore != @"Chiudi")
+                {
+                    // The split is done only at the first hyphen, so a name that has hyphens stays
+                    // whole. A code that has a hyphen would be split at the wrong place.
+                    string[] gg = lstValore.Split('-', 2);
+                    if (gg.Count() > 1)
+                    {
+                        Corrispondente.Codice = gg[0].Trim();
+                        Corrispondente.Descrizione = gg[1].Trim();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                _ = Message.ErroreExDialog(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+        #endregion
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using Color = Microsoft.Maui.Graphics.Color;
+
+internal class WarehouseHelpers
+{
+  /// <summary>
+  /// Entries are keyed by the (id, codice) pair. A new entry gets the barcode only when it passes
+  /// StringChecks.o. For an existing entry, a failing barcode returns early, so eanList is not
+  /// merged either.
+  /// </summary>
+  public static void AddOrMergeDecoder(ref Dictionary<Tuple<int, string>, SyroTo.Model.Magazzino.DecoderArticoli> decoders, int id, string codice, string descrizione, string barcode, List<SyroTo.Model.Magazzino.EanCaratteristica> eanList, string extra1, string extra2)
+  {
+    Tuple<int, string> d1 = new(id, codice);
+    if (!decoders.ContainsKey(d1))
+    {
+      List<string> source = new();
+      if (StringChecks.o(barcode))
+        source.Add(barcode);
+      SyroTo.Model.Magazzino.DecoderArticoli di = new();
+      di.Add(id, codice, descrizione, source, eanList, "", extra1, extra2);
+      decoders.Add(d1, di);
+    }
+    else
+    {
+      if (!StringChecks.o(barcode))
+        return;
+
+      SyroTo.Model.Magazzino.DecoderArticoli da = decoders[d1];
+      // Barcodes are appended without a duplicate check, unlike the EAN items below.
+      da.Barcode.Add(barcode);
+      List<SyroTo.Model.Magazzino.EanCaratteristica> eanCaratteristicaList = new();
+      // EAN items already present, by their Equals, are skipped. Duplicates inside eanList itself
+      // are all added, because the check looks only at da.Ean.
+      foreach (SyroTo.Model.Magazzino.EanCaratteristica ei in eanList)
+      {
+        if (!da.Ean.Contains(ei))
+          eanCaratteristicaList.Add(ei);
+      }
+      da.Ean.AddRange(eanCaratteristicaList);
+      decoders[d1] = da;
+    }
+  }
+
+  public static string TranslateCode(string codice)
+  {
+    // Null or wrong-length codes skip every comparison and get the fallback text at the end.
+    if (codice != null && codice.Length == StateCodes.ToIndex(5))
+    {
+      // Dispatches on one character first, then still compares the whole code, so a matching
+      // character alone never selects a text.
+      char ch = codice[StateCodes.ToIndex(1)];
+      if (ch == StateCodes.ToIndex(238))
+      {
+        if (codice == StringTable.Lookup(59570))
+          return StringTable.Lookup(60606);
+        if (codice == StringTable.Lookup(59575))
+          return StringTable.Lookup(60426);
+      }
+      else if (ch == StateCodes.ToIndex(183))
+      {
+        if (codice == StringTable.Lookup(59576))
+          return StringTable.Lookup(59961);
+        if (codice == StringTable.Lookup(59581))
+          return StringTable.Lookup(60493);
+      }
+      else
+      {
+        switch (ch - StateCodes.ToIndex(198))
+        {
+          case 0:
+            if (codice == StringTable.Lookup(59940))
+              return StringTable.Lookup(60528);
+            break;
+          case 2:
+            if (codice == StringTable.Lookup(59938))
+              return StringTable.Lookup(60432);
+            if (codice == StringTable.Lookup(59943))
+              return StringTable.Lookup(60518);
+            break;
+          case 3:
+            if (codice == StringTable.Lookup(60204))
+              return StringTable.Lookup(60442);
+            break;
+        }
+      }
+    }
+    return StringTable.Lookup(60511);
+  }
+
+  public static Color ParseColor(string valore)
+  {
+    return valore == StringTable.Lookup(61315) || valore == StringTable.Lookup(61328) ? Color.FromArgb(StringTable.Lookup(61198)) : ServiceClient.w((ServiceClient.bqw)StateCodes.ToIndex(0));
+  }
+
+  public static void SplitDateTimeParts(string testo, out DateTime dataOra, out string parteCentrale, out string parteFinale)
+  {
+    dataOra = SyroTo.Classi.Extensions.DataOra.Blank;
+    parteCentrale = "";
+    parteFinale = "";
+    // Throws on a null testo, since Split is called on it directly.
+    string[] parti = testo.Split((char)StateCodes.ToIndex(116), (StringSplitOptions)StateCodes.ToIndex(0));
+    for (int i = StateCodes.ToIndex(0); i < parti.Length; i += StateCodes.ToIndex(1))
+    {
+      string str = parti[i];
+      if (StringChecks.o(str))
+      {
+        // Part 0 is parsed as the date and part 1 goes to the middle text. Any later non-empty
+        // part overwrites parteFinale, so the last one wins. Empty parts leave their output at its
+        // initial value.
+        if (i == 0)
+          dataOra = SyroTo.Classi.Extensions.DataOra.StringToDateTime(str);
+        else if (i == StateCodes.ToIndex(1))
+          parteCentrale += str;
+        else
+          parteFinale = str;
+      }
+    }
+  }
+}
