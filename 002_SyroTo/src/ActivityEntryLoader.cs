@@ -3,7 +3,6 @@ using CyreNia.Magazzino.Mobile.Library.Magazzino.Structs;
 using SyroTo.Classi;
 using Newtonsoft.Json;
 using SyroTo.Model;
-using Plugin.Maui.Audio;
 
 /// <summary>
 /// Wraps one call to the AttivitaEntrata service, fetching a single inbound activity by its code.
@@ -58,7 +57,7 @@ internal class ActivityEntryLoader
         };
 
         // The local shadows the error-text field of the same name.
-        ResponseBody<ActivityEntryResponse> rispostaWs = await ServiceClient.Post<ActivityEntryResponse>(url, request);
+        ResponseBody<ActivityEntryResponse> rispostaWs = await ServiceClient.a<ActivityEntryResponse>(url, request);
 
         if (!rispostaWs.Esito)
         {

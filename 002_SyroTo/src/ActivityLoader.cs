@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using SyroTo.Classi;
 using SyroTo.Model;
-using CyreNia.Magazzino.Mobile.Library.Comuni.Structs;
+using static CyreNia.Magazzino.Mobile.Library.Comuni.Structs;
 using CyreNia.Magazzino.Mobile.Library.Magazzino.Enums;
 using CyreNia.Magazzino.Mobile.Library.Magazzino.Structs;
 using System;
@@ -68,7 +68,7 @@ internal class ActivityLoader
 
         // The local shadows the error-text field, so the field is written only through
         // this.rispostaWs below.
-        ResponseBody<ActivityResponse> rispostaWs = await ServiceClient.Post<ActivityResponse>(url, request);
+        ResponseBody<ActivityResponse> rispostaWs = await ServiceClient.a<ActivityResponse>(url, request);
         
         // Transport failure: Esito false means Response is not checked and the lists keep the
         // values of the last successful call.

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using SyroTo.Classi.CrossDocking.Enums;
 using SyroTo.Model;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
+using CyreNia.Magazzino.Mobile.Library.Magazzino.Enums;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 
 internal class BarcodeDataLoader
@@ -36,7 +37,7 @@ internal class BarcodeDataLoader
         };
         // Societa and the warehouse code both come from the global settings, so the same barcode
         // can decode differently per warehouse.
-        ResponseBody<BarcodeResponse> risposta = await ServiceClient.DoPostAsyncTask<BarcodeResponse>(URL_SelezionaTestata, DatiWs);
+        ResponseBody<BarcodeResponse> risposta = await ServiceClient.a<BarcodeResponse>(URL_SelezionaTestata, DatiWs);
 
         //esito chiamata
         if (risposta.Esito == false)

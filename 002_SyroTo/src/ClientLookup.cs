@@ -8,7 +8,7 @@ using SyroTo.Model;
 /// </summary>
 class ClientLookup
 {
-    string address = ApplicationConfig.Urls.Magazzino + "/ClienteScheda/";
+    string address = Globale.Url + "/ClienteScheda/";
     public string RispostaWs { get { return RispostaWsValue; } }
 
     // Valori di uscita
@@ -37,7 +37,7 @@ class ClientLookup
         u.Request = JsonConvert.SerializeObject(bodyJson);
 
         // Effettuo l'invio mediante Post
-        var response = await ServiceClient.ExecuteRequest<LookupResponse>(address, u);
+        var response = await ServiceClient.a<LookupResponse>(address, u);
         // Esito false means the transport call itself failed; Response is not read in that case.
         if (response.Esito == false)
         {

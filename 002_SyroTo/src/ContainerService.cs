@@ -14,7 +14,7 @@ internal class ContainerService
     #region Variabili
     /// <summary>
     /// Unlike the other services, the endpoint comes from the string table rather than from
-    /// Url_Base.
+    /// Globale.Url.
     /// </summary>
     private string? _url = StringTable.Lookup(38270);
     private string? _responseWs = "";
@@ -46,7 +46,7 @@ internal class ContainerService
         ProxyRequest request = new ProxyRequest();
         request.Token = SyroTo.Classi.Globale.ProxyKey;
         request.Request = JsonConvert.SerializeObject(struttura);
-        ResponseBody<ContainerResponse> ret = await ServiceClient.postData<ContainerResponse>(_url, request);
+        ResponseBody<ContainerResponse> ret = await ServiceClient.a<ContainerResponse>(_url, request);
         // Checks the transport first, so ret.Response is read only after the call went through.
         if (!ret.Esito)
         {

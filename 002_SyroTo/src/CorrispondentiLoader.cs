@@ -12,7 +12,7 @@ internal class CorrispondentiLoader
     /// Despite the route name, this loader fills LstCorrispondenti from whatever list the endpoint
     /// returns.
     /// </summary>
-    private string UrlMetodo = Costanti.WsProxy + "Banche/ElencoBanche";        
+    private string UrlMetodo = Globale.Url + "Banche/ElencoBanche";        
     private string _RispostaWs = "";
     public string RispostaWs
     {
@@ -45,7 +45,7 @@ internal class CorrispondentiLoader
         };
         // Esito reports whether the call itself got through; Response.Errore is the service's own
         // failure flag, checked only when Esito is true.
-        var itm_Risp = await ServiceClient.ProxyPostAsyncMessage<CorrispondentiResponse>(UrlMetodo, uniClient);
+        var itm_Risp = await ServiceClient.a<CorrispondentiResponse>(UrlMetodo, uniClient);
         if (itm_Risp.Esito)
         {
             if (itm_Risp.Response.Errore)

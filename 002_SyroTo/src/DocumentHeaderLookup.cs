@@ -1,14 +1,13 @@
 using Newtonsoft.Json;
 using SyroTo.Classi;
 using SyroTo.Model;
-using CyreNia.Magazzino.Mobile.Library.Magazzino.Classi;
 
 /// <summary>
 /// Reads a carrier document header identified by year, branch and number within the global company.
 /// </summary>
 class DocumentHeaderLookup
 {
-    string address = ApplicationConfig.Urls.Magazzino + "/Vettore/";
+    string address = Globale.Url + "/Vettore/";
     public string RispostaWs { get { return RispostaWsValue; } }
 
     // Valori di uscita
@@ -37,7 +36,7 @@ class DocumentHeaderLookup
         u.Request = JsonConvert.SerializeObject(bodyJson);
 
         // Effettuo l'invio mediante Post
-        var response = await ServiceClient.ExecuteRequest<DocumentResponse>(address, u);
+        var response = await ServiceClient.a<DocumentResponse>(address, u);
         // On transport failure the previous header is kept and only the error text is set.
         if (response.Esito == false)
         {

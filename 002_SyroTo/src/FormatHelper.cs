@@ -237,7 +237,7 @@ internal class FormatHelper
 
     public static string FormatDateWithFlag(DateTime valore, bool bSenzaOre)
     {
-        return FormatDateValue(valore, false, true);
+        return FormatDateValue(valore, false, bSenzaOre);
     }
 
     public static string FormatDateValue(DateTime valore, bool bAbbreviato, bool bSenzaOre)
@@ -309,7 +309,7 @@ internal class FormatHelper
         if (svuota && valore == 0)
             return "";
         if (valore != 0)
-            return valore.ToStringFormat(2, true, false) + StringTable.Lookup(63028);
+            return FormatDecimalCulture(valore, 2, false, true) + StringTable.Lookup(63028);
         return StringTable.Lookup(63076);
     }
     public static string FormatDecimalAmountAlt(bool svuota, decimal valore)
@@ -317,7 +317,7 @@ internal class FormatHelper
         if (svuota && valore == 0)
             return "";
         if (valore != 0)
-            return valore.ToStringFormat(2, true, false) + StringTable.Lookup(63103);
+            return FormatDecimalCulture(valore, 2, false, true) + StringTable.Lookup(63103);
         return StringTable.Lookup(63093);
     }
     public static string FormatDecimalPercent(bool svuota, decimal valore)
@@ -326,7 +326,7 @@ internal class FormatHelper
             return "";
         // Percent values keep four decimals, while the amount variants keep two.
         if (valore != 0)
-            return valore.ToStringFormat(4, true, false) + StringTable.Lookup(63904);
+            return FormatDecimalCulture(valore, 4, false, true) + StringTable.Lookup(63904);
         return StringTable.Lookup(63908);
     }
 
@@ -396,7 +396,7 @@ internal class FormatHelper
 
         // The name and its separator are prefixed only when StringChecks.n accepts it. NOTE_ is
         // always appended, even when empty.
-        if (StringChecks.n(NOMINATIVO))
+        if (StringChecks.o(NOMINATIVO))
             res_ = NOMINATIVO + StringTable.Lookup(64231);
         res_ += NOTE_;
 

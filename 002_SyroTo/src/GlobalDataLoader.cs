@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using SyroTo.Classi;
 using SyroTo.Model;
 using CyreNia.Magazzino.Mobile.Library.Base.Structs;
+using SyroTo.Classi.Structs;
 
 /// <summary>
 /// Loads shared reference data for the current company and publishes it into Globale.
@@ -10,7 +11,7 @@ class GlobalDataLoader
 {
     #region "Variabili di classe"
 
-    private string _ProcedureName = "";
+    private string _ProcedureName = "v1/DatiGlobali";
     private string _MessaggioDiErrore = "";
 
     #endregion
@@ -52,7 +53,7 @@ class GlobalDataLoader
         };
         //
         // Chiamo la Ws
-        var objRes = await ServiceClient.Call<GlobalDataResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
+        var objRes = await ServiceClient.a<GlobalDataResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
         //
         // Leggo i risultati
         if (objRes.Esito)

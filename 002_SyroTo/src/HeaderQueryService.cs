@@ -12,9 +12,9 @@ internal class HeaderQueryService
 {
     #region Variabili
     /// <summary>
-    /// The endpoint is fixed per instance and built once from Url_Base when the object is created.
+    /// The endpoint is fixed per instance and built once from Globale.Url when the object is created.
     /// </summary>
-    private string? _url = $"{Url_Base}Documenti/DocumentoTrasporto/InfoTestata";
+    private string? _url = $"{SyroTo.Classi.Globale.Url}Documenti/DocumentoTrasporto/InfoTestata";
     /// <summary>
     /// Starts empty, so RispostaWs reads "" until a call fails; a later success does not clear an
     /// earlier error text.
@@ -50,7 +50,7 @@ internal class HeaderQueryService
         // string, not as a nested object.
         request.Token = SyroTo.Classi.Globale.ProxyKey;
         request.Request = JsonConvert.SerializeObject(struttura);
-        ResponseBody<HeaderResponse> ret = await ServiceClient.postData<HeaderResponse>(_url, request);
+        ResponseBody<HeaderResponse> ret = await ServiceClient.a<HeaderResponse>(_url, request);
         // First check: the HTTP call itself failed, and the error text comes from the client, not
         // from the service.
         if (!ret.Esito)

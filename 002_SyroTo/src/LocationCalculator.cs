@@ -12,10 +12,10 @@ internal class LocationCalculator
     public List<Location> UbicazioniCalcolate { get; private set; } = [];
 
     /// <summary>
-    /// Built once per instance from Globale.UrlWebServer, so a later change to the server address
+    /// Built once per instance from Globale.Url, so a later change to the server address
     /// is not seen by an existing calculator.
     /// </summary>
-    private string Url = $"{Globale.UrlWebServer}DettagliosPickingUbicazioneCreaDinamica";
+    private string Url = $"{Globale.Url}DettagliosPickingUbicazioneCreaDinamica";
 
     internal async Task<bool> CalculateLocationsAsync(Elemento element, string causeCode, int consigneeCode, string consigneePostcode, string consigneeCity, string consigneeProvince, string consigneeRegion,
                                                       string consigneeCountry, decimal totalWeight, decimal totalVolume, int totalPackages, decimal totalPallets)
@@ -47,7 +47,7 @@ internal class LocationCalculator
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(Parametro)
         };
         //-----
-        ResponseBody<LocationResponse> rb = await ServiceClient.FetchMVCPost<LocationResponse>(Url, DicParametri);
+        ResponseBody<LocationResponse> rb = await ServiceClient.a<LocationResponse>(Url, DicParametri);
         //-----
         if (!rb.Esito)
         {

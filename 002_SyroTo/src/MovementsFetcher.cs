@@ -14,7 +14,7 @@ internal class MovementsFetcher
     public int ArcDocProgressivo { get; private set; }
     public List<byte[]> LstImmagini { get; private set; } = new();
 
-    private string Url = $"{Globale.UrlWebServer}ListareOrdiniDiUscitaPerIdentificativo";
+    private string Url = $"{Globale.Url}ListareOrdiniDiUscitaPerIdentificativo";
 
     /// <summary>
     /// Fetches outbound orders for one document identified by year, branch, number and cause,
@@ -40,7 +40,7 @@ internal class MovementsFetcher
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(Parametro)
         };
         //-----
-        ResponseBody<MovementResponse> rb = await ServiceClient.FetchMVCPost<MovementResponse>(Url, DicParametri);
+        ResponseBody<MovementResponse> rb = await ServiceClient.a<MovementResponse>(Url, DicParametri);
         //-----
         if (!rb.Esito)
         {

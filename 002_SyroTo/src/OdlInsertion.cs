@@ -1,4 +1,4 @@
-using CyreNia.Magazzino.Mobile.Library.Comuni.Structs;
+using static CyreNia.Magazzino.Mobile.Library.Comuni.Structs;
 using SyroTo.Classi;
 
 using Newtonsoft.Json;

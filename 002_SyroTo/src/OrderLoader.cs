@@ -3,7 +3,6 @@ using CyreNia.Magazzino.Mobile.Library.Magazzino.Structs;
 using SyroTo.Classi;
 using Newtonsoft.Json;
 using SyroTo.Model;
-using Plugin.Maui.Audio;
 
 /// <summary>
 /// Wraps one call to the EntrataModalitaEseguitoRigheOrdini service for an order identified by
@@ -55,7 +54,7 @@ internal class OrderLoader
         };
 
         // The local shadows the error-text field of the same name.
-        ResponseBody<OrderResponse> rispostaWs = await ServiceClient.Post<OrderResponse>(url, request);
+        ResponseBody<OrderResponse> rispostaWs = await ServiceClient.a<OrderResponse>(url, request);
 
         if (!rispostaWs.Esito)
         {

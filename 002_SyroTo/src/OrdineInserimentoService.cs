@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using SyroTo.Classi;
 using SyroTo.Model;
-using CyreNia.Magazzino.Mobile.Library.Comuni.Structs;
+using static CyreNia.Magazzino.Mobile.Library.Comuni.Structs;
 
 /// <summary>
 /// Wraps one web service call that creates an order; on success OrdineInserito holds the new key,

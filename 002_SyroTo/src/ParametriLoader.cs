@@ -5,7 +5,6 @@ using CyreNia.Magazzino.Mobile.Library;
 using CyreNia.Magazzino.Mobile.Library.Spedizioni.Structs;
 using CyreNia.Magazzino.Mobile.Library.Magazzino.Structs;
 using System.Net.Http.Json;
-using SyroTo.UserControls;
 using System.Text.Json;
 
 
@@ -14,7 +13,7 @@ using System.Text.Json;
 /// </summary>
 internal class ParametriLoader
 {
-    private string UrlMetodo = Costanti.WsProxy + "TabelleSpedizioni/ParametriSpedizioni";
+    private string UrlMetodo = Globale.Url + "TabelleSpedizioni/ParametriSpedizioni";
     private string _RispostaWs = "";
     public string RispostaWs
     {
@@ -39,7 +38,7 @@ internal class ParametriLoader
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(itm_PL)
         };
-        var itm_Risp = await ServiceClient.ProxyPostAsyncMessage<ParametriResponse>(UrlMetodo, uniClient);
+        var itm_Risp = await ServiceClient.a<ParametriResponse>(UrlMetodo, uniClient);
         if (itm_Risp.Esito)
         {
             if (itm_Risp.Response.Errore)

@@ -9,7 +9,7 @@ using CyreNia.Magazzino.Mobile.Library.Magazzino.Enums;
 /// </summary>
 class ReportPrinter
 {
-    string address = ApplicationConfig.Urls.Magazzino + "/StampaEtVettore/";
+    string address = Globale.Url + "/StampaEtVettore/";
     public string RispostaWs { get { return RispostaWsValue; } }
 
     public string Report { get { return ReportValue; } }
@@ -48,7 +48,7 @@ class ReportPrinter
         u.Request = JsonConvert.SerializeObject(bodyJson);
 
         // Effettuo l'invio mediante Post
-        var response = await ServiceClient.ExecuteRequest<PrintResponse>(address, u);
+        var response = await ServiceClient.a<PrintResponse>(address, u);
         // A failed transport call leaves Report, Stampante and Tipologia unchanged from any
         // earlier call.
         if (response.Esito == false)

@@ -3,6 +3,7 @@ using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
 using SyroTo.Classi;
 using SyroTo.Model;
 using SyroTo.Classi.CrossDocking.Enums;
+using DeterminatoValore = CyreNia.Magazzino.Mobile.Library.Comuni.Structs.DeterminatoValore;
 
 internal class RuleVerifier
 {
@@ -13,7 +14,7 @@ internal class RuleVerifier
     /// </summary>
     public DeterminedRules Regole { get; private set; }
 
-    private string Url = $"{Globale.UrlWebServer}VerificaRegolePerCausaleTipo";
+    private string Url = $"{Globale.Url}VerificaRegolePerCausaleTipo";
 
     /// <summary>
     /// Asks the service which goods-receipt rules apply for an activity and cause; Regole is
@@ -40,7 +41,7 @@ internal class RuleVerifier
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(Parametro)
         };
         //-----
-        ResponseBody<RuleResponse> rb = await ServiceClient.FetchMVCPost<RuleResponse>(Url, DicParametri);
+        ResponseBody<RuleResponse> rb = await ServiceClient.a<RuleResponse>(Url, DicParametri);
         //-----
         if (!rb.Esito)
         {

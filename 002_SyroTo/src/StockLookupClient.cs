@@ -3,6 +3,7 @@ using SyroTo.Classi;
 using SyroTo.Classi.Structs;
 using SyroTo.Model;
 using CyreNia.Magazzino.Mobile.Library.Magazzino.Enums;
+using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -13,7 +14,7 @@ using System.Threading.Tasks;
 /// </summary>
 internal class StockLookupClient
 {
-	static string url = "https://203.0.113.174:7015/Magazzino/Movimenti/Service1.svc/Traccia";
+	static string url = "Magazzino/Movimenti/Service1.svc/Traccia";
 
 	private string _rispostaWs = "";
 	public string RispostaWs { get { return _rispostaWs; } }
@@ -83,7 +84,7 @@ internal class StockLookupClient
 		// The request struct travels as a JSON string inside the proxy wrapper, not as a nested
 		// object, so the service must parse it a second time.
 		wrapper.Request = JsonConvert.SerializeObject(inputStruct);
-		var wsTracciaResponse = await ServiceClient.Post<LookupResult>(url, wrapper);
+		var wsTracciaResponse = await ServiceClient.a<LookupResult>(url, wrapper);
 		// Esito reports the transport call; a call that reached the service can still carry
 		// Errore, so both flags must be checked before Dati is trusted.
 		if (wsTracciaResponse.Esito)

@@ -10,7 +10,7 @@ class TranslationLoader
 {
     #region "Variabili di classe"
 
-    private string _ProcedureName = "";
+    private string _ProcedureName = "v1/Traduzioni";
     private string _MessaggioDiErrore = "";
     private List<string> _Items = new List<string>();
 
@@ -51,7 +51,7 @@ class TranslationLoader
         };
         //
         // Chiamo la ws
-        var objRes = await ServiceClient.Call<TranslationResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
+        var objRes = await ServiceClient.a<TranslationResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
         //
         // Leggo i dati restituiti dalla ws
         if (objRes.Esito)

@@ -6,7 +6,7 @@ using SyroTo.Model;
 using SyroTo.Classi;
 using SyroTo.Classi.Structs;
 using System.Runtime.CompilerServices;
-using CyreNia.Magazzino.Mobile.Library.Comuni.Structs;
+using static CyreNia.Magazzino.Mobile.Library.Comuni.Structs;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 

@@ -10,9 +10,9 @@ internal class UserQueryService
 {
     #region Variabili
     /// <summary>
-    /// The endpoint is fixed per instance and built once from Url_Base when the object is created.
+    /// The endpoint is fixed per instance and built once from Globale.Url when the object is created.
     /// </summary>
-    private string? _url = $"{Url_Base}Documenti/DocumentoTrasporto/StampaElencoDocumentiEvade";
+    private string? _url = $"{SyroTo.Classi.Globale.Url}Documenti/DocumentoTrasporto/StampaElencoDocumentiEvade";
     private string? _responseWs = "";
     #endregion
     public UserQueryService() { }
@@ -37,7 +37,7 @@ internal class UserQueryService
         ProxyRequest request = new ProxyRequest();
         request.Token = SyroTo.Classi.Globale.ProxyKey;
         request.Request = JsonConvert.SerializeObject(struttura);
-        ResponseBody<UserResponse> ret = await ServiceClient.postData<UserResponse>(_url, request);
+        ResponseBody<UserResponse> ret = await ServiceClient.a<UserResponse>(_url, request);
         // Checks the transport first, so ret.Response is read only after the call went through.
         if (!ret.Esito)
         {

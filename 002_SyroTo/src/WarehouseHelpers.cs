@@ -90,7 +90,7 @@ internal class WarehouseHelpers
 
   public static Color ParseColor(string valore)
   {
-    return valore == StringTable.Lookup(61315) || valore == StringTable.Lookup(61328) ? Color.FromArgb(StringTable.Lookup(61198)) : ServiceClient.w((ServiceClient.bqw)StateCodes.ToIndex(0));
+    return valore == StringTable.Lookup(61315) || valore == StringTable.Lookup(61328) ? Color.FromArgb(StringTable.Lookup(61198)) : ServiceClient.GetColor((ServiceClient.bqw)StateCodes.ToIndex(0));
   }
 
   public static void SplitDateTimeParts(string testo, out DateTime dataOra, out string parteCentrale, out string parteFinale)

@@ -11,7 +11,7 @@ class WarehouseLoader
 {
     #region "Variabili di classe"
 
-    private string _ProcedureName = "";
+    private string _ProcedureName = "v1/MagazziniAttrezzature";
     private string _MessaggioDiErrore = "";
     /// <summary>
     /// Never assigned in the code shown, so OperatoreAttrezzatura always returns an empty string.
@@ -62,7 +62,7 @@ class WarehouseLoader
         };
         //
         // Chiamo la WS
-        var objRes = await ServiceClient.Call<WarehouseResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
+        var objRes = await ServiceClient.a<WarehouseResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
         //
         // Leggo i risultati
         if (objRes.Esito)

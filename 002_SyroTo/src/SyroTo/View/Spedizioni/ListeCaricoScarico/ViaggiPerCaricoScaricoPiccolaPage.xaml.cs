@@ -70,7 +70,7 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
 
         Viaggio Rec = (Viaggio)itemsCarousel.CurrentItem;
         // A trip without a barcode leaves the overlay closed rather than showing an empty code.
-        if (!StringChecks.IsNotNullOrEmpty(Rec.Barcode))
+        if (!StringChecks.o(Rec.Barcode))
         {
             return;
         }

@@ -61,7 +61,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 
             Gateway = ws.Parametri;
             // Every submit uses CausaleTrasferimento, so loading stops here when it is missing.
-            if (!StringChecks.IsFilled(Gateway.CausaleTrasferimento))
+            if (!StringChecks.o(Gateway.CausaleTrasferimento))
             {
                 ServiceClient.messaggio(Labels.CHL(Labels.Causale_Trasferimento_Non_Valorizzata_Configurazione));
                 return false;
@@ -69,7 +69,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 
             // Without the operator's temporary sector and location, MoveToTemporaryLocationAsync
             // would have no destination to send.
-            if (!StringChecks.IsFilled(Globale.OperatoreCrDkUbicazione) || !StringChecks.IsFilledCode(Globale.OperatoreCrDkSettore))
+            if (!StringChecks.o(Globale.OperatoreCrDkUbicazione) || !StringChecks.o(Globale.OperatoreCrDkSettore))
             {
                 ServiceClient.messaggio(Labels.CHL(Labels.Ubicazione_Temporanea_Non_Impostata, Globale.Operatore, Globale.MagazzinoDescrizione));
                 return false;

@@ -124,7 +124,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                 {
                     // A reading that already has a sector is saved directly; otherwise the user
                     // picks one first.
-                    if (StringChecks.HasValue(Lettura.Settore))
+                    if (StringChecks.o(Lettura.Settore))
                     {
                         await Salva();
                     }

@@ -1,0 +1,6 @@
+namespace CyreNia.Magazzino.Mobile.Library.Spedizioni.Structs
+{
+	public struct Parametri
+	{
+	}
+}

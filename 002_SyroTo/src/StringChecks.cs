@@ -1,0 +1,10 @@
+/// <summary>
+/// Controlli sulle stringhe.
+/// </summary>
+public static class StringChecks
+{
+    /// <summary>
+    /// True quando il testo è valorizzato (non null e non vuoto).
+    /// </summary>
+    public static bool o(string valore) => !string.IsNullOrEmpty(valore);
+}

@@ -1,0 +1,9 @@
+namespace SyroTo.Model;
+
+public struct Contenitore
+{
+}
+
+public struct UccEan128Campi
+{
+}

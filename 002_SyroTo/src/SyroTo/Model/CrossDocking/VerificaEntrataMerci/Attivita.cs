@@ -1,0 +1,5 @@
+namespace SyroTo.Model.CrossDocking.VerificaEntrataMerci;
+
+public enum Attivita
+{
+}

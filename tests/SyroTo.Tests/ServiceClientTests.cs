@@ -1,0 +1,50 @@
+using CyreNia.Magazzino.Mobile.Library.Magazzino.Enums;
+using SyroTo.Classi;
+
+namespace SyroTo.Tests;
+
+public class ServiceClientTests
+{
+    [Fact]
+    public async Task GoodReplyFillsTheClientsLists()
+    {
+        WebService server = new WebService().Risponde("v1/AttivitaRichiesta",
+            """{"LstAttivitaClienti":[{"Codice":7,"RagioneSociale":"Rossi"}],"LstAttivita":[{"Tipo":"ENT","Numero":12}],"Errore":false}""");
+        Globale.ProxyKey = "chiave";
+        ActivityLoader loader = new ActivityLoader();
+
+        Assert.True(await loader.LoadActivitiesAsync("ENT", default(TrasferimentiSelezione), 0, ""));
+
+        Assert.Equal("Rossi", Assert.Single(loader.LstAttivitaClienti).RagioneSociale);
+        Assert.Equal(12, Assert.Single(loader.LstAttivita).Numero);
+        (string percorso, ProxyRequest corpo) = Assert.Single(server.Richieste);
+        Assert.Equal("v1/AttivitaRichiesta", percorso);
+        Assert.Equal("chiave", corpo.Token);
+        Assert.Contains("\"Tipo\":\"ENT\"", corpo.Request);
+    }
+
+    [Fact]
+    public async Task ServiceErrorGivesDescriptionAndCommand()
+    {
+        new WebService().Risponde("57984", """{"Errore":true,"ErroreDescrizione":"Udm sconosciuta","ErroreComando":"LOC"}""");
+        LocationLoader loader = new LocationLoader();
+
+        Assert.False(await loader.LoadLocation(2026, "A", 5));
+
+        Assert.Equal("Udm sconosciuta59390LOC", loader.RispostaWs);
+    }
+
+    [Fact]
+    public async Task TransportFailureGivesEsitoFalseAndTheText()
+    {
+        new WebService();
+
+        Model.ResponseBody<object> risposta = await ServiceClient.a<object>("v1/Assente", new ProxyRequest());
+        LocationLoader loader = new LocationLoader();
+
+        Assert.False(risposta.Esito);
+        Assert.Contains("404", risposta.Errore);
+        Assert.False(await loader.LoadLocation(2026, "A", 5));
+        Assert.Equal(risposta.Errore, loader.RispostaWs);
+    }
+}
