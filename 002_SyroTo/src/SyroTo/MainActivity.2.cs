@@ -8,12 +8,7 @@ using System.Collections.Concurrent;
 
 namespace SyroTo
 {
-    [Activity(
-    Theme = "@style/Maui.SplashTheme",
-    MainLauncher = true,
-    ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation | ConfigChanges.ScreenLayout | ConfigChanges.SmallestScreenSize | ConfigChanges.Density
-)]
-    public class MainActivity : MauiAppCompatActivity
+    public partial class MainActivity : MauiAppCompatActivity
     {
         /// <summary>
         /// Last known window focus; it tells a real loss of focus apart from a repeated false, so
@@ -21,13 +16,7 @@ namespace SyroTo
         /// </summary>
         private bool mHasFocus = false;
 
-        protected override async void OnCreate(Bundle savedInstanceState)
-        {
-            base.OnCreate(savedInstanceState);
-            // Awaited after base.OnCreate because the view must exist first; as async void, any
-            // exception here is not observed by the caller.
-            await honeywell.WaitForHoneywellServiceAsync();
-        }
+        private readonly HoneywellScanner honeywell = new HoneywellScanner();
 
         public override void OnWindowFocusChanged(bool hasFocus)
         {
@@ -36,7 +25,7 @@ namespace SyroTo
             // se c'e' stata una transizione da focus attivo a non focus alzo la saracinesca siamo andati in pausa
             if (!hasFocus && mHasFocus) SaracinescaBarcode.SetOpen(true);
             // altrimenti se ho ripreso il fuoco e la saracinesca era alzata la riabbasso
-            else if (hasFocus && !SaracinescaBarcode.IsOpen()) SaracinescaBarcode.SetOpen(false);
+            else if (hasFocus && SaracinescaBarcode.IsOpen()) SaracinescaBarcode.SetOpen(false);
 
             mHasFocus = hasFocus;
             // Decoders are re-enabled on every focus change, gained or lost.
@@ -49,34 +38,6 @@ namespace SyroTo
             honeywell.EnableNativeCode128();
         }
 
-        /// To listen for the scanned data in Hardware Buttons.
-        public override bool DispatchKeyEvent(KeyEvent e)
-        {
-            // The shortcut detector sees every key event, up and down, before the L1/R1 check, so
-            // sequences are tracked even while scanning.
-            bool shortcutResult = s.InvokeShortcutDetector(e);
-            if (e.Action == KeyEventActions.Down)
-            {
-                if (e.KeyCode == Keycode.ButtonL1 || e.KeyCode == Keycode.ButtonR1)
-                {
-                    DataCollectionEmulatorScanner.StartRead();
-                }
-            }
-            // The base dispatch is skipped when the detector reports it handled the key.
-            return shortcutResult || base.DispatchKeyEvent(e);
-        }
-
-        /// Stop Hw Scanning When the App is Closed
-        protected override void OnDestroy()
-        {
-            base.OnDestroy();
-            // Drained after base.OnDestroy and before the readers shut down.
-            SaracinescaBarcode.DrainOpen();
-            honeywell.Shutdown();
-            DataCollectionEmulatorScanner.Shutdown();
-        }
-
-        public static event Action<string>? BarcodeScanned;
         /// <summary>
         /// Handlers are static, so a page that fails to unsubscribe stays reachable from here.
         /// </summary>

@@ -14,12 +14,12 @@ using Android.Views;
 namespace SyroTo
 {
     [Activity(Theme = "@style/Maui.SplashTheme", MainLauncher = true, LaunchMode = LaunchMode.SingleTop, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation | ConfigChanges.UiMode | ConfigChanges.ScreenLayout | ConfigChanges.SmallestScreenSize | ConfigChanges.Density)]
-    public class MainActivity : MauiAppCompatActivity
+    public partial class MainActivity : MauiAppCompatActivity
     {
         IntentFilter intent;
         BarcodeReader barcodeReader;
 
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             var windowInsetsController = ViewCompat.GetWindowInsetsController(Window.DecorView);
             if(windowInsetsController!=null)
@@ -75,6 +75,8 @@ namespace SyroTo
                     Globale.BarcodeDataString = "value";
                     Globale.BarcodeTypeString = "codeId";
                 }
+                DisplayMetrics schermo = this.Resources.DisplayMetrics;
+                Globale.SchermoPollici = Math.Sqrt(Math.Pow(schermo.WidthPixels / schermo.Xdpi, 2) + Math.Pow(schermo.HeightPixels / schermo.Ydpi, 2));
                 // Screens of 11 inches or less are locked to portrait. Larger screens keep free
                 // rotation, which the ConfigurationChanges flags handle without recreating the
                 // activity.
@@ -84,6 +86,9 @@ namespace SyroTo
                 // up, so the package file stays open until base setup returns.
                 base.OnCreate(savedInstanceState);
             }
+            // Awaited after base.OnCreate because the view must exist first; as async void, any
+            // exception here is not observed by the caller.
+            await honeywell.WaitForHoneywellServiceAsync();
         }
         protected override void OnResume()
         {
@@ -116,6 +121,10 @@ namespace SyroTo
             // torn down. Task.Run keeps the awaited work off the UI synchronization context.
             Task.Run(() => App.LogoutEsegui()).Wait();
             base.OnDestroy();
+            // Drained after base.OnDestroy and before the readers shut down.
+            SaracinescaBarcode.DrainOpen();
+            honeywell.Shutdown();
+            DataCollectionEmulatorScanner.Shutdown();
         }
 
         public static event Action<string> BarcodeScanned;
@@ -162,6 +171,10 @@ namespace SyroTo
                     char c = (char)e.UnicodeChar;
                     buffer.Append(c);
                 }
+            }
+            if (e.Action == KeyEventActions.Down && (e.KeyCode == Keycode.ButtonL1 || e.KeyCode == Keycode.ButtonR1))
+            {
+                DataCollectionEmulatorScanner.StartRead();
             }
             // Runs after the buffer step, so a digit key both goes into the scan buffer and
             // reaches the shortcut detector. A digit is not consumed by the scan step, because

@@ -1,4 +1,7 @@
 using CyreNia.Magazzino.Mobile.Library.Base.Structs;
+using SyroTo.Classi.Enums;
+using SyroTo.Model.Comune;
+using SyroTo.Platforms.Receiver;
 using Ubicazione = SyroTo.Classi.Structs.Ubicazione;
 
 namespace SyroTo.Classi;
@@ -34,6 +37,8 @@ public static class Globale
     public static bool MagazzinoAbilitato { get; set; }
     public static string UtenteServerComandi { get; set; } = "";
     public static string IdSessioneServerComandi { get; set; } = "";
+    public static bool SuonoEsatto { get; set; }
+    public static bool SuonoErrato { get; set; }
 
     #endregion
 
@@ -55,12 +60,60 @@ public static class Globale
     public static List<TipoCodiceDescrizione> Codifiche { get; set; } = new List<TipoCodiceDescrizione>();
     public static CyreNia.Magazzino.Mobile.Library.Spedizioni.Structs.Parametri ParametriSpedizioni { get; set; }
 
+    /// <summary>
+    /// Le voci dell'anagrafica indicata, prese dalle codifiche caricate all'avvio; ogni chiamata
+    /// restituisce una lista nuova.
+    /// </summary>
+    public static List<CodiceDescrizione> Anagrafica(TipiAnagrafica tipo)
+    {
+        return Codifiche.Where(c => c.Tipo == tipo.ToString()).Select(c => new CodiceDescrizione(c.Codice, c.Descrizione)).ToList();
+    }
+
     #endregion
 
     #region "Dispositivo"
 
     public static string MarcaDispositivo { get; set; } = "";
     public static string HashCode { get; set; } = "";
+    public static double SchermoPollici { get; set; }
+
+    #endregion
+
+    #region "Scanner e tastiera"
+
+    public static ShortcutDetector ShortcutDetector { get; } = new ShortcutDetector();
+    public static BarcodeReceiver BarcodeReceiver { get; } = new BarcodeReceiver();
+    public static ConfigReceiver ConfigReceiver { get; } = new ConfigReceiver();
+
+    /// <summary>
+    /// Nomi degli extra dell'intent di lettura che contengono il barcode e il suo tipo; MainActivity
+    /// li imposta secondo la marca del terminale.
+    /// </summary>
+    public static string BarcodeDataString { get; set; } = "barcode_string";
+    public static string BarcodeTypeString { get; set; } = "barcode_type";
+
+    #endregion
+
+    #region "Orientamento dello schermo"
+
+    public enum enumOrientamentoSchermo
+    {
+        Verticale,
+        Orizzontale
+    }
+
+    public const string OrientamentoVerticale = nameof(enumOrientamentoSchermo.Verticale);
+    public const string cVerticali = OrientamentoVerticale;
+
+    /// <summary>
+    /// Verticale o Orizzontale, secondo le dimensioni della finestra (impostato da App).
+    /// </summary>
+    public static string SchermoOrientamento { get; set; } = OrientamentoVerticale;
+
+    /// <summary>
+    /// Altezza della barra dei pulsanti in fondo alle pagine.
+    /// </summary>
+    public static double CostanteAltezzaBarraInferiore { get; set; } = 60;
 
     #endregion
 }

@@ -3,7 +3,7 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using SyroTo.ViewModel.Base;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Classi.CustomControls;
 using SyroTo.View;
 

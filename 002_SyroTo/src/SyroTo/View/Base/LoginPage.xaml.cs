@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using SyroTo.Classi.CustomControls;
 using SyroTo.Classi.Helpers;
 using SyroTo.Classi.GestioneFile;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Classi.Statico;
 using SyroTo.Model.Base;
 using SyroTo.Model.Interni;

@@ -1,4 +1,4 @@
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Platforms.Receiver;
 using SyroTo.ViewModel.Base;
 

@@ -4,7 +4,7 @@ using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls.Shapes;
 using SyroTo.Classi;
 using SyroTo.Classi.CustomControls;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Classi.StatiStorico;
 using SyroTo.ViewModel.Comuni;
 using ZXing.Net.Maui;

@@ -1,4 +1,4 @@
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.ViewModel.Comuni;
 using SignalRService;
 

@@ -1,7 +1,7 @@
 using SyroTo.ViewModel.Base.Utility;
 using SyroTo.Platforms.Receiver;
 using SyroTo.Classi.Utility;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using System.Threading.Tasks;
 
 namespace SyroTo.View.Base.Utility;

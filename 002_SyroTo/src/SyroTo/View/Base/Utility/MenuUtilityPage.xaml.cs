@@ -1,4 +1,4 @@
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.ViewModel.Base.Utility;
 
 namespace SyroTo.View.Base.Utility;
@@ -33,7 +33,7 @@ public partial class MenuUtilityPage : ContentPage
         Loader.SetBinding(IsVisibleProperty, new Binding(StringTable.Lookup(23188)));
         Loader.ZIndex = StateCodes.ToIndex(130);
 
-        ButtonsLayout.Spacing = StateCodes.ToSize(12);
+        ButtonsLayout.Spacing = StateCodes.ToDouble(12);
 
         SetupMenuButton(BarcodeButton, Labels.Invio_Barcode_Asssistenza_A_Velvotra, StringTable.Lookup(24365));
         SetupMenuButton(SoundsButton, Labels.Suoni, StringTable.Lookup(24350));
@@ -41,9 +41,9 @@ public partial class MenuUtilityPage : ContentPage
         SetupMenuButton(WarehouseButton, Labels.Cambia_Magazzino_Attrezzatura, StringTable.Lookup(24401));
 
         EndButton.Text = Labels.Fine;
-        EndButton.MaximumHeightRequest = StateCodes.ToSize(17);
-        EndButton.MinimumWidthRequest = StateCodes.ToSize(18);
-        EndButton.MaximumWidthRequest = StateCodes.ToSize(19);
+        EndButton.MaximumHeightRequest = StateCodes.ToDouble(17);
+        EndButton.MinimumWidthRequest = StateCodes.ToDouble(18);
+        EndButton.MaximumWidthRequest = StateCodes.ToDouble(19);
         EndButton.SetDynamicResource(BackgroundColorProperty, StringTable.Lookup(24216));
         EndButton.SetBinding(Button.CommandProperty, new Binding(StringTable.Lookup(24295)));
     }
@@ -51,10 +51,10 @@ public partial class MenuUtilityPage : ContentPage
     private static void SetupMenuButton(Button button, string text, string commandPath)
     {
         button.Text = text;
-        button.MaximumHeightRequest = StateCodes.ToSize(13);
-        button.MinimumHeightRequest = StateCodes.ToSize(14);
-        button.MinimumWidthRequest = StateCodes.ToSize(15);
-        button.MaximumWidthRequest = StateCodes.ToSize(16);
+        button.MaximumHeightRequest = StateCodes.ToDouble(13);
+        button.MinimumHeightRequest = StateCodes.ToDouble(14);
+        button.MinimumWidthRequest = StateCodes.ToDouble(15);
+        button.MaximumWidthRequest = StateCodes.ToDouble(16);
         button.SetBinding(Button.CommandProperty, new Binding(commandPath));
     }
 

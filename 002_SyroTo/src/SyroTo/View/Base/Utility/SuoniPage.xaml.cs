@@ -22,7 +22,7 @@ public class SuoniPage : ContentPage
         SetBinding(TitleProperty, new Binding(StringTable.Lookup(23880)));
 
         var layout = new VerticalStackLayout();
-        layout.SetValue(StackBase.SpacingProperty, StateCodes.g(12));
+        layout.SetValue(StackBase.SpacingProperty, StateCodes.ToDouble(12));
         layout.SetValue(VerticalOptionsProperty, LayoutOptions.Center);
         layout.SetValue(HorizontalOptionsProperty, LayoutOptions.Center);
 
@@ -39,8 +39,8 @@ public class SuoniPage : ContentPage
 
         var endButton = new Button();
         endButton.SetValue(Button.TextProperty, Labels.Fine);
-        endButton.SetValue(MaximumWidthRequestProperty, StateCodes.g(19));
-        endButton.SetValue(MaximumHeightRequestProperty, StateCodes.g(14));
+        endButton.SetValue(MaximumWidthRequestProperty, StateCodes.ToDouble(19));
+        endButton.SetValue(MaximumHeightRequestProperty, StateCodes.ToDouble(14));
         string backgroundKey = StringTable.Lookup(41140);
         if (Resources.TryGetValue(backgroundKey, out var background)
             || (Application.Current != null && Application.Current.Resources.TryGetValue(backgroundKey, out background)))
@@ -58,10 +58,10 @@ public class SuoniPage : ContentPage
     {
         var button = new Button();
         button.SetValue(Button.TextProperty, text);
-        button.SetValue(MaximumWidthRequestProperty, StateCodes.g(16));
-        button.SetValue(MinimumWidthRequestProperty, StateCodes.g(41));
-        button.SetValue(MaximumHeightRequestProperty, StateCodes.g(18));
-        button.SetValue(MinimumHeightRequestProperty, StateCodes.g(14));
+        button.SetValue(MaximumWidthRequestProperty, StateCodes.ToDouble(16));
+        button.SetValue(MinimumWidthRequestProperty, StateCodes.ToDouble(41));
+        button.SetValue(MaximumHeightRequestProperty, StateCodes.ToDouble(18));
+        button.SetValue(MinimumHeightRequestProperty, StateCodes.ToDouble(14));
         button.SetBinding(Button.CommandProperty, new Binding(commandPath));
         return button;
     }

@@ -1,7 +1,7 @@
 using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Core;
 using SyroTo.Classi.CustomControls;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.ViewModel.CrossDocking.Altro;
 using System.Linq;
 

@@ -1,7 +1,7 @@
 using Microsoft.Maui.Controls;
 using SyroTo.Classi;
 using SyroTo.Classi.Enum;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Model.DataBase;
 using SyroTo.Platforms.Receiver;
 using SyroTo.ViewModel.CrossDocking.Altro;

@@ -1,5 +1,5 @@
 using SyroTo.Classi.Enum;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Platforms.Receiver;
 using SyroTo.ViewModel.CrossDocking.Altro;
 

@@ -1,5 +1,5 @@
 using SyroTo.Classi.CustomControls;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Platforms.Receiver;
 using SyroTo.ViewModel.CrossDocking.Altro;
 
@@ -27,16 +27,16 @@ public partial class UdmCaratteristicheSelezionePage : ContentPage
 
         BarcodeBox.SetBinding(Tbox.TestoProperty, new Binding(StringTable.Lookup(18935), BindingMode.TwoWay));
         BarcodeBox.SetValue(Tbox.PlaceHolderProperty, Labels.Barcode);
-        BarcodeBox.MaximumWidthRequest = StateCodes.g(52);
-        BarcodeBox.Margin = new Thickness(StateCodes.g(12), StateCodes.g(0));
+        BarcodeBox.MaximumWidthRequest = StateCodes.ToDouble(52);
+        BarcodeBox.Margin = new Thickness(StateCodes.ToDouble(12), StateCodes.ToDouble(0));
 
         ButtonsGrid.ColumnDefinitions = new ColumnDefinitionCollection(
             new ColumnDefinition(GridLength.Star),
-            new ColumnDefinition(new GridLength(StateCodes.g(24), GridUnitType.Star)),
+            new ColumnDefinition(new GridLength(StateCodes.ToDouble(24), GridUnitType.Star)),
             new ColumnDefinition(GridLength.Star));
-        ButtonsGrid.ColumnSpacing = StateCodes.g(4);
-        ButtonsGrid.Margin = new Thickness(StateCodes.g(30), StateCodes.g(0), StateCodes.g(30), StateCodes.g(30));
-        ButtonsGrid.HeightRequest = StateCodes.g(5);
+        ButtonsGrid.ColumnSpacing = StateCodes.ToDouble(4);
+        ButtonsGrid.Margin = new Thickness(StateCodes.ToDouble(30), StateCodes.ToDouble(0), StateCodes.ToDouble(30), StateCodes.ToDouble(30));
+        ButtonsGrid.HeightRequest = StateCodes.ToDouble(5);
 
         ImageCommandButton.Source = ImageSource.FromFile(StringTable.Lookup(18895));
         ImageCommandButton.SetBinding(ImageButton.CommandProperty, StringTable.Lookup(22924));

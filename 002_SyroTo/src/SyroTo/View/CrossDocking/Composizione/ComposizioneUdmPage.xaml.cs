@@ -1,5 +1,5 @@
 using SyroTo.Classi.CustomControls;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Platforms.Receiver;
 using SyroTo.ViewModel.CrossDocking.Composizione;
 
@@ -39,7 +39,7 @@ public partial class ComposizioneUdmPage : ContentPage
         base.OnSizeAllocated(width, height);
 
         // Controlla se ci sono cambiamenti allrìorientamento
-        if (Orientamento == Variabili.SchermoOrientamento)
+        if (Orientamento == Globale.SchermoOrientamento)
             return;
 
         // Aggiorna la visualizzazione dei contenuti nella pagina
@@ -54,13 +54,13 @@ public partial class ComposizioneUdmPage : ContentPage
         // hidden page never receives scans and the static events do not keep it referenced.
         BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
         MainActivity.BarcodeScanned += MainActivity_BarcodeScanned;
-        Variabili.ShortcutDetector.SequenceDetected += EventoShortcutLettura;
+        Globale.ShortcutDetector.SequenceDetected += EventoShortcutLettura;
     }
     protected override void OnDisappearing()
     {
         BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
         MainActivity.BarcodeScanned -= MainActivity_BarcodeScanned;
-        Variabili.ShortcutDetector.SequenceDetected -= EventoShortcutLettura;
+        Globale.ShortcutDetector.SequenceDetected -= EventoShortcutLettura;
 
         // Forzo a richiamare l'evento OnDisAppearing nella base
         base.OnDisappearing();
@@ -91,7 +91,7 @@ public partial class ComposizioneUdmPage : ContentPage
     private void AggiornamentoVisualizzazioneContenuti(double altezzaPagina)
     {
         // Aggiorno la variabile delll'orientamento dello Schermo
-        Orientamento = Variabili.SchermoOrientamento;
+        Orientamento = Globale.SchermoOrientamento;
 
         // Controlla l'orientamento dello schermo
         if (Orientamento == enumOrientamentoSchermo.Verticale.ToString())

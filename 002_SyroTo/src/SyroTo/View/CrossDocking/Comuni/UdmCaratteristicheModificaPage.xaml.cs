@@ -1,7 +1,7 @@
 using CommunityToolkit.Maui.Core;
 using SyroTo.Classi.CustomControls;
 using SyroTo.Classi.Funzioni;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Localization;
 using SyroTo.ViewModel.CrossDocking.Comuni;
 using SyroTo.Classi.Enumeratori;

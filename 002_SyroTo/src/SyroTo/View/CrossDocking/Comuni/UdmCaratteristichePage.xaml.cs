@@ -1,6 +1,6 @@
 using CommunityToolkit.Mvvm.Input;
 using SyroTo.Classi.Class;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Platforms.Receiver;
 using SyroTo.ViewModel.CrossDocking.Comuni;
 using System.Runtime.CompilerServices;

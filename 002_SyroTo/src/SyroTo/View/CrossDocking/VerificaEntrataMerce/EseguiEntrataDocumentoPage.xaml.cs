@@ -88,14 +88,14 @@ public class EseguiEntrataDocumentoPage : ContentPage
             ContainerOrizzontale.IsVisible = false;
             // The height passed in can be non-positive (for example -1 before the first real
             // layout pass), so the grid height is set only from a measured height.
-            if (height > StateCodes.g(0))
-                DataGrid_InfoVerticale.HeightRequest = height - StateCodes.g(50);
+            if (height > StateCodes.ToDouble(0))
+                DataGrid_InfoVerticale.HeightRequest = height - StateCodes.ToDouble(50);
         }
         else
         {
             ContainerVerticale.IsVisible = false;
             ContainerOrizzontale.IsVisible = true;
-            if (height > StateCodes.g(0))
+            if (height > StateCodes.ToDouble(0))
                 DataGrid_InfoOrizzontale.HeightRequest = height;
         }
     }
@@ -126,7 +126,7 @@ public class EseguiEntrataDocumentoPage : ContentPage
                 new RowDefinition(GridLength.Auto),
                 new RowDefinition(GridLength.Auto)
             },
-            RowSpacing = StateCodes.g(45)
+            RowSpacing = StateCodes.ToDouble(45)
         };
 
         DataGrid_InfoVerticale = CreaDataGrid(StringTable.Lookup(25326));
@@ -140,8 +140,8 @@ public class EseguiEntrataDocumentoPage : ContentPage
                 new ColumnDefinition(GridLength.Star),
                 new ColumnDefinition(GridLength.Star)
             },
-            ColumnSpacing = StateCodes.g(30),
-            HeightRequest = StateCodes.g(5)
+            ColumnSpacing = StateCodes.ToDouble(30),
+            HeightRequest = StateCodes.ToDouble(5)
         };
         Grid.SetRow(gridSchede, 1);
 
@@ -164,9 +164,9 @@ public class EseguiEntrataDocumentoPage : ContentPage
                 new ColumnDefinition(GridLength.Auto),
                 new ColumnDefinition(GridLength.Star)
             },
-            ColumnSpacing = StateCodes.g(30),
-            HeightRequest = StateCodes.g(5),
-            Margin = new Thickness(StateCodes.g(30), StateCodes.g(0), StateCodes.g(30), StateCodes.g(30))
+            ColumnSpacing = StateCodes.ToDouble(30),
+            HeightRequest = StateCodes.ToDouble(5),
+            Margin = new Thickness(StateCodes.ToDouble(30), StateCodes.ToDouble(0), StateCodes.ToDouble(30), StateCodes.ToDouble(30))
         };
         Grid.SetRow(gridAzioni, 2);
 
@@ -196,9 +196,9 @@ public class EseguiEntrataDocumentoPage : ContentPage
             ColumnDefinitions = new ColumnDefinitionCollection
             {
                 new ColumnDefinition(GridLength.Star),
-                new ColumnDefinition(new GridLength(StateCodes.g(15), GridUnitType.Absolute))
+                new ColumnDefinition(new GridLength(StateCodes.ToDouble(15), GridUnitType.Absolute))
             },
-            RowSpacing = StateCodes.g(45)
+            RowSpacing = StateCodes.ToDouble(45)
         };
 
         DataGrid_InfoOrizzontale = CreaDataGrid(StringTable.Lookup(25306));
@@ -207,7 +207,7 @@ public class EseguiEntrataDocumentoPage : ContentPage
 
         var bordoPulsanti = new Border
         {
-            Margin = new Thickness(StateCodes.g(0), StateCodes.g(22), StateCodes.g(22), StateCodes.g(22))
+            Margin = new Thickness(StateCodes.ToDouble(0), StateCodes.ToDouble(22), StateCodes.ToDouble(22), StateCodes.ToDouble(22))
         };
         Grid.SetColumn(bordoPulsanti, 1);
         bordoPulsanti.SetAppThemeColor(
@@ -217,8 +217,8 @@ public class EseguiEntrataDocumentoPage : ContentPage
 
         var pulsanti = new VerticalStackLayout
         {
-            Spacing = StateCodes.g(4),
-            Padding = new Thickness(StateCodes.g(4)),
+            Spacing = StateCodes.ToDouble(4),
+            Padding = new Thickness(StateCodes.ToDouble(4)),
             VerticalOptions = LayoutOptions.Fill
         };
 
@@ -226,19 +226,19 @@ public class EseguiEntrataDocumentoPage : ContentPage
         pulsanti.Children.Add(CreaPulsanteMerci());
 
         var azioneOrizzontale = CreaPulsanteAzione();
-        azioneOrizzontale.HeightRequest = StateCodes.g(5);
+        azioneOrizzontale.HeightRequest = StateCodes.ToDouble(5);
         pulsanti.Children.Add(azioneOrizzontale);
 
         var primaImmagineOrizzontale = CreaPulsantePrimaImmagine();
-        primaImmagineOrizzontale.HeightRequest = StateCodes.g(5);
+        primaImmagineOrizzontale.HeightRequest = StateCodes.ToDouble(5);
         pulsanti.Children.Add(primaImmagineOrizzontale);
 
         var secondaImmagineOrizzontale = CreaPulsanteSecondaImmagine();
-        secondaImmagineOrizzontale.HeightRequest = StateCodes.g(5);
+        secondaImmagineOrizzontale.HeightRequest = StateCodes.ToDouble(5);
         pulsanti.Children.Add(secondaImmagineOrizzontale);
 
         var fineOrizzontale = CreaPulsanteFine();
-        fineOrizzontale.HeightRequest = StateCodes.g(5);
+        fineOrizzontale.HeightRequest = StateCodes.ToDouble(5);
         pulsanti.Children.Add(fineOrizzontale);
 
         bordoPulsanti.Content = pulsanti;
@@ -257,7 +257,7 @@ public class EseguiEntrataDocumentoPage : ContentPage
         var dataGrid = new CustomDataGrid
         {
             StyleId = nome,
-            Margin = new Thickness(StateCodes.g(0)),
+            Margin = new Thickness(StateCodes.ToDouble(0)),
             VerticalOptions = LayoutOptions.Start
         };
         dataGrid.SetBinding(CustomDataGrid.ItemsSourceProperty, new Binding(StringTable.Lookup(25148)));
@@ -275,7 +275,7 @@ public class EseguiEntrataDocumentoPage : ContentPage
         button.SetBinding(Button.BorderColorProperty, new Binding(StringTable.Lookup(25140)));
         button.SetBinding(VisualElement.IsVisibleProperty, new Binding(StringTable.Lookup(25119)));
         button.SetBinding(Button.CommandProperty, new Binding(StringTable.Lookup(25184)));
-        button.BorderWidth = StateCodes.g(24);
+        button.BorderWidth = StateCodes.ToDouble(24);
         return button;
     }
 
@@ -290,7 +290,7 @@ public class EseguiEntrataDocumentoPage : ContentPage
         button.SetBinding(Button.BorderColorProperty, new Binding(StringTable.Lookup(25164)));
         button.SetBinding(VisualElement.IsVisibleProperty, new Binding(StringTable.Lookup(25181)));
         button.SetBinding(Button.CommandProperty, new Binding(StringTable.Lookup(26028)));
-        button.BorderWidth = StateCodes.g(24);
+        button.BorderWidth = StateCodes.ToDouble(24);
         return button;
     }
 
@@ -323,7 +323,7 @@ public class EseguiEntrataDocumentoPage : ContentPage
         button.SetBinding(VisualElement.IsVisibleProperty, new Binding(StringTable.Lookup(25903)));
         button.SetBinding(VisualElement.BackgroundColorProperty, new Binding(StringTable.Lookup(25919)));
         button.SetBinding(Button.CommandProperty, new Binding(StringTable.Lookup(25865)));
-        button.MinimumWidthRequest = StateCodes.g(18);
+        button.MinimumWidthRequest = StateCodes.ToDouble(18);
         return button;
     }
 

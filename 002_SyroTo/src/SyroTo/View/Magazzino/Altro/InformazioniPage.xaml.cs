@@ -1,5 +1,5 @@
 using SyroTo.Classi.CustomControls;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.Platforms.Receiver;
 using SyroTo.ViewModel.Magazzino.Altro;
 

@@ -1,5 +1,5 @@
 using CommunityToolkit.Maui.Core.Extensions;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using  SyroTo.Classi.CustomControls;
 using SyroTo.Model.Helpers.Inputs;
 using SyroTo.ViewModel;

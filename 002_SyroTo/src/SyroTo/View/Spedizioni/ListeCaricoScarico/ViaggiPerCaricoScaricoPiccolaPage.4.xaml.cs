@@ -106,20 +106,20 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
                 {
                     new ColumnDefinition(GridLength.Star),
                     new ColumnDefinition(GridLength.Star),
-                    new ColumnDefinition(new GridLength(StateCodes.ToSize(24), GridUnitType.Absolute)),
+                    new ColumnDefinition(new GridLength(StateCodes.ToDouble(24), GridUnitType.Absolute)),
                     new ColumnDefinition(GridLength.Star),
                     new ColumnDefinition(GridLength.Star),
-                    new ColumnDefinition(new GridLength(StateCodes.ToSize(24), GridUnitType.Absolute)),
+                    new ColumnDefinition(new GridLength(StateCodes.ToDouble(24), GridUnitType.Absolute)),
                     new ColumnDefinition(GridLength.Star),
                     new ColumnDefinition(GridLength.Star)
                 },
-                ColumnSpacing = StateCodes.ToSize(30),
+                ColumnSpacing = StateCodes.ToDouble(30),
                 Padding = CreatePadding()
             };
 
             flagsRow.Children.Add(CreateHeader(StringTable.Lookup(22091), StateCodes.ToIndex(0)));
 
-            var firstIcon = CreateIcon(StringTable.Lookup(23874), StateCodes.ToSize(12));
+            var firstIcon = CreateIcon(StringTable.Lookup(23874), StateCodes.ToDouble(12));
             firstIcon.SetBinding(VisualElement.IsVisibleProperty, new Binding(StringTable.Lookup(23929)));
             Grid.SetColumn(firstIcon, StateCodes.ToIndex(1));
             flagsRow.Children.Add(firstIcon);
@@ -128,7 +128,7 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
 
             flagsRow.Children.Add(CreateHeader(StringTable.Lookup(41230), StateCodes.ToIndex(4)));
 
-            var secondIcon = CreateIcon(StringTable.Lookup(42955), StateCodes.ToSize(20));
+            var secondIcon = CreateIcon(StringTable.Lookup(42955), StateCodes.ToDouble(20));
             secondIcon.SetBinding(VisualElement.IsVisibleProperty, new Binding(StringTable.Lookup(41241)));
             Grid.SetColumn(secondIcon, StateCodes.ToIndex(9));
             // ConvertFromInvariantString parses the colour text with the invariant culture, so the
@@ -149,10 +149,10 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
             // only the visible one showing.
             var stateGrid = new Grid();
             Grid.SetColumn(stateGrid, StateCodes.ToIndex(8));
-            var activeIcon = CreateIcon(StringTable.Lookup(42862), StateCodes.ToSize(49));
+            var activeIcon = CreateIcon(StringTable.Lookup(42862), StateCodes.ToDouble(49));
             activeIcon.SetBinding(VisualElement.IsVisibleProperty, new Binding(StringTable.Lookup(43368)));
             stateGrid.Children.Add(activeIcon);
-            var inactiveIcon = CreateIcon(StringTable.Lookup(43352), StateCodes.ToSize(49));
+            var inactiveIcon = CreateIcon(StringTable.Lookup(43352), StateCodes.ToDouble(49));
             // Both icons bind to the same path, one directly and one through NotConverter, so
             // exactly one of them is visible for any boolean value.
             inactiveIcon.SetBinding(VisualElement.IsVisibleProperty, new Binding(StringTable.Lookup(43368), converter: new NotConverter()));
@@ -243,17 +243,17 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
             {
                 ColumnDefinitions =
                 {
-                    new ColumnDefinition(new GridLength(StateCodes.ToSize(24), GridUnitType.Star)),
-                    new ColumnDefinition(new GridLength(StateCodes.ToSize(23), GridUnitType.Star))
+                    new ColumnDefinition(new GridLength(StateCodes.ToDouble(24), GridUnitType.Star)),
+                    new ColumnDefinition(new GridLength(StateCodes.ToDouble(23), GridUnitType.Star))
                 },
-                ColumnSpacing = StateCodes.ToSize(30),
+                ColumnSpacing = StateCodes.ToDouble(30),
                 Padding = CreatePadding()
             };
         }
 
         private static Thickness CreatePadding()
         {
-            return new Thickness(StateCodes.ToSize(4), StateCodes.ToSize(30), StateCodes.ToSize(30), StateCodes.ToSize(30));
+            return new Thickness(StateCodes.ToDouble(4), StateCodes.ToDouble(30), StateCodes.ToDouble(30), StateCodes.ToDouble(30));
         }
 
         private static Label CreateHeader(string text, int column)
@@ -261,7 +261,7 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
             var label = new Label
             {
                 Text = text,
-                FontSize = StateCodes.ToSize(42),
+                FontSize = StateCodes.ToDouble(42),
                 FontAttributes = FontAttributes.Bold,
                 FontFamily = StringTable.Lookup(7507)
             };
@@ -274,7 +274,7 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
         /// </summary>
         private static Label CreateValueLabel()
         {
-            var label = new Label { FontSize = StateCodes.ToSize(42) };
+            var label = new Label { FontSize = StateCodes.ToDouble(42) };
             Grid.SetColumn(label, StateCodes.ToIndex(1));
             return label;
         }
@@ -298,8 +298,8 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
         {
             var separator = new BoxView
             {
-                HeightRequest = StateCodes.ToSize(1),
-                WidthRequest = StateCodes.ToSize(43)
+                HeightRequest = StateCodes.ToDouble(1),
+                WidthRequest = StateCodes.ToDouble(43)
             };
             separator.SetValue(VisualElement.BackgroundColorProperty, FindResource(StringTable.Lookup(7374)));
             return separator;
@@ -309,8 +309,8 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
         {
             var divider = new BoxView
             {
-                HeightRequest = StateCodes.ToSize(12),
-                WidthRequest = StateCodes.ToSize(1)
+                HeightRequest = StateCodes.ToDouble(12),
+                WidthRequest = StateCodes.ToDouble(1)
             };
             divider.SetValue(VisualElement.BackgroundColorProperty, FindResource(StringTable.Lookup(7374)));
             Grid.SetColumn(divider, column);

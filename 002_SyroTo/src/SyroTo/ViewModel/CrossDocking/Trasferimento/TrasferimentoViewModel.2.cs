@@ -27,14 +27,14 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             // The unit label is only shown when exactly one unit remains to ship; the cast
             // truncates, so 1.9 also counts as 1.
             if ((int)CurrentItem.QuantitaDaEvadere == 1)
-                nUdm = Labels.CHL(Labels.Trasferimento_Udm + "\n" + FormatHelper.FormatOffsetLabel(CurrentItem.ChiaveUdm.Anno, CurrentItem.ChiaveUdm.Gruppo, CurrentItem.ChiaveUdm.Numero));
+                nUdm = Labels.Format(Labels.Trasferimento_Udm + "\n" + FormatHelper.FormatOffsetLabel(CurrentItem.ChiaveUdm.Anno, CurrentItem.ChiaveUdm.Gruppo, CurrentItem.ChiaveUdm.Numero));
 
             List<RigaInfo> info = new List<RigaInfo>();
             foreach (RigaInfo ri in LstInfo)
                 info.Add(ri);
             // The empty row separates the copied info rows from the confirmation prompt.
             info.Add(new RigaInfo("", ""));
-            info.Add(new RigaInfo(Labels.CHL(Labels.Richiesto), Labels.CHL(Labels.CONFERMA_ALLOCAZIONE), true));
+            info.Add(new RigaInfo(Labels.Format(Labels.Richiesto), Labels.Format(Labels.CONFERMA_ALLOCAZIONE), true));
 
             AllocazionePage ap = new AllocazionePage(new AllocazioneViewModel(loc, nUdm, info) { SelezioneEseguita = new AllocazioneViewModel.SelezioneEseguitaDelegate(OnSelezioneEseguita) });
 
@@ -63,7 +63,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             // Every submit uses CausaleTrasferimento, so loading stops here when it is missing.
             if (!StringChecks.o(Gateway.CausaleTrasferimento))
             {
-                ServiceClient.messaggio(Labels.CHL(Labels.Causale_Trasferimento_Non_Valorizzata_Configurazione));
+                ServiceClient.messaggio(Labels.Format(Labels.Causale_Trasferimento_Non_Valorizzata_Configurazione));
                 return false;
             }
 
@@ -71,7 +71,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             // would have no destination to send.
             if (!StringChecks.o(Globale.OperatoreCrDkUbicazione) || !StringChecks.o(Globale.OperatoreCrDkSettore))
             {
-                ServiceClient.messaggio(Labels.CHL(Labels.Ubicazione_Temporanea_Non_Impostata, Globale.Operatore, Globale.MagazzinoDescrizione));
+                ServiceClient.messaggio(Labels.Format(Labels.Ubicazione_Temporanea_Non_Impostata, Globale.Operatore, Globale.MagazzinoDescrizione));
                 return false;
             }
 

@@ -22,7 +22,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             // operator gets one error signal.
             if (!(await reader.LoadBarcodeDataAsync(barcode, valori, CurrentDataType)))
             {
-                ServiceClient.ShowErrorResponse(reader.RispostaWs);
+                ServiceClient.rispostaServer(reader.RispostaWs);
                 return;
             }
 
@@ -97,7 +97,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 
                 if (!(await resolver.LookupAsync(buffer)))
                 {
-                    ServiceClient.ShowErrorResponse(resolver.RispostaWs);
+                    ServiceClient.rispostaServer(resolver.RispostaWs);
                     return false;
                 }
 
@@ -137,7 +137,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 
             if (!(await lookup.LoadLocation(udm.Anno, udm.Gruppo, udm.Numero)))
             {
-                ServiceClient.ShowErrorResponse(lookup.RispostaWs);
+                ServiceClient.rispostaServer(lookup.RispostaWs);
                 return false;
             }
 
@@ -256,7 +256,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
                                             location.Settore,
                                             location.Codice)))
                 {
-                    ServiceClient.ShowError(Labels.Get(Labels.Memorizzazione_Deposito_Tutto, Array.Empty<string>()));
+                    ServiceClient.rispostaServer(Labels.Format(Labels.Memorizzazione_Deposito_Tutto, Array.Empty<string>()));
                     return false;
                 }
             }

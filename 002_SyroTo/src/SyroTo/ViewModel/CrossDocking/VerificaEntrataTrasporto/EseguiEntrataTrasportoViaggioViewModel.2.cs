@@ -21,7 +21,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
     /// </summary>
     private async Task<bool> Init()
     {
-        this.IsBusy();
+        this.IsBusy = true;
 
         LoadingDetailReader calls = new LoadingDetailReader();
         if (!await calls.LoadDetailsAsync())
@@ -134,7 +134,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
             // A row with no element type carries only the tractor and trailer data for the trip;
             // the last such row wins, and these values are sent with every later save.
-            if (ConvalidaDaOpzioni.CommonFunction.IsEmpyOrNull(item.ElementoTipo))
+            if (!StringChecks.o(item.ElementoTipo))
             {
                 LocMotriceNumeroInterno = item.MotriceNumeroInterno;
                 LocMotriceTarga = item.MotriceTarga;
@@ -247,8 +247,8 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                     dl.Autista = Viaggio.Autista;
                     // Plates read from the trip's vehicle row take priority; the trip header
                     // values are used only when those are empty.
-                    dl.MotriceTarga = !CommonFunction.IsEmpyOrNull(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
-                    dl.RimorchioTarga = !CommonFunction.IsEmpyOrNull(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
+                    dl.MotriceTarga = StringChecks.o(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
+                    dl.RimorchioTarga = StringChecks.o(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
 
                     dl.ProvenienzaElemento = new Elemento(TipoElemento.Viaggio, Viaggio.ProvenienzaAnno, Viaggio.ProvenienzaFiliale, Viaggio.ProvenienzaNumero, 0);
                     dl.Elemento = new Elemento(bbe.y, bbe.z, bbe.aa, bbe.ab, bbe.ac);

@@ -56,7 +56,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                     // A match on unit number and order year ends the scan of this line's units. A
                     // match on external code below does not, so a line can be added to trovati
                     // once for each expected unit carrying that code.
-                    if (udm.UdmNumero == context.UnitOfMeasure.Numero && dettaglio.Anno == context.UnitOfMeasure.Anno)
+                    if (udm.UdmNumero == context.Udm.Numero && dettaglio.Anno == context.Udm.Anno)
                     {
                         candidato.UdmLette.Add(udm);
                         candidato.Modificato = true;
@@ -86,11 +86,11 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 dettaglio.Stato = 0;
                 dettaglio.Note = "";
                 dettaglio.Quantita = 0;
-                if (context.UnitOfMeasure.Gruppo == StringTable.Lookup(45780))
+                if (context.Udm.Gruppo == StringTable.Lookup(45780))
                 {
                     dettaglio.Tipo = StringTable.Lookup(45602);
                 }
-                if (context.UnitOfMeasure.Gruppo == StringTable.Lookup(45606))
+                if (context.Udm.Gruppo == StringTable.Lookup(45606))
                 {
                     dettaglio.Tipo = StringTable.Lookup(45626);
                 }
@@ -104,7 +104,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 dettaglio.UdmLette = new List<NumeroCodice>();
                 dettaglio.UdmLette.Add(new NumeroCodice
                 {
-                    UdmNumero = context.UnitOfMeasure.Numero,
+                    UdmNumero = context.Udm.Numero,
                     CodiceEsterno = "",
                 });
                 dettaglio.Confermato = false;
@@ -199,23 +199,23 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                     }
                     foreach (var barcode in item.Value)
                     {
-                        if (barcode.CaricoLocalita.NotNullOrNotEmpty())
+                        if (StringChecks.o(barcode.CaricoLocalita))
                         {
                             cdc.Descrizione += ($"\n{Labels.Carico}: {barcode.CaricoLocalita}");
                         }
-                        if (barcode.ScaricoLocalita.NotNullOrNotEmpty())
+                        if (StringChecks.o(barcode.ScaricoLocalita))
                         {
                             cdc.Descrizione += ($"\n{Labels.Scarico}: {barcode.ScaricoLocalita}");
                         }
-                        if (barcode.DocumentoNumero.NotNullOrNotEmpty())
+                        if (StringChecks.o(barcode.DocumentoNumero))
                         {
-                            cdc.Descrizione += ($"\nNumero: {barcode.DocumentoNumero} data {(DataOra.ToString(barcode.DocumentoData, false, true))}");
+                            cdc.Descrizione += ($"\nNumero: {barcode.DocumentoNumero} data {(FormatHelper.FormatDateValue(barcode.DocumentoData, false, true))}");
                         }
                     }
                     source.Add(cdc);
                 }
                 // A null result means the operator left the list without choosing.
-                var res4 = await ServiceClient.SelezionaDaLista("Aggiungi in lista", source, "", false);
+                var res4 = await ServiceClient.ShowSelectionAsync("Aggiungi in lista", source, "", false);
                 if (res4 == null)
                 {
                     return false;
@@ -243,7 +243,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 // An empty Tipo means no candidate matched the choice, since selezionato still
                 // holds the blank entry from above. A new line is then built from the chosen
                 // barcode.
-                if (!selezionato.Tipo.NotNullOrNotEmpty())
+                if (!StringChecks.o(selezionato.Tipo))
                 {
                     selezionato = new DettaglioKey();
                     selezionato.ViaggioAnno = this.Dettagli.First().ViaggioAnno;

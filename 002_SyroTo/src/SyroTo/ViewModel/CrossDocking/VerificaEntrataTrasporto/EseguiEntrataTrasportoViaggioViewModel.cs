@@ -120,7 +120,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                             {
                                 // An invalid customer is only reported here; the command has no
                                 // other effect.
-                                ServiceClient.Report(Labels.Cliente, messaggio, null);
+                                ServiceClient.messaggio(messaggio, Labels.Cliente);
                             }
                         }
                         break;

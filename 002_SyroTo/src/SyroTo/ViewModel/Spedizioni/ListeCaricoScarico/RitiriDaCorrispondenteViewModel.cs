@@ -1,5 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.CustomMessage.Helpers;
 using SyroTo.DBAccess.Spedizioni.ListeCaricoScarico;
 using SyroTo.Model.Comune;

@@ -19,6 +19,9 @@ namespace CyreNia.Magazzino.Mobile.Library.Base.Structs
 
 	public struct TipoCodiceDescrizione
 	{
+		public string	Tipo;
+		public string	Codice;
+		public string	Descrizione;
 	}
 
 	/// <summary>

@@ -1,5 +1,5 @@
 using SyroTo.Classi;
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.ViewModel.Magazzino.Altro.Contenitori;
 using SyroTo.Platforms.Receiver;
 using SyroTo.Classi.CustomControls;

@@ -1,4 +1,4 @@
-using SyroTo.Classi.Globale;
+using static SyroTo.Classi.Globale;
 using SyroTo.ViewModel.Magazzino.Altro.Contenitori;
 
 namespace SyroTo.View.Magazzino.Altro.Contenitori;

@@ -1,0 +1,21 @@
+// Stand-in of the Android/Java platform (Java.Interop.JniArgumentValue); not real code from Xamarin.
+// One argument of a Java call, as bindings place them in a stackalloc'ed buffer. It must stay an
+// unmanaged struct for that. The value is kept widened to 64 bits (a boolean as 0 or 1).
+namespace Java.Interop;
+
+public readonly struct JniArgumentValue
+{
+    readonly long bits;
+
+    public JniArgumentValue(int value)
+    {
+        bits = value;
+    }
+
+    public JniArgumentValue(bool value)
+    {
+        bits = value ? 1 : 0;
+    }
+
+    public override string ToString() => bits.ToString(System.Globalization.CultureInfo.InvariantCulture);
+}
