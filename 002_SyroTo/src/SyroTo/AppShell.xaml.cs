@@ -66,7 +66,7 @@ namespace SyroTo
             Routing.RegisterRoute(nameof(View.CrossDocking.Comuni.UdmCaratteristicheModificaPage), typeof(View.CrossDocking.Comuni.UdmCaratteristicheModificaPage));
 
             // INFORMAZIONI
-            Routing.RegisterRoute(nameof(View.Comuni.InformazioniPage), typeof(View.Comuni.InformazioniPage));
+            Routing.RegisterRoute(nameof(View.Magazzino.Altro.InformazioniPage), typeof(View.Magazzino.Altro.InformazioniPage));
 
             //CROSS DOCKING VERIFICA ENTRATO MERCE
             Routing.RegisterRoute(nameof(View.CrossDocking.VerificaEntrataMerce.SceltaOrdineDiLavoroDocumentiPage), typeof(View.CrossDocking.VerificaEntrataMerce.SceltaOrdineDiLavoroDocumentiPage));

@@ -56,6 +56,7 @@ namespace SyroTo
                     fonts.AddFont(Constants.Constants.RobotoMapVesjan, Constants.Constants.RobotoBlackFontFamily);
                 });
 
+#if ANDROID
             // Rende trasparente la tinta di sfondo delle Entry
             Microsoft.Maui.Handlers.EntryHandler.Mapper.AppendToMapping(
                 Constants.Constants.AudioPlayerWidget,
@@ -64,6 +65,7 @@ namespace SyroTo
                     h.PlatformView.BackgroundTintList =
                         Android.Content.Res.ColorStateList.ValueOf(Microsoft.Maui.Graphics.Colors.Transparent.ToPlatform());
                 });
+#endif
 
 #if DEBUG
             builder.Logging.AddDebug();
@@ -120,7 +122,7 @@ namespace SyroTo
             builder.Services.AddTransient<SceltaOrdineDiLavoroDocumentiViewModel>();
 
             builder.Services.AddTransient<TrasferimentoPage>();
-            builder.Services.AddTransient<ViewModel.CrossDocking.Trasferimento.TrasferimentoViewModel>();
+            builder.Services.AddTransient(sp => new ViewModel.CrossDocking.Trasferimento.TrasferimentoViewModel(false));
 
             builder.Services.AddTransient<UscitaPage>();
             builder.Services.AddTransient<ViewModel.CrossDocking.UscitaMerce.UscitaViewModel>();
@@ -166,6 +168,7 @@ namespace SyroTo
 
             builder.Services.AddTransient<RitiriDaCorrispondentePage>();
             builder.Services.AddTransient<RitiriDaCorrispondentePiccolaPage>();
+            builder.Services.AddTransient<RitiriDaCorrispondenteViewModel>();
 
 
             return builder.Build();

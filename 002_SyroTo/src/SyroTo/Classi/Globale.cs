@@ -26,6 +26,12 @@ public static class Globale
     #region "Operatore e sessione"
 
     public static short Societa { get; set; }
+
+    /// <summary>
+    /// Dati dell'operatore ricevuti con l'accesso (moduli abilitati e attivati, suoni, sessione).
+    /// </summary>
+    public static SyroTo.DataLayer.Base.Login.Content Accesso { get; set; }
+    public static string Lingua { get; set; } = "";
     public static string Utente { get; set; } = "";
     public static string Operatore { get; set; } = "";
     public static string OperatoreTipo { get; set; } = "";
@@ -49,6 +55,11 @@ public static class Globale
     public static string MagazzinoFiliale { get; set; } = "";
     public static string AttrezzaturaCodice { get; set; } = "";
     public static string AttrezzaturaTipo { get; set; } = "";
+
+    /// <summary>
+    /// Impostazioni dell'operatore per il magazzino e l'attrezzatura scelti.
+    /// </summary>
+    internal static ProxySettingsLoader.OperatorSettings ParametriOperatore { get; set; }
 
     #endregion
 

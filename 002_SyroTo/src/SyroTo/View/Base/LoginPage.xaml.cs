@@ -1,13 +1,8 @@
 using System.Threading.Tasks;
 using SyroTo.Classi.CustomControls;
 using SyroTo.Classi.Helpers;
-using SyroTo.Classi.GestioneFile;
 using static SyroTo.Classi.Globale;
-using SyroTo.Classi.Statico;
 using SyroTo.Model.Base;
-using SyroTo.Model.Interni;
-using SyroTo.Model.Ws.Base;
-using SyroTo.Model.Ws.Interno;
 using SyroTo.ViewModel.Base;
 using SyroTo.Platforms.Receiver;
 
@@ -92,7 +87,7 @@ public partial class LoginPage : ContentPage
     {
         // Made visible first, because a hidden view shows no fade.
         this.LoadingView!.IsVisible = true;
-        await this.LoadingView!.FadeToAsync(0.000001, 145);
+        await this.LoadingView!.FadeToAsync(1, 145);
     }
 
     private void LanguagePicker_SelectedIndexChanged(object sender, SelectionChangedEventArgs e)

@@ -1,5 +1,5 @@
 using static SyroTo.Classi.Globale;
-using SyroTo.Classi.Sessione;
+using SyroTo.Classi;
 using SyroTo.Platforms.Receiver;
 using SyroTo.ViewModel.Base.Utility;
 
