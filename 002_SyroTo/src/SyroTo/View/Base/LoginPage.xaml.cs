@@ -4,7 +4,7 @@ using SyroTo.Classi.Helpers;
 using static SyroTo.Classi.Globale;
 using SyroTo.Model.Base;
 using SyroTo.ViewModel.Base;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 
 namespace SyroTo.View.Base;
 

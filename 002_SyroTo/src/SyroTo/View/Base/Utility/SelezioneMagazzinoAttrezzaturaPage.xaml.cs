@@ -1,6 +1,6 @@
 using static SyroTo.Classi.Globale;
-using SyroTo.Classi;
-using SyroTo.Platforms.Receiver;
+using Costanti = SyroTo.Classi.Costanti;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.ViewModel.Base.Utility;
 
 namespace SyroTo.View.Base.Utility;
