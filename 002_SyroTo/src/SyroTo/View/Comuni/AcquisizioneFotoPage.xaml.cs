@@ -1,10 +1,7 @@
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Maui.Controls;
-using SyroTo.Classi.Messages;
 using SyroTo.ViewModel.Comuni;
 using static SyroTo.Classi.Converters.ByteArrayToImageSourceConverter;
-using static SyroTo.Classi.ManifestoScad;
-using CommonValue = SyroTo.Classi.GlobalCostanti;
 
 namespace SyroTo.View.Comuni;
 

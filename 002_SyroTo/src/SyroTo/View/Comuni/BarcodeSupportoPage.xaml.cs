@@ -2,10 +2,9 @@ using CommunityToolkit.Maui;
 using CommunityToolkit.Maui.Extensions;
 using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls.Shapes;
-using SyroTo.Classi;
+using Costanti = SyroTo.Classi.Costanti;
 using SyroTo.Classi.CustomControls;
 using static SyroTo.Classi.Globale;
-using SyroTo.Classi.StatiStorico;
 using SyroTo.ViewModel.Comuni;
 using ZXing.Net.Maui;
 

@@ -1,6 +1,5 @@
 using SyroTo.ViewModel.Base.Utility;
-using SyroTo.Platforms.Receiver;
-using SyroTo.Classi.Utility;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using static SyroTo.Classi.Globale;
 using System.Threading.Tasks;
 

@@ -1,9 +1,7 @@
 using SyroTo.Model.Base.Utility;
 using SyroTo.Platforms.Receiver;
-using SyroTo.Static;
 using SyroTo.ViewModel.Base.Utility;
 using ZXing.Net.Maui;
-using ZXing.QrCode.Internal;
 
 namespace SyroTo.View.Base.Utility;
 

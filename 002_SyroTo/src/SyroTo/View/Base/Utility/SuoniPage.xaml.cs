@@ -23,8 +23,8 @@ public class SuoniPage : ContentPage
 
         var layout = new VerticalStackLayout();
         layout.SetValue(StackBase.SpacingProperty, StateCodes.ToDouble(12));
-        layout.SetValue(VerticalOptionsProperty, LayoutOptions.Center);
-        layout.SetValue(HorizontalOptionsProperty, LayoutOptions.Center);
+        layout.SetValue(StackBase.VerticalOptionsProperty, LayoutOptions.Center);
+        layout.SetValue(StackBase.HorizontalOptionsProperty, LayoutOptions.Center);
 
         var okButton = CreateSoundButton(Labels.Suona_Ok, StringTable.Lookup(23901));
         okButton.SetValue(BackgroundColorProperty, Colors.Green);

@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using Microsoft.Maui.Controls;
 using SyroTo.Classi.CustomControls;
 using static SyroTo.Classi.Globale;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.ViewModel.Magazzino.Azioni;
 
 namespace SyroTo.View.Magazzino.Azioni;

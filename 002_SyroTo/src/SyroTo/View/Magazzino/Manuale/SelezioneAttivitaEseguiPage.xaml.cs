@@ -89,7 +89,7 @@ public partial class SelezioneAttivitaEseguiPage : ContentPage
     {
         Orientamento = Globale.SchermoOrientamento;
 
-        if (Orientamento == "orizzontale")
+        if (Orientamento == Globale.OrientamentoVerticale)
         {
             ContainerVerticale.IsVisible = true;
             ContainerOrizzontale.IsVisible = false;

@@ -1,7 +1,6 @@
-using SyroTo.Classi;
 using static SyroTo.Classi.Globale;
 using SyroTo.ViewModel.Magazzino.Altro.Contenitori;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.Classi.CustomControls;
 
 namespace SyroTo.View.Magazzino.Altro.Contenitori;

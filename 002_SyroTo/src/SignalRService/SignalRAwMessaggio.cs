@@ -1,0 +1,19 @@
+using SyroTo.Classi;
+
+namespace SignalRService;
+
+/// <summary>
+/// Tasti del terminale rimappati: le sequenze dello ShortcutDetector che scorrono gli elenchi.
+/// </summary>
+public static class SignalRAwMessaggio
+{
+    /// <summary>
+    /// Sequenza che passa all'elemento successivo.
+    /// </summary>
+    public static string TastoRimappato1 { get; set; } = Costanti.DOWN;
+
+    /// <summary>
+    /// Sequenza che passa all'elemento precedente.
+    /// </summary>
+    public static string TastoRimappato2 { get; set; } = Costanti.UP;
+}

@@ -1,0 +1,58 @@
+using static SyroTo.Classi.Globale;
+using SyroTo.ViewModel.Comuni;
+
+namespace SyroTo.View.Comuni;
+
+public partial class SelezioneDataNumericaPage : ContentPage
+{
+    private readonly SelezioneDataNumericaViewModel cmv;
+	public SelezioneDataNumericaPage(SelezioneDataNumericaViewModel Vm)
+	{
+		InitializeComponent();
+        // Il view model resta in un campo così il gestore delle scorciatoie lo chiama senza
+        // convertire il BindingContext.
+        BindingContext = cmv = Vm;
+	}
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // Sottoscrizione solo mentre la pagina è visibile.
+        ShortcutDetector.SequenceDetected += ShortcutDetector_SequenceDetected;
+    }
+
+    protected override void OnDisappearing()
+    {
+        ShortcutDetector.SequenceDetected -= ShortcutDetector_SequenceDetected;
+        base.OnDisappearing();
+    }
+
+
+    private void ShortcutDetector_SequenceDetected(object? sender, string e)
+    {
+        // Una sola cifra va al valore; le sequenze più lunghe sono i tasti con nome.
+        if (e.Length == 1 && char.IsNumber(e.ToCharArray()[0]))
+        {
+            cmv.CercaLettoreCodice(e);
+        }
+        else if (e == "{S6}")
+        {
+            // Sul thread dell'interfaccia: l'evento può arrivare da un altro thread.
+            Application.Current!.Dispatcher.Dispatch(async () =>
+            {
+                await cmv.BtnRiporta_Click();
+            });
+        }
+        else if (e == "{TE}" || e == "{TG}")
+        {
+            Application.Current!.Dispatcher.Dispatch(async () =>
+            {
+                await cmv.BtnFine_Click();
+            });
+        }
+        else if (e == "{TASTO_CANCELLA}")
+        {
+            cmv.BtnCancella_Click();
+        }
+    }
+}
