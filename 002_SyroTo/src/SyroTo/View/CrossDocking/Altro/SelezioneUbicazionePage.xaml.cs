@@ -1,9 +1,6 @@
 using Microsoft.Maui.Controls;
-using SyroTo.Classi;
-using SyroTo.Classi.Enum;
 using static SyroTo.Classi.Globale;
-using SyroTo.Model.DataBase;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.ViewModel.CrossDocking.Altro;
 
 namespace SyroTo.View.CrossDocking.Altro;

@@ -1,6 +1,5 @@
-using SyroTo.Classi.Enum;
 using static SyroTo.Classi.Globale;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.ViewModel.CrossDocking.Altro;
 
 namespace SyroTo.View.CrossDocking.Altro;

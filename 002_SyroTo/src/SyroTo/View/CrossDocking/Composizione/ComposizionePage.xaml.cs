@@ -1,7 +1,7 @@
 using SyroTo.Classi.CustomControls;
 using Microsoft.Maui.Controls;
 using System.Threading.Tasks;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 
 using SyroTo.ViewModel.CrossDocking.Composizione;
 using static SyroTo.Classi.Globale;
@@ -147,7 +147,7 @@ public partial class ComposizionePage : ContentPage
         //serve per determinare che datagrid usa
         OldOrientation = SchermoOrientamento;
 
-        if (SchermoOrientamento == "V")
+        if (SchermoOrientamento == OrientamentoVerticale)
         {
 
             //rendo visibile il datagrid giusto in base all'orientamento

@@ -1,6 +1,7 @@
 using SyroTo.Classi.CustomControls;
+using SyroTo.Classi;
 using static SyroTo.Classi.Globale;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.ViewModel.CrossDocking.Composizione;
 
 namespace SyroTo.View.CrossDocking.Composizione;

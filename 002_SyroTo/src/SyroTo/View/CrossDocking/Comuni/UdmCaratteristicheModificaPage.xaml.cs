@@ -1,15 +1,11 @@
 using CommunityToolkit.Maui.Core;
 using SyroTo.Classi.CustomControls;
-using SyroTo.Classi.Funzioni;
 using static SyroTo.Classi.Globale;
-using SyroTo.Localization;
 using SyroTo.ViewModel.CrossDocking.Comuni;
-using SyroTo.Classi.Enumeratori;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using System.Threading.Tasks;
 using Microsoft.Maui.Controls;
 using System.Diagnostics.CodeAnalysis;
-using static SyroTo.Classi.Funzioni.FunzioniGlobali;
 
 namespace SyroTo.View.CrossDocking.Comuni
 {

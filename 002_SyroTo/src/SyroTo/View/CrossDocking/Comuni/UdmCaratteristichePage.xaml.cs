@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.Input;
-using SyroTo.Classi.Class;
 using static SyroTo.Classi.Globale;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.ViewModel.CrossDocking.Comuni;
 using System.Runtime.CompilerServices;
 

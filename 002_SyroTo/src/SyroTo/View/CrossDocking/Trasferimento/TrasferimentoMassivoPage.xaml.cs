@@ -1,5 +1,5 @@
 using static SyroTo.Classi.Globale;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.ViewModel.CrossDocking.Trasferimento;
 
 namespace SyroTo.View.CrossDocking.Trasferimento;

@@ -69,7 +69,7 @@ public partial class TrasferimentoPage : ContentPage
     private void ApplyOrientation(double height)
     {
         orientation = Globale.SchermoOrientamento;
-        if (orientation == "Width")
+        if (orientation == Globale.OrientamentoVerticale)
         {
             ContainerVerticale.IsVisible = true;
             ContainerOrizzontale.IsVisible = false;

@@ -1,6 +1,5 @@
 using SyroTo.Classi;
 using SyroTo.Model;
-using SyroTo.Platforms.Broadcaster;
 using SyroTo.Platforms.Receiver;
 using SyroTo.ViewModel.CrossDocking.UscitaMerce;
 
@@ -76,8 +75,8 @@ public partial class UscitaCreazioneOrdinePage : ContentPage
     {
         _vecchioSchermoOrientamento = Globale.SchermoOrientamento;
 
-        // Any value other than "P", including null, gets the landscape layout.
-        if (_vecchioSchermoOrientamento == "P")
+        // Any value other than OrientamentoVerticale, including null, gets the landscape layout.
+        if (_vecchioSchermoOrientamento == Globale.OrientamentoVerticale)
         {
             ContainerVerticale.IsVisible = true;
             ContainerOrizzontale.IsVisible = false;

@@ -1,17 +1,11 @@
-using SyroTo.ViewModel.Base;
 using SyroTo.Classi;
-using SyroTo.Classi.Interfacce;
-using SyroTo.Classi.Producer;
 using SyroTo.Classi.Structs;
 using SyroTo.Model.Comune;
 using SyroTo.View.Magazzino.Comuni;
 using SyroTo.ViewModel.Magazzino.Comuni;
-using CyreNia.Magazzino.Mobile.Library.CrossDocking.Collections;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 using CommunityToolkit.Mvvm.Input;
-using SyroTo.Classi.Statica;
-using SyroTo.View.Magazzino.Comuni.QrLotto;
 
 namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 {

@@ -1,6 +1,5 @@
 using SyroTo.Classi.CrossDocking.Enums;
 using SyroTo.Classi.Structs;
-using SyroTo.ViewModel.Base;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 using System;
@@ -148,7 +147,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
                 return true;
             }
 
-            if (DepositaTutto)
+            if (IsDepositAllSelected)
             {
                 return await DepositAllAsync(lookup.Ubicazione.Magazzino,
                                              lookup.Ubicazione.Settore,
@@ -250,7 +249,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 
             // DepositaTutto places every unit at the location. Its failure is reported with a
             // specific message.
-            if (DepositaTutto)
+            if (IsDepositAllSelected)
             {
                 if (!(await DepositAllAsync(location.Magazzino,
                                             location.Settore,

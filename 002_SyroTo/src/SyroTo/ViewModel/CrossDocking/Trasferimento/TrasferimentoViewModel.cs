@@ -4,7 +4,6 @@ using Microsoft.Maui.Graphics;
 using SyroTo.Classi;
 using SyroTo.Classi.CrossDocking;
 using SyroTo.Model.Comune;
-using SyroTo.ViewModel.Base;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 
@@ -45,7 +44,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
     private bool showInfo;
 
     [ObservableProperty]
-    private List<RigaInfo> infoRows;
+    private List<RigaInfo> lstInfo;
 
     private List<BagItem> Items = new List<BagItem>();
 
@@ -103,11 +102,11 @@ public partial class TrasferimentoViewModel : BaseViewModel
         Items.Add(new BagItem());
         CurrentIndex = 0;
         CurrentItem = Items[0];
-        DepositaTutto = false;
+        IsDepositAllSelected = false;
     }
 
     [RelayCommand]
-    public void BtnPrecedente_Click()
+    public void Previous()
     {
         if (!IsBusy)
         {
@@ -132,7 +131,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
     }
 
     [RelayCommand]
-    public void BtnSuccessiva_Click()
+    public void Next()
     {
         if (!IsBusy)
         {
@@ -179,7 +178,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
 
     private void ResetDepositFlag()
     {
-        DepositaTutto = false;
+        IsDepositAllSelected = false;
     }
 
     private bool CanDepositAll()
@@ -301,12 +300,12 @@ public partial class TrasferimentoViewModel : BaseViewModel
         // button is hidden unless something in between sets it to Ubicazione.
         if (PendingDataType == TipoDato.Ubicazione)
         {
-            BtnEditVisibile = true;
-            BtnEditTesto = Labels.Format(Labels.Calcola_Ubicazione);
+            IsCenterVisible = true;
+            CenterText = Labels.Format(Labels.Calcola_Ubicazione);
         }
         else
         {
-            BtnEditVisibile = false;
+            IsCenterVisible = false;
         }
         CurrentItem.DataType = CurrentDataType;
         // Deposita tutto is offered only when there are at least two items and every one of them
@@ -330,24 +329,220 @@ public partial class TrasferimentoViewModel : BaseViewModel
         {
             depositaTuttoVisibile = false;
         }
-        BtnDepositaTuttoVisibile = depositaTuttoVisibile;
+        IsDepositAllVisible = depositaTuttoVisibile;
         // While deposit-all is active the per-item actions (add, remove, edit, clear, location)
         // are locked so the set being deposited cannot change.
-        if (DepositaTutto)
+        if (IsDepositAllSelected)
         {
             BtnAggiungiAttivo = false;
             BtnTogliAttivo = false;
-            BtnEditVisibile = false;
-            BtnClearVisibile = false;
+            IsCenterVisible = false;
+            IsDeleteVisible = false;
             BtnUbicazioneVisibile = false;
         }
         else
         {
             BtnAggiungiAttivo = true;
             BtnTogliAttivo = true;
-            BtnClearVisibile = true;
+            IsDeleteVisible = true;
             BtnUbicazioneVisibile = true;
         }
         return true;
     }
+
+    #region Proprietà della pagina
+
+    // Stato dei pulsanti che la pagina TrasferimentoPage collega.
+    [ObservableProperty]
+    private bool isPreviousEnabled;
+
+    [ObservableProperty]
+    private bool isNextEnabled;
+
+    [ObservableProperty]
+    private bool isDepositAllVisible;
+
+    [ObservableProperty]
+    private bool isDepositAllSelected;
+
+    [ObservableProperty]
+    private string centerText;
+
+    [ObservableProperty]
+    private bool isCenterVisible;
+
+    [ObservableProperty]
+    private bool isDeleteVisible;
+
+    [ObservableProperty]
+    private bool btnAggiungiAttivo;
+
+    [ObservableProperty]
+    private bool btnTogliAttivo;
+
+    [ObservableProperty]
+    private bool btnUbicazioneVisibile;
+
+    #endregion
+
+    #region Comandi della pagina
+
+    [RelayCommand]
+    private async Task DepositAll()
+    {
+    }
+
+    [RelayCommand]
+    private async Task Left()
+    {
+    }
+
+    [RelayCommand]
+    private async Task Right()
+    {
+    }
+
+    [RelayCommand]
+    private async Task Center()
+    {
+    }
+
+    [RelayCommand]
+    private async Task FirstAction()
+    {
+    }
+
+    [RelayCommand]
+    private async Task ThirdAction()
+    {
+    }
+
+    [RelayCommand]
+    private async Task Delete()
+    {
+    }
+
+    [RelayCommand]
+    private async Task End()
+    {
+    }
+
+    #endregion
+
+    #region Metodi chiamati dalla pagina
+
+    /// <summary>
+    /// Lettura di un barcode (scanner o fotocamera).
+    /// </summary>
+    public Task HandleBarcodeAsync(string barcode)
+    {
+        return Task.CompletedTask;
+    }
+
+    /// <summary>
+    /// Sequenza di tasti rilevata dallo ShortcutDetector.
+    /// </summary>
+    public void ap(string sequenza)
+    {
+    }
+
+    #endregion
+
+    #region Metodi usati dalle parti del view model
+
+    /// <summary>
+    /// Destinazione scelta in AllocazionePage (AllocazioneViewModel.SelezioneEseguita).
+    /// </summary>
+    public void OnSelezioneEseguita(string magazzino, string settore, string ubicazione)
+    {
+    }
+
+    private void PrepareInfoRows()
+    {
+    }
+
+    private Task ConfirmAsync(bool eseguito, bool esito)
+    {
+        return Task.CompletedTask;
+    }
+
+    private Task<bool> LoadItemsAsync()
+    {
+        return Task.FromResult(false);
+    }
+
+    /// <summary>
+    /// Indice dell'elemento con la Udm indicata; -1 se non presente.
+    /// </summary>
+    private int FindItemIndex(Udm udm)
+    {
+        return -1;
+    }
+
+    private bool IsLocationAccepted(string magazzino, string settore, string ubicazione)
+    {
+        return false;
+    }
+
+    private Task<bool> DepositAllAsync(string magazzino, string settore, string ubicazione)
+    {
+        return Task.FromResult(false);
+    }
+
+    private Task SetLocationAsync(string magazzino, string settore, string ubicazione, string descrizione, bool conferma)
+    {
+        return Task.CompletedTask;
+    }
+
+    private Task<(bool, BagItem)> ResolveItemAsync(bool isReset, string label, string code, Udm udm, Classi.Structs.Ubicazione ubicazione, BagItem item)
+    {
+        return Task.FromResult((false, item));
+    }
+
+    private Task<(bool, Udm)> ParseUdmAsync(string code)
+    {
+        return Task.FromResult((false, default(Udm)));
+    }
+
+    #endregion
+
+    #region Tipi
+
+    /// <summary>
+    /// Una Udm da trasferire, con la sua provenienza e la destinazione scelta.
+    /// </summary>
+    public struct BagItem
+    {
+        public string Barcode { get; set; }
+        public TipoDato Tipo { get; set; }
+        public TipoDato DataType { get; set; }
+        public TipiBarCode TipoRilevato { get; set; }
+        public Udm Udm { get; set; }
+        public Udm ChiaveUdm { get; set; }
+        public string Esterno { get; set; }
+        public Elemento Elemento { get; set; }
+        public Classi.Structs.Ubicazione Provenienza { get; set; }
+        public Classi.Structs.Ubicazione Location { get; set; }
+        public string Magazzino { get; set; }
+        public string Settore { get; set; }
+        public string CodiceUbicazione { get; set; }
+        public string MagazzinoDestinazione { get; set; }
+        public string SettoreDestinazione { get; set; }
+        public string UbicazioneDestinazione { get; set; }
+        public List<Classi.Structs.Ubicazione> Ubicazioni { get; set; }
+        public decimal QuantitaDaEvadere { get; set; }
+    }
+
+    /// <summary>
+    /// Una sezione delle righe informative (vedi BuildInfoRows).
+    /// </summary>
+    public struct SectionEntry
+    {
+        public TipoDato Tipo { get; set; }
+        public bool Attivo { get; set; }
+        public bool EsciSeTrue { get; set; }
+        public int Ordine { get; set; }
+    }
+
+    #endregion
 }
