@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui.Core.Extensions;
 using static SyroTo.Classi.Globale;
 using  SyroTo.Classi.CustomControls;
-using SyroTo.Model.Helpers.Inputs;
 using SyroTo.ViewModel;
 using SyroTo.ViewModel.Spedizioni.ListeCaricoScarico;
 using CyreNia.Magazzino.Mobile.Library.Spedizioni.Structs;

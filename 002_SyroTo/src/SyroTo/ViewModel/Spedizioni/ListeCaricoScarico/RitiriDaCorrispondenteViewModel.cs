@@ -1,14 +1,9 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using static SyroTo.Classi.Globale;
-using SyroTo.CustomMessage.Helpers;
-using SyroTo.DBAccess.Spedizioni.ListeCaricoScarico;
 using SyroTo.Model.Comune;
-using SyroTo.Model.Helpers.Inputs;
-using CyreNia.Magazzino.Mobile.Library.Services;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using CommunityToolkit.Mvvm.Input;
-using Message = SyroTo.CustomMessage.Message;
 using SyroTo.Classi.CustomControls;
 using SyroTo.Model.Spedizioni;
 using CyreNia.Magazzino.Mobile.Library.Spedizioni.Structs;
@@ -38,6 +33,7 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
             get => _lstRitiri;
             set => SetProperty(ref _lstRitiri, value);
         }
+        [RelayCommand]
         public async Task CercaRitiriCorrispondente()
         {
 
@@ -51,11 +47,11 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
                 int dtfrom = Convert.ToInt32(TxtCercaDa.Replace("-", ""));
                 int dtto = Convert.ToInt32(TxtCercaA.Replace("-", ""));
 
-                LstRitiri = await Services.ListeCaricoScarico.ListeCaricoScaricoBl.GetListaRitiriByCorrispondente(Utilities.Parametri, dtfrom, dtto, TxtCercaItnRif);
+                LstRitiri = await Services.ListeCaricoScarico.ListeCaricoScaricoBl.GetListaRitiriByCorrispondente(ParametriSpedizioni, dtfrom, dtto, TxtCercaItnRif);
             }
             catch (Exception ex)
             {
-                _ = Message.ErroreExDialog(ex);
+                _ = ServiceClient.rispostaServer(ex.Message);
             }
             finally
             {
@@ -77,7 +73,8 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
 
             try
             {
-                List<Corrispondente>? retCorr = await CorrispondentiDbAccess.GetCorrispondenti(Utilities.Parametri, TxtCorrispondenteCerca);
+                CorrispondentiLoader loader = new CorrispondentiLoader();
+                List<CorrispondentiLoader.Correspondente>? retCorr = await loader.LoadCorrispondentiAsync(TxtCorrispondenteCerca) ? loader.LstCorrispondenti : null;
                 // An empty result clears the code and puts a message in the description, so the
                 // field shows that nothing was found.
                 if (retCorr == null || retCorr.Count == 0)
@@ -90,7 +87,7 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
                 // A single match is taken directly, with no picker.
                 if (retCorr.Count == 1)
                 {
-                    Corrispondente.Codice = retCorr[0].CodCorrispondente;
+                    Corrispondente.Codice = retCorr[0].Codice.ToString();
                     Corrispondente.Descrizione = retCorr[0].RagioneSociale;
                     return;
                 }
@@ -98,7 +95,7 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
                 string[] lst = new string[retCorr.Count];
                 for (int i = 0; i < retCorr.Count; i++)
                 {
-                    lst[i] = retCorr[i].CodCorrispondente + " - " + retCorr[i].RagioneSociale;
+                    lst[i] = retCorr[i].Codice + " - " + retCorr[i].RagioneSociale;
                 }
 
                 // For more than one match, the user picks a "code - name" line. The "Chiudi"
@@ -120,12 +117,22 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
             }
             catch (Exception ex)
             {
-                _ = Message.ErroreExDialog(ex);
+                _ = ServiceClient.rispostaServer(ex.Message);
             }
             finally
             {
                 IsBusy = false;
             }
+        }
+        #endregion
+
+        #region Elenco
+        /// <summary>
+        /// Apre il ritiro scelto.
+        /// </summary>
+        [RelayCommand]
+        private async Task Item_Click(ListeCaricoScaricoRitiro ritiro)
+        {
         }
         #endregion
 
