@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using SyroTo.Classi;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
-using ModelElementoScaricoMaterialeCdc = SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci.EseguiEntrataNonDefinitaViewModel.Elemento;
+using ModelElementoScaricoMaterialeCdc = ReceiptWsClient.ReceiptItem;
 
 /// <summary>
 /// Sends the checked goods of an order; the outcome is the returned bool, and RispostaWs holds the

@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using SyroTo.Classi;
+using SyroTo.Model;
 
 
 namespace SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto
@@ -132,8 +133,8 @@ namespace SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto
             public String Cliente { get; set; }
             public String Ddt { get; set; }
             public String Merci { get; set; }
-            public String MovimentoPresente { get; set; }
-            public String ElementoDelViaggio { get; set; }
+            public Boolean MovimentoPresente { get; set; }
+            public Boolean ElementoDelViaggio { get; set; }
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ public partial class EseguiEntrataDocumentoMerciPage : ContentPage
 
         OrientamentoCorrente = Globale.SchermoOrientamento;
 
-        if (OrientamentoCorrente == Costanti.SchermoOrizzontale)
+        if (OrientamentoCorrente != Costanti.SchermoOrizzontale)
         {
             ContainerVerticale.IsVisible = true;
             ContainerOrizzontale.IsVisible = false;

@@ -2,7 +2,7 @@ using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
 using SyroTo.Classi.CustomControls;
 using static SyroTo.Classi.Globale;
-using SyroTo.Platforms.Receiver;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci;
 
 namespace SyroTo.View.CrossDocking.VerificaEntrataMerce;

@@ -1,14 +1,9 @@
 using System.Threading.Tasks;
 using CommunityToolkit.Maui.Views;
 
-using SyroTo.ClassiBase;
-using SyroTo.ClassiBase.Acquisizioni;
 using SyroTo.Classi;
-using SyroTo.Classi.Collezioni;
-using SyroTo.ClassiBase.Ordine;
 using SyroTo.Platforms.Receiver;
 using SyroTo.Classi.CustomControls;
-using SyroTo.Services;
 using SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci;
 
 namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
@@ -91,8 +86,8 @@ namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
             // Stored before the layout changes so repeated OnSizeAllocated calls in the same
             // orientation return early.
             orientamento = Globale.SchermoOrientamento;
-            #region .: Controlli Orizzontali :.            
-            if (orientamento == Costanti.Orizzontale)
+            #region .: Controlli Verticali :.            
+            if (orientamento != Costanti.Orizzontale)
             {
                 ContainerVerticale.IsVisible = true;
                 ContainerOrizzontale.IsVisible = false;
@@ -102,7 +97,7 @@ namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
                 return;
             }
             #endregion
-            #region .: Controlli Verticali :.            
+            #region .: Controlli Orizzontali :.            
             ContainerVerticale.IsVisible = false;
             ContainerOrizzontale.IsVisible = true;
 

@@ -1,10 +1,6 @@
 using SyroTo.Classi.CustomControls;
-using SyroTo.Classi.Stile;
 using SyroTo.Platforms.Receiver;
-using SyroTo.View.Globale;
 using SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci;
-using SyroTo.ViewModel.Globale;
-using SyroTo.ViewModel.Produzione.DichiarazioneProduzione;
 using System;
 using System.Threading.Tasks;
 using Microsoft.Maui;
@@ -94,7 +90,7 @@ public partial class EseguiEntrataNonDefinitaPage : ContentPage
     {
         SchermoOrientamentoCorrente = Classi.Globale.SchermoOrientamento;
 
-        if (SchermoOrientamentoCorrente == $"{Orientamento.Vertical}")
+        if (SchermoOrientamentoCorrente == $"{Classi.Globale.enumOrientamentoSchermo.Verticale}")
         {
 
             ContainerVerticale.IsVisible = Convert.ToBoolean(1);

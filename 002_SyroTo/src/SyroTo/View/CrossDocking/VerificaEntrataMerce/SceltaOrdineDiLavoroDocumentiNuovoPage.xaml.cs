@@ -1,10 +1,6 @@
 using SyroTo.Classi.CustomControls;
 using static SyroTo.Classi.Globale;
-using SyroTo.Classi.Helpers;
-using SyroTo.ICustomControls;
-using SyroTo.Models.BBEntity;
-using SyroTo.Platforms.Receiver;
-using SyroTo.View.CustomControls;
+using BarcodeReceiver = SyroTo.Platforms.Receiver.BarcodeReceiver;
 using SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci;
 using ZXing.Net.Maui.Controls;
 using Colors = Microsoft.Maui.Graphics.Colors;

@@ -4,7 +4,7 @@ using SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto;
 
 namespace SyroTo.View.CrossDocking.VerificaEntrataTrasporto;
 
-public partial class EseguiEntrataTrasportoViaggioPage
+public partial class EseguiEntrataTrasportoViaggioPage : ContentPage
 {
 	private readonly EseguiEntrataTrasportoViaggioViewModel ViewModel;
 
@@ -83,7 +83,7 @@ public partial class EseguiEntrataTrasportoViaggioPage
 		// Shortcuts are marshalled to the UI thread because the command may touch the view.
 		Application.Current!.Dispatcher.Dispatch(async () =>
 		{
-			await ViewModel.EseguiShortcutAsync(key);
+			await ViewModel.ButtonClick(key);
 		});
 	}
 }

@@ -6,7 +6,6 @@ using SyroTo.Classi.Enums;
 using SyroTo.Model.Comune;
 using SyroTo.View.Comuni;
 using SyroTo.View.CrossDocking.VerificaEntrataMerce;
-using SyroTo.ViewModel.Base;
 using SyroTo.ViewModel.Comuni;
 using CyreNia.Magazzino.Mobile.Library.Base.Structs;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
@@ -19,6 +18,85 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
 {
     public partial class EseguiEntrataDocumentoViewModel : BaseViewModel
     {
+        #region Variabili
+
+        /// <summary>
+        /// Metodo chiamato dopo che la pagina è stata chiusa.
+        /// </summary>
+        public ChiusuraDelegate Chiusura { get; set; }
+
+        private OrdineDiLavoroDocumento documento;
+
+        /// <summary>
+        /// Lettura in corso: barcode letti, quantità udm, settore e merci.
+        /// </summary>
+        private GestioneEntrata Lettura;
+
+        /// <summary>
+        /// Letture già eseguite sul documento.
+        /// </summary>
+        private List<GestioneEntrata> Righe = new List<GestioneEntrata>();
+
+        private int idConferma;
+        private int campoSelezionato;
+        private bool settoreRichiesto;
+        private bool chiusuraRichiesta;
+
+        private bool opzione1;
+        private bool opzione2;
+        private bool opzione3;
+        private bool opzione4;
+        private bool opzione5;
+        private bool opzione6;
+        private bool opzione7;
+        private bool opzione8;
+        private bool opzione9;
+
+        #endregion
+
+        #region Lettura e scorciatoie
+
+        /// <summary>
+        /// Barcode letto dallo scanner.
+        /// </summary>
+        public async Task b(string barcode)
+        {
+        }
+
+        /// <summary>
+        /// Sequenza della tastiera riconosciuta da ShortcutDetector.
+        /// </summary>
+        public async Task an(string sequenza)
+        {
+        }
+
+        #endregion
+
+        #region Operazioni
+
+        private bool AzzeraLetture(bool confermato) { return false; }
+        private async Task Conferma() { }
+        private async Task EseguiOperazione() { }
+        private async Task ImpostaAnomalia(string codice, string descrizione) { }
+        private async Task ImpostaDeposito(string codice, string descrizione) { }
+        private async Task ImpostaSettore(string codice, string descrizione) { }
+        private async Task Salva() { }
+        private bool VerificaSettore() { return false; }
+        private void AssegnaSettore(string codice, out bool assegnato) { assegnato = false; }
+        private async Task Elabora() { }
+
+        /// <summary>
+        /// Quantità scelta in SelezioneNumericaPage.
+        /// </summary>
+        private void RiportaQuantita(decimal valore) { }
+
+        /// <summary>
+        /// Merci modificate in EseguiEntrataDocumentoMerciPage.
+        /// </summary>
+        private void RiportaMerci(List<Merce> merci) { }
+
+        #endregion
+
         #region Metodi
         private async Task Elimina()
         {

@@ -1,10 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto;
-using SyroTo.DataLayer.Udm;
-using SyroTo.Services;
-using SyroTo.ViewModel.Base;
-using SyroTo.ViewModel.CrossDocking.PopUp;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 
@@ -36,14 +32,14 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             return false;
         }
 
-        LstCodiciEsterni = callAll.LstCodiciEsterni;
+        ContenutiBarcode = callAll.LstCodiciEsterni;
 
         foreach (var item in callAll.LstCarichiScarichi)
         {
             DettaglioKey bbe = new DettaglioKey();
-            bbe.ctm = Viaggio.Anno;
-            bbe.ctn = Viaggio.Filiale;
-            bbe.c = Viaggio.Numero;
+            bbe.ViaggioAnno = Viaggio.Anno;
+            bbe.ViaggioFiliale = Viaggio.Filiale;
+            bbe.ViaggioNumero = Viaggio.Numero;
             bbe.d = item.OdlNumeroRiga;
             // Provenance fields are filled only for elements belonging to the trip; other rows get
             // empty text and zero, so the unit match below pairs them with units recorded under
@@ -68,40 +64,40 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             bbe.v = Viaggio.AutistaSede;
             bbe.w = Viaggio.AutistaCodice;
             bbe.x = Viaggio.Autista;
-            bbe.y = item.ElementoTipo;
-            bbe.z = item.ElementoAnno;
-            bbe.aa = item.ElementoFiliale;
-            bbe.ab = item.ElementoNumero;
-            bbe.ac = item.ElementoNumeroRiga;
+            bbe.Tipo = item.ElementoTipo;
+            bbe.Anno = item.ElementoAnno;
+            bbe.Filiale = item.ElementoFiliale;
+            bbe.Numero = item.ElementoNumero;
+            bbe.NumeroRiga = item.ElementoNumeroRiga;
             bbe.ad = item.Carico;
             bbe.ae = item.Scarico;
             bbe.af = item.Cliente;
             bbe.ag = item.Ddt;
             bbe.ah = item.Merci;
-            bbe.ai = new List<NumeroCodice>();
-            bbe.aj = new List<NumeroCodice>();
+            bbe.UdmLette = new List<NumeroCodice>();
+            bbe.UdmPreviste = new List<NumeroCodice>();
             bbe.ak = "";
-            bbe.al = new List<byte[]>();
+            bbe.Immagini = new List<byte[]>();
             bbe.am = true;
-            bbe.an = null;
+            bbe.Entrata = null;
             bbe.ap = item.MovimentoPresente;
             bbe.aq = item.ElementoDelViaggio;
 
             // A unit belongs to this row only when provenance (f, g, h) and all five detail-key
-            // parts match; matching units go into aj, while ai holds units already stored on a
+            // parts match; matching units go into UdmPreviste, while UdmLette holds units already stored on a
             // saved row.
             foreach (var udm in callAll.LstUdms)
             {
-                if (udm.Anno == bbe.f && udm.Filiale == bbe.g && udm.Numero == bbe.h && udm.DettaglioTipo == bbe.y && udm.DettaglioAnno == bbe.z && udm.DettaglioFiliale == bbe.aa && udm.DettaglioNumero == bbe.ab && udm.DettaglioNumeroRiga == bbe.ac)
+                if (udm.Anno == bbe.f && udm.Filiale == bbe.g && udm.Numero == bbe.h && udm.DettaglioTipo == bbe.Tipo && udm.DettaglioAnno == bbe.Anno && udm.DettaglioFiliale == bbe.Filiale && udm.DettaglioNumero == bbe.Numero && udm.DettaglioNumeroRiga == bbe.NumeroRiga)
                 {
                     NumeroCodice num = new NumeroCodice();
                     num.UdmNumero = udm.Udm;
                     num.CodiceEsterno = udm.CodiceEsterno;
-                    bbe.aj.Add(num);
+                    bbe.UdmPreviste.Add(num);
                 }
             }
 
-            LstElementiDelViaggio.Add(bbe);
+            Dettagli.Add(bbe);
         }
 
         OdlItemService call = new OdlItemService();
@@ -114,14 +110,14 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         {
             // The code of the first saved row is taken as the header code for the whole trip;
             // later saves reuse it and only a new insert replaces it.
-            if (OdlCaricoScaricoCodice == 0)
+            if (idOdl == 0)
             {
-                OdlCaricoScaricoCodice = item.Codice;
+                idOdl = item.Codice;
             }
 
             // Every saved row is recorded with its row number so Salva and SalvaRiferimenti can
             // tell update from insert by the detail key.
-            LstElementiDelViaggioUdm_PerQuery.Add(
+            odlDati.Add(
                 new()
                 {
                     NumeroRiga = item.NumeroRiga,
@@ -146,13 +142,13 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                 // Linear search on the five-part detail key; the first match is used if several
                 // rows share a key.
                 int index = -1;
-                for (int i = 0; i < LstElementiDelViaggio.Count; i++)
+                for (int i = 0; i < Dettagli.Count; i++)
                 {
-                    if (LstElementiDelViaggio[i].y == item.ElementoTipo &&
-                        LstElementiDelViaggio[i].z == item.ElementoAnno &&
-                        LstElementiDelViaggio[i].aa == item.ElementoFiliale &&
-                        LstElementiDelViaggio[i].ab == item.ElementoNumero &&
-                        LstElementiDelViaggio[i].ac == item.ElementoNumeroRiga)
+                    if (Dettagli[i].Tipo == item.ElementoTipo &&
+                        Dettagli[i].Anno == item.ElementoAnno &&
+                        Dettagli[i].Filiale == item.ElementoFiliale &&
+                        Dettagli[i].Numero == item.ElementoNumero &&
+                        Dettagli[i].NumeroRiga == item.ElementoNumeroRiga)
                     {
                         index = i;
                         break;
@@ -166,33 +162,33 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                 // unloads.
                 if (index == -1)
                 {
-                    bbe.ctm = LstElementiDelViaggio.First().ctm;
-                    bbe.ctn = LstElementiDelViaggio.First().ctn;
-                    bbe.c = LstElementiDelViaggio.First().c;
+                    bbe.ViaggioAnno = Dettagli.First().ViaggioAnno;
+                    bbe.ViaggioFiliale = Dettagli.First().ViaggioFiliale;
+                    bbe.ViaggioNumero = Dettagli.First().ViaggioNumero;
                     bbe.d = 0;
-                    bbe.i = LstElementiDelViaggio.First().i;
+                    bbe.i = Dettagli.First().i;
                     bbe.f = 0;
                     bbe.g = "";
                     bbe.h = 0;
-                    bbe.y = StringTable.Lookup(47917);
-                    bbe.z = (short)DateTime.Now.Year;
-                    bbe.aa = "";
-                    bbe.ab = 0;
-                    bbe.ac = 0;
-                    bbe.al = new List<byte[]>();
+                    bbe.Tipo = StringTable.Lookup(47917);
+                    bbe.Anno = (short)DateTime.Now.Year;
+                    bbe.Filiale = "";
+                    bbe.Numero = 0;
+                    bbe.NumeroRiga = 0;
+                    bbe.Immagini = new List<byte[]>();
                     bbe.am = true;
-                    bbe.aj = new List<NumeroCodice>();
-                    bbe.ai = new List<NumeroCodice>();
+                    bbe.UdmPreviste = new List<NumeroCodice>();
+                    bbe.UdmLette = new List<NumeroCodice>();
                     bbe.ap = false;
                     bbe.aq = false;
 
-                    LstElementiDelViaggio.Add(bbe);
-                    index = LstElementiDelViaggio.Count - 1;
+                    Dettagli.Add(bbe);
+                    index = Dettagli.Count - 1;
                 }
 
                 // Fields are then set on the list entry's own value, so new and existing entries
                 // are handled the same way.
-                bbe = LstElementiDelViaggio[index];
+                bbe = Dettagli[index];
 
                 bbe.ak = item.AnomaliaCodice;
                 // The saved presence flag and issue code replace the defaults set while building
@@ -205,7 +201,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                     // linked.
                     if (!udm.Estratto)
                     {
-                        bbe.ai.Add(new()
+                        bbe.UdmLette.Add(new()
                         {
                             UdmNumero = udm.Numero,
                             CodiceEsterno = udm.CodiceEsterno,
@@ -215,12 +211,12 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
                 item.LstImmagini.ForEach(img =>
                 {
-                    bbe.al.Add(img);
+                    bbe.Immagini.Add(img);
                 });
 
 
                 // A handling-unit document is built only when the saved row reports a unit count;
-                // otherwise an stays as set earlier, null for rows built in this method.
+                // otherwise Entrata stays as set earlier, null for rows built in this method.
                 if (item.QuantitaTotaleUdm != 0)
                 {
                     OrdineDiLavoroDocumento dl = new OrdineDiLavoroDocumento();
@@ -242,7 +238,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
                     dl.OdlBarcodes = new List<Barcode>();
 
-                    dl.Tipo = bbe.y;
+                    dl.Tipo = bbe.Tipo;
                     dl.Vettore = Viaggio.VettoreRagioneSociale;
                     dl.Autista = Viaggio.Autista;
                     // Plates read from the trip's vehicle row take priority; the trip header
@@ -251,27 +247,27 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                     dl.RimorchioTarga = StringChecks.o(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
 
                     dl.ProvenienzaElemento = new Elemento(TipoElemento.Viaggio, Viaggio.ProvenienzaAnno, Viaggio.ProvenienzaFiliale, Viaggio.ProvenienzaNumero, 0);
-                    dl.Elemento = new Elemento(bbe.y, bbe.z, bbe.aa, bbe.ab, bbe.ac);
+                    dl.Elemento = new Elemento(bbe.Tipo, bbe.Anno, bbe.Filiale, bbe.Numero, bbe.NumeroRiga);
 
                     dl.Segnacolli = new List<Barcode>();
                     dl.Riferimenti = new List<Riferimenti>();
 
-                    foreach (var codice in bbe.aj)
+                    foreach (var codice in bbe.UdmPreviste)
                     {
                         // The barcode source depends on the element type; types matching neither
                         // lookup get an empty source.
                         string src = "";
-                        if (bbe.y == StringTable.Lookup(47883))
+                        if (bbe.Tipo == StringTable.Lookup(47883))
                         {
                             src = StringTable.Lookup(47885);
                         }
 
-                        if (bbe.y == StringTable.Lookup(47657))
+                        if (bbe.Tipo == StringTable.Lookup(47657))
                         {
                             src = StringTable.Lookup(48621);
                         }
 
-                        Barcode bc = new Barcode(0, "", codice.CodiceEsterno, bbe.z, src, codice.UdmNumero);
+                        Barcode bc = new Barcode(0, "", codice.CodiceEsterno, bbe.Anno, src, codice.UdmNumero);
 
                         dl.Segnacolli.Add(bc);
                     }
@@ -280,33 +276,33 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                     // own units become its Barcode list.
                     List<Barcode> b = new();
 
-                    foreach (var udm in bbe.ai)
+                    foreach (var udm in bbe.UdmLette)
                     {
                         string src = "";
-                        if (bbe.y == StringTable.Lookup(47883))
+                        if (bbe.Tipo == StringTable.Lookup(47883))
                         {
                             src = StringTable.Lookup(47885);
                         }
 
-                        if (bbe.y == StringTable.Lookup(47657))
+                        if (bbe.Tipo == StringTable.Lookup(47657))
                         {
                             src = StringTable.Lookup(48621);
                         }
 
-                        Barcode bc = new Barcode(0, "", udm.CodiceEsterno, bbe.z, src, udm.UdmNumero);
+                        Barcode bc = new Barcode(0, "", udm.CodiceEsterno, bbe.Anno, src, udm.UdmNumero);
                         b.Add(bc);
                     }
 
-                    bbe.an = new(dl);
-                    bbe.an.Barcode = b;
-                    bbe.an.Ubicazione = LocUbicazione;
-                    bbe.an.Settore = LocSettore;
-                    bbe.an.QuantitaUdm = item.QuantitaTotaleUdm;
+                    bbe.Entrata = new(dl);
+                    bbe.Entrata.Barcode = b;
+                    bbe.Entrata.Ubicazione = LocUbicazione;
+                    bbe.Entrata.Settore = LocSettore;
+                    bbe.Entrata.QuantitaUdm = item.QuantitaTotaleUdm;
                 }
 
                 // Writes the entry back in case DettaglioKey is a value type, where the edits
                 // above would otherwise be lost.
-                LstElementiDelViaggio[index] = bbe;
+                Dettagli[index] = bbe;
             }
         }
 
@@ -320,9 +316,9 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
     public async Task Salva(DettaglioKey p, bool salvaImmagini)
     {
         short NumeroRiga = 0;
-        foreach (var item in LstElementiDelViaggioUdm_PerQuery)
+        foreach (var item in odlDati)
         {
-            if (item.DettaglioTipo == p.y && item.DettaglioAnno == p.z && item.DettaglioFiliale == p.aa && item.DettaglioNumero == p.ab && item.DettaglioNumeroRiga == p.ac)
+            if (item.DettaglioTipo == p.Tipo && item.DettaglioAnno == p.Anno && item.DettaglioFiliale == p.Filiale && item.DettaglioNumero == p.Numero && item.DettaglioNumeroRiga == p.NumeroRiga)
             {
                 NumeroRiga = item.NumeroRiga;
                 break;
@@ -330,9 +326,9 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         }
 
         int quantita = 0;
-        if (p.an != null)
+        if (p.Entrata != null)
         {
-            quantita = p.an.QuantitaUdm;
+            quantita = p.Entrata.QuantitaUdm;
         }
 
         // Zero means no saved row has this key yet, since row numbers taken from saved rows are
@@ -341,32 +337,32 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         {
             // With a header already present, the current highest row number is passed so the
             // insert can place the new row after it; with no header, zero is sent.
-            if (OdlCaricoScaricoCodice != 0)
+            if (idOdl != 0)
             {
-                NumeroRiga = LstElementiDelViaggioUdm_PerQuery.Max(x => x.NumeroRiga);
+                NumeroRiga = odlDati.Max(x => x.NumeroRiga);
             }
 
             InsertRowClient call = new InsertRowClient();
-            if (!await call.InsertRowAsync(OdlCaricoScaricoCodice, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.y, p.z, p.aa, p.ab, p.ac, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
+            if (!await call.InsertRowAsync(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
             {
                 return;
             }
 
             // The header code and row number returned by the insert are kept so later saves of the
             // same key update instead of inserting again.
-            OdlCaricoScaricoCodice = call.CodiceInserimento;
+            idOdl = call.CodiceInserimento;
             NumeroRiga = call.NumeroRigaInserito;
 
 
-            LstElementiDelViaggioUdm_PerQuery.Add(
+            odlDati.Add(
             new()
             {
                 NumeroRiga = NumeroRiga,
-                DettaglioTipo = p.y,
-                DettaglioAnno = p.z,
-                DettaglioFiliale = p.aa,
-                DettaglioNumero = p.ab,
-                DettaglioNumeroRiga = p.ac,
+                DettaglioTipo = p.Tipo,
+                DettaglioAnno = p.Anno,
+                DettaglioFiliale = p.Filiale,
+                DettaglioNumero = p.Numero,
+                DettaglioNumeroRiga = p.NumeroRiga,
             });
 
             call = null;
@@ -374,7 +370,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         else
         {
             OdlElementUpdateService call = new OdlElementUpdateService();
-            if (!await call.UpdateOdlElement(OdlCaricoScaricoCodice, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.y, p.z, p.aa, p.ab, p.ac, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
+            if (!await call.UpdateOdlElement(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
             {
                 return;
             }
@@ -385,7 +381,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             UploadImagesClient call = new UploadImagesClient();
             // The upload result is not checked; a failed upload leaves the row saved without
             // photos.
-            await call.UploadImagesAsync(OdlCaricoScaricoCodice, NumeroRiga, p.al);
+            await call.UploadImagesAsync(idOdl, NumeroRiga, p.Immagini);
         }
     }
 
@@ -396,9 +392,9 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
     public async Task SalvaRiferimenti(DettaglioKey p, int posizione, string riferimento)
     {
         short NumeroRiga = 0;
-        foreach (var item in LstElementiDelViaggioUdm_PerQuery)
+        foreach (var item in odlDati)
         {
-            if (item.DettaglioTipo == p.y && item.DettaglioAnno == p.z && item.DettaglioFiliale == p.aa && item.DettaglioNumero == p.ab && item.DettaglioNumeroRiga == p.ac)
+            if (item.DettaglioTipo == p.Tipo && item.DettaglioAnno == p.Anno && item.DettaglioFiliale == p.Filiale && item.DettaglioNumero == p.Numero && item.DettaglioNumeroRiga == p.NumeroRiga)
             {
                 NumeroRiga = item.NumeroRiga;
                 break;
@@ -407,38 +403,38 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
         if (NumeroRiga == 0)
         {
-            if (OdlCaricoScaricoCodice != 0)
+            if (idOdl != 0)
             {
-                NumeroRiga = LstElementiDelViaggioUdm_PerQuery.Max(x => x.NumeroRiga);
+                NumeroRiga = odlDati.Max(x => x.NumeroRiga);
             }
 
             int quantita = 0;
-            if (p.an != null)
+            if (p.Entrata != null)
             {
-                quantita = p.an.QuantitaUdm;
+                quantita = p.Entrata.QuantitaUdm;
             }
 
             InsertRowClient call = new InsertRowClient();
             // Trip year, branch and number come from the key here, where Salva takes them from
             // Viaggio; for list entries both hold the same values.
-            if (!await call.InsertRowAsync(OdlCaricoScaricoCodice, NumeroRiga, p.ctm, p.ctn, p.c, p.y, p.z, p.aa, p.ab, p.ac, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
+            if (!await call.InsertRowAsync(idOdl, NumeroRiga, p.ViaggioAnno, p.ViaggioFiliale, p.ViaggioNumero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
             {
                 return;
             }
 
-            OdlCaricoScaricoCodice = call.CodiceInserimento;
+            idOdl = call.CodiceInserimento;
             NumeroRiga = call.NumeroRigaInserito;
 
 
-            LstElementiDelViaggioUdm_PerQuery.Add(
+            odlDati.Add(
             new()
             {
                 NumeroRiga = NumeroRiga,
-                DettaglioTipo = p.y,
-                DettaglioAnno = p.z,
-                DettaglioFiliale = p.aa,
-                DettaglioNumero = p.ab,
-                DettaglioNumeroRiga = p.ac,
+                DettaglioTipo = p.Tipo,
+                DettaglioAnno = p.Anno,
+                DettaglioFiliale = p.Filiale,
+                DettaglioNumero = p.Numero,
+                DettaglioNumeroRiga = p.NumeroRiga,
             });
 
             call = null;
@@ -446,6 +442,6 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
         UdmLinkClient link = new UdmLinkClient();
         // Runs only when a row number exists; a failed insert returns before any link is made.
-        await link.LinkUdmAsync(OdlCaricoScaricoCodice, NumeroRiga, posizione, riferimento);
+        await link.LinkUdmAsync(idOdl, NumeroRiga, posizione, riferimento);
     }
 }

@@ -1,33 +1,13 @@
 using CommunityToolkit.Mvvm.Input;
 using Newtonsoft.Json;
 using SyroTo.Classi;
-using SyroTo.Classi.Barcode;
-using SyroTo.Classi.Barcode.TipoDiBarcode;
 using SyroTo.Classi.Extensions;
 using SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto;
 using SyroTo.Model.Comune;
 using SyroTo.View.Base;
-using SyroTo.View.Comune;
 using SyroTo.View.CrossDocking.VerificaEntrataTrasporto;
-using SyroTo.ViewModel.Base;
-using SyroTo.ViewModel.Comune;
-using CyreNia.Common.KeyDescription;
-using CyreNia.Magazzino.DataLayer.Business.CrossDocking.Entrata;
-using CyreNia.Magazzino.Entities.CrossDocking.Entrata;
-using CyreNia.Magazzino.Entities.CrossDocking.GestioneIngombri;
-using CyreNia.Magazzino.Entities.CrossDocking.ListaModifiche;
-using CyreNia.Magazzino.Entities.CrossDocking.VerificaEntrataTrasporto;
-using CyreNia.Magazzino.Mobile.Device.Honeywell.BarcodeReader;
-using CyreNia.Magazzino.Mobile.Device.SpinnerProgressBar.Global;
 using CyreNia.Magazzino.Mobile.Library.Base;
-using CyreNia.Magazzino.Mobile.Library.CrossDocking.CaricaDaCrossDocking.Collections;
-using CyreNia.Magazzino.Mobile.Library.CrossDocking.CaricaDaCrossDocking.Structs;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
-using CyreNia.Magazzino.Mobile.Library.CrossDocking.VerificaEntrataTrasporto.AggiungiViaggio.Collections;
-using CyreNia.Magazzino.Mobile.Library.CrossDocking.VerificaEntrataTrasporto.AggiungiViaggio.Structs;
-using CyreNia.Magazzino.Mobile.Library.CrossDocking.VerificaEntrataTrasporto.ControllaCrossDockingOrdini.Structs;
-using CyreNia.Magazzino.Mobile.Library.CrossDocking.VerificaEntrataTrasporto.EseguiEntrataTrasportoViaggio.Collections;
-using CyreNia.Magazzino.Mobile.Library.CrossDocking.VerificaEntrataTrasporto.EseguiEntrataTrasportoViaggio.Structs;
 
 namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
 {
@@ -321,7 +301,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
             // index runs over all of Dettagli. The last matching position within that bound
             // becomes the selection.
             int j = 0;
-            while (j < this.Dettagli.FindAll(s => s.Tipo == Route.ListaOrdini).Count)
+            while (j < this.Dettagli.FindAll(s => s.Tipo == StringTable.Lookup(45626)).Count)
             {
                 DettaglioKey cxb = this.Dettagli[j];
                 if (cxb.Corrisponde(selezionato))
@@ -367,7 +347,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
 
             // The line is saved before the list is rebuilt, so the refresh shows the confirmed
             // state.
-            await this.SalvaDettaglio(bvf, false);
+            await this.Salva(bvf, false);
 
             this.AggiornaLista();
         }

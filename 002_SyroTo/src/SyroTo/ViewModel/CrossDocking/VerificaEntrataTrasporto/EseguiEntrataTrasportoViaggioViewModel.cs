@@ -1,12 +1,98 @@
 using System;
 using System.Threading.Tasks;
 using Microsoft.Maui.Controls;
-using SyroTo.ViewModel.Base;
+using SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto;
+using SyroTo.Model.Comune;
 
 namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
 {
     public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
     {
+        #region Variabili
+
+        /// <summary>
+        /// Testata del viaggio da verificare.
+        /// </summary>
+        private LetturaTestate.ContentTestata Viaggio;
+
+        /// <summary>
+        /// Righe del viaggio (carichi e scarichi) con le udm previste e lette.
+        /// </summary>
+        private List<DettaglioKey> Dettagli = new List<DettaglioKey>();
+
+        /// <summary>
+        /// Righe già salvate: numero riga e chiave dell'elemento.
+        /// </summary>
+        private List<OdlDato> odlDati = new List<OdlDato>();
+
+        /// <summary>
+        /// Codice della testata delle righe salvate (zero finché nessuna riga è salvata).
+        /// </summary>
+        private int idOdl;
+
+        private List<LetturaDettaglio.ContentCaricoScarico> LstElementi;
+
+        /// <summary>
+        /// Codici esterni dei barcode del viaggio.
+        /// </summary>
+        private List<LetturaDettaglio.ContentBarcode> ContenutiBarcode = new List<LetturaDettaglio.ContentBarcode>();
+
+        private string LocMotriceNumeroInterno;
+        private string LocMotriceTarga;
+        private string LocRimorchioNumeroInterno;
+        private string LocRimorchioTarga;
+        private string LocUbicazione;
+        private string LocSettore;
+
+        private int sezioneCorrente;
+        private int IndiceSelezionato;
+        private bool FiltraSoloDaEseguire;
+
+        #endregion
+
+        #region Lettura e scorciatoie
+
+        /// <summary>
+        /// Codice letto dallo scanner.
+        /// </summary>
+        public Task LeggiCodice(string codice) => Task.CompletedTask;
+
+        #endregion
+
+        #region Pulsanti
+
+        private void BtnScansioneUdmPrecedente_Click() { }
+        private void BtnScansioneUdmSucessivo_Click() { }
+        private void BtnOrdiniPrecedente_Click() { }
+        private void BtnOrdiniSucessivo_Click() { }
+        private void FiltroConclusi_Tap() { }
+        private void BtnSchermata_Click(string schermata) { }
+        private async Task BtnClearUdms_Click() { }
+        private async Task BtnClearCaricoScarico_Click() { }
+        private async Task BtnFine_Click() { }
+        private async Task BtnMemorizza_Click() { }
+        private async Task BtnFoto_Click() { }
+        private async Task BtnNuovaEntrataLibera_Click() { }
+        private async Task BtnModificaQuantita_Click() { }
+        private async Task BtnNonArrivato_Click() { }
+        private async Task BtnMotrice_Click() { }
+        private async Task BtnRimorchio_Click() { }
+        private async Task BtnAnomalia_Click() { }
+
+        #endregion
+
+        #region Metodi
+
+        private async Task<bool> EsistonoModificheAsync() { return false; }
+        private void GestisciModifiche() { }
+        private void VerificaCliente(out bool valido, out string messaggio) { valido = true; messaggio = ""; }
+        private async Task GestisciCodiceNonAssociato(string codice) { }
+        private async Task AggiungiUdmVerificata(DettaglioKey dettaglio, int udmNumero, string codiceEsterno) { }
+        private void ApplicaFiltro(ref List<DettaglioKey> lista) { }
+        private void AggiornaLista() { }
+
+        #endregion
+
         /// <summary>
         /// Looks up the order-line number for a detail key and loads that line's status; does
         /// nothing when no entry in odlDati matches.

@@ -92,8 +92,17 @@ namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs
 	{
 	}
 
-	public struct GestioneEntrata
+	public class GestioneEntrata
 	{
+		public List<Barcode>	Barcode;
+		public List<Merce>		Merci;
+		public string			Ubicazione;
+		public string			Settore;
+		public Int32			QuantitaUdm;
+
+		public GestioneEntrata(OrdineDiLavoroDocumento Documento)
+		{
+		}
 	}
 
 	public class OrdineDiLavoroDocumento
