@@ -10,9 +10,10 @@ using Android.Views;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Handlers;
-using SyroTo.Classi;
+using View = Microsoft.Maui.Controls.View;
+using Window = Microsoft.Maui.Controls.Window;
 
-namespace SyroTo.Device;
+namespace Terminale;
 
 public sealed class Dispositivo
 {
@@ -76,7 +77,7 @@ public sealed class Dispositivo
 
     private void AvviaApp()
     {
-        MainApplication applicazione = new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { PackageCodePath = typeof(App).Assembly.Location };
+        SyroTo.MainApplication applicazione = new SyroTo.MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer) { PackageCodePath = typeof(SyroTo.App).Assembly.Location };
         applicazione.OnCreate();
         servizi = new Servizi(applicazione.Services, this);
         Activity = new SyroTo.MainActivity();
@@ -84,7 +85,14 @@ public sealed class Dispositivo
         Window finestra = Application.Current!.Windows[0];
         ((IElement)finestra).Handler = new Gestore<IWindow>(servizi);
         ((IWindow)finestra).FrameChanged(new Rect(0, 0, 400, 720));
+        ((IWindow)finestra).Created();
+        // As MAUI's platform code does on the handheld, the window's alert manager subscribes to
+        // the alert answers of the window's services.
+        object gestoreAvvisi = typeof(Window).GetProperty("AlertManager", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(finestra)!;
+        Chiama(gestoreAvvisi, "Subscribe");
         CicloDiVita("OnResume");
+        ((IWindow)finestra).Activated();
+        ((IWindow)finestra).Resumed();
         Activity.OnWindowFocusChanged(true);
     }
 
@@ -96,6 +104,9 @@ public sealed class Dispositivo
     {
         Ui.Invoca(() =>
         {
+            // As the platform's Shell renderer does, the visible content's page is created on show.
+            if (Shell.Current?.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController contenuto)
+                contenuto.GetOrCreateContent();
             Page? pagina = Shell.Current?.Navigation.ModalStack.LastOrDefault() ?? Shell.Current?.CurrentPage;
             if (pagina == null || pagina == paginaMostrata)
                 return;

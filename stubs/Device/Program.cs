@@ -2,7 +2,7 @@
 // Android does and takes typed commands (tap, type, select, scan, key, press, back, show, quit).
 // Usage: dotnet run --project stubs/Device -- [--brand Honeywell|Zebra|Datalogic|Urovo]
 //        [--preferences FILE] [--pref Key=Value ...]
-using SyroTo.Device;
+using Terminale;
 
 string marca = "Honeywell";
 string filePreferenze = Path.Combine(Path.GetTempPath(), "syroto-device-preferences.json");

@@ -7,7 +7,7 @@ using System.Text.Json;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Dispatching;
 
-namespace SyroTo.Device;
+namespace Terminale;
 
 /// <summary>
 /// The handheld's UI thread: one thread running queued work, with its own synchronization context
@@ -84,7 +84,11 @@ public sealed class ThreadInterfaccia : IDispatcher, IDispatcherProvider
         {
             Interlocked.Increment(ref inCorso);
             try { azione(); }
-            catch (Exception ex) { Console.WriteLine($"[errore] {ex.GetType().Name}: {ex.Message}"); }
+            catch (Exception ex)
+            {
+                for (Exception? e = ex; e != null; e = e.InnerException)
+                    Console.WriteLine($"[errore] {e.GetType().Name}: {e.Message}");
+            }
             finally { Interlocked.Decrement(ref inCorso); }
         }
     }

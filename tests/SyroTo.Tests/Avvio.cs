@@ -1,4 +1,4 @@
-using SyroTo.Device;
+using Terminale;
 
 namespace SyroTo.Tests;
 

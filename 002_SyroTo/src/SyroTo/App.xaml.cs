@@ -19,7 +19,7 @@ public partial class App : Application
         finestra.SizeChanged += (s, e) => Globale.SchermoOrientamento = finestra.Width > finestra.Height ? nameof(Globale.enumOrientamentoSchermo.Orizzontale) : Globale.OrientamentoVerticale;
         // Con l'indirizzo del server già impostato si parte dall'accesso.
         if (StringChecks.o(Globale.Url))
-            shell.CurrentItem = shell.Items.First(i => i.Route == "Login");
+            shell.Dispatcher.Dispatch(async () => await shell.GoToAsync("//Login"));
         return finestra;
     }
 

@@ -38,7 +38,7 @@ public class ConfigurazioneInizialePage : ContentPage
 
     void InitializeComponent()
     {
-        SetBinding(TitleProperty, StringTable.Lookup(20558));
+        this.SetBinding(TitleProperty, StringTable.Lookup(20558));
 
         var griglia = new Grid
         {
