@@ -155,6 +155,12 @@ public sealed class Dispositivo
             CicloDiVita("OnDestroy");
         });
         Ui.AttendiQuiete();
+        // The window is gone: the page on screen (the login page, after the logout) disappears.
+        Ui.Invoca(() =>
+        {
+            if ((Shell.Current?.CurrentPage ?? paginaMostrata) is Page pagina)
+                Chiama(pagina, "SendDisappearing");
+        });
     }
 
     #region Comandi

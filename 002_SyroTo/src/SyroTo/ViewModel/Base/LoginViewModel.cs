@@ -96,7 +96,7 @@ public partial class LoginViewModel : BaseViewModel
                 await ServiceClient.rispostaServer(datiGlobali.RispostaWs);
                 return;
             }
-            await Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.GoToAsync(nameof(SelezioneMagazzinoAttrezzaturaPage)));
+            Application.Current.Dispatcher.Dispatch(async () => await Shell.Current.GoToAsync(nameof(SelezioneMagazzinoAttrezzaturaPage)));
         }
         finally
         {

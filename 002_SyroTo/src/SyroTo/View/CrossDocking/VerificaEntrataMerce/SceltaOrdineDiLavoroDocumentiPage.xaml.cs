@@ -41,7 +41,7 @@ public partial class SceltaOrdineDiLavoroDocumentiPage : ContentPage
     {
         orientamento = Classi.Globale.SchermoOrientamento;
 
-        if (orientamento == "Vertical")
+        if (orientamento == Classi.Globale.OrientamentoVerticale)
         {
             ContainerVerticale.IsVisible = true;
             ContainerOrizzontale.IsVisible = false;
