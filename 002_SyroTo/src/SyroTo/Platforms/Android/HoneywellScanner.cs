@@ -5,12 +5,10 @@ namespace SyroTo;
 /// </summary>
 public class HoneywellScanner
 {
-    private readonly HashSet<string> decoder = new HashSet<string>();
-
     /// <summary>
     /// Simbologie abilitate.
     /// </summary>
-    public IReadOnlyCollection<string> Decoder => decoder;
+    private readonly HashSet<string> decoder = new HashSet<string>();
 
     public Task WaitForHoneywellServiceAsync() => Task.CompletedTask;
 
