@@ -51,7 +51,10 @@ public sealed class Dispositivo
     public SyroTo.MainActivity Activity { get; private set; } = null!;
 
     /// <summary>The page on screen (the top modal page, else the Shell's page).</summary>
-    public Page? Pagina => Ui.Invoca(() => Shell.Current?.Navigation.ModalStack.LastOrDefault() ?? Shell.Current?.CurrentPage ?? Application.Current?.Windows.FirstOrDefault()?.Page);
+    public Page? Pagina => Ui.Invoca(() => PaginaCorrente ?? Application.Current?.Windows.FirstOrDefault()?.Page);
+
+    /// <summary>The top modal page, else the Shell's page (read on the UI thread).</summary>
+    private static Page? PaginaCorrente => Shell.Current?.Navigation.ModalStack.LastOrDefault() ?? Shell.Current?.CurrentPage;
 
     /// <summary>The alert, action sheet or prompt waiting for an answer, if any.</summary>
     public Avviso? AvvisoAperto => avviso;
@@ -107,7 +110,7 @@ public sealed class Dispositivo
             // As the platform's Shell renderer does, the visible content's page is created on show.
             if (Shell.Current?.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController contenuto)
                 contenuto.GetOrCreateContent();
-            Page? pagina = Shell.Current?.Navigation.ModalStack.LastOrDefault() ?? Shell.Current?.CurrentPage;
+            Page? pagina = PaginaCorrente;
             if (pagina == null || pagina == paginaMostrata)
                 return;
             if (paginaMostrata != null)
@@ -275,7 +278,7 @@ public sealed class Dispositivo
         pulsanti = new();
         campi = new();
         liste = new();
-        Page? pagina = Shell.Current?.Navigation.ModalStack.LastOrDefault() ?? Shell.Current?.CurrentPage;
+        Page? pagina = PaginaCorrente;
         testo.AppendLine($"== {pagina?.Title} == ({pagina?.GetType().Name})");
         if (pagina != null)
             Descrivi(pagina, testo, "  ");
