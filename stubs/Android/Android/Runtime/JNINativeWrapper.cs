@@ -1,6 +1,6 @@
 // Stand-in of the Android/Java platform (Android.Runtime.JNINativeWrapper); not real code from Xamarin.
-// Bindings pass the callbacks that Java would call through here before registering them. With no
-// Java VM nothing is registered, so the delegate is handed back as it is.
+// Bindings pass the callbacks that Java would call through here before registering them. The stand-in
+// Java VM calls no managed code back, so nothing is registered: the delegate is handed back as it is.
 namespace Android.Runtime;
 
 public static class JNINativeWrapper

@@ -1,6 +1,7 @@
 // Stand-in of the Android/Java platform (Android.Runtime.RegisterAttribute); not real code from Xamarin.
 // It only records the Java name, JNI signature and connector that a generated binding attaches to a
-// type or member. Nothing here reads it: there is no Java VM to register anything with.
+// type or member. Java.Lang.Object.GetObject reads a type's Java name to wrap a Java object in it;
+// nothing else reads it.
 namespace Android.Runtime;
 
 [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.Constructor |

@@ -17,5 +17,8 @@ public readonly struct JniArgumentValue
         bits = value ? 1 : 0;
     }
 
+    /// <summary>The value as Java reads it for a parameter of the JNI type letter: Z a bool, L an object handle, else an int.</summary>
+    internal object As(char type) => type switch { 'Z' => bits != 0, 'L' => (nint)bits, _ => (object)(int)bits };
+
     public override string ToString() => bits.ToString(System.Globalization.CultureInfo.InvariantCulture);
 }

@@ -1,6 +1,7 @@
 // Stand-in of the Android/Java platform (Java.Interop instance-method calls); not real code from Xamarin.
-// Bindings call Java instance methods through this, naming each by "name.(signature)". There is no
-// Java VM here: creating an instance only records the zero handle, and every method call throws.
+// Bindings call Java instance methods through this, naming each by "name.(signature)". The calls go to
+// the stand-in Java VM (JavaVm): a constructor makes an object of the bound class and sets its fields,
+// a method call reaches the object by its handle.
 namespace Java.Interop;
 
 public sealed class JniInstanceMethods
@@ -12,40 +13,26 @@ public sealed class JniInstanceMethods
 
     public JniPeerMembers Members { get; }
 
-    /// <summary>First half of a Java constructor call. Without a VM no Java object is made: the reference is zero.</summary>
+    /// <summary>First half of a Java constructor call: a new object of the bound Java class; its reference.</summary>
     public unsafe JniObjectReference StartCreateInstance(string constructorSignature, Type declaringType, JniArgumentValue* parameters)
-    {
-        ArgumentNullException.ThrowIfNull(constructorSignature);
-        ArgumentNullException.ThrowIfNull(declaringType);
-        return default;
-    }
+        => new(JavaVm.New(Members.JniPeerTypeName));
 
-    /// <summary>Second half of a Java constructor call. Without a VM there is nothing left to run.</summary>
+    /// <summary>Second half of a Java constructor call: the constructor runs on the object made by the first half.</summary>
     public unsafe void FinishCreateInstance(string constructorSignature, IJavaPeerable self, JniArgumentValue* parameters)
-    {
-        ArgumentNullException.ThrowIfNull(constructorSignature);
-        ArgumentNullException.ThrowIfNull(self);
-    }
+        => JavaVm.Construct(self.PeerReference.Handle, constructorSignature, parameters);
 
     public unsafe JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
-        => throw NoVm(encodedMember, self);
+        => new(JavaVm.Call(self.PeerReference.Handle, encodedMember, parameters) is nint handle ? handle : IntPtr.Zero);
 
     public unsafe int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
-        => throw NoVm(encodedMember, self);
+        => JavaVm.Call(self.PeerReference.Handle, encodedMember, parameters) is int value ? value : 0;
 
     public unsafe bool InvokeVirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
-        => throw NoVm(encodedMember, self);
+        => JavaVm.Call(self.PeerReference.Handle, encodedMember, parameters) is true;
 
     public unsafe void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
-        => throw NoVm(encodedMember, self);
+        => JavaVm.Call(self.PeerReference.Handle, encodedMember, parameters);
 
     public unsafe bool InvokeAbstractBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
-        => throw NoVm(encodedMember, self);
-
-    static NotSupportedException NoVm(string encodedMember, IJavaPeerable self)
-    {
-        ArgumentNullException.ThrowIfNull(encodedMember);
-        ArgumentNullException.ThrowIfNull(self);
-        return new NotSupportedException("no Java VM in this stand-in");
-    }
+        => InvokeVirtualBooleanMethod(encodedMember, self, parameters);
 }

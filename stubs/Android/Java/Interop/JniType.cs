@@ -1,5 +1,5 @@
 // Stand-in of the Android/Java platform (Java.Interop.JniType); not real code from Xamarin.
-// A Java class known by its JNI name. With no Java VM the class is never looked up, so its
+// A Java class known by its JNI name. The stand-in Java VM looks no class up, so its
 // reference is the zero handle.
 namespace Java.Interop;
 

@@ -1,6 +1,6 @@
 // Stand-in of the Android/Java platform (Java.Lang.Throwable); not real code from Xamarin.
 // Base of the managed wrappers of Java exceptions. It is a System.Exception so it can be thrown and
-// caught in C#; like Java.Lang.Object it only holds the JNI handle it is given.
+// caught in C#; like Java.Lang.Object it holds the JNI handle of its Java object, if any.
 using Android.Runtime;
 using Java.Interop;
 
@@ -37,6 +37,10 @@ public class Throwable : global::System.Exception, IJavaObject, IJavaPeerable
     public JniObjectReference PeerReference => new(handle);
 
     public virtual JniPeerMembers JniPeerMembers => _members;
+
+    /// <summary>The Java exception's getMessage() when this wraps one; else the managed message.</summary>
+    public override unsafe string Message => handle == IntPtr.Zero ? base.Message
+        : JNIEnv.GetString(JniPeerMembers.InstanceMethods.InvokeVirtualObjectMethod("getMessage.()Ljava/lang/String;", this, null).Handle, JniHandleOwnership.TransferLocalRef) ?? base.Message;
 
     protected virtual nint ThresholdClass => JniPeerMembers.JniPeerType.PeerReference.Handle;
 
