@@ -189,6 +189,7 @@ public static class Installazione
         DispatcherProvider.SetCurrent(ui);
         Imposta(typeof(Preferences), "SetDefault", new Preferenze(filePreferenze));
         Imposta(typeof(DeviceInfo), "SetCurrent", new InfoDispositivo(marca));
+        Imposta(typeof(MediaPicker), "SetDefault", new Fotocamera());
         DependencyService.RegisterSingleton<IFontNamedSizeService>(new DimensioniFont());
     }
 

@@ -1,13 +1,26 @@
+using CommunityToolkit.Maui.Extensions;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using SyroTo.Classi.CustomControls;
+using SyroTo.Platforms.Receiver;
 
 namespace SyroTo.ViewModel.Comuni;
 
 /// <summary>
-/// Inserimento manuale di un barcode, o scelta da un elenco di debug, da riportare al chiamante.
+/// Inserimento manuale di un barcode, o scelta da un elenco di debug, da riportare al chiamante:
+/// chiusa la pagina, il barcode arriva alla pagina sotto come una lettura dello scanner.
 /// </summary>
 public partial class BarcodeSupportoViewModel : BaseViewModel
 {
+    #region Costruttore
+
+    public BarcodeSupportoViewModel()
+    {
+        Titolo = Labels.Barcode;
+    }
+
+    #endregion
+
     #region Proprietà
 
     [ObservableProperty]
@@ -19,10 +32,20 @@ public partial class BarcodeSupportoViewModel : BaseViewModel
     [ObservableProperty]
     private bool isDebug;
 
+    private IEnumerable<string> listaBarcodeDebug;
+
     /// <summary>
-    /// Barcode proposti dal popup di debug.
+    /// Barcode proposti dal popup di debug; il pulsante di debug si vede solo se il chiamante li dà.
     /// </summary>
-    public IEnumerable<string> ListaBarcodeDebug { get; set; }
+    public IEnumerable<string> ListaBarcodeDebug
+    {
+        get => listaBarcodeDebug;
+        set
+        {
+            listaBarcodeDebug = value;
+            IsDebug = value != null;
+        }
+    }
 
     #endregion
 
@@ -31,25 +54,46 @@ public partial class BarcodeSupportoViewModel : BaseViewModel
     [RelayCommand]
     private async Task Riporta()
     {
+        await ConfermaBarcode();
     }
 
     [RelayCommand]
     private async Task Fine()
     {
+        await Shell.Current.Navigation.PopAsync();
     }
 
     #endregion
 
     #region Metodi
 
-    public Task ConfermaBarcode()
+    /// <summary>
+    /// Chiude la pagina e passa il barcode inserito alla pagina sotto come una lettura; un barcode
+    /// vuoto non è riportato.
+    /// </summary>
+    public async Task ConfermaBarcode()
     {
-        return Task.CompletedTask;
+        if (!StringChecks.o(Barcode?.Trim()))
+        {
+            ServiceClient.NotifyFailure();
+            return;
+        }
+        await Shell.Current.Navigation.PopAsync();
+        BarcodeReceiver.Invia(Barcode.Trim(), "");
     }
 
-    public Task GetBarcode()
+    /// <summary>
+    /// Apre l'elenco di debug e riporta il barcode scelto come ConfermaBarcode.
+    /// </summary>
+    public async Task GetBarcode()
     {
-        return Task.CompletedTask;
+        if (ListaBarcodeDebug is null)
+            return;
+        var scelta = await Shell.Current.ShowPopupAsync<string>(new BottomSheet(ListaBarcodeDebug.ToList()));
+        if (scelta?.Result is null)
+            return;
+        Barcode = scelta.Result;
+        await ConfermaBarcode();
     }
 
     #endregion

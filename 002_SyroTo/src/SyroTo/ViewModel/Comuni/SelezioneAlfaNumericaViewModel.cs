@@ -38,15 +38,22 @@ public partial class SelezioneAlfaNumericaViewModel : BaseViewModel
     [RelayCommand]
     public async Task BtnRiporta_Click()
     {
+        await Shell.Current.Navigation.PopAsync();
+        Riporta?.Invoke(Valore);
     }
 
     [RelayCommand]
     public async Task BtnFine_Click()
     {
+        await Shell.Current.Navigation.PopAsync();
     }
 
+    /// <summary>
+    /// Svuota il testo.
+    /// </summary>
     public void BtnCancella_Click()
     {
+        Valore = "";
     }
 
     #endregion
