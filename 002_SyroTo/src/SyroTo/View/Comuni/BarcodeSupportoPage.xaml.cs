@@ -79,12 +79,12 @@ public partial class BarcodeSupportoPage : ContentPage
 
     private async Task OpenBarcodeDebug()
     {
-        await cmn.GetBarcode();
+        await cmn.ConfermaBarcode();
     }
 
     private async Task OpenBarcodeItem()
     {
-        await cmn.ConfermaBarcode();
+        await cmn.GetBarcode();
     }
 
 }

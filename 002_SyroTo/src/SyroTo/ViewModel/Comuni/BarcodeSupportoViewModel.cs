@@ -54,7 +54,7 @@ public partial class BarcodeSupportoViewModel : BaseViewModel
     [RelayCommand]
     private async Task Riporta()
     {
-        await ConfermaBarcode();
+        await GetBarcode();
     }
 
     [RelayCommand]
@@ -71,7 +71,7 @@ public partial class BarcodeSupportoViewModel : BaseViewModel
     /// Chiude la pagina e passa il barcode inserito alla pagina sotto come una lettura; un barcode
     /// vuoto non è riportato.
     /// </summary>
-    public async Task ConfermaBarcode()
+    public async Task GetBarcode()
     {
         if (!StringChecks.o(Barcode?.Trim()))
         {
@@ -83,9 +83,9 @@ public partial class BarcodeSupportoViewModel : BaseViewModel
     }
 
     /// <summary>
-    /// Apre l'elenco di debug e riporta il barcode scelto come ConfermaBarcode.
+    /// Apre l'elenco di debug e riporta il barcode scelto come GetBarcode.
     /// </summary>
-    public async Task GetBarcode()
+    public async Task ConfermaBarcode()
     {
         if (ListaBarcodeDebug is null)
             return;
@@ -93,7 +93,7 @@ public partial class BarcodeSupportoViewModel : BaseViewModel
         if (scelta?.Result is null)
             return;
         Barcode = scelta.Result;
-        await ConfermaBarcode();
+        await GetBarcode();
     }
 
     #endregion
