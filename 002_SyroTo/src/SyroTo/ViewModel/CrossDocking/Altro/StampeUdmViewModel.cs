@@ -1,14 +1,42 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
+using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
+using SyroTo.Classi;
 using SyroTo.Model.Comune;
 
 namespace SyroTo.ViewModel.CrossDocking.Altro;
 
 /// <summary>
-/// Stampa delle etichette delle Udm (StampeUdmPage).
+/// Stampa delle etichette delle Udm (StampeUdmPage): si leggono le Udm (e, se serve, la
+/// stampante), si sceglie l'etichetta con i pulsanti 2 e 3 e con il 9 si stampa.
 /// </summary>
 public partial class StampeUdmViewModel : BaseViewModel
 {
+    #region Attributi
+
+    private readonly List<Udm> udms = new List<Udm>();
+    private string stampante = Globale.OperatoreStampante;
+
+    /// <summary>
+    /// Scelta dell'etichetta: false con il pulsante 2, true con il pulsante 3.
+    /// </summary>
+    private bool selezionamento;
+
+    #endregion
+
+    #region Costruttore
+
+    public StampeUdmViewModel()
+    {
+        Titolo = Labels.Format(Labels.Stampe_Udm);
+        Pulsante2Enabled = true;
+        Pulsante3Enabled = true;
+        AggiornaRighe();
+    }
+
+    #endregion
+
     #region Proprietà
 
     [ObservableProperty]
@@ -54,13 +82,17 @@ public partial class StampeUdmViewModel : BaseViewModel
     }
 
     [RelayCommand]
-    private async Task Pulsante2()
+    private void Pulsante2()
     {
+        selezionamento = false;
+        AggiornaRighe();
     }
 
     [RelayCommand]
-    private async Task Pulsante3()
+    private void Pulsante3()
     {
+        selezionamento = true;
+        AggiornaRighe();
     }
 
     [RelayCommand]
@@ -78,9 +110,14 @@ public partial class StampeUdmViewModel : BaseViewModel
     {
     }
 
+    /// <summary>
+    /// Toglie le Udm lette.
+    /// </summary>
     [RelayCommand]
-    private async Task Pulsante7()
+    private void Pulsante7()
     {
+        udms.Clear();
+        AggiornaRighe();
     }
 
     [RelayCommand]
@@ -88,14 +125,48 @@ public partial class StampeUdmViewModel : BaseViewModel
     {
     }
 
+    /// <summary>
+    /// Stampa l'etichetta di ogni Udm letta; le Udm stampate escono dall'elenco.
+    /// </summary>
     [RelayCommand]
     private async Task Pulsante9()
     {
+        IsBusy = true;
+        LabelPrintService2 stampa = new LabelPrintService2();
+        while (udms.Count > 0)
+        {
+            if (!await stampa.PrintLabelAsync(stampante, udms[0], selezionamento))
+            {
+                IsBusy = false;
+                AggiornaRighe();
+                await ServiceClient.rispostaServer(stampa.RispostaWs);
+                return;
+            }
+            udms.RemoveAt(0);
+        }
+        IsBusy = false;
+        AggiornaRighe();
     }
 
     [RelayCommand]
     private async Task Fine()
     {
+        await Shell.Current.GoToAsync("..");
+    }
+
+    #endregion
+
+    #region Metodi
+
+    private void AggiornaRighe()
+    {
+        List<RigaInfo> righe = new List<RigaInfo>();
+        foreach (Udm udm in udms)
+            righe.Add(new RigaInfo(Labels.Format(Labels.Udm), FormatHelper.FormatOffsetLabel(udm.Anno, udm.Gruppo, udm.Numero)));
+        ListaInfo = righe;
+        Pulsante2Color = selezionamento ? Colors.LightGray : Colors.Green;
+        Pulsante3Color = selezionamento ? Colors.Green : Colors.LightGray;
+        Pulsante9Enabled = udms.Count > 0;
     }
 
     #endregion
@@ -103,18 +174,42 @@ public partial class StampeUdmViewModel : BaseViewModel
     #region Metodi chiamati dalla pagina
 
     /// <summary>
-    /// Lettura di un barcode (scanner o fotocamera).
+    /// Lettura di un barcode (scanner o fotocamera): una Udm da stampare o la stampante.
     /// </summary>
-    public Task GetBarcode(string barcode)
+    public async Task GetBarcode(string barcode)
     {
-        return Task.CompletedTask;
+        BarcodeDataLoader lettore = new BarcodeDataLoader();
+        if (!await lettore.LoadBarcodeDataAsync(barcode.ToCharArray()))
+        {
+            ServiceClient.NotifyFailure();
+            await ServiceClient.rispostaServer(lettore.RispostaWs);
+            return;
+        }
+
+        if (lettore.Dati.Tipo == TipiBarCode.Udm)
+            udms.Add(lettore.Dati.Udm);
+        else if (StringChecks.o(lettore.Dati.Stampante))
+            stampante = lettore.Dati.Stampante;
+        else
+        {
+            ServiceClient.NotifyFailure();
+            await ServiceClient.messaggio($"{Labels.Format(Labels.Barcode)}: {barcode} ?");
+            return;
+        }
+
+        ServiceClient.NotifySuccess();
+        AggiornaRighe();
     }
 
     /// <summary>
-    /// Sequenza di tasti rilevata dallo ShortcutDetector.
+    /// Sequenza di tasti rilevata dallo ShortcutDetector: R stampa, Esc chiude.
     /// </summary>
     public void btnBarcodeClick(string sequenza)
     {
+        if (sequenza == Costanti.ENTERS && Pulsante9Enabled)
+            Pulsante9Command.Execute(null);
+        else if (sequenza == Costanti.SCANS)
+            FineCommand.Execute(null);
     }
 
     #endregion

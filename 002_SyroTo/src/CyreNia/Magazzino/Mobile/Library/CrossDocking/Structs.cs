@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
+using SyroTo.Classi.CrossDocking.Enums;
 
 namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs
 {
@@ -143,6 +144,8 @@ namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs
 
 	public struct CaratteristicheElemento
 	{
+		public string	Descrizione;
+		public string	Valore;
 	}
 
 	public struct CaratteristicheComposizione
@@ -179,6 +182,11 @@ namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs
 
 	public struct UscitaMerceTestata
 	{
+		public TipoOrdine	TipoOrdine;
+		public short		OdlAnno;
+		public string		OdlFiliale;
+		public Int32		OdlNumero;
+		public string		Descrizione;
 	}
 
 	public struct UscitaMerceTestataNote
@@ -191,6 +199,9 @@ namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs
 
 	public struct UscitaMerceDettagliUdmCaricati
 	{
+		public short	Anno;
+		public string	Gruppo;
+		public Int32	Numero;
 	}
 
 	public struct UscitaMerceDettagliSaldo
