@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using SyroTo.Classi;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
-using ModelElementoScaricoMaterialeCdc = ReceiptWsClient.ReceiptItem;
+using ModelElementoScaricoMaterialeCdc = SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci.EseguiEntrataNonDefinitaViewModel.Elemento;
 
 /// <summary>
 /// Sends the checked goods of an order; the outcome is the returned bool, and RispostaWs holds the

@@ -37,6 +37,9 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// </summary>
         private List<GestioneEntrata> Righe = new List<GestioneEntrata>();
 
+        /// <summary>
+        /// Codice dei dati dell'odl sul server (zero finché non esistono).
+        /// </summary>
         private int idConferma;
         private int campoSelezionato;
         private bool settoreRichiesto;
@@ -52,48 +55,218 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         private bool opzione8;
         private bool opzione9;
 
+        /// <summary>
+        /// Campi selezionabili, nell'ordine in cui le frecce li scorrono: quantità udm, anomalia,
+        /// deposito, settore, salva, chiusura, elabora.
+        /// </summary>
+        private static readonly int[] Campi = { StateCodes.ToIndex(131), StateCodes.ToIndex(36), StateCodes.ToIndex(116), StateCodes.ToIndex(35), StateCodes.ToIndex(29), StateCodes.ToIndex(194), StateCodes.ToIndex(5) };
+
+        #endregion
+
+        #region Costruttore
+
+        public EseguiEntrataDocumentoViewModel(OrdineDiLavoroDocumento documento)
+        {
+            this.documento = documento;
+            Title = documento.OdlDescrizione;
+            Lettura = new GestioneEntrata(documento);
+            campoSelezionato = Campi[0];
+            Caricamento = Carica();
+        }
+
+        /// <summary>
+        /// Caricamento dell'ubicazione e dei dati dell'odl, avviato alla creazione.
+        /// </summary>
+        public Task Caricamento { get; }
+
+        /// <summary>
+        /// Ubicazione, settore e prima merce della riga dell'odl; senza settore dalla riga, il
+        /// settore va scelto dall'operatore.
+        /// </summary>
+        private async Task Carica()
+        {
+            IsBusy = true;
+            CaricaUbicazioneService ubicazione = new CaricaUbicazioneService();
+            if (await ubicazione.CaricaUbicazioneMerce(documento.OdlAnno, documento.OdlFiliale, documento.OdlNumero, (short)documento.OdlNumeroRiga))
+            {
+                Lettura.Ubicazione = ubicazione.Ubicazione;
+                Lettura.Settore = ubicazione.Settore;
+                settoreRichiesto = !StringChecks.o(ubicazione.Settore);
+                if (Lettura.Merci.Count == 0 && StringChecks.o(ubicazione.PrimaMerceCodice))
+                    Lettura.Merci.Add(new Merce { Codice = ubicazione.PrimaMerceCodice, ImballoCodice = ubicazione.PrimaMerceImballoCodice, PaletteCodice = ubicazione.PrimaMercePaletteCodice });
+            }
+            else
+                await ServiceClient.rispostaServer(ubicazione.RispostaWs);
+            IsBusy = false;
+            await Conferma();
+        }
+
         #endregion
 
         #region Lettura e scorciatoie
 
         /// <summary>
-        /// Barcode letto dallo scanner.
+        /// Barcode letto dallo scanner: il collo previsto dal documento (segnacollo) o, se non è
+        /// previsto, il codice esterno letto; un barcode già letto è rifiutato.
         /// </summary>
         public async Task b(string barcode)
         {
+            if (Lettura.Barcode.Exists(l => l.CodiceEsterno == barcode))
+            {
+                ServiceClient.NotifyFailure();
+                await ServiceClient.messaggio($"{Labels.Barcode}: {barcode} ?");
+                return;
+            }
+            int previsto = documento.Segnacolli?.FindIndex(s => s.CodiceEsterno == barcode) ?? -1;
+            Lettura.Barcode.Add(previsto >= 0 ? documento.Segnacolli[previsto] : new Barcode(0, "", barcode, 0, "", 0));
+            ServiceClient.NotifySuccess();
         }
 
         /// <summary>
-        /// Sequenza della tastiera riconosciuta da ShortcutDetector.
+        /// Sequenza della tastiera riconosciuta da ShortcutDetector: le frecce scorrono i campi,
+        /// Invio esegue il campo selezionato, Canc elimina le letture, Esc chiude; 1 riferimenti,
+        /// 2 merci, 3 esegue.
         /// </summary>
         public async Task an(string sequenza)
         {
+            int campo = Array.IndexOf(Campi, campoSelezionato);
+            switch (sequenza)
+            {
+                case Costanti.UP: campoSelezionato = Campi[(campo + Campi.Length - 1) % Campi.Length]; break;
+                case Costanti.DOWN: campoSelezionato = Campi[(campo + 1) % Campi.Length]; break;
+                case Costanti.ENTERS: await Seleziona(); break;
+                case Costanti.SCANS: await Chiudi(); break;
+                case "{TASTO_CANCELLA}": await Elimina(); break;
+                case "1": await ApriRiferimenti(); break;
+                case "2": await ApriMerci(); break;
+                case "3": await Esegui(); break;
+            }
         }
 
         #endregion
 
         #region Operazioni
 
-        private bool AzzeraLetture(bool confermato) { return false; }
-        private async Task Conferma() { }
-        private async Task EseguiOperazione() { }
-        private async Task ImpostaAnomalia(string codice, string descrizione) { }
-        private async Task ImpostaDeposito(string codice, string descrizione) { }
-        private async Task ImpostaSettore(string codice, string descrizione) { }
-        private async Task Salva() { }
-        private bool VerificaSettore() { return false; }
-        private void AssegnaSettore(string codice, out bool assegnato) { assegnato = false; }
-        private async Task Elabora() { }
+        /// <summary>
+        /// Azzera la lettura in corso (ubicazione e settore restano); confermato azzera anche le
+        /// letture già eseguite. False se non c'era nulla da azzerare.
+        /// </summary>
+        private bool AzzeraLetture(bool confermato)
+        {
+            if (Lettura.Barcode.Count == 0 && (!confermato || Righe.Count == 0))
+                return false;
+            Lettura = new GestioneEntrata(documento) { Ubicazione = Lettura.Ubicazione, Settore = Lettura.Settore };
+            if (confermato)
+                Righe.Clear();
+            return true;
+        }
+
+        /// <summary>
+        /// Rilegge il codice dei dati dell'odl; se la chiusura è stata richiesta, chiude la pagina.
+        /// </summary>
+        private async Task Conferma()
+        {
+            WorkOrderService odl = new WorkOrderService();
+            if (await odl.FetchOrderItems(documento.OdlAnno, documento.OdlFiliale, documento.OdlNumero, (short)documento.OdlNumeroRiga))
+                idConferma = odl.LetturaCodice;
+            else
+                await ServiceClient.rispostaServer(odl.RispostaWs);
+            if (chiusuraRichiesta)
+                await Chiudi();
+        }
+
+        /// <summary>
+        /// Il pulsante dell'azione salva la lettura in corso.
+        /// </summary>
+        private Task EseguiOperazione() => Salva();
+
+        private Task ImpostaAnomalia(string codice, string descrizione)
+        {
+            Lettura.Anomalia = codice;
+            return Task.CompletedTask;
+        }
+
+        private Task ImpostaDeposito(string codice, string descrizione)
+        {
+            Lettura.Deposito = codice;
+            return Task.CompletedTask;
+        }
+
+        private Task ImpostaSettore(string codice, string descrizione)
+        {
+            AssegnaSettore(codice, out bool _);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Crea le udm della lettura in corso; riuscito, la lettura passa fra le righe e ne inizia
+        /// una nuova.
+        /// </summary>
+        private async Task Salva()
+        {
+            InserimentoUdmService udm = new InserimentoUdmService();
+            if (!await udm.InserisciUdm(false, idConferma, Lettura))
+            {
+                await ServiceClient.rispostaServer(udm.RispostaWs);
+                return;
+            }
+            Righe.Add(Lettura);
+            AzzeraLetture(false);
+            await Conferma();
+        }
+
+        /// <summary>
+        /// Dopo la prima riga, il settore della lettura deve essere uno di quelli delle righe.
+        /// </summary>
+        private bool VerificaSettore()
+        {
+            return Righe.Count == 0 || !StringChecks.o(Lettura.Settore) || Righe.Exists(r => r.Settore == Lettura.Settore);
+        }
+
+        private void AssegnaSettore(string codice, out bool assegnato)
+        {
+            assegnato = Lettura.Settore != codice;
+            Lettura.Settore = codice;
+        }
+
+        /// <summary>
+        /// Salva la lettura in corso e chiude.
+        /// </summary>
+        private async Task Elabora()
+        {
+            chiusuraRichiesta = true;
+            await Salva();
+        }
 
         /// <summary>
         /// Quantità scelta in SelezioneNumericaPage.
         /// </summary>
-        private void RiportaQuantita(decimal valore) { }
+        private void RiportaQuantita(decimal valore)
+        {
+            Lettura.QuantitaUdm = (int)valore;
+        }
 
         /// <summary>
         /// Merci modificate in EseguiEntrataDocumentoMerciPage.
         /// </summary>
-        private void RiportaMerci(List<Merce> merci) { }
+        private void RiportaMerci(List<Merce> merci)
+        {
+            Lettura.Merci = merci;
+        }
+
+        /// <summary>
+        /// Riferimenti del documento, modificati in una copia e riportati da RiportaRiferimenti.
+        /// </summary>
+        private async Task ApriRiferimenti()
+        {
+            EseguiEntrataDocumentoRiferimentiPage page = new EseguiEntrataDocumentoRiferimentiPage(new EseguiEntrataDocumentoRiferimentiViewModel(Title, new List<Riferimenti>(documento.Riferimenti ?? new List<Riferimenti>())) { Riporta = RiportaRiferimenti });
+            await Shell.Current.Navigation.PushAsync(page);
+        }
+
+        private void RiportaRiferimenti(List<Riferimenti> riferimenti)
+        {
+            documento.Riferimenti = riferimenti;
+        }
 
         #endregion
 

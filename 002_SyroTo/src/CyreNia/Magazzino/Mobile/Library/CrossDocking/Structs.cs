@@ -82,26 +82,38 @@ namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs
 
 	public struct Merce
 	{
+		public string	Codice;
+		public string	ImballoCodice;
+		public string	PaletteCodice;
 	}
 
 	public struct Riferimenti
 	{
+		public string	Riferimento;
 	}
 
 	public struct BarcodePrevisto
 	{
+		public Elemento	Elemento;
+		public Int32	BarcodeTotali;
 	}
 
 	public class GestioneEntrata
 	{
+		public OrdineDiLavoroDocumento	Documento;
 		public List<Barcode>	Barcode;
 		public List<Merce>		Merci;
 		public string			Ubicazione;
 		public string			Settore;
+		public string			Anomalia;
+		public string			Deposito;
 		public Int32			QuantitaUdm;
 
 		public GestioneEntrata(OrdineDiLavoroDocumento Documento)
 		{
+			this.Documento	= Documento;
+			this.Barcode	= new List<Barcode>();
+			this.Merci		= new List<Merce>(Documento.OdlMerci ?? new List<Merce>());
 		}
 	}
 
