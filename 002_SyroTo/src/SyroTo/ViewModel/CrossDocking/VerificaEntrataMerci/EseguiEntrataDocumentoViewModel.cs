@@ -149,11 +149,11 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
 
         /// <summary>
         /// Azzera la lettura in corso (ubicazione e settore restano); confermato azzera anche le
-        /// letture già eseguite. False se non c'era nulla da azzerare.
+        /// letture già eseguite, e dà false se non ce n'erano.
         /// </summary>
         private bool AzzeraLetture(bool confermato)
         {
-            if (Lettura.Barcode.Count == 0 && (!confermato || Righe.Count == 0))
+            if (confermato && Lettura.Barcode.Count == 0 && Righe.Count == 0)
                 return false;
             Lettura = new GestioneEntrata(documento) { Ubicazione = Lettura.Ubicazione, Settore = Lettura.Settore };
             if (confermato)

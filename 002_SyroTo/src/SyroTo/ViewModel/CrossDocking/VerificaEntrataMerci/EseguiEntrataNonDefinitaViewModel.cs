@@ -45,7 +45,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         {
             this.documento = documento;
             Titolo = documento.OdlDescrizione;
-            Caricamento = Azione1();
+            Caricamento = Carica();
         }
 
         /// <summary>
@@ -101,19 +101,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// Rilegge i barcode previsti dell'odl.
         /// </summary>
         [RelayCommand]
-        private async Task Azione1()
-        {
-            IsBusy = true;
-            BarcodeLookupClient lettura = new BarcodeLookupClient();
-            if (await lettura.LoadBarcodesAsync(documento.OdlAnno, documento.OdlFiliale, documento.OdlNumero))
-            {
-                previsti = lettura.Barcodes ?? new Dictionary<string, BarcodePrevisto>();
-                tipoUdm = lettura.TipoUdm;
-            }
-            else
-                await ServiceClient.rispostaServer(lettura.RispostaWs);
-            IsBusy = false;
-        }
+        private Task Azione1() => Carica();
 
         /// <summary>
         /// Toglie l'articolo selezionato.
@@ -193,6 +181,20 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         #endregion
 
         #region Metodi
+
+        private async Task Carica()
+        {
+            IsBusy = true;
+            BarcodeLookupClient lettura = new BarcodeLookupClient();
+            if (await lettura.LoadBarcodesAsync(documento.OdlAnno, documento.OdlFiliale, documento.OdlNumero))
+            {
+                previsti = lettura.Barcodes ?? new Dictionary<string, BarcodePrevisto>();
+                tipoUdm = lettura.TipoUdm;
+            }
+            else
+                await ServiceClient.rispostaServer(lettura.RispostaWs);
+            IsBusy = false;
+        }
 
         /// <summary>
         /// Seleziona l'articolo nella posizione indicata, se esiste, e aggiorna l'elenco.
