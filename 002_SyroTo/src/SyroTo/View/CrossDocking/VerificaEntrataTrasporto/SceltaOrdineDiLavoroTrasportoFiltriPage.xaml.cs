@@ -1,7 +1,7 @@
 namespace SyroTo.View.CrossDocking.VerificaEntrataTrasporto;
 
 /// <summary>
-/// Filtri dell'elenco dei viaggi; la pagina si apre dalla sua route, quindi non riceve un view model.
+/// Filtri dell'elenco dei viaggi; il BindingContext è il view model della scelta del viaggio.
 /// </summary>
 public partial class SceltaOrdineDiLavoroTrasportoFiltriPage : ContentPage
 {

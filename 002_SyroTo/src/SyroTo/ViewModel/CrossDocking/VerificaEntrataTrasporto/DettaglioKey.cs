@@ -26,15 +26,15 @@ public struct DettaglioKey
 
     public short d;
     public string e;
-    public short f;
-    public string g;
-    public int h;
+    public short ProvenienzaAnno;
+    public string ProvenienzaFiliale;
+    public int ProvenienzaNumero;
 
     #endregion
 
     #region Dati copiati dalla testata del viaggio
 
-    public string i;
+    public string CausaleCodice;
     public string j;
     public string k;
     public DateTime l;
@@ -62,7 +62,7 @@ public struct DettaglioKey
     public short NumeroRiga;
     public string ad;
     public string ae;
-    public string af;
+    public string Cliente;
     public string ag;
     public string ah;
 
@@ -72,9 +72,9 @@ public struct DettaglioKey
 
     public List<NumeroCodice> UdmPreviste;
     public List<NumeroCodice> UdmLette;
-    public string ak;
+    public string AnomaliaCodice;
     public List<byte[]> Immagini;
-    public bool am;
+    public bool Presente;
     public GestioneEntrata Entrata;
     public bool ap;
     public bool aq;

@@ -22,6 +22,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         LoadingDetailReader calls = new LoadingDetailReader();
         if (!await calls.LoadDetailsAsync())
         {
+            await ServiceClient.rispostaServer(calls.RispostaWs);
             return false;
         }
         LstElementi = calls.LstElementi;
@@ -29,6 +30,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         LetturaDettaglio callAll = new LetturaDettaglio();
         if (!await callAll.ReadDetailAsync(Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero))
         {
+            await ServiceClient.rispostaServer(callAll.RispostaWs);
             return false;
         }
 
@@ -45,10 +47,10 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             // empty text and zero, so the unit match below pairs them with units recorded under
             // zero provenance.
             bbe.e = item.ElementoDelViaggio ? Viaggio.ProvenienzaTipo : "";
-            bbe.f = (short)(item.ElementoDelViaggio ? Viaggio.ProvenienzaAnno : 0);
-            bbe.g = item.ElementoDelViaggio ? Viaggio.ProvenienzaFiliale : "";
-            bbe.h = item.ElementoDelViaggio ? Viaggio.ProvenienzaNumero : 0;
-            bbe.i = Viaggio.CausaleCodice;
+            bbe.ProvenienzaAnno = (short)(item.ElementoDelViaggio ? Viaggio.ProvenienzaAnno : 0);
+            bbe.ProvenienzaFiliale = item.ElementoDelViaggio ? Viaggio.ProvenienzaFiliale : "";
+            bbe.ProvenienzaNumero = item.ElementoDelViaggio ? Viaggio.ProvenienzaNumero : 0;
+            bbe.CausaleCodice = Viaggio.CausaleCodice;
             bbe.j = Viaggio.CausaleDescrizione;
             bbe.k = Viaggio.Descrizione;
             bbe.l = Viaggio.Data;
@@ -71,24 +73,24 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             bbe.NumeroRiga = item.ElementoNumeroRiga;
             bbe.ad = item.Carico;
             bbe.ae = item.Scarico;
-            bbe.af = item.Cliente;
+            bbe.Cliente = item.Cliente;
             bbe.ag = item.Ddt;
             bbe.ah = item.Merci;
             bbe.UdmLette = new List<NumeroCodice>();
             bbe.UdmPreviste = new List<NumeroCodice>();
-            bbe.ak = "";
+            bbe.AnomaliaCodice = "";
             bbe.Immagini = new List<byte[]>();
-            bbe.am = true;
+            bbe.Presente = true;
             bbe.Entrata = null;
             bbe.ap = item.MovimentoPresente;
             bbe.aq = item.ElementoDelViaggio;
 
-            // A unit belongs to this row only when provenance (f, g, h) and all five detail-key
+            // A unit belongs to this row only when provenance (Provenienza*) and all five detail-key
             // parts match; matching units go into UdmPreviste, while UdmLette holds units already stored on a
             // saved row.
             foreach (var udm in callAll.LstUdms)
             {
-                if (udm.Anno == bbe.f && udm.Filiale == bbe.g && udm.Numero == bbe.h && udm.DettaglioTipo == bbe.Tipo && udm.DettaglioAnno == bbe.Anno && udm.DettaglioFiliale == bbe.Filiale && udm.DettaglioNumero == bbe.Numero && udm.DettaglioNumeroRiga == bbe.NumeroRiga)
+                if (udm.Anno == bbe.ProvenienzaAnno && udm.Filiale == bbe.ProvenienzaFiliale && udm.Numero == bbe.ProvenienzaNumero && udm.DettaglioTipo == bbe.Tipo && udm.DettaglioAnno == bbe.Anno && udm.DettaglioFiliale == bbe.Filiale && udm.DettaglioNumero == bbe.Numero && udm.DettaglioNumeroRiga == bbe.NumeroRiga)
                 {
                     NumeroCodice num = new NumeroCodice();
                     num.UdmNumero = udm.Udm;
@@ -103,6 +105,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         OdlItemService call = new OdlItemService();
         if (!await call.LoadItems(Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero))
         {
+            await ServiceClient.rispostaServer(call.RispostaWs);
             return false;
         }
 
@@ -166,17 +169,17 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                     bbe.ViaggioFiliale = Dettagli.First().ViaggioFiliale;
                     bbe.ViaggioNumero = Dettagli.First().ViaggioNumero;
                     bbe.d = 0;
-                    bbe.i = Dettagli.First().i;
-                    bbe.f = 0;
-                    bbe.g = "";
-                    bbe.h = 0;
+                    bbe.CausaleCodice = Dettagli.First().CausaleCodice;
+                    bbe.ProvenienzaAnno = 0;
+                    bbe.ProvenienzaFiliale = "";
+                    bbe.ProvenienzaNumero = 0;
                     bbe.Tipo = StringTable.Lookup(47917);
                     bbe.Anno = (short)DateTime.Now.Year;
                     bbe.Filiale = "";
                     bbe.Numero = 0;
                     bbe.NumeroRiga = 0;
                     bbe.Immagini = new List<byte[]>();
-                    bbe.am = true;
+                    bbe.Presente = true;
                     bbe.UdmPreviste = new List<NumeroCodice>();
                     bbe.UdmLette = new List<NumeroCodice>();
                     bbe.ap = false;
@@ -190,10 +193,11 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                 // are handled the same way.
                 bbe = Dettagli[index];
 
-                bbe.ak = item.AnomaliaCodice;
+                bbe.AnomaliaCodice = item.AnomaliaCodice;
                 // The saved presence flag and issue code replace the defaults set while building
                 // the list.
-                bbe.am = item.Presente;
+                bbe.Presente = item.Presente;
+                bbe.Confermato = true;
 
                 item.LstUdm.ForEach(udm =>
                 {
@@ -343,8 +347,9 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             }
 
             InsertRowClient call = new InsertRowClient();
-            if (!await call.InsertRowAsync(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
+            if (!await call.InsertRowAsync(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.AnomaliaCodice, p.Presente))
             {
+                await ServiceClient.rispostaServer(call.RispostaWs);
                 return;
             }
 
@@ -370,8 +375,9 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         else
         {
             OdlElementUpdateService call = new OdlElementUpdateService();
-            if (!await call.UpdateOdlElement(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
+            if (!await call.UpdateOdlElement(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.AnomaliaCodice, p.Presente))
             {
+                await ServiceClient.rispostaServer(call.RispostaWs);
                 return;
             }
         }
@@ -383,6 +389,13 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             // photos.
             await call.UploadImagesAsync(idOdl, NumeroRiga, p.Immagini);
         }
+
+        // La riga memorizzata non è più da eseguire.
+        int indice = Dettagli.FindIndex(d => d.Corrisponde(p));
+        DettaglioKey salvata = Dettagli[indice];
+        salvata.Modificato = false;
+        salvata.Confermato = true;
+        Dettagli[indice] = salvata;
     }
 
     /// <summary>
@@ -417,8 +430,9 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             InsertRowClient call = new InsertRowClient();
             // Trip year, branch and number come from the key here, where Salva takes them from
             // Viaggio; for list entries both hold the same values.
-            if (!await call.InsertRowAsync(idOdl, NumeroRiga, p.ViaggioAnno, p.ViaggioFiliale, p.ViaggioNumero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.ak, p.am))
+            if (!await call.InsertRowAsync(idOdl, NumeroRiga, p.ViaggioAnno, p.ViaggioFiliale, p.ViaggioNumero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.AnomaliaCodice, p.Presente))
             {
+                await ServiceClient.rispostaServer(call.RispostaWs);
                 return;
             }
 
@@ -442,6 +456,6 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
         UdmLinkClient link = new UdmLinkClient();
         // Runs only when a row number exists; a failed insert returns before any link is made.
-        await link.LinkUdmAsync(idOdl, NumeroRiga, posizione, riferimento);
+        await link.LinkUdmAsync(idOdl, NumeroRiga, p.UdmLette[posizione].UdmNumero, riferimento);
     }
 }

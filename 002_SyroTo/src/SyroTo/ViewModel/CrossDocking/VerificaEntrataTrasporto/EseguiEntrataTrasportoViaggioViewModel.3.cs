@@ -297,11 +297,9 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
             // scan.
             await this.AggiungiUdmVerificata(selezionato, selezionato.UdmLette[0].UdmNumero, selezionato.UdmLette[0].CodiceEsterno);
 
-            // The bound counts only the ListaOrdini lines, recomputed on each pass, while the
-            // index runs over all of Dettagli. The last matching position within that bound
-            // becomes the selection.
+            // The last matching position in Dettagli becomes the selection.
             int j = 0;
-            while (j < this.Dettagli.FindAll(s => s.Tipo == StringTable.Lookup(45626)).Count)
+            while (j < this.Dettagli.Count)
             {
                 DettaglioKey cxb = this.Dettagli[j];
                 if (cxb.Corrisponde(selezionato))

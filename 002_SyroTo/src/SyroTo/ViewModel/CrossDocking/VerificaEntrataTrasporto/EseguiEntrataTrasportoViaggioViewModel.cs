@@ -1,8 +1,15 @@
 using System;
 using System.Threading.Tasks;
+using CommunityToolkit.Mvvm.ComponentModel;
 using Microsoft.Maui.Controls;
+using SyroTo.Classi;
+using SyroTo.Classi.Enums;
+using SyroTo.Classi.Structs;
 using SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto;
 using SyroTo.Model.Comune;
+using SyroTo.View.Comuni;
+using SyroTo.ViewModel.Comuni;
+using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 
 namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
 {
@@ -50,12 +57,53 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
 
         #endregion
 
+        #region Costruttore
+
+        public EseguiEntrataTrasportoViaggioViewModel(LetturaTestate.ContentTestata viaggio)
+        {
+            Viaggio = viaggio;
+            Title = FormatHelper.ComposeKeyedTag(viaggio.Anno, viaggio.Filiale, viaggio.Numero);
+            Caricamento = CaricaAsync();
+        }
+
+        /// <summary>
+        /// Caricamento delle righe del viaggio, avviato alla creazione.
+        /// </summary>
+        public Task Caricamento { get; }
+
+        #endregion
+
+        #region Proprietà
+
+        /// <summary>
+        /// Righe mostrate: carichi e scarichi (solo quelli da eseguire se il filtro è attivo).
+        /// </summary>
+        [ObservableProperty]
+        private List<RigaInfo> righe = new List<RigaInfo>();
+
+        #endregion
+
         #region Lettura e scorciatoie
 
         /// <summary>
-        /// Codice letto dallo scanner.
+        /// Codice letto dallo scanner: decodificato e confrontato con le udm previste del viaggio, sul
+        /// thread dell'interfaccia (la pagina chiama da un altro thread).
         /// </summary>
-        public Task LeggiCodice(string codice) => Task.CompletedTask;
+        public Task LeggiCodice(string codice) => Application.Current.Dispatcher.DispatchAsync(async () =>
+        {
+            BarcodeDataLoader lettura = new BarcodeDataLoader();
+            if (!await lettura.LoadBarcodeDataAsync(codice.ToCharArray()))
+            {
+                ServiceClient.NotifyFailure();
+                await ServiceClient.rispostaServer(lettura.RispostaWs);
+                return;
+            }
+            if (!await LoadEntry(lettura.Dati, codice))
+            {
+                ServiceClient.NotifyFailure();
+            }
+            AggiornaLista();
+        });
 
         #endregion
 
@@ -63,33 +111,227 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
 
         private void BtnScansioneUdmPrecedente_Click() { }
         private void BtnScansioneUdmSucessivo_Click() { }
-        private void BtnOrdiniPrecedente_Click() { }
-        private void BtnOrdiniSucessivo_Click() { }
-        private void FiltroConclusi_Tap() { }
-        private void BtnSchermata_Click(string schermata) { }
+
+        private void BtnOrdiniPrecedente_Click()
+        {
+            if (IndiceSelezionato > 0) IndiceSelezionato--;
+            AggiornaLista();
+        }
+
+        private void BtnOrdiniSucessivo_Click()
+        {
+            if (IndiceSelezionato < Righe.Count - 1) IndiceSelezionato++;
+            AggiornaLista();
+        }
+
+        /// <summary>
+        /// Mostra solo le righe ancora da eseguire, o di nuovo tutte.
+        /// </summary>
+        private void FiltroConclusi_Tap()
+        {
+            FiltraSoloDaEseguire = !FiltraSoloDaEseguire;
+            IndiceSelezionato = 0;
+            AggiornaLista();
+        }
+
+        /// <summary>
+        /// Passa alla schermata indicata: testata (sezione 0), udm (1), carichi e scarichi (5).
+        /// </summary>
+        private void BtnSchermata_Click(string schermata)
+        {
+            sezioneCorrente = schermata == StringTable.Lookup(47183) ? 0 : schermata == StringTable.Lookup(47193) ? StateCodes.ToIndex(1) : StateCodes.ToIndex(5);
+        }
+
         private async Task BtnClearUdms_Click() { }
         private async Task BtnClearCaricoScarico_Click() { }
-        private async Task BtnFine_Click() { }
-        private async Task BtnMemorizza_Click() { }
-        private async Task BtnFoto_Click() { }
+
+        private async Task BtnFine_Click()
+        {
+            await CloseScreenAsync();
+        }
+
+        /// <summary>
+        /// Memorizza ogni riga modificata, con le sue foto.
+        /// </summary>
+        private async Task BtnMemorizza_Click()
+        {
+            foreach (DettaglioKey riga in Dettagli.FindAll(d => d.Modificato))
+            {
+                await Salva(riga, true);
+                await SalvaNumeroRigaAsync(riga);
+            }
+            AggiornaLista();
+        }
+
+        /// <summary>
+        /// Apre l'acquisizione delle foto della riga selezionata; ogni cambio dell'elenco delle foto
+        /// torna nella riga.
+        /// </summary>
+        private async Task BtnFoto_Click()
+        {
+            int indice = IndiceRiga();
+            AcquisizioneFotoViewModel foto = new AcquisizioneFotoViewModel { Titolo = Title, LstFoto = new(Dettagli[indice].Immagini.Select(i => new ArcDocImmagineFile { Data = i })) };
+            foto.LstFoto.CollectionChanged += (s, e) =>
+            {
+                DettaglioKey riga = Dettagli[indice];
+                riga.Immagini = foto.LstFoto.Select(f => f.Data).ToList();
+                riga.Modificato = true;
+                Dettagli[indice] = riga;
+            };
+            await Shell.Current.Navigation.PushAsync(new AcquisizioneFotoPage(foto));
+        }
+
         private async Task BtnNuovaEntrataLibera_Click() { }
-        private async Task BtnModificaQuantita_Click() { }
-        private async Task BtnNonArrivato_Click() { }
-        private async Task BtnMotrice_Click() { }
-        private async Task BtnRimorchio_Click() { }
-        private async Task BtnAnomalia_Click() { }
+
+        /// <summary>
+        /// Chiede la quantità di udm della riga selezionata (RiportaQuantita).
+        /// </summary>
+        private async Task BtnModificaQuantita_Click()
+        {
+            GestioneEntrata entrata = Dettagli[IndiceRiga()].Entrata;
+            SelezioneNumericaPage page = new SelezioneNumericaPage(new SelezioneNumericaViewModel(Labels.Format(Labels.Quantita_Udm), entrata == null ? 0 : entrata.QuantitaUdm, 0, false) { Riporta = RiportaQuantita });
+            await Shell.Current.Navigation.PushAsync(page);
+        }
+
+        /// <summary>
+        /// La riga selezionata passa da presente a non arrivata, o di nuovo a presente.
+        /// </summary>
+        private async Task BtnNonArrivato_Click()
+        {
+            int indice = IndiceRiga();
+            DettaglioKey riga = Dettagli[indice];
+            riga.Presente = !riga.Presente;
+            riga.Modificato = true;
+            Dettagli[indice] = riga;
+            AggiornaLista();
+        }
+
+        /// <summary>
+        /// Targa della motrice, inviata con ogni riga memorizzata.
+        /// </summary>
+        private async Task BtnMotrice_Click()
+        {
+            string targa = StringChecks.o(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
+            await Shell.Current.Navigation.PushAsync(new SelezioneAlfaNumericaPage(new SelezioneAlfaNumericaViewModel(Title, targa) { Riporta = t => LocMotriceTarga = t }));
+        }
+
+        /// <summary>
+        /// Targa del rimorchio, inviata con ogni riga memorizzata.
+        /// </summary>
+        private async Task BtnRimorchio_Click()
+        {
+            string targa = StringChecks.o(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
+            await Shell.Current.Navigation.PushAsync(new SelezioneAlfaNumericaPage(new SelezioneAlfaNumericaViewModel(Labels.Format(Labels.Rimorchio), targa) { Riporta = t => LocRimorchioTarga = t }));
+        }
+
+        /// <summary>
+        /// Anomalia della riga selezionata, scelta fra le anomalie (la prima voce la toglie).
+        /// </summary>
+        private async Task BtnAnomalia_Click()
+        {
+            List<CodiceDescrizione> anomalie = Globale.Anagrafica(TipiAnagrafica.Anomalie);
+            anomalie.Insert(0, new CodiceDescrizione("", Labels.Format(Labels.Nessuna)));
+            CodiceDescrizione anomalia = await ServiceClient.ShowSelectionAsync(Labels.Format(Labels.Selezione_Anomalia), anomalie, "", true);
+            if (anomalia == null) return;
+            int indice = IndiceRiga();
+            DettaglioKey riga = Dettagli[indice];
+            riga.AnomaliaCodice = anomalia.Codice;
+            riga.Modificato = true;
+            Dettagli[indice] = riga;
+            AggiornaLista();
+        }
 
         #endregion
 
         #region Metodi
 
-        private async Task<bool> EsistonoModificheAsync() { return false; }
-        private void GestisciModifiche() { }
+        private async Task CaricaAsync()
+        {
+            if (await Init())
+            {
+                foreach (DettaglioKey riga in Dettagli)
+                {
+                    await SalvaNumeroRigaAsync(riga);
+                }
+                AggiornaLista();
+            }
+            IsBusy = false;
+        }
+
+        /// <summary>
+        /// True quando ci sono righe non memorizzate e l'operatore sceglie di memorizzarle.
+        /// </summary>
+        private async Task<bool> EsistonoModificheAsync()
+        {
+            return Dettagli.Any(d => d.Modificato) && await ServiceClient.ShowQuestionAsync(Labels.Format(Labels.MEMORIZZA));
+        }
+
+        /// <summary>
+        /// Mostra le righe ancora da memorizzare.
+        /// </summary>
+        private void GestisciModifiche()
+        {
+            sezioneCorrente = StateCodes.ToIndex(5);
+            FiltraSoloDaEseguire = true;
+            IndiceSelezionato = 0;
+            AggiornaLista();
+        }
+
         private void VerificaCliente(out bool valido, out string messaggio) { valido = true; messaggio = ""; }
-        private async Task GestisciCodiceNonAssociato(string codice) { }
-        private async Task AggiungiUdmVerificata(DettaglioKey dettaglio, int udmNumero, string codiceEsterno) { }
-        private void ApplicaFiltro(ref List<DettaglioKey> lista) { }
-        private void AggiornaLista() { }
+
+        private async Task GestisciCodiceNonAssociato(string codice)
+        {
+            ServiceClient.NotifyFailure();
+            await ServiceClient.messaggio($"{Labels.Udm}: {codice} ?");
+        }
+
+        /// <summary>
+        /// Collega alla sua riga la udm letta, alla posizione che ha fra le udm lette della riga.
+        /// </summary>
+        private async Task AggiungiUdmVerificata(DettaglioKey dettaglio, int udmNumero, string codiceEsterno)
+        {
+            DettaglioKey riga = Dettagli.Find(d => d.Corrisponde(dettaglio));
+            await SalvaRiferimenti(riga, riga.UdmLette.FindIndex(u => u.UdmNumero == udmNumero && u.CodiceEsterno == codiceEsterno), codiceEsterno);
+            ServiceClient.NotifySuccess();
+        }
+
+        /// <summary>
+        /// Da eseguire: le righe modificate e quelle non ancora memorizzate.
+        /// </summary>
+        private void ApplicaFiltro(ref List<DettaglioKey> lista)
+        {
+            lista = lista.FindAll(d => d.Modificato || !d.Confermato);
+        }
+
+        /// <summary>
+        /// Posizione in Dettagli della riga selezionata fra quelle mostrate.
+        /// </summary>
+        private int IndiceRiga()
+        {
+            List<DettaglioKey> lista = Dettagli;
+            if (FiltraSoloDaEseguire) ApplicaFiltro(ref lista);
+            return Dettagli.FindIndex(d => d.Corrisponde(lista[IndiceSelezionato]));
+        }
+
+        /// <summary>
+        /// La quantità riportata da SelezioneNumericaPage entra nella riga selezionata, che viene memorizzata.
+        /// </summary>
+        private async void RiportaQuantita(decimal quantita)
+        {
+            GestioneEntrata entrata = Dettagli[IndiceRiga()].Entrata ?? new GestioneEntrata(new OrdineDiLavoroDocumento());
+            entrata.QuantitaUdm = (int)quantita;
+            await ConfirmEntry(entrata);
+        }
+
+        /// <summary>
+        /// Righe mostrate, con la riga selezionata evidenziata e in rosso quelle non arrivate o con anomalia.
+        /// </summary>
+        private void AggiornaLista()
+        {
+            List<DettaglioKey> lista = Dettagli;
+            if (FiltraSoloDaEseguire) ApplicaFiltro(ref lista);
+            Righe = lista.Select((d, i) => new RigaInfo(FormatHelper.ComposeShortKeyedTag(d.Anno, d.Filiale, d.Numero, d.NumeroRiga), $"{d.Cliente} {d.UdmLette.Count}/{d.UdmPreviste.Count}") { Evidenziato = i == IndiceSelezionato, Colore = d.Presente && !StringChecks.o(d.AnomaliaCodice) ? Colors.Black : Colors.Red }).ToList();
+        }
 
         #endregion
 
