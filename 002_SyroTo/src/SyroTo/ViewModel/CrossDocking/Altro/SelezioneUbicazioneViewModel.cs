@@ -1,104 +1,97 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using SyroTo.Classi;
+using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 
 namespace SyroTo.ViewModel.CrossDocking.Altro;
 
 /// <summary>
-/// Scelta di una ubicazione (SelezioneUbicazionePage).
+/// Scelta di una ubicazione (SelezioneUbicazionePage): fino a dieci ubicazioni calcolate per
+/// l'elemento (LocationCalculator), una per pulsante; quella scelta torna al chiamante attraverso
+/// SelezioneEseguita.
 /// </summary>
 public partial class SelezioneUbicazioneViewModel : BaseViewModel
 {
+    #region Attributi
+
+    private List<LocationCalculator.Location> ubicazioni = new List<LocationCalculator.Location>();
+
+    #endregion
+
+    #region Costruttore
+
+    public SelezioneUbicazioneViewModel(Elemento elemento, string causale)
+    {
+        Titolo = Labels.Calcola_Ubicazione;
+        Caricamento = CaricaAsync(elemento, causale);
+    }
+
+    #endregion
+
     #region Proprietà
+
+    /// <summary>
+    /// Metodo del chiamante che riceve magazzino, settore e ubicazione scelti.
+    /// </summary>
+    public delegate void SelezioneEseguitaDelegate(string magazzino, string settore, string ubicazione);
+
+    public SelezioneEseguitaDelegate SelezioneEseguita { get; set; }
+
+    /// <summary>
+    /// Calcolo delle ubicazioni, avviato alla creazione.
+    /// </summary>
+    public Task Caricamento { get; }
 
     [ObservableProperty]
     private string titolo;
 
-    [ObservableProperty]
-    private bool pulsante1Visibile;
-
-    [ObservableProperty]
-    private string pulsante1Testo;
+    public bool Pulsante1Visibile => ubicazioni.Count > 0;
+    public string Pulsante1Testo => Testo(0);
+    public bool Pulsante2Visibile => ubicazioni.Count > 1;
+    public string Pulsante2Testo => Testo(1);
+    public bool Pulsante3Visibile => ubicazioni.Count > 2;
+    public string Pulsante3Testo => Testo(2);
+    public bool Pulsante4Visibile => ubicazioni.Count > 3;
+    public string Pulsante4Testo => Testo(3);
+    public bool Pulsante5Visibile => ubicazioni.Count > 4;
+    public string Pulsante5Testo => Testo(4);
+    public bool Pulsante6Visibile => ubicazioni.Count > 5;
+    public string Pulsante6Testo => Testo(5);
+    public bool Pulsante7Visibile => ubicazioni.Count > 6;
+    public string Pulsante7Testo => Testo(6);
+    public bool Pulsante8Visibile => ubicazioni.Count > 7;
+    public string Pulsante8Testo => Testo(7);
+    public bool Pulsante9Visibile => ubicazioni.Count > 8;
+    public string Pulsante9Testo => Testo(8);
+    public bool Pulsante10Visibile => ubicazioni.Count > 9;
+    public string Pulsante10Testo => Testo(9);
 
     [ObservableProperty]
     private Color pulsante1Colore;
 
     [ObservableProperty]
-    private bool pulsante2Visibile;
-
-    [ObservableProperty]
-    private string pulsante2Testo;
-
-    [ObservableProperty]
     private Color pulsante2Colore;
-
-    [ObservableProperty]
-    private bool pulsante3Visibile;
-
-    [ObservableProperty]
-    private string pulsante3Testo;
 
     [ObservableProperty]
     private Color pulsante3Colore;
 
     [ObservableProperty]
-    private bool pulsante4Visibile;
-
-    [ObservableProperty]
-    private string pulsante4Testo;
-
-    [ObservableProperty]
     private Color pulsante4Colore;
-
-    [ObservableProperty]
-    private bool pulsante5Visibile;
-
-    [ObservableProperty]
-    private string pulsante5Testo;
 
     [ObservableProperty]
     private Color pulsante5Colore;
 
     [ObservableProperty]
-    private bool pulsante6Visibile;
-
-    [ObservableProperty]
-    private string pulsante6Testo;
-
-    [ObservableProperty]
     private Color pulsante6Colore;
-
-    [ObservableProperty]
-    private bool pulsante7Visibile;
-
-    [ObservableProperty]
-    private string pulsante7Testo;
 
     [ObservableProperty]
     private Color pulsante7Colore;
 
     [ObservableProperty]
-    private bool pulsante8Visibile;
-
-    [ObservableProperty]
-    private string pulsante8Testo;
-
-    [ObservableProperty]
     private Color pulsante8Colore;
 
     [ObservableProperty]
-    private bool pulsante9Visibile;
-
-    [ObservableProperty]
-    private string pulsante9Testo;
-
-    [ObservableProperty]
     private Color pulsante9Colore;
-
-    [ObservableProperty]
-    private bool pulsante10Visibile;
-
-    [ObservableProperty]
-    private string pulsante10Testo;
 
     [ObservableProperty]
     private Color pulsante10Colore;
@@ -114,54 +107,34 @@ public partial class SelezioneUbicazioneViewModel : BaseViewModel
     #region Comandi
 
     [RelayCommand]
-    private async Task Pulsante1()
-    {
-    }
+    private Task Pulsante1() => Scegli(0);
 
     [RelayCommand]
-    private async Task Pulsante2()
-    {
-    }
+    private Task Pulsante2() => Scegli(1);
 
     [RelayCommand]
-    private async Task Pulsante3()
-    {
-    }
+    private Task Pulsante3() => Scegli(2);
 
     [RelayCommand]
-    private async Task Pulsante4()
-    {
-    }
+    private Task Pulsante4() => Scegli(3);
 
     [RelayCommand]
-    private async Task Pulsante5()
-    {
-    }
+    private Task Pulsante5() => Scegli(4);
 
     [RelayCommand]
-    private async Task Pulsante6()
-    {
-    }
+    private Task Pulsante6() => Scegli(5);
 
     [RelayCommand]
-    private async Task Pulsante7()
-    {
-    }
+    private Task Pulsante7() => Scegli(6);
 
     [RelayCommand]
-    private async Task Pulsante8()
-    {
-    }
+    private Task Pulsante8() => Scegli(7);
 
     [RelayCommand]
-    private async Task Pulsante9()
-    {
-    }
+    private Task Pulsante9() => Scegli(8);
 
     [RelayCommand]
-    private async Task Pulsante10()
-    {
-    }
+    private Task Pulsante10() => Scegli(9);
 
     [RelayCommand]
     private async Task Immagine1()
@@ -181,6 +154,7 @@ public partial class SelezioneUbicazioneViewModel : BaseViewModel
     [RelayCommand]
     private async Task Fine()
     {
+        await Shell.Current.Navigation.PopAsync();
     }
 
     #endregion
@@ -200,6 +174,42 @@ public partial class SelezioneUbicazioneViewModel : BaseViewModel
     /// </summary>
     public void Ciao(string sequenza)
     {
+        if (int.TryParse(sequenza, out int numero) && numero >= 1 && numero <= ubicazioni.Count)
+            _ = Scegli(numero - 1);
+        else if (sequenza == Costanti.SCANS)
+            _ = Fine();
+    }
+
+    #endregion
+
+    #region Metodi
+
+    private async Task CaricaAsync(Elemento elemento, string causale)
+    {
+        IsBusy = true;
+        LocationCalculator ws = new LocationCalculator();
+        if (await ws.CalculateLocationsAsync(elemento, causale, 0, "", "", "", "", "", 0, 0, 0, 0))
+        {
+            ubicazioni = ws.UbicazioniCalcolate.Take(10).ToList();
+            OnPropertyChanged(string.Empty);
+        }
+        else
+            await ServiceClient.rispostaServer(ws.RispostaWs);
+        IsBusy = false;
+    }
+
+    private string Testo(int indice)
+    {
+        return indice < ubicazioni.Count ? FormatHelper.JoinWithSeparatorIfPresent(Globale.MagazzinoCodice, ubicazioni[indice].Settore, ubicazioni[indice].Ubicazione) : "";
+    }
+
+    /// <summary>
+    /// L'ubicazione scelta torna al chiamante, dopo la chiusura della pagina.
+    /// </summary>
+    private async Task Scegli(int indice)
+    {
+        await Shell.Current.Navigation.PopAsync();
+        SelezioneEseguita?.Invoke(Globale.MagazzinoCodice, ubicazioni[indice].Settore, ubicazioni[indice].Ubicazione);
     }
 
     #endregion

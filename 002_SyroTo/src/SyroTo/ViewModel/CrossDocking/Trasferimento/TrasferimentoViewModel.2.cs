@@ -101,10 +101,10 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
                 }
             }
 
+            CurrentDataType = CurrentItem.DataType;
+            LoadCurrentItem();
             Entries.Clear();
             AddSection(TipoDato.Udm);
-            CurrentDataType = CurrentItem.Tipo;
-            LoadCurrentItem();
             return true;
         }
 

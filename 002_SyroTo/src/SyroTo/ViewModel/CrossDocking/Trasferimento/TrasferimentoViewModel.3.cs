@@ -149,7 +149,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 
             if (IsDepositAllSelected)
             {
-                return await DepositAllAsync(lookup.Ubicazione.Magazzino,
+                return await SaveAllocationAsync(lookup.Ubicazione.Magazzino,
                                              lookup.Ubicazione.Settore,
                                              lookup.Ubicazione.Codice);
             }
@@ -251,7 +251,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             // specific message.
             if (IsDepositAllSelected)
             {
-                if (!(await DepositAllAsync(location.Magazzino,
+                if (!(await SaveAllocationAsync(location.Magazzino,
                                             location.Settore,
                                             location.Codice)))
                 {

@@ -4,6 +4,8 @@ using Microsoft.Maui.Graphics;
 using SyroTo.Classi;
 using SyroTo.Classi.CrossDocking;
 using SyroTo.Model.Comune;
+using SyroTo.View.CrossDocking.Altro;
+using SyroTo.ViewModel.CrossDocking.Altro;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 
@@ -352,12 +354,13 @@ public partial class TrasferimentoViewModel : BaseViewModel
 
     #region Proprietà della pagina
 
-    // Stato dei pulsanti che la pagina TrasferimentoPage collega.
+    // Stato dei pulsanti che la pagina TrasferimentoPage collega; lo scorrimento degli elementi è
+    // sempre possibile (con un solo elemento resta sul primo).
     [ObservableProperty]
-    private bool isPreviousEnabled;
+    private bool isPreviousEnabled = true;
 
     [ObservableProperty]
-    private bool isNextEnabled;
+    private bool isNextEnabled = true;
 
     [ObservableProperty]
     private bool isDepositAllVisible;
@@ -387,9 +390,14 @@ public partial class TrasferimentoViewModel : BaseViewModel
 
     #region Comandi della pagina
 
+    /// <summary>
+    /// Attiva o disattiva il deposito di tutti gli elementi nella prossima ubicazione letta.
+    /// </summary>
     [RelayCommand]
-    private async Task DepositAll()
+    private void DepositAll()
     {
+        IsDepositAllSelected = !IsDepositAllSelected;
+        BuildInfoRows();
     }
 
     [RelayCommand]
@@ -397,19 +405,33 @@ public partial class TrasferimentoViewModel : BaseViewModel
     {
     }
 
+    /// <summary>
+    /// Aggiunge un elemento in attesa del suo barcode.
+    /// </summary>
     [RelayCommand]
-    private async Task Right()
+    private void Right()
     {
+        BtnAggiungi_Click();
     }
 
+    /// <summary>
+    /// Calcola_Ubicazione: le ubicazioni calcolate per l'elemento corrente in SelezioneUbicazionePage;
+    /// quella scelta diventa l'ubicazione proposta.
+    /// </summary>
     [RelayCommand]
     private async Task Center()
     {
+        SelezioneUbicazioneViewModel selezione = new SelezioneUbicazioneViewModel(CurrentItem.Elemento, Gateway.CausaleTrasferimento) { SelezioneEseguita = OnUbicazioneCalcolata };
+        await Shell.Current.Navigation.PushAsync(new SelezioneUbicazionePage(selezione));
     }
 
+    /// <summary>
+    /// L'ubicazione proposta si conferma in AllocazionePage.
+    /// </summary>
     [RelayCommand]
     private async Task FirstAction()
     {
+        await ShowAllocationAsync();
     }
 
     [RelayCommand]
@@ -425,6 +447,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
     [RelayCommand]
     private async Task End()
     {
+        await ConfirmAsync(false, false);
     }
 
     #endregion
@@ -436,7 +459,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
     /// </summary>
     public Task HandleBarcodeAsync(string barcode)
     {
-        return Task.CompletedTask;
+        return ParseBarcodeAsync(barcode.ToCharArray());
     }
 
     /// <summary>
@@ -444,6 +467,12 @@ public partial class TrasferimentoViewModel : BaseViewModel
     /// </summary>
     public void ap(string sequenza)
     {
+        if (sequenza == Costanti.UP)
+            Previous();
+        else if (sequenza == Costanti.DOWN)
+            Next();
+        else if (sequenza == Costanti.SCANS)
+            _ = End();
     }
 
     #endregion
@@ -455,20 +484,81 @@ public partial class TrasferimentoViewModel : BaseViewModel
     /// </summary>
     public void OnSelezioneEseguita(string magazzino, string settore, string ubicazione)
     {
+        _ = SaveAllocationAsync(magazzino, settore, ubicazione);
     }
 
+    /// <summary>
+    /// Ubicazione scelta in SelezioneUbicazionePage: diventa quella proposta per l'elemento corrente.
+    /// </summary>
+    private void OnUbicazioneCalcolata(string magazzino, string settore, string ubicazione)
+    {
+        CurrentItem.Ubicazioni = new List<Classi.Structs.Ubicazione> { new Classi.Structs.Ubicazione(magazzino, settore, ubicazione) };
+        Items[CurrentIndex] = CurrentItem;
+        BuildInfoRows();
+    }
+
+    /// <summary>
+    /// Prepara le sezioni per l'elemento corrente: la fase è quella dell'elemento, una sezione è
+    /// attiva quando l'elemento ne ha i dati, e nella fase Ubicazione si offre il calcolo
+    /// dell'ubicazione.
+    /// </summary>
     private void PrepareInfoRows()
     {
+        CurrentDataType = CurrentItem.DataType;
+        PendingDataType = CurrentDataType;
+        for (int i = 0; i < Entries.Count; i++)
+        {
+            SectionEntry entry = Entries[i];
+            entry.Attivo = entry.Tipo == TipoDato.Barcode ? CurrentItem.ChiaveUdm.Numero != 0 : StringChecks.o(CurrentItem.CodiceUbicazione);
+            Entries[i] = entry;
+        }
     }
 
-    private Task ConfirmAsync(bool eseguito, bool esito)
+    /// <summary>
+    /// Chiude la pagina e lo segnala al chiamante (ChiusuraEseguita); dopo un deposito arriva qui
+    /// dal thread della lettura.
+    /// </summary>
+    private async Task ConfirmAsync(bool eseguito, bool esito)
     {
-        return Task.CompletedTask;
+        await Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PopAsync());
+        ChiusuraEseguita?.Invoke();
     }
 
-    private Task<bool> LoadItemsAsync()
+    /// <summary>
+    /// Le Udm che si trovano nell'ubicazione temporanea dell'operatore, ciascuna in attesa
+    /// dell'ubicazione di deposito; senza Udm resta l'elemento vuoto in attesa del barcode.
+    /// </summary>
+    private async Task<bool> LoadItemsAsync()
     {
-        return Task.FromResult(false);
+        MovementsService ws = new MovementsService();
+        if (!await ws.LoadMovements())
+        {
+            ServiceClient.rispostaServer(ws.RispostaWs);
+            return false;
+        }
+
+        if (ws.Movimenti.Count > 0)
+            Items.Clear();
+        foreach (MovementsService.MovementItem movimento in ws.Movimenti)
+        {
+            Udm udm = new Udm { Anno = movimento.Anno, Gruppo = movimento.Gruppo, Numero = movimento.Numero };
+            Classi.Structs.Ubicazione provenienza = new Classi.Structs.Ubicazione(movimento.ProvenienzaMagazzino, movimento.ProvenienzaSettore, movimento.ProvenienzaUbicazione);
+            Items.Add(new BagItem
+            {
+                Barcode = FormatHelper.FormatOffsetLabel(udm.Anno, udm.Gruppo, udm.Numero),
+                DataType = TipoDato.Ubicazione,
+                TipoRilevato = TipiBarCode.Udm,
+                Udm = udm,
+                ChiaveUdm = udm,
+                Elemento = new Elemento(movimento.ElementoTipo, movimento.ElementoAnno, movimento.ElementoFiliale, movimento.ElementoNumero, movimento.ElementoProgressivo),
+                Provenienza = provenienza,
+                Location = provenienza,
+                Magazzino = Globale.OperatoreCrDkMagazzino,
+                Settore = Globale.OperatoreCrDkSettore,
+                CodiceUbicazione = Globale.OperatoreCrDkUbicazione
+            });
+        }
+        return true;
     }
 
     /// <summary>
@@ -476,32 +566,63 @@ public partial class TrasferimentoViewModel : BaseViewModel
     /// </summary>
     private int FindItemIndex(Udm udm)
     {
-        return -1;
+        return Items.FindIndex(item => item.ChiaveUdm.Equals(udm));
     }
 
+    /// <summary>
+    /// Un'ubicazione è accettata quando settore e ubicazione sono indicati.
+    /// </summary>
     private bool IsLocationAccepted(string magazzino, string settore, string ubicazione)
     {
-        return false;
+        return StringChecks.o(settore) && StringChecks.o(ubicazione);
     }
 
-    private Task<bool> DepositAllAsync(string magazzino, string settore, string ubicazione)
+    /// <summary>
+    /// Deposita la Udm dell'elemento corrente nell'ubicazione indicata; un elemento ancora in attesa
+    /// della sua Udm non ha nulla da depositare.
+    /// </summary>
+    private async Task SetLocationAsync(string magazzino, string settore, string ubicazione, string descrizione, bool conferma)
     {
-        return Task.FromResult(false);
+        if (CurrentDataType != TipoDato.Ubicazione)
+            return;
+        CurrentItem.MagazzinoDestinazione = magazzino;
+        CurrentItem.SettoreDestinazione = settore;
+        CurrentItem.UbicazioneDestinazione = ubicazione;
+        await DepositCurrentAsync(true);
     }
 
-    private Task SetLocationAsync(string magazzino, string settore, string ubicazione, string descrizione, bool conferma)
+    /// <summary>
+    /// La Udm letta diventa l'elemento e passa nell'ubicazione temporanea dell'operatore, in attesa
+    /// dell'ubicazione di deposito.
+    /// </summary>
+    private async Task<(bool, BagItem)> ResolveItemAsync(bool isReset, string label, string code, Udm udm, Classi.Structs.Ubicazione ubicazione, BagItem item)
     {
-        return Task.CompletedTask;
+        item.Barcode = code;
+        item.Udm = udm;
+        item.ChiaveUdm = udm;
+        item.TipoRilevato = TipiBarCode.Udm;
+        item.DataType = TipoDato.Ubicazione;
+        // MoveToTemporaryLocationAsync invia la Udm dell'elemento corrente.
+        BagItem corrente = CurrentItem;
+        CurrentItem = item;
+        bool esito = await MoveToTemporaryLocationAsync();
+        CurrentItem = corrente;
+        return (esito, item);
     }
 
-    private Task<(bool, BagItem)> ResolveItemAsync(bool isReset, string label, string code, Udm udm, Classi.Structs.Ubicazione ubicazione, BagItem item)
+    /// <summary>
+    /// La Udm con il codice esterno letto; se non ce n'è una, Anno resta zero e la Udm si cerca
+    /// dal barcode (BarcodeUdmLookup).
+    /// </summary>
+    private async Task<(bool, Udm)> ParseUdmAsync(string code)
     {
-        return Task.FromResult((false, item));
-    }
-
-    private Task<(bool, Udm)> ParseUdmAsync(string code)
-    {
-        return Task.FromResult((false, default(Udm)));
+        UdmQueryService ws = new UdmQueryService();
+        if (!await ws.FetchByExternalCode(code))
+        {
+            ServiceClient.rispostaServer(ws.RispostaWs);
+            return (false, default(Udm));
+        }
+        return (true, ws.Dati.FirstOrDefault());
     }
 
     #endregion
@@ -513,6 +634,15 @@ public partial class TrasferimentoViewModel : BaseViewModel
     /// </summary>
     public struct BagItem
     {
+        /// <summary>
+        /// Un elemento nuovo è in attesa del suo barcode e non ha ubicazioni proposte.
+        /// </summary>
+        public BagItem()
+        {
+            DataType = TipoDato.Barcode;
+            Ubicazioni = new List<Classi.Structs.Ubicazione>();
+        }
+
         public string Barcode { get; set; }
         public TipoDato Tipo { get; set; }
         public TipoDato DataType { get; set; }

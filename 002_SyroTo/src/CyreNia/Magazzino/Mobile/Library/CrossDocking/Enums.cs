@@ -6,8 +6,9 @@ namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums
 		Barcode			= 1,
 		Ubicazione		= 2,
 		Udm				= 3,
-		positionIn		= 4,
-		positionOut		= 5,
+		// Le fasi del trasferimento: in attesa dell'ubicazione di deposito e in attesa della Udm da prelevare.
+		positionIn		= Ubicazione,
+		positionOut		= Barcode,
 	}
 
 	public enum TipiBarCode
