@@ -1,14 +1,42 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using SyroTo.Classi;
 using SyroTo.Model.Comune;
+using SyroTo.View.Comuni;
+using SyroTo.ViewModel.Comuni;
 
 namespace SyroTo.ViewModel.Magazzino.Azioni;
 
 /// <summary>
-/// Stampa dei segnacolli dei documenti scelti.
+/// Stampa dei segnacolli dei documenti scelti, sulla stampante dell'operatore, con il report scelto
+/// in SelezioneReportPage.
 /// </summary>
 public partial class SegnacolliStampaViewModel : BaseViewModel
 {
+    #region Attributi
+
+    private readonly List<ExitService.ExitDocument> documenti;
+
+    /// <summary>
+    /// Scelta del report e delle copie (SelezioneReportPage), letta alla stampa.
+    /// </summary>
+    private SelezioneReportViewModel selezione;
+
+    #endregion
+
+    #region Costruttore
+
+    internal SegnacolliStampaViewModel(List<ExitService.ExitDocument> documenti)
+    {
+        this.documenti = documenti;
+        Titolo = Labels.Report;
+        ListaInfo = documenti.Select(d => new RigaInfo(FormatHelper.FormatOffsetLabel(d.Anno, d.Filiale, d.Numero), $"{d.ClienteRagioneSociale} - {d.NumeroSegnacolli}")).ToList();
+        Pulsante1Abilitato = true;
+        Pulsante9Abilitato = documenti.Count > 0;
+    }
+
+    #endregion
+
     #region Proprietà
 
     [ObservableProperty]
@@ -45,9 +73,34 @@ public partial class SegnacolliStampaViewModel : BaseViewModel
 
     #region Comandi
 
+    /// <summary>
+    /// Scelta del report e delle copie; il report proposto è quello del vettore e del cliente del
+    /// primo documento (ReportPrinter).
+    /// </summary>
     [RelayCommand]
     private async Task Pulsante1()
     {
+        if (documenti.Count == 0)
+            return;
+        ExitService.ExitDocument d = documenti[0];
+        IsBusy = true;
+        ReportPrinter ws = new ReportPrinter();
+        bool trovato = await ws.PrintAsync(default, d.VettoreMagazzino, d.VettoreRitiriConsegne, d.Cliente, d.Causale, "");
+        IsBusy = false;
+        if (!trovato)
+        {
+            await ServiceClient.rispostaServer(ws.RispostaWs);
+            return;
+        }
+        List<CodiceDescrizione> reports = Globale.Reports.Select(r => new CodiceDescrizione(r.Codice.ToString(), FormatHelper.GetReportName(r.Codice))).ToList();
+        selezione = new SelezioneReportViewModel
+        {
+            Titolo = Labels.Report,
+            Reports = reports,
+            ReportSelezionato = reports.FirstOrDefault(r => r.Codice == ws.Report),
+            NumeroCopie = 1
+        };
+        await Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PushAsync(new SelezioneReportPage(selezione)));
     }
 
     [RelayCommand]
@@ -85,14 +138,43 @@ public partial class SegnacolliStampaViewModel : BaseViewModel
     {
     }
 
+    /// <summary>
+    /// Stampa le etichette di ogni documento (LabelPrintService) sulla stampante dell'operatore.
+    /// </summary>
     [RelayCommand]
     private async Task Pulsante9()
     {
+        if (selezione?.ReportSelezionato == null)
+        {
+            await ServiceClient.messaggio(Labels.Report);
+            return;
+        }
+        int report = int.Parse(selezione.ReportSelezionato.Codice);
+        IsBusy = true;
+        foreach (ExitService.ExitDocument d in documenti)
+        {
+            for (int copia = 0; copia < selezione.NumeroCopie; copia++)
+            {
+                LabelPrintService ws = new LabelPrintService();
+                if (!await ws.PrintLabel(Globale.OperatoreStampante, report, d.Numero))
+                {
+                    IsBusy = false;
+                    await ServiceClient.rispostaServer(ws.RispostaWs);
+                    return;
+                }
+            }
+        }
+        IsBusy = false;
+        await Fine();
     }
 
+    /// <summary>
+    /// Fine: torna al menu.
+    /// </summary>
     [RelayCommand]
     private async Task Fine()
     {
+        await Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PopToRootAsync());
     }
 
     #endregion
@@ -108,10 +190,16 @@ public partial class SegnacolliStampaViewModel : BaseViewModel
     }
 
     /// <summary>
-    /// Sequenza arrivata dallo ShortcutDetector.
+    /// Sequenza arrivata dallo ShortcutDetector: 1 sceglie il report, conferma stampa, fine esce.
     /// </summary>
     public void q(string sequenza)
     {
+        if (sequenza == "1")
+            Pulsante1Command.Execute(null);
+        else if (sequenza == Costanti.ENTERS)
+            Pulsante9Command.Execute(null);
+        else if (sequenza == Costanti.SCANS)
+            FineCommand.Execute(null);
     }
 
     #endregion

@@ -1,6 +1,8 @@
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using SyroTo.Classi;
+using SyroTo.Model;
 using SyroTo.Model.Comune;
 
 namespace SyroTo.ViewModel.Magazzino.Altro.Contenitori;
@@ -10,7 +12,33 @@ namespace SyroTo.ViewModel.Magazzino.Altro.Contenitori;
 /// </summary>
 public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : BaseViewModel
 {
+    #region Attributi
+
+    /// <summary>
+    /// Contenitori del documento, condivisi con la pagina dell'elenco.
+    /// </summary>
+    private readonly List<Contenitore> contenitori;
+
+    #endregion
+
+    #region Costruttore
+
+    public EseguiInserimentoContenitoriMerciContenitoriViewModel(List<Contenitore> contenitori)
+    {
+        this.contenitori = contenitori;
+        Titolo = Labels.Barcode;
+        ResetDatiPagina = new AsyncRelayCommand(Chiudi);
+        Aggiorna();
+    }
+
+    #endregion
+
     #region Proprietà
+
+    /// <summary>
+    /// Metodo chiamato alla chiusura della pagina, per aggiornare l'elenco dei contenitori.
+    /// </summary>
+    public ChiusuraDelegate Chiusura { get; set; }
 
     [ObservableProperty]
     private string titolo;
@@ -42,18 +70,29 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : Bas
     [RelayCommand]
     private async Task Back()
     {
+        await Chiudi();
     }
 
+    /// <summary>
+    /// Toglie l'ultimo contenitore letto.
+    /// </summary>
     [RelayCommand]
-    private async Task DeletePreparazione()
+    private void DeletePreparazione()
     {
+        if (contenitori.Count > 0)
+            contenitori.RemoveAt(contenitori.Count - 1);
+        Aggiorna();
     }
 
+    /// <summary>
+    /// Riporta i contenitori letti all'elenco.
+    /// </summary>
     public ICommand ResetDatiPagina { get; set; }
 
     [RelayCommand]
     private async Task End()
     {
+        await Chiudi();
     }
 
     #endregion
@@ -61,11 +100,23 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : Bas
     #region Metodi
 
     /// <summary>
-    /// Barcode arrivato dal lettore.
+    /// Barcode arrivato dal lettore: il contenitore letto (ContainerFetcher) si aggiunge al documento.
     /// </summary>
-    public Task ExecuteScanBarcode(string barcode)
+    public async Task ExecuteScanBarcode(string barcode)
     {
-        return Task.CompletedTask;
+        IsLoading = true;
+        ContainerFetcher ws = new ContainerFetcher();
+        bool trovato = await ws.LoadContainerAsync(barcode);
+        IsLoading = false;
+        if (!trovato)
+        {
+            ServiceClient.NotifyFailure();
+            await ServiceClient.rispostaServer(ws.RispostaWs);
+            return;
+        }
+        ServiceClient.NotifySuccess();
+        contenitori.Add(ws.Caratteristiche);
+        Aggiorna();
     }
 
     /// <summary>
@@ -73,6 +124,21 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : Bas
     /// </summary>
     public void CheckBarcodeComando(string sequenza)
     {
+        if (sequenza == "{TASTO_CANCELLA}")
+            DeletePreparazione();
+        else if (sequenza == Costanti.SCANS || sequenza == Costanti.ENTERS)
+            _ = Chiudi();
+    }
+
+    private void Aggiorna()
+    {
+        ListaDettaglio = contenitori.Select(c => new RigaInfo(c.Codice, c.Descrizione)).ToList();
+    }
+
+    private async Task Chiudi()
+    {
+        Chiusura?.Invoke();
+        await Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PopAsync());
     }
 
     #endregion
