@@ -192,8 +192,7 @@ public partial class EntrataDaBarcodeViewModel : BaseViewModel
         Aggiorna();
         if (dati.ContenitoreInternoGenerico != 0)
         {
-            int riga = indice;
-            await Apri(new ContenitorePage(new ContenitoreViewModel { Riporta = c => ImpostaContenitore(riga, c) }));
+            await Apri(new ContenitorePage(new ContenitoreViewModel { Riporta = RiportaContenitore }));
         }
     }
 
@@ -289,11 +288,14 @@ public partial class EntrataDaBarcodeViewModel : BaseViewModel
         Aggiorna();
     }
 
-    private void ImpostaContenitore(int riga, Contenitore contenitore)
+    /// <summary>
+    /// Contenitore della riga corrente, scelto in ContenitorePage.
+    /// </summary>
+    public void RiportaContenitore(Contenitore contenitore)
     {
-        EntrataDaBarcodeElemento r = righe[riga];
+        EntrataDaBarcodeElemento r = righe[indice];
         r.Contenitore = contenitore.Codice;
-        righe[riga] = r;
+        righe[indice] = r;
         Aggiorna();
     }
 

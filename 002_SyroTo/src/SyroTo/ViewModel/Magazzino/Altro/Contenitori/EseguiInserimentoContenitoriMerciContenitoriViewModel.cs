@@ -15,19 +15,18 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : Bas
     #region Attributi
 
     /// <summary>
-    /// Contenitori del documento, condivisi con la pagina dell'elenco.
+    /// Contenitori letti in questa pagina.
     /// </summary>
-    private readonly List<Contenitore> contenitori;
+    private readonly List<Contenitore> contenitori = new List<Contenitore>();
 
     #endregion
 
     #region Costruttore
 
-    public EseguiInserimentoContenitoriMerciContenitoriViewModel(List<Contenitore> contenitori)
+    public EseguiInserimentoContenitoriMerciContenitoriViewModel()
     {
-        this.contenitori = contenitori;
         Titolo = Labels.Barcode;
-        ResetDatiPagina = new AsyncRelayCommand(Chiudi);
+        ResetDatiPagina = new AsyncRelayCommand(End);
         Aggiorna();
     }
 
@@ -36,9 +35,9 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : Bas
     #region Proprietà
 
     /// <summary>
-    /// Metodo chiamato alla chiusura della pagina, per aggiornare l'elenco dei contenitori.
+    /// Metodo del chiamante che riceve i contenitori letti.
     /// </summary>
-    public ChiusuraDelegate Chiusura { get; set; }
+    public Action<List<Contenitore>> Riporta { get; set; }
 
     [ObservableProperty]
     private string titolo;
@@ -67,10 +66,13 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : Bas
     {
     }
 
+    /// <summary>
+    /// Indietro senza riportare i contenitori letti.
+    /// </summary>
     [RelayCommand]
     private async Task Back()
     {
-        await Chiudi();
+        await Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PopAsync());
     }
 
     /// <summary>
@@ -92,7 +94,8 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : Bas
     [RelayCommand]
     private async Task End()
     {
-        await Chiudi();
+        Riporta?.Invoke(contenitori);
+        await Back();
     }
 
     #endregion
@@ -126,19 +129,15 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : Bas
     {
         if (sequenza == "{TASTO_CANCELLA}")
             DeletePreparazione();
-        else if (sequenza == Costanti.SCANS || sequenza == Costanti.ENTERS)
-            _ = Chiudi();
+        else if (sequenza == Costanti.ENTERS)
+            EndCommand.Execute(null);
+        else if (sequenza == Costanti.SCANS)
+            BackCommand.Execute(null);
     }
 
     private void Aggiorna()
     {
         ListaDettaglio = contenitori.Select(c => new RigaInfo(c.Codice, c.Descrizione)).ToList();
-    }
-
-    private async Task Chiudi()
-    {
-        Chiusura?.Invoke();
-        await Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PopAsync());
     }
 
     #endregion

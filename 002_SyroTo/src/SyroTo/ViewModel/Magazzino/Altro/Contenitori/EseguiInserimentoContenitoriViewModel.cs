@@ -20,7 +20,7 @@ public partial class EseguiInserimentoContenitoriViewModel : BaseViewModel
     private readonly int numero;
 
     /// <summary>
-    /// Contenitori inseriti; la pagina di lettura li aggiunge alla stessa lista.
+    /// Contenitori inseriti.
     /// </summary>
     private readonly List<Contenitore> contenitori = new List<Contenitore>();
 
@@ -107,11 +107,20 @@ public partial class EseguiInserimentoContenitoriViewModel : BaseViewModel
     public void ReadBarCodeDataWithCamera(string sequenza)
     {
         if (sequenza == Costanti.ENTERS)
-            _ = Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PushAsync(new EseguiInserimentoContenitoriMerciContenitoriPage(new EseguiInserimentoContenitoriMerciContenitoriViewModel(contenitori) { Chiusura = Aggiorna })));
+            _ = Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PushAsync(new EseguiInserimentoContenitoriMerciContenitoriPage(new EseguiInserimentoContenitoriMerciContenitoriViewModel { Riporta = RiportaContenitori })));
         else if (sequenza == "{TASTO_CANCELLA}")
             RimuoviArticoloNick.Execute(null);
         else if (sequenza == Costanti.SCANS)
             FineInserimento.Execute(null);
+    }
+
+    /// <summary>
+    /// Contenitori letti nella pagina di lettura.
+    /// </summary>
+    public void RiportaContenitori(List<Contenitore> letti)
+    {
+        contenitori.AddRange(letti);
+        Aggiorna();
     }
 
     private async Task Carica()
