@@ -1,3 +1,4 @@
+using System.Reflection;
 using CommunityToolkit.Mvvm.Input;
 using CyreNia.Magazzino.Mobile.Library.Base.Structs;
 using SyroTo.Classi;
@@ -61,7 +62,7 @@ public class MagazzinoTests
         vm.GestioneShortcuts(Costanti.DOWN);
         Assert.Contains(vm.ListaInfo, r => r.Valore == FormatHelper.FormatOffsetLabel(2024, "F1", 8));
         // The execution page holds a CustomLoader, so opening it throws here.
-        await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.BarCodeRilevato("7")));
+        await Assert.ThrowsAsync<TargetInvocationException>(() => Sul(avvio, () => vm.BarCodeRilevato("7")));
         Assert.Contains("\"Attivita\":7", Richiesta(server, "ClienteScheda"));
 
         await vm.Inizializza();
@@ -133,7 +134,7 @@ public class MagazzinoTests
         await entrata.CaricamentoArticoli;
 
         // ContenitorePage holds a CustomLoader, so opening it throws here.
-        await Assert.ThrowsAnyAsync<Exception>(() => entrata.ElaboraBarcode("800123"));
+        await Assert.ThrowsAsync<TargetInvocationException>(() => entrata.ElaboraBarcode("800123"));
         await Sul(avvio, () => Shell.Current.Navigation.PushAsync(new ContentPage()));
         ContenitoreViewModel vm = new ContenitoreViewModel { Riporta = entrata.RiportaContenitore };
         await vm.BarCodeRilevato("C1");
@@ -279,7 +280,7 @@ public class MagazzinoTests
 
         await selezione.ReadBarcodeAsync("DDT55");
         // SegnacolliStampaPage holds a CustomLoader, so opening it throws here.
-        await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => selezione.ConfermaCommand.ExecuteAsync(null)));
+        await Assert.ThrowsAsync<TargetInvocationException>(() => Sul(avvio, () => selezione.ConfermaCommand.ExecuteAsync(null)));
         Assert.Contains("\"NumeroSegnacolli\":3,\"VettoreMagazzino\":0,\"VettoreRitiriConsegne\":0,\"Selezionato\":true", Richiesta(server, "37427"));
 
         SegnacolliStampaViewModel stampa = new SegnacolliStampaViewModel(new List<ExitService.ExitDocument> { new() { Anno = 2024, Filiale = "F1", Numero = 55, Cliente = 5, Causale = "VEN" } });

@@ -18,7 +18,6 @@ public partial class AllocazioneViewModel : BaseViewModel
     #region Attributi
 
     private readonly List<Ubicazione> ubicazioni;
-    private readonly string udm;
 
     /// <summary>
     /// Ubicazione proposta mostrata.
@@ -32,7 +31,6 @@ public partial class AllocazioneViewModel : BaseViewModel
     public AllocazioneViewModel(List<Ubicazione> ubicazioni, string udm, List<RigaInfo> info)
     {
         this.ubicazioni = ubicazioni;
-        this.udm = udm;
         cInfo = info;
         TitoloPagina = StringChecks.o(udm) ? udm : Labels.Ubicazione;
         REFRESH = new AsyncRelayCommand(InfoGiacenza);

@@ -163,18 +163,18 @@ public partial class SelezioneAttivitaEseguiViewModel : BaseViewModel
     {
         IsBusy = IsCaricamento = true;
         ParametriLoader2 parametri = new ParametriLoader2();
-        ActivityLoader ws = new ActivityLoader();
-        bool caricato = await parametri.LoadAsync();
-        string risposta = parametri.RispostaWs;
-        if (caricato)
+        if (!await parametri.LoadAsync())
         {
-            caricato = await ws.LoadActivitiesAsync(tipo, default, cliente.Codice, parametri.Parametri.MobileFiltraAttivitaPerCausale ? causale : "");
-            risposta = ws.RispostaWs;
+            IsBusy = IsCaricamento = false;
+            await ServiceClient.rispostaServer(parametri.RispostaWs);
+            return;
         }
+        ActivityLoader ws = new ActivityLoader();
+        bool caricato = await ws.LoadActivitiesAsync(tipo, default, cliente.Codice, parametri.Parametri.MobileFiltraAttivitaPerCausale ? causale : "");
         IsBusy = IsCaricamento = false;
         if (!caricato)
         {
-            await ServiceClient.rispostaServer(risposta);
+            await ServiceClient.rispostaServer(ws.RispostaWs);
             return;
         }
         attivita = ws.LstAttivita ?? new List<Attivita>();
