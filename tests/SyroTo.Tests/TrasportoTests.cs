@@ -207,7 +207,7 @@ public class TrasportoTests
         await Sul(avvio, () => vm.ButtonClick("H"));
         avvio.Dispositivo.Aggiorna();
         AcquisizioneFotoViewModel foto = (AcquisizioneFotoViewModel)Assert.IsType<AcquisizioneFotoPage>(avvio.Pagina).BindingContext;
-        avvio.Dispositivo.Ui.Invoca(() => foto.LstFoto.Add(new ArcDocImmagineFile { Data = new byte[] { 1, 2, 3 } }));
+        await Sul(avvio, () => { foto.LstFoto.Add(new ArcDocImmagineFile { Data = new byte[] { 1, 2, 3 } }); return foto.RiportaCommand.ExecuteAsync(null); });
         await Sul(avvio, () => vm.ButtonClick(Memorizza));
 
         Assert.Contains("\"NumeroRiga\":4", Assert.Single(Inviate(server, "SetAssociaImmagini")));

@@ -164,17 +164,16 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
         }
 
         /// <summary>
-        /// Apre l'acquisizione delle foto della riga selezionata; ogni cambio dell'elenco delle foto
-        /// torna nella riga.
+        /// Apre l'acquisizione delle foto della riga selezionata; le foto riportate tornano nella riga.
         /// </summary>
         private async Task BtnFoto_Click()
         {
             int indice = IndiceRiga();
-            AcquisizioneFotoViewModel foto = new AcquisizioneFotoViewModel { Titolo = Title, LstFoto = new(Dettagli[indice].Immagini.Select(i => new ArcDocImmagineFile { Data = i })) };
-            foto.LstFoto.CollectionChanged += (s, e) =>
+            AcquisizioneFotoViewModel foto = new AcquisizioneFotoViewModel(Title) { LstFoto = new(Dettagli[indice].Immagini.Select(i => new ArcDocImmagineFile { Data = i })) };
+            foto.SelezioneEseguita = lista =>
             {
                 DettaglioKey riga = Dettagli[indice];
-                riga.Immagini = foto.LstFoto.Select(f => f.Data).ToList();
+                riga.Immagini = lista.Select(f => f.Data).ToList();
                 riga.Modificato = true;
                 Dettagli[indice] = riga;
             };

@@ -114,7 +114,7 @@ namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs
 		{
 			this.Documento	= Documento;
 			this.Barcode	= new List<Barcode>();
-			this.Merci		= new List<Merce>(Documento.OdlMerci ?? new List<Merce>());
+			this.Merci		= new List<Merce>(Documento?.OdlMerci ?? new List<Merce>());
 		}
 	}
 
