@@ -289,6 +289,7 @@ public class MagazzinoTests
         SelezioneReportViewModel report = (SelezioneReportViewModel)avvio.Pagina!.BindingContext;
         Assert.Equal("12", report.ReportSelezionato.Codice);
         report.NumeroCopie = 2;
+        await Sul(avvio, () => report.BtnRiporta_ClickCommand.ExecuteAsync(null));
         await Sul(avvio, () => stampa.Pulsante9Command.ExecuteAsync(null));
 
         Assert.Equal(2, server.Richieste.Count(r => r.Percorso == "36604"));

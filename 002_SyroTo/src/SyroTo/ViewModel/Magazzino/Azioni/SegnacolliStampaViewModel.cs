@@ -18,9 +18,10 @@ public partial class SegnacolliStampaViewModel : BaseViewModel
     private readonly List<ExitService.ExitDocument> documenti;
 
     /// <summary>
-    /// Scelta del report e delle copie (SelezioneReportPage), letta alla stampa.
+    /// Report e copie scelti in SelezioneReportPage (Riporta), letti alla stampa.
     /// </summary>
-    private SelezioneReportViewModel selezione;
+    private int? report;
+    private int copie;
 
     #endregion
 
@@ -92,14 +93,8 @@ public partial class SegnacolliStampaViewModel : BaseViewModel
             await ServiceClient.rispostaServer(ws.RispostaWs);
             return;
         }
-        List<CodiceDescrizione> reports = Globale.Reports.Select(r => new CodiceDescrizione(r.Codice.ToString(), FormatHelper.GetReportName(r.Codice))).ToList();
-        selezione = new SelezioneReportViewModel
-        {
-            Titolo = Labels.Report,
-            Reports = reports,
-            ReportSelezionato = reports.FirstOrDefault(r => r.Codice == ws.Report),
-            NumeroCopie = 1
-        };
+        SelezioneReportViewModel selezione = new SelezioneReportViewModel { Riporta = (codice, numero) => { report = codice; copie = numero; } };
+        selezione.ReportSelezionato = selezione.Reports.FirstOrDefault(r => r.Codice == ws.Report) ?? selezione.ReportSelezionato;
         await Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PushAsync(new SelezioneReportPage(selezione)));
     }
 
@@ -144,19 +139,18 @@ public partial class SegnacolliStampaViewModel : BaseViewModel
     [RelayCommand]
     private async Task Pulsante9()
     {
-        if (selezione?.ReportSelezionato == null)
+        if (report == null)
         {
             await ServiceClient.messaggio(Labels.Report);
             return;
         }
-        int report = int.Parse(selezione.ReportSelezionato.Codice);
         IsBusy = true;
         foreach (ExitService.ExitDocument d in documenti)
         {
-            for (int copia = 0; copia < selezione.NumeroCopie; copia++)
+            for (int copia = 0; copia < copie; copia++)
             {
                 LabelPrintService ws = new LabelPrintService();
-                if (!await ws.PrintLabel(Globale.OperatoreStampante, report, d.Numero))
+                if (!await ws.PrintLabel(Globale.OperatoreStampante, report.Value, d.Numero))
                 {
                     IsBusy = false;
                     await ServiceClient.rispostaServer(ws.RispostaWs);

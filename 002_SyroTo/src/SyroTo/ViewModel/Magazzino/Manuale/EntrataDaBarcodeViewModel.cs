@@ -137,7 +137,7 @@ public partial class EntrataDaBarcodeViewModel : BaseViewModel
     [RelayCommand]
     private async Task CaptureImage()
     {
-        await Apri(new AcquisizioneFotoPage(new AcquisizioneFotoViewModel()));
+        await Apri(new AcquisizioneFotoPage(new AcquisizioneFotoViewModel(Title)));
     }
 
     /// <summary>

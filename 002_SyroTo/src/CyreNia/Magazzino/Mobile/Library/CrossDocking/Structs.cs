@@ -101,7 +101,6 @@ namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs
 
 	public class GestioneEntrata
 	{
-		public OrdineDiLavoroDocumento	Documento;
 		public List<Barcode>	Barcode;
 		public List<Merce>		Merci;
 		public string			Ubicazione;
@@ -112,7 +111,6 @@ namespace CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs
 
 		public GestioneEntrata(OrdineDiLavoroDocumento Documento)
 		{
-			this.Documento	= Documento;
 			this.Barcode	= new List<Barcode>();
 			this.Merci		= new List<Merce>(Documento?.OdlMerci ?? new List<Merce>());
 		}
