@@ -10,8 +10,16 @@ public static class ListeCaricoScaricoBl
 {
     /// <summary>
     /// Ritiri dal corrispondente tra le date dtFrom e dtTo (aaaammgg), con il riferimento itnRif se
-    /// indicato. Nessun client del web service li legge ancora: l'elenco è vuoto.
+    /// indicato. Un intervallo rovesciato o un errore del web service sono segnalati con
+    /// un'eccezione, che il chiamante mostra.
     /// </summary>
-    public static Task<ObservableCollection<ListeCaricoScaricoRitiro>> GetListaRitiriByCorrispondente(Parametri parametri, int dtFrom, int dtTo, string? itnRif)
-        => Task.FromResult(new ObservableCollection<ListeCaricoScaricoRitiro>());
+    public static async Task<ObservableCollection<ListeCaricoScaricoRitiro>> GetListaRitiriByCorrispondente(Parametri parametri, int corrispondente, int dtFrom, int dtTo, string? itnRif)
+    {
+        if (dtFrom > dtTo)
+            throw new ArgumentException("La data iniziale è successiva alla data finale");
+        RitiriLoader loader = new RitiriLoader();
+        if (!await loader.LoadRitiriAsync(corrispondente, dtFrom, dtTo, itnRif))
+            throw new Exception(loader.RispostaWs);
+        return new ObservableCollection<ListeCaricoScaricoRitiro>(loader.LstRitiri);
+    }
 }

@@ -1,5 +1,6 @@
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
+using SyroTo.Classi;
 using SyroTo.Classi.CustomControls;
 
 namespace SyroTo.View.Spedizioni.ListeCaricoScarico;
@@ -18,6 +19,22 @@ public class MenuSpListeCaricoScaricoPage : ContentPage
         // resolve against it.
         BindingContext = vm = Vm;
     }
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // The command bindings are hidden, so the menu is driven by the keyboard shortcuts while
+        // it is on screen.
+        Globale.ShortcutDetector.SequenceDetected += OnSequenceDetected;
+    }
+
+    protected override void OnDisappearing()
+    {
+        Globale.ShortcutDetector.SequenceDetected -= OnSequenceDetected;
+        base.OnDisappearing();
+    }
+
+    private void OnSequenceDetected(object? sender, string sequence) => vm.OnSequenceDetected(sequence);
 
     private void InitializeComponent()
     {

@@ -13,6 +13,7 @@ public partial class ViaggiPerCaricoScaricoDettaglioPage : ContentPage
     public ViaggiPerCaricoScaricoDettaglioPage(ViaggiPerCaricoScaricoDettaglioViewModel Vm)
     {
         InitializeComponent();
+        _cvDettaglio.ItemTemplate = new DataTemplate(PageContentFactory.Instance.CreateCellGrid);
         // The view model is kept in a field and also used as the page's binding context.
         BindingContext = _vm = Vm;
     }

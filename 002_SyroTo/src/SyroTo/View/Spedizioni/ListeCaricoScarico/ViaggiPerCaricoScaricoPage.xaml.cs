@@ -3,6 +3,7 @@ using SyroTo.ViewModel.Spedizioni.ListeCaricoScarico;
 using SyroTo.Classi.Converters;
 using SyroTo.Classi.Static;
 using SyroTo.Model.Spedizioni.ListeCaricoScarico;
+using SyroTo.Platforms.Receiver;
 
 public partial class ViaggiPerCaricoScaricoPage : ContentPage
 {
@@ -13,6 +14,25 @@ public partial class ViaggiPerCaricoScaricoPage : ContentPage
 		InitializeComponent();
 		BindingContext = _viewModel = Vm;
 	}
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // A scanned trip barcode opens the trip, as a double tap does.
+        BarcodeReceiver.OnScann += OnScann;
+        MainActivity.BarcodeScanned += OnBarcodeScanned;
+    }
+
+    protected override void OnDisappearing()
+    {
+        BarcodeReceiver.OnScann -= OnScann;
+        MainActivity.BarcodeScanned -= OnBarcodeScanned;
+        base.OnDisappearing();
+    }
+
+    private void OnScann(string barcode, string tipo) => Task.Run(async () => await _viewModel.OnScann(barcode));
+
+    private void OnBarcodeScanned(string barcode) => Task.Run(async () => await _viewModel.OnScann(barcode));
 
     protected override void OnSizeAllocated(double width, double height)
     {

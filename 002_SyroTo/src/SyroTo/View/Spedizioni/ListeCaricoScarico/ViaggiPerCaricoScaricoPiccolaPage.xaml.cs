@@ -2,6 +2,7 @@ namespace SyroTo.View.Spedizioni.ListeCaricoScarico;
 
 using SyroTo.Model.Spedizioni.ListeCaricoScarico;
 using SyroTo.ViewModel.Spedizioni.ListeCaricoScarico;
+using SyroTo.Platforms.Receiver;
 
 public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
 {
@@ -16,6 +17,25 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
         InitializeComponent();
         BindingContext = viewModel = Vm;
     }
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // A scanned trip barcode opens the trip, as a double tap does.
+        BarcodeReceiver.OnScann += OnScann;
+        MainActivity.BarcodeScanned += OnBarcodeScanned;
+    }
+
+    protected override void OnDisappearing()
+    {
+        BarcodeReceiver.OnScann -= OnScann;
+        MainActivity.BarcodeScanned -= OnBarcodeScanned;
+        base.OnDisappearing();
+    }
+
+    private void OnScann(string barcode, string tipo) => Task.Run(async () => await viewModel.OnScann(barcode));
+
+    private void OnBarcodeScanned(string barcode) => Task.Run(async () => await viewModel.OnScann(barcode));
 
     private void MoveToPreviousItem(object sender, EventArgs e)
     {

@@ -43,11 +43,12 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
             {
                 // Dates are expected as text with hyphens. "2024-03-15" becomes 20240315. A null
                 // or non-numeric value throws here, and the error dialog shown in catch reports
-                // it.
+                // it; so does an empty correspondent code.
                 int dtfrom = Convert.ToInt32(TxtCercaDa.Replace("-", ""));
                 int dtto = Convert.ToInt32(TxtCercaA.Replace("-", ""));
+                int corrispondente = int.Parse(Corrispondente.Codice);
 
-                LstRitiri = await Services.ListeCaricoScarico.ListeCaricoScaricoBl.GetListaRitiriByCorrispondente(ParametriSpedizioni, dtfrom, dtto, TxtCercaItnRif);
+                LstRitiri = await Services.ListeCaricoScarico.ListeCaricoScaricoBl.GetListaRitiriByCorrispondente(ParametriSpedizioni, corrispondente, dtfrom, dtto, TxtCercaItnRif);
             }
             catch (Exception ex)
             {
@@ -100,7 +101,7 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
 
                 // For more than one match, the user picks a "code - name" line. The "Chiudi"
                 // button cancels and leaves the current choice as it is.
-                string lstValore = await Application.Current.MainPage.DisplayActionSheet("RICERCA CORRISPONDENTE", "Chiudi", "", lst);
+                string lstValore = (await ServiceClient.ShowSelectionAsync("RICERCA CORRISPONDENTE", lst.Select(l => new CodiceDescrizione("", l)).ToList(), "Chiudi", false))?.Descrizione ?? "Chiudi";
 
                 Debug.WriteLine("Action: {0}", lstValore);
                 if (lstValore != @"Chiudi")
@@ -122,17 +123,30 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
             finally
             {
                 IsBusy = false;
+                // Codice and Descrizione change inside the same object: the page is told here.
+                OnPropertyChanged(nameof(Corrispondente));
             }
         }
         #endregion
 
         #region Elenco
         /// <summary>
-        /// Apre il ritiro scelto.
+        /// Apre il ritiro scelto: ne mostra tutti i dati, anche quelli che l'elenco non ha in colonna.
         /// </summary>
         [RelayCommand]
         private async Task Item_Click(ListeCaricoScaricoRitiro ritiro)
         {
+            await ServiceClient.messaggio(string.Join(Environment.NewLine,
+                $"{Labels.Ritiro}: {ritiro.Campo1A} {ritiro.Campo1B} {ritiro.Campo1C}",
+                $"{ritiro.Campo2A} {ritiro.Campo2B} {ritiro.Campo2C}",
+                $"{Labels.Corrispondente}: {ritiro.DesAnagrCorr}",
+                $"{Labels.Mittente}: {ritiro.RagSocMitt}",
+                $"{Labels.Destinatario}: {ritiro.RagSocDest}",
+                ritiro.Campo6,
+                ritiro.Campo7,
+                $"{Labels.Peso}: {ritiro.Peso:0.0#}",
+                ritiro.Campo9,
+                $"{Labels.Udm}: {ritiro.IdSydalorUM}"), Labels.Ritiro);
         }
         #endregion
 

@@ -1,7 +1,9 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using SyroTo.Classi;
 using SyroTo.Model.Spedizioni.ListeCaricoScarico;
+using SyroTo.View.Spedizioni.ListeCaricoScarico;
 
 namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico;
 
@@ -10,21 +12,46 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico;
 /// </summary>
 public partial class ViaggiPerCaricoScaricoViewModel : BaseViewModel
 {
+    #region Attributi
+
+    /// <summary>
+    /// True: viaggi da caricare; false: viaggi da scaricare.
+    /// </summary>
+    private readonly bool carico;
+
+    #endregion
+
+    #region Costruttore
+
+    public ViaggiPerCaricoScaricoViewModel(bool carico)
+    {
+        this.carico = carico;
+        PageTitle = carico ? Labels.Carico : Labels.Scarico;
+        Caricamento = CaricaAsync();
+    }
+
+    #endregion
+
     #region Proprietà
 
     [ObservableProperty] private string pageTitle;
     [ObservableProperty] private bool isLoading;
-    [ObservableProperty] private ObservableCollection<Viaggio> lstViaggi;
+    [ObservableProperty] private ObservableCollection<Viaggio> lstViaggi = new();
 
     /// <summary>
-    /// Larghezza delle righe dell'elenco.
+    /// Larghezza delle righe dell'elenco; -1 lascia alle righe la larghezza dell'elenco.
     /// </summary>
-    [ObservableProperty] private double rowWidth;
+    [ObservableProperty] private double rowWidth = -1;
 
     /// <summary>
     /// Quale dei due pulsanti "Action" del pannello laterale è visibile.
     /// </summary>
     [ObservableProperty] private bool showPrimaryAction;
+
+    /// <summary>
+    /// Caricamento dei viaggi, avviato alla creazione.
+    /// </summary>
+    public Task Caricamento { get; }
 
     #endregion
 
@@ -41,16 +68,50 @@ public partial class ViaggiPerCaricoScaricoViewModel : BaseViewModel
     }
 
     [RelayCommand]
-    private async Task End()
+    private void End() => ServiceClient.g();
+
+    /// <summary>
+    /// Apre il viaggio scelto (doppio tocco sulla riga o sulla scheda, o lettura del suo barcode):
+    /// le sue spedizioni, sulla pagina piccola se lo schermo è di 11 pollici o meno.
+    /// </summary>
+    [RelayCommand]
+    private Task Item_Click(Viaggio viaggio) => Application.Current.Dispatcher.DispatchAsync(() =>
     {
+        ViaggiPerCaricoScaricoDettaglioViewModel dettaglio = new ViaggiPerCaricoScaricoDettaglioViewModel(viaggio);
+        return Shell.Current.Navigation.PushAsync(Globale.SchermoPollici <= 11 ? new ViaggiPerCaricoScaricoDettaglioPiccolaPage(dettaglio) : new ViaggiPerCaricoScaricoDettaglioPage(dettaglio));
+    });
+
+    #endregion
+
+    #region Metodi
+
+    private async Task CaricaAsync()
+    {
+        IsLoading = true;
+        ViaggiCaricoScaricoLoader viaggi = new ViaggiCaricoScaricoLoader();
+        if (await viaggi.LoadViaggiAsync(carico))
+            LstViaggi = new ObservableCollection<Viaggio>(viaggi.LstViaggi);
+        else
+            await ServiceClient.rispostaServer(viaggi.RispostaWs);
+        IsLoading = false;
     }
 
     /// <summary>
-    /// Apre il viaggio scelto (doppio tocco sulla riga o sulla scheda).
+    /// Barcode letto: apre il viaggio che lo porta.
     /// </summary>
-    [RelayCommand]
-    private async Task Item_Click(Viaggio viaggio)
+    public async Task OnScann(string barcode)
     {
+        Viaggio viaggio = LstViaggi.FirstOrDefault(v => v.Barcode == barcode);
+        if (viaggio != null)
+        {
+            ServiceClient.NotifySuccess();
+            await Item_Click(viaggio);
+        }
+        else
+        {
+            ServiceClient.NotifyFailure();
+            await ServiceClient.messaggio($"{Labels.Viaggio}: {barcode} ?");
+        }
     }
 
     #endregion
