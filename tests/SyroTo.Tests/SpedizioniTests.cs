@@ -80,7 +80,7 @@ public class SpedizioniTests
     }
 
     [Fact]
-    public async Task AScannedTripBarcodeOpensTheTripAndAnUnknownOneIsRefusedWithTheFailureSound()
+    public async Task AScannedTripBarcodeOpensTheTripAnUnknownOneIsRefusedWithTheFailureSoundAndEndGoesBack()
     {
         using Avvio avvio = AvvioConServer(out WebService server);
         server.Risponde("v1/ViaggiCaricoScarico", Viaggi).Risponde("v1/SpedizioniViaggio", Spedizioni);
@@ -98,6 +98,9 @@ public class SpedizioniTests
         await vm.OnScann("V15");
         avvio.Dispositivo.Aggiorna();
         Assert.IsType<ViaggiPerCaricoScaricoDettaglioPage>(avvio.Pagina);
+        avvio.Dispositivo.Ui.Invoca(() => vm.EndCommand.Execute(null));
+        avvio.Dispositivo.Aggiorna();
+        Assert.IsType<LoginPage>(avvio.Pagina);
     }
 
     [Fact]
