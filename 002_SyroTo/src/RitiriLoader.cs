@@ -26,6 +26,8 @@ internal class RitiriLoader
     /// </summary>
     internal async Task<bool> LoadRitiriAsync(int corrispondente, int dataDa, int dataA, string? riferimento)
     {
+        bool iRetorno = false;
+
         var itm_PL = new RitiriFilter
         {
             Societa = Globale.Societa,
@@ -40,31 +42,44 @@ internal class RitiriLoader
             Request = JsonConvert.SerializeObject(itm_PL)
         };
         var itm_Risp = await ServiceClient.a<RitiriResponse>(UrlMetodo, uniClient);
-        if (!itm_Risp.Esito)
-            _RispostaWs = itm_Risp.Errore;
-        else if (itm_Risp.Response.Errore)
-            _RispostaWs = $"{itm_Risp.Response.ErroreDescrizione} = {itm_Risp.Response.ErroreComando}";
-        else
+        if (itm_Risp.Esito)
         {
-            _LstRitiri = itm_Risp.Response.Dati ?? new List<ListeCaricoScaricoRitiro>();
-            return true;
+            if (itm_Risp.Response.Errore)
+            {
+                _RispostaWs = $"{itm_Risp.Response.ErroreDescrizione} = {itm_Risp.Response.ErroreComando}";
+            }
+            else
+            {
+                _LstRitiri = itm_Risp.Response.Dati ?? new List<ListeCaricoScaricoRitiro>();
+                iRetorno = true;
+            }
         }
-        return false;
+        else _RispostaWs = itm_Risp.Errore;
+        return iRetorno;
     }
 
     private struct RitiriFilter
     {
-        public short Societa { get; set; }
-        public int Corrispondente { get; set; }
-        public int DataDa { get; set; }
-        public int DataA { get; set; }
-        public string? Riferimento { get; set; }
+        private short _Societa;
+        private int _Corrispondente;
+        private int _DataDa;
+        private int _DataA;
+        private string? _Riferimento;
+        public short Societa { readonly get => _Societa; set => _Societa = value; }
+        public int Corrispondente { readonly get => _Corrispondente; set => _Corrispondente = value; }
+        public int DataDa { readonly get => _DataDa; set => _DataDa = value; }
+        public int DataA { readonly get => _DataA; set => _DataA = value; }
+        public string? Riferimento { readonly get => _Riferimento; set => _Riferimento = value; }
     }
     private struct RitiriResponse
     {
-        public List<ListeCaricoScaricoRitiro> Dati { get; set; }
-        public bool Errore { get; set; }
-        public string ErroreDescrizione { get; set; }
-        public string ErroreComando { get; set; }
+        private List<ListeCaricoScaricoRitiro> _Dati;
+        private bool _Errore;
+        private string _ErroreDescrizione;
+        private string _ErroreComando;
+        public List<ListeCaricoScaricoRitiro> Dati { readonly get => _Dati; set => _Dati = value; }
+        public bool Errore { readonly get => _Errore; set => _Errore = value; }
+        public string ErroreDescrizione { readonly get => _ErroreDescrizione; set => _ErroreDescrizione = value; }
+        public string ErroreComando { readonly get => _ErroreComando; set => _ErroreComando = value; }
     }
 }

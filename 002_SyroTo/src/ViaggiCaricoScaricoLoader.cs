@@ -33,6 +33,8 @@ internal class ViaggiCaricoScaricoLoader
     /// </summary>
     internal async Task<bool> LoadViaggiAsync(bool carico)
     {
+        bool iRetorno = false;
+
         var itm_PL = new ViaggiFilter
         {
             Societa = Globale.Societa,
@@ -45,16 +47,20 @@ internal class ViaggiCaricoScaricoLoader
             Request = JsonConvert.SerializeObject(itm_PL)
         };
         var itm_Risp = await ServiceClient.a<ElencoResponse<Viaggio>>(UrlViaggi, uniClient);
-        if (!itm_Risp.Esito)
-            _RispostaWs = itm_Risp.Errore;
-        else if (itm_Risp.Response.Errore)
-            _RispostaWs = $"{itm_Risp.Response.ErroreDescrizione} = {itm_Risp.Response.ErroreComando}";
-        else
+        if (itm_Risp.Esito)
         {
-            _LstViaggi = itm_Risp.Response.Dati ?? new List<Viaggio>();
-            return true;
+            if (itm_Risp.Response.Errore)
+            {
+                _RispostaWs = $"{itm_Risp.Response.ErroreDescrizione} = {itm_Risp.Response.ErroreComando}";
+            }
+            else
+            {
+                _LstViaggi = itm_Risp.Response.Dati ?? new List<Viaggio>();
+                iRetorno = true;
+            }
         }
-        return false;
+        else _RispostaWs = itm_Risp.Errore;
+        return iRetorno;
     }
 
     /// <summary>
@@ -63,6 +69,8 @@ internal class ViaggiCaricoScaricoLoader
     /// </summary>
     internal async Task<bool> LoadSpedizioniAsync(short anno, string filiale, int numero)
     {
+        bool iRetorno = false;
+
         var itm_PL = new ViaggioKey
         {
             Societa = Globale.Societa,
@@ -76,36 +84,51 @@ internal class ViaggiCaricoScaricoLoader
             Request = JsonConvert.SerializeObject(itm_PL)
         };
         var itm_Risp = await ServiceClient.a<ElencoResponse<Spedizione>>(UrlSpedizioni, uniClient);
-        if (!itm_Risp.Esito)
-            _RispostaWs = itm_Risp.Errore;
-        else if (itm_Risp.Response.Errore)
-            _RispostaWs = $"{itm_Risp.Response.ErroreDescrizione} = {itm_Risp.Response.ErroreComando}";
-        else
+        if (itm_Risp.Esito)
         {
-            _LstSpedizioni = itm_Risp.Response.Dati ?? new List<Spedizione>();
-            return true;
+            if (itm_Risp.Response.Errore)
+            {
+                _RispostaWs = $"{itm_Risp.Response.ErroreDescrizione} = {itm_Risp.Response.ErroreComando}";
+            }
+            else
+            {
+                _LstSpedizioni = itm_Risp.Response.Dati ?? new List<Spedizione>();
+                iRetorno = true;
+            }
         }
-        return false;
+        else _RispostaWs = itm_Risp.Errore;
+        return iRetorno;
     }
 
     private struct ViaggiFilter
     {
-        public short Societa { get; set; }
-        public string Filiale { get; set; }
-        public bool Carico { get; set; }
+        private short _Societa;
+        private string _Filiale;
+        private bool _Carico;
+        public short Societa { readonly get => _Societa; set => _Societa = value; }
+        public string Filiale { readonly get => _Filiale; set => _Filiale = value; }
+        public bool Carico { readonly get => _Carico; set => _Carico = value; }
     }
     private struct ViaggioKey
     {
-        public short Societa { get; set; }
-        public short Anno { get; set; }
-        public string Filiale { get; set; }
-        public int Numero { get; set; }
+        private short _Societa;
+        private short _Anno;
+        private string _Filiale;
+        private int _Numero;
+        public short Societa { readonly get => _Societa; set => _Societa = value; }
+        public short Anno { readonly get => _Anno; set => _Anno = value; }
+        public string Filiale { readonly get => _Filiale; set => _Filiale = value; }
+        public int Numero { readonly get => _Numero; set => _Numero = value; }
     }
     private struct ElencoResponse<T>
     {
-        public List<T> Dati { get; set; }
-        public bool Errore { get; set; }
-        public string ErroreDescrizione { get; set; }
-        public string ErroreComando { get; set; }
+        private List<T> _Dati;
+        private bool _Errore;
+        private string _ErroreDescrizione;
+        private string _ErroreComando;
+        public List<T> Dati { readonly get => _Dati; set => _Dati = value; }
+        public bool Errore { readonly get => _Errore; set => _Errore = value; }
+        public string ErroreDescrizione { readonly get => _ErroreDescrizione; set => _ErroreDescrizione = value; }
+        public string ErroreComando { readonly get => _ErroreComando; set => _ErroreComando = value; }
     }
 }

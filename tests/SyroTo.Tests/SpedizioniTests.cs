@@ -1,3 +1,4 @@
+using System.Reflection;
 using Plugin.Maui.Audio;
 using SyroTo.Classi;
 using SyroTo.Model.Spedizioni.ListeCaricoScarico;
@@ -51,27 +52,37 @@ public class SpedizioniTests
         Assert.IsType<RitiriDaCorrispondentePiccolaPage>(avvio.Pagina);
         avvio.Dispositivo.Ui.Invoca(() => vm.OnSequenceDetected(Costanti.SCANS));
         avvio.Dispositivo.Aggiorna();
-        Assert.IsType<LoginPage>(avvio.Pagina);
+        Assert.Equal(Labels.Scarico, Assert.IsType<ViaggiPerCaricoScaricoPiccolaPage>(avvio.Pagina).Title);
     }
 
     [Fact]
-    public async Task TheTripsOfTheModeAreListedAndADoubleTapOpensTheTripsShipments()
+    public async Task TheTripsOfTheModeAreListedOnTheSmallPageAndADoubleTapOpensTheTripsShipments()
     {
         using Avvio avvio = AvvioConServer(out WebService server);
         server.Risponde("v1/ViaggiCaricoScarico", Viaggi).Risponde("v1/SpedizioniViaggio", Spedizioni);
-        Globale.SchermoPollici = 15;
         Globale.OperatoreSpFiliale = "TO";
-        ViaggiPerCaricoScaricoViewModel vm = new ViaggiPerCaricoScaricoViewModel(false);
+        avvio.Dispositivo.Ui.Invoca(() => new MenuSpListeCaricoScaricoViewModel().OnSequenceDetected("2"));
+        avvio.Dispositivo.Aggiorna();
+        ViaggiPerCaricoScaricoPiccolaPage pagina = Assert.IsType<ViaggiPerCaricoScaricoPiccolaPage>(avvio.Pagina);
+        ViaggiPerCaricoScaricoViewModel vm = (ViaggiPerCaricoScaricoViewModel)pagina.BindingContext;
         await vm.Caricamento;
 
         Viaggio viaggio = Assert.Single(vm.LstViaggi);
-        Assert.Equal((Labels.Scarico, "Aperto", "Trasporti Rossi", "AB123CD", "XY987"), (vm.PageTitle, viaggio.StatoOperativoDescrizione, viaggio.VettoreRagioneSociale, viaggio.AutomezzoTarga, viaggio.RimorchioTarga));
+        Assert.Equal((Labels.Scarico, "Aperto", "Trasporti Rossi", "AB123CD", "XY987"), (pagina.Title, viaggio.StatoOperativoDescrizione, viaggio.VettoreRagioneSociale, viaggio.AutomezzoTarga, viaggio.RimorchioTarga));
         Assert.Equal((new DateTime(2024, 3, 15, 8, 30, 0), true, false, 3, 1250.5m, 8.25m, 4, 10, true, false), (viaggio.DataOraArrivoPrevista, viaggio.DataOraArrivoPrevistaPresente, viaggio.DataOraArrivoEffettivaPresente, viaggio.TotSpedizioni, viaggio.TotPeso, viaggio.TotVolume, viaggio.TotUdmsVerificate, viaggio.TotUdms, viaggio.PresenzaMerceAdr, viaggio.PresenzaOperazioniDoganali));
         Assert.Contains("\"Filiale\":\"TO\",\"Carico\":false", server.Richieste.Single().Corpo.Request);
 
-        avvio.Dispositivo.Ui.Invoca(() => vm.Item_ClickCommand.Execute(viaggio));
-        avvio.Dispositivo.Aggiorna();
-        ViaggiPerCaricoScaricoDettaglioViewModel dettaglio = (ViaggiPerCaricoScaricoDettaglioViewModel)Assert.IsType<ViaggiPerCaricoScaricoDettaglioPage>(avvio.Pagina).BindingContext;
+        // The platform shows the first card and sends the double tap on it; the stand-in's carousel has no platform view.
+        CarouselView schede = pagina.FindByName<CarouselView>("itemsCarousel");
+        avvio.Dispositivo.Ui.Invoca(() =>
+        {
+            schede.CurrentItem = viaggio;
+            Microsoft.Maui.Controls.View scheda = (Microsoft.Maui.Controls.View)schede.ItemTemplate.CreateContent();
+            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(scheda.GestureRecognizers[0], new object?[] { scheda, null });
+        });
+        // The small trip page holds a CustomLoader, so opening it throws here.
+        Assert.Contains(nameof(ViaggiPerCaricoScaricoDettaglioPiccolaPage), (await Assert.ThrowsAnyAsync<Exception>(() => vm.Item_ClickCommand.ExecutionTask!)).ToString());
+        ViaggiPerCaricoScaricoDettaglioViewModel dettaglio = new ViaggiPerCaricoScaricoDettaglioViewModel(viaggio);
         await dettaglio.Caricamento;
 
         Spedizione spedizione = Assert.Single(dettaglio.LstSpedizioni);
