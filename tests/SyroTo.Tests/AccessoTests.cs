@@ -1,4 +1,5 @@
 using CommunityToolkit.Mvvm.Input;
+using Plugin.Maui.Audio;
 using SyroTo.Classi;
 using SyroTo.DataLayer.Base;
 using SyroTo.View.Base;
@@ -144,9 +145,12 @@ public class AccessoTests
         SelezioneMagazzinoAttrezzaturaViewModel vm = avvio.Dispositivo.Ui.Invoca(() => new SelezioneMagazzinoAttrezzaturaViewModel());
         await vm.Caricamento;
         Assert.Equal("M1", vm.MagazzinoSelezionato.Codice);
+        Globale.SuonoEsatto = true;
+        int suoni = AudioManager.Played;
 
         await vm.ScannaFisicoBarcode("M2");
         await vm.ScannaFisicoBarcode("CAR1");
+        Assert.Equal(suoni + 2, AudioManager.Played);
         await Sul(avvio, vm.btnContinua_Click);
         avvio.Dispositivo.Aggiorna();
 
@@ -196,9 +200,12 @@ public class AccessoTests
         Assert.Equal(Labels.Magazzino, sottomenu.Title);
 
         avvio.Dispositivo.Esegui("back");
+        Globale.SuonoEsatto = true;
+        int suoni = AudioManager.Played;
         avvio.Dispositivo.Ui.Invoca(() => vm.b("magazzino"));
         avvio.Dispositivo.Aggiorna();
         Assert.IsType<MenuBottoniPage>(avvio.Pagina);
+        Assert.Equal(suoni + 1, AudioManager.Played);
     }
 
     [Fact]

@@ -3,6 +3,7 @@ using Plugin.Maui.Audio;
 using SyroTo.Classi;
 using SyroTo.Classi.Structs;
 using SyroTo.View.Base;
+using SyroTo.View.Base.Utility;
 using SyroTo.View.Comuni;
 using SyroTo.ViewModel.Base.Utility;
 using SyroTo.ViewModel.Comuni;
@@ -89,28 +90,34 @@ public class ComuniTests
         using Avvio avvio = AvvioConServer(out WebService server);
         server.Risponde(Traccia, """{"Dati":{"Stampante":"PRN7"},"Errore":false}""");
         Globale.OperatoreStampante = "PRN1";
-        AssociaStampanteViewModel vm = new AssociaStampanteViewModel();
+        await Sul(avvio, () => Shell.Current.GoToAsync(nameof(AssociaStampantePage)));
+        avvio.Dispositivo.Aggiorna();
+        AssociaStampanteViewModel vm = (AssociaStampanteViewModel)avvio.Pagina!.BindingContext;
 
-        await vm.AssociaStampante("P7");
+        avvio.Dispositivo.Esegui("scan P7");
 
         Assert.Equal(("PRN7", "PRN7"), (Globale.OperatoreStampante, vm.StampanteSelezionata.Codice));
         Assert.Equal(new[] { "PRN1", "PRN7" }, vm.ListaStampanti.Select(s => s.Codice));
         Assert.Contains("\"Barcode\":[\"P\",\"7\"]", server.Richieste.Single().Corpo.Request);
+        avvio.Dispositivo.Esegui("tap " + Labels.Conferma);
+        Assert.IsType<LoginPage>(avvio.Pagina);
     }
 
     [Fact]
-    public void ACodeThatNamesNoPrinterIsRefusedWithAMessage()
+    public void ARefusedLookupAndACodeThatNamesNoPrinterAreRefusedWithASound()
     {
         using Avvio avvio = AvvioConServer(out WebService server);
-        server.Risponde(Traccia, """{"Dati":{"Stampante":""},"Errore":false}""");
+        server.Risponde(Traccia, """{"Errore":true,"ErroreDescrizione":"Rifiutato","ErroreComando":"CMD"}""");
         Globale.OperatoreStampante = "PRN1";
         AssociaStampanteViewModel vm = new AssociaStampanteViewModel();
         int suoni = AudioManager.Played;
 
+        Assert.Contains("Rifiutato", Avviso(avvio, () => vm.AssociaStampante("P7")));
+        server.Risponde(Traccia, """{"Dati":{"Stampante":""},"Errore":false}""");
         Assert.Contains("X9", Avviso(avvio, () => vm.AssociaStampante("X9")));
 
         Assert.Equal("PRN1", Globale.OperatoreStampante);
-        Assert.Equal(suoni + 1, AudioManager.Played);
+        Assert.Equal(suoni + 2, AudioManager.Played);
     }
 
     [Fact]
@@ -268,17 +275,17 @@ public class ComuniTests
         riga.BindingContext = vm.LstFoto[0];
         Assert.IsType<StreamImageSource>(riga.Source);
 
-        await Sul(avvio, () => vm.ApriFotoCommand.ExecuteAsync(vm.LstFoto[1]));
+        await Sul(avvio, () => vm.ApriFotoCommand.ExecuteAsync(vm.LstFoto[0]));
         avvio.Dispositivo.Esegui("show");
         Assert.Equal("syroto-foto.png", avvio.Pagina!.Title);
         avvio.Dispositivo.Esegui("tap 1");
         Assert.IsType<AcquisizioneFotoPage>(avvio.Pagina);
+        await Sul(avvio, () => vm.ScattaFotoCommand.ExecuteAsync(null));
         await Sul(avvio, () => vm.RiportaCommand.ExecuteAsync(null));
         avvio.Dispositivo.Aggiorna();
 
-        ArcDocImmagineFile foto = Assert.Single(riportate!);
-        Assert.Equal(1, foto.Progressivo);
-        Assert.Equal(new byte[] { 137, 80, 78, 71 }, foto.Data);
+        Assert.Equal(new[] { 2, 3 }, riportate!.Select(f => f.Progressivo));
+        Assert.Equal(new byte[] { 137, 80, 78, 71 }, riportate[0].Data);
         Assert.IsType<LoginPage>(avvio.Pagina);
     }
 }

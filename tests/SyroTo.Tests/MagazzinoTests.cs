@@ -4,6 +4,9 @@ using CyreNia.Magazzino.Mobile.Library.Base.Structs;
 using SyroTo.Classi;
 using SyroTo.Model;
 using SyroTo.Model.Comune;
+using SyroTo.View.Base;
+using SyroTo.View.Magazzino.Altro.Contenitori;
+using SyroTo.View.Magazzino.Comuni;
 using SyroTo.ViewModel.Comuni;
 using SyroTo.ViewModel.Magazzino.Altro;
 using SyroTo.ViewModel.Magazzino.Altro.Contenitori;
@@ -133,15 +136,15 @@ public class MagazzinoTests
         EntrataDaBarcodeViewModel entrata = avvio.Dispositivo.Ui.Invoca(() => new EntrataDaBarcodeViewModel());
         await entrata.CaricamentoArticoli;
 
-        // ContenitorePage holds a CustomLoader, so opening it throws here.
-        await Assert.ThrowsAsync<TargetInvocationException>(() => entrata.ElaboraBarcode("800123"));
-        await Sul(avvio, () => Shell.Current.Navigation.PushAsync(new ContentPage()));
-        ContenitoreViewModel vm = new ContenitoreViewModel { Riporta = entrata.RiportaContenitore };
-        await vm.BarCodeRilevato("C1");
-        await Sul(avvio, () => vm.RiportaCommand.ExecuteAsync(null));
+        await entrata.ElaboraBarcode("800123");
+        avvio.Dispositivo.Aggiorna();
+        Assert.IsType<ContenitorePage>(avvio.Pagina);
+        avvio.Dispositivo.Esegui("scan C1");
+        avvio.Dispositivo.Esegui("tap " + Labels.Riporta);
 
         Assert.Contains("C1", entrata.DatiTabella.Single().Descrizione);
         Assert.Contains("\"Codice\":\"C1\"", Richiesta(server, "Contenitori/Carica"));
+        Assert.IsType<LoginPage>(avvio.Pagina);
     }
 
     [Fact]
@@ -258,12 +261,17 @@ public class MagazzinoTests
         EseguiInserimentoContenitoriPesoVolumeViewModel vm = new EseguiInserimentoContenitoriPesoVolumeViewModel(2024, "F1", 7, new List<Contenitore> { new() { Codice = "C1" } }, parametri);
         await vm.Caricamento;
         Assert.True(vm.VisibilePeso && vm.VisibileColli && !vm.VisibileVolume);
+        await Sul(avvio, () => Shell.Current.Navigation.PushAsync(new EseguiInserimentoContenitoriPesoVolumePage(vm)));
+        avvio.Dispositivo.Esegui("show");
 
-        Assert.Equal("Peso lordo", await Avviso(avvio, Sul(avvio, () => vm.ConfermaCommand.ExecuteAsync(null))));
+        avvio.Dispositivo.Esegui("tap " + Labels.Conferma);
+        Assert.Equal("Peso lordo", avvio.Dispositivo.AvvisoAperto!.Messaggio);
+        avvio.Dispositivo.Esegui("tap 1");
         Assert.DoesNotContain(server.Richieste, r => r.Percorso == "38270");
-        vm.Peso = 12.5m;
-        await Sul(avvio, () => vm.ConfermaCommand.ExecuteAsync(null));
+        avvio.Dispositivo.Esegui("type 1 12.5");
+        avvio.Dispositivo.Esegui("tap " + Labels.Conferma);
 
+        Assert.IsType<LoginPage>(avvio.Pagina);
         Assert.Contains("\"Anno\":2024,\"Filiale\":\"F1\",\"Numero\":7,\"Colli\":1,\"Peso\":12.5,\"Volume\":0.0,\"PostiPallet\":3,\"Contenitori\":[{\"Codice\":\"C1\"", Richiesta(server, "38270"));
     }
 
@@ -273,7 +281,7 @@ public class MagazzinoTests
         using Avvio avvio = AvvioConServer(out WebService server);
         server.Risponde(Traccia, """{"Dati":{"Documento":{"Anno":2024,"Filiale":"F1","Numero":55}},"Errore":false}""")
             .Risponde("Documenti/DocumentoTrasporto/InfoTestata", """{"Dati":[{"Anno":2024,"Filiale":"F1","Numero":55,"ClienteCodice":5,"CausaleCodice":"VEN","NumeroSegnacolli":3}],"Errore":false}""")
-            .Risponde("37427", """{"Errore":false}""").Risponde("StampaEtVettore", """{"Report":"12","Errore":false}""").Risponde("36604", """{"Errore":false}""");
+            .Risponde("Vettore", """{"Dati":{"VettoreMagazzino":4,"VettoreRitiriConsegne":6},"Errore":false}""").Risponde("37427", """{"Errore":false}""").Risponde("StampaEtVettore", """{"Report":"12","Errore":false}""").Risponde("36604", """{"Errore":false}""");
         Globale.Reports = new List<Report> { new Report { Codice = 11, PersonalizzatoNome = "A4" }, new Report { Codice = 12, PersonalizzatoNome = "Segnacollo" } };
         Globale.OperatoreStampante = "PRN1";
         SegnacolliSelezioneViewModel selezione = new SegnacolliSelezioneViewModel();
@@ -281,7 +289,8 @@ public class MagazzinoTests
         await selezione.ReadBarcodeAsync("DDT55");
         // SegnacolliStampaPage holds a CustomLoader, so opening it throws here.
         await Assert.ThrowsAsync<TargetInvocationException>(() => Sul(avvio, () => selezione.ConfermaCommand.ExecuteAsync(null)));
-        Assert.Contains("\"NumeroSegnacolli\":3,\"VettoreMagazzino\":0,\"VettoreRitiriConsegne\":0,\"Selezionato\":true", Richiesta(server, "37427"));
+        Assert.Contains("\"NumeroSegnacolli\":3,\"VettoreMagazzino\":4,\"VettoreRitiriConsegne\":6,\"Selezionato\":true", Richiesta(server, "37427"));
+        Assert.Contains("\"Anno\":2024,\"Filiale\":\"F1\",\"Numero\":55", Richiesta(server, "Vettore"));
 
         SegnacolliStampaViewModel stampa = new SegnacolliStampaViewModel(new List<ExitService.ExitDocument> { new() { Anno = 2024, Filiale = "F1", Numero = 55, Cliente = 5, Causale = "VEN" } });
         await Sul(avvio, () => stampa.Pulsante1Command.ExecuteAsync(null));

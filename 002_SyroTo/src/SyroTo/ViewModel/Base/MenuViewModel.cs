@@ -124,7 +124,10 @@ public partial class MenuViewModel : BaseViewModel
     {
         VoceMenu voce = Voci.FirstOrDefault(v => string.Equals(v.Codice, barcode, StringComparison.OrdinalIgnoreCase));
         if (voce != null)
+        {
+            ServiceClient.NotifySuccess();
             await Apri(voce);
+        }
         else
         {
             ServiceClient.NotifyFailure();

@@ -107,10 +107,12 @@ public partial class AcquisizioneFotoViewModel : BaseViewModel
     {
         if (file == null)
             return;
+        // Uno più del numero più alto: dopo una foto tolta nessun numero si ripete
+        int numero = LstFoto.Select(f => f.Progressivo).DefaultIfEmpty().Max() + 1;
         LstFoto.Add(new ArcDocImmagineFile
         {
-            Progressivo = LstFoto.Count + 1,
-            NumeroImgFile = (short)(LstFoto.Count + 1),
+            Progressivo = numero,
+            NumeroImgFile = (short)numero,
             FileImmagine = file.FullPath,
             FileName = file.FileName,
             Data = await File.ReadAllBytesAsync(file.FullPath)

@@ -76,6 +76,7 @@ public partial class AssociaStampanteViewModel : BaseViewModel
         IsBusy = false;
         if (!letto)
         {
+            ServiceClient.NotifyFailure();
             await ServiceClient.rispostaServer(decodifica.RispostaWs);
             return;
         }

@@ -67,7 +67,9 @@ public partial class SelezioneMagazzinoAttrezzaturaViewModel : BaseViewModel
         {
             ServiceClient.NotifyFailure();
             await ServiceClient.messaggio($"{Labels.Magazzino} / {Labels.Attrezzature}: {barcode} ?");
+            return;
         }
+        ServiceClient.NotifySuccess();
     }
 
     /// <summary>

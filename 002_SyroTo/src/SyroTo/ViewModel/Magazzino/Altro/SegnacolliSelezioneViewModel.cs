@@ -124,7 +124,7 @@ public partial class SegnacolliSelezioneViewModel : BaseViewModel
 
     /// <summary>
     /// Barcode arrivato dal lettore: il documento di trasporto letto si aggiunge con le sue
-    /// testate (HeaderQueryService).
+    /// testate (HeaderQueryService) e i vettori di ciascuna (DocumentHeaderLookup).
     /// </summary>
     public async Task ReadBarcodeAsync(string barcode)
     {
@@ -147,17 +147,25 @@ public partial class SegnacolliSelezioneViewModel : BaseViewModel
         }
         HeaderQueryService ws = new HeaderQueryService();
         bool trovato = await ws.QueryHeaderAsync(documento.Anno, documento.Filiale, documento.Numero);
-        IsBusy = false;
         if (!trovato)
         {
+            IsBusy = false;
             ServiceClient.NotifyFailure();
             await ServiceClient.rispostaServer(ws.RispostaWs);
             return;
         }
-        ServiceClient.NotifySuccess();
+        List<ExitService.ExitDocument> letti = new List<ExitService.ExitDocument>();
         foreach (HeaderQueryService.DocumentHeader t in ws.InfoTestata ?? new List<HeaderQueryService.DocumentHeader>())
         {
-            documenti.Add(new ExitService.ExitDocument
+            DocumentHeaderLookup vettori = new DocumentHeaderLookup();
+            if (!await vettori.FindHeaderAsync(t.Anno, t.Filiale, t.Numero))
+            {
+                IsBusy = false;
+                ServiceClient.NotifyFailure();
+                await ServiceClient.rispostaServer(vettori.RispostaWs);
+                return;
+            }
+            letti.Add(new ExitService.ExitDocument
             {
                 Anno = t.Anno,
                 Filiale = t.Filiale,
@@ -171,9 +179,14 @@ public partial class SegnacolliSelezioneViewModel : BaseViewModel
                 Destinatario = t.DestinatarioDescrizione,
                 Destinazione = t.DestinazioneDescrizione,
                 NumeroSegnacolli = t.NumeroSegnacolli,
+                VettoreMagazzino = vettori.Testata.VettoreMagazzino,
+                VettoreRitiriConsegne = vettori.Testata.VettoreRitiriConsegne,
                 Selezionato = true
             });
         }
+        IsBusy = false;
+        ServiceClient.NotifySuccess();
+        documenti.AddRange(letti);
         Aggiorna();
     }
 

@@ -137,7 +137,7 @@ public partial class EntrataDaBarcodeViewModel : BaseViewModel
     [RelayCommand]
     private async Task CaptureImage()
     {
-        await Apri(new AcquisizioneFotoPage(new AcquisizioneFotoViewModel(Title)));
+        await Apri(new AcquisizioneFotoPage(new AcquisizioneFotoViewModel(Intestazione)));
     }
 
     /// <summary>
