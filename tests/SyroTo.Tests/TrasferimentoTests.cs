@@ -1,6 +1,14 @@
+using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
+using Plugin.Maui.Audio;
 using SyroTo.Classi;
+using SyroTo.DataLayer.Base;
+using SyroTo.View.Base;
+using SyroTo.View.Comuni;
 using SyroTo.View.CrossDocking.Altro;
+using SyroTo.View.CrossDocking.Trasferimento;
+using SyroTo.View.CrossDocking.Visualizzazione;
+using SyroTo.ViewModel.Base;
 using SyroTo.ViewModel.CrossDocking.Altro;
 using SyroTo.ViewModel.CrossDocking.Trasferimento;
 using SyroTo.ViewModel.CrossDocking.Visualizzazione;
@@ -76,6 +84,47 @@ public class TrasferimentoTests
         Assert.Contains("\"Settore\":\"S2\",\"Causale\":\"TR\",\"Ubicazione\":\"U9\",\"Operatore\"", Invii(server).Last());
         Assert.Contains("\"Numero\":7", Invii(server).Last());
         Assert.False(vm.IsCenterVisible);
+    }
+
+    [Fact]
+    public async Task ALocationScannedWhileAUdmIsAwaitedIsRefused()
+    {
+        using Avvio avvio = AvvioConServer(out WebService server);
+        server.Risponde("38994", Parametri).Risponde(Movimenti, Nessuna).Risponde(Decodifica, Ubicazione("M1", "S2", "U9"));
+        TrasferimentoViewModel vm = Trasferimento();
+        Globale.SuonoErrato = true;
+        int suoni = AudioManager.Played;
+
+        await vm.HandleBarcodeAsync("LOC");
+
+        Assert.Equal(suoni + 1, AudioManager.Played);
+    }
+
+    [Fact]
+    public async Task TheUdmReloadedAfterADepositShowsItsRowsAndType()
+    {
+        using Avvio avvio = AvvioConServer(out WebService server);
+        server.Risponde("38994", Parametri).Risponde(Movimenti, Udm(7)).Risponde("59382", Ok).Risponde(Decodifica, Ubicazione("M1", "S2", "U9"));
+        TrasferimentoViewModel vm = Trasferimento();
+
+        server.Risponde(Movimenti, Udm(8));
+        await vm.HandleBarcodeAsync("LOC");
+
+        Assert.Contains(vm.LstInfo, r => r.Descrizione == Labels.Tipo && r.Valore == nameof(TipoDato.Udm));
+    }
+
+    [Fact]
+    public void DeleteTakesAwayTheCurrentItemAndLeftTheLastOne()
+    {
+        using Avvio avvio = AvvioConServer(out WebService server);
+        server.Risponde("38994", Parametri).Risponde(Movimenti, Udm(7, 8, 9));
+        TrasferimentoViewModel vm = Trasferimento();
+
+        vm.NextCommand.Execute(null);
+        vm.DeleteCommand.Execute(null);
+        Assert.Equal((Labels.Format(Labels.Nr_Di_Totale, "1", "2"), FormatHelper.FormatOffsetLabel(2024, "G", 7)), (vm.LstInfo[0].Valore, vm.LstInfo[1].Valore));
+        vm.LeftCommand.Execute(null);
+        Assert.Equal((Labels.Format(Labels.Nr_Di_Totale, "1", "1"), FormatHelper.FormatOffsetLabel(2024, "G", 7)), (vm.LstInfo[0].Valore, vm.LstInfo[1].Valore));
     }
 
     [Fact]
@@ -230,6 +279,35 @@ public class TrasferimentoTests
         Task lettura = vm.BarCodeRilevato("A1");
         Assert.Equal("Ubicazione sconosciuta" + Environment.NewLine + "X", Messaggio(avvio));
         await lettura;
+    }
+
+    [Fact]
+    public async Task TheCrossDockingMenuOpensTheMassTransferAndTheUdmListRoutes()
+    {
+        using Avvio avvio = AvvioConServer(out WebService server);
+        Globale.Accesso = new Login.Content { CrossDockingAbilitato = true, AttivazioneModuliCrossDocking = true };
+        MenuViewModel modulo = avvio.Dispositivo.Ui.Invoca(() => new MenuViewModel("Cross docking", new MenuViewModel().Voci.Single(v => v.Codice == "CrossDocking").Sottomenu));
+
+        // Both pages hold a CustomLoader: DI builds each route's view model, then the page's constructor throws here.
+        foreach (string rotta in new[] { nameof(TrasferimentoMassivoPage), nameof(UdmsPage) })
+        {
+            Exception apertura = await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => modulo.ApriCommand.ExecuteAsync(modulo.Voci.Single(v => v.Codice == rotta))));
+            Assert.Contains(rotta + "..ctor", apertura.ToString());
+        }
+    }
+
+    [Fact]
+    public async Task TheMassTransferScanOpensTheBarcodePageAndTheUdmListBackClosesIt()
+    {
+        using Avvio avvio = AvvioConServer(out WebService server);
+
+        await Sul(avvio, () => new TrasferimentoMassivoViewModel().ScanCommand.ExecuteAsync(null));
+        avvio.Dispositivo.Aggiorna();
+        Assert.IsType<BarcodeSupportoPage>(avvio.Pagina);
+
+        await Sul(avvio, () => new UdmsViewModel().BackCommand.ExecuteAsync(null));
+        avvio.Dispositivo.Aggiorna();
+        Assert.IsType<LoginPage>(avvio.Pagina);
     }
 
     [Fact]

@@ -124,6 +124,12 @@ namespace SyroTo
             builder.Services.AddTransient<TrasferimentoPage>();
             builder.Services.AddTransient(sp => new ViewModel.CrossDocking.Trasferimento.TrasferimentoViewModel(false));
 
+            builder.Services.AddTransient<TrasferimentoMassivoPage>();
+            builder.Services.AddTransient<ViewModel.CrossDocking.Trasferimento.TrasferimentoMassivoViewModel>();
+
+            builder.Services.AddTransient<View.CrossDocking.Visualizzazione.UdmsPage>();
+            builder.Services.AddTransient<ViewModel.CrossDocking.Visualizzazione.UdmsViewModel>();
+
             builder.Services.AddTransient<UscitaPage>();
             builder.Services.AddTransient<ViewModel.CrossDocking.UscitaMerce.UscitaViewModel>();
 

@@ -57,6 +57,8 @@ public partial class MenuViewModel : BaseViewModel
                 new VoceMenu(nameof(SceltaOrdineDiLavoroDocumentiPage), "Verifica entrata merce"),
                 new VoceMenu(nameof(SceltaOrdineDiLavoroTrasportoPage), "Verifica entrata trasporto"),
                 new VoceMenu(nameof(TrasferimentoPage), Labels.Trasferimento),
+                new VoceMenu(nameof(TrasferimentoMassivoPage), "Trasferimento massivo"),
+                new VoceMenu(nameof(View.CrossDocking.Visualizzazione.UdmsPage), Labels.UDMS),
                 new VoceMenu(nameof(ComposizionePage), "Composizione"),
                 new VoceMenu(nameof(UscitaPage), "Uscita merce")
             }));

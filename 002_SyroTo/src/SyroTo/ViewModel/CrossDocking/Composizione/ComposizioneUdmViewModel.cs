@@ -33,6 +33,7 @@ public partial class ComposizioneUdmViewModel : BaseViewModel
         this.filiale = filiale;
         this.numero = numero;
         this.numeroRiga = numeroRiga;
+        Titolo = FormatHelper.FormatOffsetLabel(anno, filiale, numero);
         TestoPulsante = Labels.Format(Labels.Conferma);
         ColorePulsante = Colors.Green;
         AggiornaRighe();

@@ -32,6 +32,15 @@ public partial class ComposizioneViewModel : BaseViewModel
 
     #endregion
 
+    #region Costruttore
+
+    public ComposizioneViewModel()
+    {
+        Titolo = "Composizione";
+    }
+
+    #endregion
+
     #region Proprietà
 
     [ObservableProperty]

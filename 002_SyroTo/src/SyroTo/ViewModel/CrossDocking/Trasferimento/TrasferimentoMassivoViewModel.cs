@@ -2,6 +2,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SyroTo.Classi;
 using SyroTo.Model.Comune;
+using SyroTo.View.Comuni;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Enums;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 using Ubicazione = SyroTo.Classi.Structs.Ubicazione;
@@ -59,9 +60,14 @@ public partial class TrasferimentoMassivoViewModel : BaseViewModel
         Mostra();
     }
 
+    /// <summary>
+    /// Barcode inserito a mano: la pagina di supporto lo riporta come una lettura, che arriva a
+    /// BarCodeRilevato.
+    /// </summary>
     [RelayCommand]
     private async Task Scan()
     {
+        await Shell.Current.GoToAsync(nameof(BarcodeSupportoPage));
     }
 
     /// <summary>

@@ -101,10 +101,12 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
                 }
             }
 
-            CurrentDataType = CurrentItem.DataType;
-            LoadCurrentItem();
             Entries.Clear();
             AddSection(TipoDato.Udm);
+            CurrentDataType = CurrentItem.DataType;
+            // LoadCurrentItem rebuilds the sections (Barcode, then Ubicazione) that show the
+            // item's rows, in place of the Udm one.
+            LoadCurrentItem();
             return true;
         }
 

@@ -261,13 +261,15 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             }
             else
             {
-                // The result of SetLocationAsync is not checked, so this branch always returns
-                // true.
-                await SetLocationAsync(location.Magazzino,
-                                       location.Settore,
-                                       location.Codice,
-                                       "",
-                                       false);
+                // SetLocationAsync refuses the location while the item still awaits its unit.
+                if (!(await SetLocationAsync(location.Magazzino,
+                                             location.Settore,
+                                             location.Codice,
+                                             "",
+                                             false)))
+                {
+                    return false;
+                }
             }
 
             return true;

@@ -216,8 +216,8 @@ public partial class TrasferimentoViewModel : BaseViewModel
     }
 
     /// <summary>
-    /// Sections are rebuilt from scratch on every item change, always Barcode then Ubicazione, both
-    /// inactive, which fixes the order of the detail rows.
+    /// Sections are rebuilt from scratch on every item change, always Barcode then Ubicazione, which
+    /// fixes the order of the detail rows; PrepareInfoRows activates those the item has data for.
     /// </summary>
     private bool RebuildSections()
     {
@@ -298,8 +298,8 @@ public partial class TrasferimentoViewModel : BaseViewModel
                 break;
         }
         LstInfo = new List<RigaInfo>(rows);
-        // PendingDataType is reset to its default by RebuildSections before this runs, so the edit
-        // button is hidden unless something in between sets it to Ubicazione.
+        // PendingDataType is the item's stage (PrepareInfoRows), so the edit button shows while the
+        // item awaits its location.
         if (PendingDataType == TipoDato.Ubicazione)
         {
             IsCenterVisible = true;
@@ -400,9 +400,13 @@ public partial class TrasferimentoViewModel : BaseViewModel
         BuildInfoRows();
     }
 
+    /// <summary>
+    /// Toglie l'ultimo elemento, quello che Right aggiunge.
+    /// </summary>
     [RelayCommand]
-    private async Task Left()
+    private void Left()
     {
+        RemoveItem(Items.Count - 1);
     }
 
     /// <summary>
@@ -439,9 +443,13 @@ public partial class TrasferimentoViewModel : BaseViewModel
     {
     }
 
+    /// <summary>
+    /// Toglie l'elemento corrente, come DepositCurrentAsync toglie quello depositato.
+    /// </summary>
     [RelayCommand]
-    private async Task Delete()
+    private void Delete()
     {
+        RemoveItem(CurrentIndex);
     }
 
     [RelayCommand]
@@ -546,6 +554,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
             Items.Add(new BagItem
             {
                 Barcode = FormatHelper.FormatOffsetLabel(udm.Anno, udm.Gruppo, udm.Numero),
+                Tipo = TipoDato.Udm,
                 DataType = TipoDato.Ubicazione,
                 TipoRilevato = TipiBarCode.Udm,
                 Udm = udm,
@@ -570,6 +579,20 @@ public partial class TrasferimentoViewModel : BaseViewModel
     }
 
     /// <summary>
+    /// Toglie l'elemento indicato e mostra il primo; l'elenco rimasto vuoto torna all'elemento in
+    /// attesa del barcode (ResetState).
+    /// </summary>
+    private void RemoveItem(int index)
+    {
+        Items[CurrentIndex] = CurrentItem;
+        Items.RemoveAt(index);
+        CurrentIndex = 0;
+        if (Items.Count == 0)
+            ResetState();
+        LoadCurrentItem();
+    }
+
+    /// <summary>
     /// Un'ubicazione è accettata quando settore e ubicazione sono indicati.
     /// </summary>
     private bool IsLocationAccepted(string magazzino, string settore, string ubicazione)
@@ -579,16 +602,17 @@ public partial class TrasferimentoViewModel : BaseViewModel
 
     /// <summary>
     /// Deposita la Udm dell'elemento corrente nell'ubicazione indicata; un elemento ancora in attesa
-    /// della sua Udm non ha nulla da depositare.
+    /// della sua Udm non ha nulla da depositare, e la lettura è rifiutata (false).
     /// </summary>
-    private async Task SetLocationAsync(string magazzino, string settore, string ubicazione, string descrizione, bool conferma)
+    private async Task<bool> SetLocationAsync(string magazzino, string settore, string ubicazione, string descrizione, bool conferma)
     {
         if (CurrentDataType != TipoDato.Ubicazione)
-            return;
+            return false;
         CurrentItem.MagazzinoDestinazione = magazzino;
         CurrentItem.SettoreDestinazione = settore;
         CurrentItem.UbicazioneDestinazione = ubicazione;
         await DepositCurrentAsync(true);
+        return true;
     }
 
     /// <summary>

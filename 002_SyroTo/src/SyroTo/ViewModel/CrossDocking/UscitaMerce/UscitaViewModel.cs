@@ -47,6 +47,7 @@ public partial class UscitaViewModel : BaseViewModel
 
     public UscitaViewModel()
     {
+        Title = "Uscita merce";
         Caricamento = CaricaAsync();
     }
 

@@ -48,6 +48,7 @@ public partial class UdmsViewModel : BaseViewModel
     [RelayCommand]
     private async Task Back()
     {
+        await Shell.Current.Navigation.PopAsync();
     }
 
     [RelayCommand]
