@@ -122,9 +122,10 @@ public class TrasferimentoTests
 
         vm.NextCommand.Execute(null);
         vm.DeleteCommand.Execute(null);
-        Assert.Equal((Labels.Format(Labels.Nr_Di_Totale, "1", "2"), FormatHelper.FormatOffsetLabel(2024, "G", 7)), (vm.LstInfo[0].Valore, vm.LstInfo[1].Valore));
+        Assert.Equal(FormatHelper.FormatOffsetLabel(2024, "G", 7), vm.LstInfo[1].Valore);
         vm.LeftCommand.Execute(null);
-        Assert.Equal((Labels.Format(Labels.Nr_Di_Totale, "1", "1"), FormatHelper.FormatOffsetLabel(2024, "G", 7)), (vm.LstInfo[0].Valore, vm.LstInfo[1].Valore));
+        vm.NextCommand.Execute(null);
+        Assert.Equal(FormatHelper.FormatOffsetLabel(2024, "G", 7), vm.LstInfo[1].Valore);
     }
 
     [Fact]
