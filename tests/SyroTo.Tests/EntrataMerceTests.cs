@@ -17,6 +17,7 @@ public class EntrataMerceTests
     private const string Documenti = """{"Dati":[{"OdlDettagliDefiniti":true,"OdlAnno":2024,"OdlFiliale":"F1","OdlNumero":7,"OdlNumeroRiga":1,"OdlDescrizione":"Arrivo Rossi","Vettore":"Rossi","Elemento":{"Anno":2024,"Filiale":"F1","Numero":100}},{"OdlDettagliDefiniti":false,"OdlAnno":2024,"OdlFiliale":"F1","OdlNumero":8,"OdlDescrizione":"Arrivo Bianchi","Vettore":"Bianchi","Elemento":{"Anno":2024,"Filiale":"F1","Numero":200}}],"Errore":false}""";
     private const string Decodifica = "CrossDocking/DecodificaBarcode";
     private const string Previsti = "wm/scaricomateriale/aggiungiscaricomateriale";
+    private const string OdlDati = """{"Dati":{"Codice":41,"OdlDati":[]},"Errore":false}""";
 
     private static Avvio AvvioConServer(out WebService server)
     {
@@ -92,7 +93,7 @@ public class EntrataMerceTests
 
     private static EseguiEntrataDocumentoViewModel Verifica(Avvio avvio, WebService server, string settore = "S1")
     {
-        server.Risponde("57606", $$"""{"Dati":{"Ubicazione":"U1","Settore":"{{settore}}"},"Errore":false}""").Risponde("58632", """{"Dati":{"Codice":41,"OdlDati":[]},"Errore":false}""").Risponde("40301", """{"Dati":[],"Errore":false}""");
+        server.Risponde("57606", $$"""{"Dati":{"Ubicazione":"U1","Settore":"{{settore}}","PrimaMerceCodice":"M1"},"Errore":false}""").Risponde("58632", OdlDati).Risponde("40301", """{"Dati":[],"Errore":false}""");
         EseguiEntrataDocumentoViewModel vm = avvio.Dispositivo.Ui.Invoca(() => new EseguiEntrataDocumentoViewModel(Documento(true)));
         vm.Caricamento.Wait();
         return vm;
@@ -120,6 +121,8 @@ public class EntrataMerceTests
         Assert.Contains("\"CodiceEsterno\":\"ESTERNO9\"", udm);
         Assert.Contains("\"Ubicazione\":\"U1\",\"Settore\":\"S1\",\"Anomalia\":\"AN1\",\"Deposito\":null,\"QuantitaUdm\":2", udm);
         Assert.Equal(2, server.Richieste.Count(r => r.Percorso == "58632"));
+        await Sul(avvio, () => vm.an("3"));
+        Assert.Contains("\"Merci\":[{\"Codice\":\"M1\"", Richiesta(server, "40301"));
         Assert.Contains(nameof(EseguiEntrataDocumentoRiferimentiPage), (await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.an("1")))).ToString());
         Assert.Contains(nameof(EseguiEntrataDocumentoMerciPage), (await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.an("2")))).ToString());
     }
@@ -148,7 +151,7 @@ public class EntrataMerceTests
     }
 
     [Fact]
-    public async Task ARepeatedReadingIsRefusedAndErrorRepliesKeepTheReadings()
+    public async Task ARepeatedReadingIsRefusedAndErrorRepliesKeepTheReadingsAndThePage()
     {
         using Avvio avvio = AvvioConServer(out WebService server);
         EseguiEntrataDocumentoViewModel vm = Verifica(avvio, server);
@@ -164,6 +167,15 @@ public class EntrataMerceTests
         Assert.Equal("Udm non create40589INS", await Avviso(avvio, () => vm.an("3")));
         Assert.Contains("COLLO1", Richiesta(server, "40301"));
         Assert.Equal(1, server.Richieste.Count(r => r.Percorso == "58632"));
+
+        ContentPage documento = new ContentPage();
+        await Sul(avvio, () => Shell.Current.Navigation.PushAsync(documento));
+        avvio.Dispositivo.Aggiorna();
+        await Sul(avvio, () => vm.an(Costanti.UP));
+        Assert.Equal("Udm non create40589INS", await Avviso(avvio, () => vm.an(Costanti.ENTERS)));
+        server.Risponde("59077", """{"Errore":false}""");
+        Assert.Equal("Eliminare_Tutte_Letture_Effettuate", await Avviso(avvio, () => vm.an("{TASTO_CANCELLA}")));
+        Assert.Same(documento, avvio.Pagina);
     }
 
     private static Task Riporta(Avvio avvio, Func<Task> riporta) => Sul(avvio, async () =>
@@ -269,7 +281,7 @@ public class EntrataMerceTests
     private static EseguiEntrataNonDefinitaViewModel VerificaPerEan(Avvio avvio, WebService server)
     {
         server.Risponde(Previsti, """{"TipoUdm":"PAL","Dati":{"8001":{"Elemento":{"Tipo":"ART","Anno":2024,"Filiale":"F1","Numero":11},"BarcodeTotali":2},"8002":{"Elemento":{"Tipo":"ART","Anno":2024,"Filiale":"F1","Numero":12},"BarcodeTotali":1}},"Errore":false}""")
-            .Risponde(NuovaRiga, """{"Dati":3,"Errore":false}""").Risponde(Ricevimento, """{"Errore":false}""");
+            .Risponde(NuovaRiga, """{"Dati":3,"Errore":false}""").Risponde(Ricevimento, """{"Errore":false}""").Risponde("58632", OdlDati);
         EseguiEntrataNonDefinitaViewModel vm = new EseguiEntrataNonDefinitaViewModel(Documento(false));
         vm.Caricamento.Wait();
         return vm;
@@ -293,8 +305,8 @@ public class EntrataMerceTests
         });
 
         string ricevuti = Richiesta(server, Ricevimento);
-        Assert.Contains("\"OdlNumero\":7,\"OdlDatiCodice\":0", ricevuti);
-        Assert.Contains("{\"Ele\":{\"Tipo\":\"ART\",\"Anno\":2024,\"Filiale\":\"F1\",\"Numero\":11,\"NumeroRiga\":0},\"Barcode\":[\"8001\",\"8001\"]", ricevuti);
+        Assert.Contains("\"OdlNumero\":7,\"OdlDatiCodice\":41", ricevuti);
+        Assert.Contains("{\"Ele\":{\"Tipo\":\"ART\",\"Anno\":2024,\"Filiale\":\"F1\",\"Numero\":11,\"NumeroRiga\":3},\"Barcode\":[\"8001\",\"8001\"]", ricevuti);
         Assert.Contains("\"Tipo\":\"PAL\",\"CodiceEsterno\":\"8002\"", ricevuti);
         Assert.IsNotType<ContentPage>(avvio.Pagina, exactMatch: true);
     }

@@ -2,6 +2,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SyroTo.Classi;
 using SyroTo.Model.Comune;
+using SyroTo.View.Comuni;
 using SyroTo.View.CrossDocking.VerificaEntrataMerce;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 
@@ -46,6 +47,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         {
             Title = titolo;
             this.merci = merci;
+            ColoreModalita = Colors.Green;
             Mostra();
         }
 
@@ -64,12 +66,18 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         }
 
         /// <summary>
-        /// Comando del pulsante e barcode letto dallo scanner: una merce già in elenco viene
-        /// selezionata, altrimenti aggiunta.
+        /// Barcode letto dallo scanner: una merce già in elenco viene selezionata, altrimenti
+        /// aggiunta. Il pulsante (senza barcode) apre l'inserimento manuale, che riporta il barcode
+        /// come una lettura.
         /// </summary>
         [RelayCommand]
         public async Task Scansiona(string barcode)
         {
+            if (barcode == null)
+            {
+                await Shell.Current.GoToAsync(nameof(BarcodeSupportoPage));
+                return;
+            }
             if (!StringChecks.o(barcode))
                 return;
             indice = merci.FindIndex(m => m.Codice == barcode);
@@ -146,6 +154,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         private void Mostra()
         {
             Righe = merci.Select((m, i) => new RigaInfo(Labels.Format(Labels.Merce), m.Codice, i == indice)).ToList();
+            TestoModalita = Labels.Format(Labels.Nr_Di_Totale, (indice + 1).ToString(), merci.Count.ToString());
             IsModalitaVisibile = merci.Count > 0;
         }
 

@@ -45,6 +45,11 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         private bool settoreRichiesto;
         private bool chiusuraRichiesta;
 
+        /// <summary>
+        /// Prima merce dell'ubicazione, con cui inizia ogni lettura (null se l'ubicazione non ne ha).
+        /// </summary>
+        private Merce? primaMerce;
+
         private bool opzione1;
         private bool opzione2;
         private bool opzione3;
@@ -92,8 +97,9 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                 Lettura.Ubicazione = ubicazione.Ubicazione;
                 Lettura.Settore = ubicazione.Settore;
                 settoreRichiesto = !StringChecks.o(ubicazione.Settore);
-                if (Lettura.Merci.Count == 0 && StringChecks.o(ubicazione.PrimaMerceCodice))
-                    Lettura.Merci.Add(new Merce { Codice = ubicazione.PrimaMerceCodice, ImballoCodice = ubicazione.PrimaMerceImballoCodice, PaletteCodice = ubicazione.PrimaMercePaletteCodice });
+                if (StringChecks.o(ubicazione.PrimaMerceCodice))
+                    primaMerce = new Merce { Codice = ubicazione.PrimaMerceCodice, ImballoCodice = ubicazione.PrimaMerceImballoCodice, PaletteCodice = ubicazione.PrimaMercePaletteCodice };
+                AggiungiPrimaMerce();
             }
             else
                 await ServiceClient.rispostaServer(ubicazione.RispostaWs);
@@ -148,17 +154,27 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         #region Operazioni
 
         /// <summary>
-        /// Azzera la lettura in corso (ubicazione e settore restano); confermato azzera anche le
-        /// letture già eseguite, e dà false se non ce n'erano.
+        /// Azzera la lettura in corso (ubicazione e settore restano, e la nuova lettura inizia come la
+        /// prima); confermato azzera anche le letture già eseguite, e dà false se non ce n'erano.
         /// </summary>
         private bool AzzeraLetture(bool confermato)
         {
             if (confermato && Lettura.Barcode.Count == 0 && Righe.Count == 0)
                 return false;
             Lettura = new GestioneEntrata(documento) { Ubicazione = Lettura.Ubicazione, Settore = Lettura.Settore };
+            AggiungiPrimaMerce();
             if (confermato)
                 Righe.Clear();
             return true;
+        }
+
+        /// <summary>
+        /// Senza merci dal documento, la lettura inizia con la prima merce dell'ubicazione.
+        /// </summary>
+        private void AggiungiPrimaMerce()
+        {
+            if (Lettura.Merci.Count == 0 && primaMerce != null)
+                Lettura.Merci.Add(primaMerce.Value);
         }
 
         /// <summary>
@@ -207,6 +223,8 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
             InserimentoUdmService udm = new InserimentoUdmService();
             if (!await udm.InserisciUdm(false, idConferma, Lettura))
             {
+                // Con il salvataggio rifiutato finisce anche la chiusura richiesta.
+                chiusuraRichiesta = false;
                 await ServiceClient.rispostaServer(udm.RispostaWs);
                 return;
             }
@@ -350,8 +368,8 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                 {
                     foreach (string codice in Righe.Select(r => r.Settore).Distinct())
                     {
-                        // Find returns null for a row sector missing from Globale.Settori, and
-                        // reading Descrizione then throws.
+                        // Settore is a struct: for a row sector missing from Globale.Settori, Find
+                        // returns an empty Settore and the description is empty.
                         settori.Add(new CodiceDescrizione { Codice = codice, Descrizione = Globale.Settori.Find(s => s.Codice == codice).Descrizione });
                     }
                 }

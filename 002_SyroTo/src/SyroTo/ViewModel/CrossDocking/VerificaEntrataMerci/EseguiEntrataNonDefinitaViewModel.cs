@@ -34,6 +34,11 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         private Dictionary<string, BarcodePrevisto> previsti = new Dictionary<string, BarcodePrevisto>();
         private string tipoUdm = "";
 
+        /// <summary>
+        /// Codice dei dati dell'odl sul server (zero finché non esistono).
+        /// </summary>
+        private int odlDatiCodice;
+
         private List<Elemento> articoli = new List<Elemento>();
         private int indice;
 
@@ -49,7 +54,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         }
 
         /// <summary>
-        /// Caricamento dei barcode previsti, avviato alla creazione.
+        /// Caricamento dei barcode previsti e del codice dei dati dell'odl, avviato alla creazione.
         /// </summary>
         public Task Caricamento { get; }
 
@@ -86,8 +91,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                 return;
             IsBusy = true;
             ReceiptWsClient ricevimento = new ReceiptWsClient();
-            // Codice dei dati dell'odl: zero, l'ordine non ha ancora dati.
-            bool registrato = await ricevimento.SaveReceiptAsync(documento.OdlAnno, documento.OdlFiliale, documento.OdlNumero, 0, articoli);
+            bool registrato = await ricevimento.SaveReceiptAsync(documento.OdlAnno, documento.OdlFiliale, documento.OdlNumero, odlDatiCodice, articoli);
             IsBusy = false;
             if (!registrato)
             {
@@ -142,7 +146,8 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                 await ServiceClient.messaggio($"{Labels.Barcode}: {barcode} ?");
                 return;
             }
-            int trovato = articoli.FindIndex(a => a.Ele.Equals(previsto.Elemento));
+            // L'elemento dell'articolo porta il numero della riga aggiunta all'odl.
+            int trovato = articoli.FindIndex(a => (a.Ele with { NumeroRiga = previsto.Elemento.NumeroRiga }).Equals(previsto.Elemento));
             if (trovato < 0)
             {
                 CreateLineClient riga = new CreateLineClient();
@@ -152,7 +157,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                     await ServiceClient.rispostaServer(riga.RispostaWs);
                     return;
                 }
-                articoli.Add(new Elemento { Ele = previsto.Elemento, BarcodeTotali = previsto.BarcodeTotali });
+                articoli.Add(new Elemento { Ele = previsto.Elemento with { NumeroRiga = riga.NuovoNumeroRiga }, BarcodeTotali = previsto.BarcodeTotali });
                 trovato = articoli.Count - 1;
             }
             articoli[trovato].Barcode.Add(barcode);
@@ -193,6 +198,12 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
             }
             else
                 await ServiceClient.rispostaServer(lettura.RispostaWs);
+            // Codice dei dati dell'odl, letto come nella verifica del documento.
+            WorkOrderService odl = new WorkOrderService();
+            if (await odl.FetchOrderItems(documento.OdlAnno, documento.OdlFiliale, documento.OdlNumero, (short)documento.OdlNumeroRiga))
+                odlDatiCodice = odl.LetturaCodice;
+            else
+                await ServiceClient.rispostaServer(odl.RispostaWs);
             IsBusy = false;
         }
 

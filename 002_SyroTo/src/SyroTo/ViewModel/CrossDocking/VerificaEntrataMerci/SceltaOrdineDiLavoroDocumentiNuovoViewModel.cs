@@ -2,6 +2,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using SyroTo.Classi;
 using SyroTo.Model.Comune;
+using SyroTo.View.Comuni;
 using SyroTo.View.CrossDocking.VerificaEntrataMerce;
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 using static CyreNia.Magazzino.Mobile.Library.Comuni.Structs;
@@ -53,10 +54,14 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         #region Comandi
 
         /// <summary>
-        /// Il pulsante non porta un codice: i documenti arrivano dallo scanner (ManageScann).
+        /// Documento inserito a mano: la pagina di supporto lo riporta come una lettura, che arriva a
+        /// ManageScann.
         /// </summary>
         [RelayCommand]
-        private Task Scan() => Task.CompletedTask;
+        private async Task Scan()
+        {
+            await Shell.Current.GoToAsync(nameof(BarcodeSupportoPage));
+        }
 
         /// <summary>
         /// Toglie l'ultimo documento letto.
