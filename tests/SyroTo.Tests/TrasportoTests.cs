@@ -19,7 +19,8 @@ public class TrasportoTests
     private const string Dettaglio = """{"LstCarichiScarichi":[{"OdlNumeroRiga":1,"ElementoTipo":"ORD","ElementoAnno":2025,"ElementoFiliale":"F1","ElementoNumero":500,"ElementoNumeroRiga":1,"Cliente":"Rossi","ElementoDelViaggio":true},{"OdlNumeroRiga":2,"ElementoTipo":"ORD","ElementoAnno":2025,"ElementoFiliale":"F1","ElementoNumero":501,"ElementoNumeroRiga":1,"Cliente":"Bianchi","ElementoDelViaggio":true}],"LstUdms":[{"Anno":2025,"Filiale":"F1","Numero":77,"DettaglioTipo":"ORD","DettaglioAnno":2025,"DettaglioFiliale":"F1","DettaglioNumero":500,"DettaglioNumeroRiga":1,"Udm":9001,"CodiceEsterno":"EXT1"}],"LstCodiciEsterni":[],"Errore":false}""";
     private const string RigheSalvate = """{"Dati":[{"Codice":40,"NumeroRiga":3,"ElementoTipo":"ORD","ElementoAnno":2025,"ElementoFiliale":"F1","ElementoNumero":501,"ElementoNumeroRiga":1,"Presente":true,"LstUdm":[],"LstImmagini":[]}],"Errore":false}""";
     private const string Ok = """{"Errore":false}""";
-    private const string Fine = "47571", Memorizza = "47202", Successivo = "46422", Sezione0 = "I", Sezione5 = "K";
+    private const string Fine = "47571", Memorizza = "47202", Successivo = "46422", Pulisci = "46255", Sezione0 = "I", Sezione1 = "J", Sezione5 = "K";
+    private const string Decodifica = "CrossDocking/DecodificaBarcode";
 
     private static readonly LetturaTestate.ContentTestata Viaggio = new() { Anno = 2025, Filiale = "F1", Numero = 10, ProvenienzaAnno = 2025, ProvenienzaFiliale = "F1", ProvenienzaNumero = 77, MotriceTarga = "AB123CD" };
 
@@ -32,11 +33,21 @@ public class TrasportoTests
         return avvio;
     }
 
+    /// <summary>Opens trip 10 on its page, as the trip choice does, and waits for its rows.</summary>
     private static async Task<EseguiEntrataTrasportoViaggioViewModel> Viaggio10(Avvio avvio)
     {
         EseguiEntrataTrasportoViaggioViewModel vm = avvio.Dispositivo.Ui.Invoca(() => new EseguiEntrataTrasportoViaggioViewModel(Viaggio));
+        await Sul(avvio, () => Shell.Current.Navigation.PushAsync(new EseguiEntrataTrasportoViaggioPage(vm)));
+        avvio.Dispositivo.Aggiorna();
         await vm.Caricamento;
         return vm;
+    }
+
+    /// <summary>A key sequence as ShortcutDetector hands it to the page on screen; then the screen is read.</summary>
+    private static void Tasto(Avvio avvio, string tasto)
+    {
+        avvio.Dispositivo.Ui.Invoca(() => Globale.ShortcutDetector.PressDigit(tasto));
+        avvio.Dispositivo.Esegui("show");
     }
 
     private static Task Sul(Avvio avvio, Func<Task> azione) => avvio.Dispositivo.Ui.Invoca(azione);
@@ -60,8 +71,9 @@ public class TrasportoTests
         avvio.Dispositivo.Esegui("type 1 tori");
         Assert.Equal("Torino", Assert.Single(vm.ListaViaggi).Valore);
 
-        await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.ConfermaCommand.ExecuteAsync(null)));
-        avvio.Dispositivo.Ui.AttendiQuiete();
+        await Sul(avvio, () => vm.ConfermaCommand.ExecuteAsync(null));
+        avvio.Dispositivo.Aggiorna();
+        Assert.IsType<EseguiEntrataTrasportoViaggioPage>(avvio.Pagina);
         Assert.Contains("\"OdlNumero\":11", Assert.Single(Inviate(server, "39786")));
     }
 
@@ -72,18 +84,19 @@ public class TrasportoTests
         SceltaOrdineDiLavoroTrasportoViewModel vm = avvio.Dispositivo.Ui.Invoca(() => new SceltaOrdineDiLavoroTrasportoViewModel());
         await vm.Caricamento;
 
-        server.Risponde("CrossDocking/DecodificaBarcode", """{"Dati":{"DocumentoAnno":2025,"DocumentoFiliale":"F1","DocumentoNumero":10},"Errore":false}""");
-        await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.LetturaBarcode("DOC10")));
-        avvio.Dispositivo.Ui.AttendiQuiete();
-        Assert.Contains("\"OdlNumero\":10", Assert.Single(Inviate(server, "39786")));
-
-        server.Risponde("CrossDocking/DecodificaBarcode", """{"Dati":{"DocumentoAnno":2025,"DocumentoFiliale":"F1","DocumentoNumero":99},"Errore":false}""");
+        server.Risponde(Decodifica, """{"Dati":{"DocumentoAnno":2025,"DocumentoFiliale":"F1","DocumentoNumero":99},"Errore":false}""");
         Task lettura = Sul(avvio, () => vm.LetturaBarcode("DOC99"));
         avvio.Dispositivo.Ui.AttendiQuiete();
         Assert.Contains("DOC99", avvio.Dispositivo.AvvisoAperto!.Messaggio);
         avvio.Dispositivo.Esegui("tap 1");
         await lettura;
-        Assert.Single(Inviate(server, "39786"));
+        Assert.Empty(Inviate(server, "39786"));
+
+        server.Risponde(Decodifica, """{"Dati":{"DocumentoAnno":2025,"DocumentoFiliale":"F1","DocumentoNumero":10},"Errore":false}""");
+        await Sul(avvio, () => vm.LetturaBarcode("DOC10"));
+        avvio.Dispositivo.Aggiorna();
+        Assert.IsType<EseguiEntrataTrasportoViaggioPage>(avvio.Pagina);
+        Assert.Contains("\"OdlNumero\":10", Assert.Single(Inviate(server, "39786")));
     }
 
     [Fact]
@@ -92,10 +105,10 @@ public class TrasportoTests
         using Avvio avvio = AvvioConServer(out WebService server);
         EseguiEntrataTrasportoViaggioViewModel vm = await Viaggio10(avvio);
         Assert.Equal(new[] { "Rossi 0/1", "Bianchi 0/0" }, vm.Righe.Select(r => r.Valore));
-        Assert.Contains("\"NumeroRiga\":3", Assert.Single(Inviate(server, "APIFunzioni/Composizione/GetGiacenza")));
+        Assert.Empty(Inviate(server, "APIFunzioni/Composizione/GetGiacenza"));
 
-        server.Risponde("CrossDocking/DecodificaBarcode", Udm(9001));
-        await Sul(avvio, () => vm.LeggiCodice("U9001"));
+        server.Risponde(Decodifica, Udm(9001));
+        avvio.Dispositivo.Esegui("scan U9001");
 
         Assert.Equal("Rossi 1/1", vm.Righe[0].Valore);
         Assert.Contains("\"Codice\":40,\"NumeroRiga\":3", Assert.Single(Inviate(server, "40165")));
@@ -107,30 +120,53 @@ public class TrasportoTests
     {
         using Avvio avvio = AvvioConServer(out WebService server);
         EseguiEntrataTrasportoViaggioViewModel vm = await Viaggio10(avvio);
-        server.Risponde("CrossDocking/DecodificaBarcode", Udm(9999));
+        server.Risponde(Decodifica, Udm(9999));
 
-        Task lettura = Sul(avvio, () => vm.LeggiCodice("U9999"));
-        avvio.Dispositivo.Ui.AttendiQuiete();
+        avvio.Dispositivo.Esegui("scan U9999");
         Assert.Contains("U9999", avvio.Dispositivo.AvvisoAperto!.Messaggio);
         avvio.Dispositivo.Esegui("tap 1");
-        await lettura;
 
         Assert.Equal(new[] { "Rossi 0/1", "Bianchi 0/0" }, vm.Righe.Select(r => r.Valore));
         Assert.Empty(Inviate(server, "57878"));
     }
 
     [Fact]
-    public async Task AUdmScannedTwiceIsRecordedOnce()
+    public async Task AUdmScannedTwiceIsRecordedOnceUntilTheRowsUdmsAreCleared()
     {
         using Avvio avvio = AvvioConServer(out WebService server);
         EseguiEntrataTrasportoViaggioViewModel vm = await Viaggio10(avvio);
-        server.Risponde("CrossDocking/DecodificaBarcode", Udm(9001));
+        server.Risponde(Decodifica, Udm(9001));
 
-        await Sul(avvio, () => vm.LeggiCodice("U9001"));
-        await Sul(avvio, () => vm.LeggiCodice("U9001"));
-
+        avvio.Dispositivo.Esegui("scan U9001");
+        avvio.Dispositivo.Esegui("scan U9001");
         Assert.Equal("Rossi 1/1", vm.Righe[0].Valore);
         Assert.Single(Inviate(server, "57878"));
+
+        Tasto(avvio, Sezione1);
+        Tasto(avvio, Pulisci);
+        Assert.Equal("Rossi 0/1", vm.Righe[0].Valore);
+        avvio.Dispositivo.Esegui("scan U9001");
+        Assert.Equal("Rossi 1/1", vm.Righe[0].Valore);
+        Assert.Equal(2, Inviate(server, "57878").Count());
+    }
+
+    [Fact]
+    public async Task AUdmOfAnotherTransportAddsAnArrivedRowSelectedAmongTheRowsShown()
+    {
+        using Avvio avvio = AvvioConServer(out WebService server);
+        EseguiEntrataTrasportoViaggioViewModel vm = await Viaggio10(avvio);
+        Tasto(avvio, Sezione5);
+        Tasto(avvio, "F");
+        Assert.Equal("Rossi 0/1", Assert.Single(vm.Righe).Valore);
+
+        server.Risponde(Decodifica, """{"Dati":{"Udm":{"Anno":2025,"Gruppo":"G","Numero":9100},"TrasportoAnno":2025,"TrasportoFiliale":"F1","TrasportoNumero":600,"TrasportoNumeroRiga":1},"Errore":false}""");
+        avvio.Dispositivo.Esegui("scan U9100");
+
+        Assert.Equal(new[] { false, true }, vm.Righe.Select(r => r.Evidenziato));
+        Assert.Equal(Colors.Black, vm.Righe[1].Colore);
+        Assert.EndsWith("\"Presente\":true}", Assert.Single(Inviate(server, "40165")));
+        Tasto(avvio, "N");
+        Assert.Equal(Colors.Red, vm.Righe[1].Colore);
     }
 
     [Fact]
@@ -138,24 +174,17 @@ public class TrasportoTests
     {
         using Avvio avvio = AvvioConServer(out WebService server);
         EseguiEntrataTrasportoViaggioViewModel vm = await Viaggio10(avvio);
-        ContentPage viaggio = new ContentPage();
-        await Sul(avvio, () => Shell.Current.Navigation.PushAsync(viaggio));
-        avvio.Dispositivo.Aggiorna();
-        server.Risponde("CrossDocking/DecodificaBarcode", Udm(9001));
-        await Sul(avvio, () => vm.LeggiCodice("U9001"));
+        server.Risponde(Decodifica, Udm(9001));
+        avvio.Dispositivo.Esegui("scan U9001");
 
-        Task chiusura = Sul(avvio, () => vm.ButtonClick(Fine));
-        avvio.Dispositivo.Ui.AttendiQuiete();
+        Tasto(avvio, Fine);
         avvio.Dispositivo.Esegui("tap 1");
-        await chiusura;
-        Assert.Same(viaggio, avvio.Pagina);
+        Assert.IsType<EseguiEntrataTrasportoViaggioPage>(avvio.Pagina);
         Assert.Equal("Rossi 1/1", Assert.Single(vm.Righe).Valore);
 
-        chiusura = Sul(avvio, () => vm.ButtonClick(Fine));
-        avvio.Dispositivo.Ui.AttendiQuiete();
+        Tasto(avvio, Fine);
         avvio.Dispositivo.Esegui("tap 2");
-        await chiusura;
-        Assert.NotSame(viaggio, avvio.Pagina);
+        Assert.IsNotType<EseguiEntrataTrasportoViaggioPage>(avvio.Pagina);
     }
 
     [Fact]
@@ -165,14 +194,12 @@ public class TrasportoTests
         Globale.Codifiche = new List<TipoCodiceDescrizione> { new() { Tipo = "Anomalie", Codice = "AN1", Descrizione = "Collo danneggiato" } };
         EseguiEntrataTrasportoViaggioViewModel vm = await Viaggio10(avvio);
 
-        await Sul(avvio, () => vm.ButtonClick(Sezione5));
-        await Sul(avvio, () => vm.ButtonClick("N"));
-        await Sul(avvio, () => vm.ButtonClick(Successivo));
-        Task anomalia = Sul(avvio, () => vm.ButtonClick("Q"));
-        avvio.Dispositivo.Ui.AttendiQuiete();
+        Tasto(avvio, Sezione5);
+        Tasto(avvio, "N");
+        Tasto(avvio, Successivo);
+        Tasto(avvio, "Q");
         avvio.Dispositivo.Esegui("tap 2");
-        await anomalia;
-        await Sul(avvio, () => vm.ButtonClick(Memorizza));
+        Tasto(avvio, Memorizza);
 
         Assert.Contains("\"Codice\":40,\"NumeroRiga\":3,", Assert.Single(Inviate(server, "40165")));
         Assert.EndsWith("\"AnomaliaCodice\":\"\",\"Presente\":false}", Inviate(server, "40165").Single());
@@ -180,7 +207,7 @@ public class TrasportoTests
         Assert.Contains("\"NumeroRiga\":3", aggiornata);
         Assert.Contains("\"AnomaliaCodice\":\"AN1\",\"Presente\":true", aggiornata);
 
-        await Sul(avvio, () => vm.ButtonClick("F"));
+        Tasto(avvio, "F");
         Assert.Empty(vm.Righe);
     }
 
@@ -190,25 +217,24 @@ public class TrasportoTests
         using Avvio avvio = AvvioConServer(out WebService server);
         EseguiEntrataTrasportoViaggioViewModel vm = await Viaggio10(avvio);
 
-        await Sul(avvio, () => vm.ButtonClick("O"));
-        avvio.Dispositivo.Aggiorna();
+        Tasto(avvio, "O");
         SelezioneAlfaNumericaViewModel targa = (SelezioneAlfaNumericaViewModel)Assert.IsType<SelezioneAlfaNumericaPage>(avvio.Pagina).BindingContext;
         Assert.Equal("AB123CD", targa.Valore);
-        avvio.Dispositivo.Ui.Invoca(() => targa.Riporta("ZZ999"));
+        avvio.Dispositivo.Esegui("type 1 ZZ999");
+        avvio.Dispositivo.Esegui("tap 1");
 
-        await Sul(avvio, () => vm.ButtonClick(Sezione5));
-        await Sul(avvio, () => vm.ButtonClick("M"));
-        avvio.Dispositivo.Aggiorna();
-        SelezioneNumericaViewModel quantita = (SelezioneNumericaViewModel)Assert.IsType<SelezioneNumericaPage>(avvio.Pagina).BindingContext;
-        avvio.Dispositivo.Ui.Invoca(() => quantita.Riporta(7m));
-        avvio.Dispositivo.Ui.AttendiQuiete();
+        Tasto(avvio, Sezione5);
+        Tasto(avvio, "M");
+        Assert.IsType<SelezioneNumericaPage>(avvio.Pagina);
+        avvio.Dispositivo.Esegui("tap 2");
+        avvio.Dispositivo.Esegui("tap 14");
         Assert.Contains("\"MotriceTarga\":\"ZZ999\",\"RimorchioNumeroInterno\":null,\"RimorchioTarga\":null,\"QuantitaTotaleUdm\":7", Assert.Single(Inviate(server, "40165")));
 
-        await Sul(avvio, () => vm.ButtonClick("H"));
-        avvio.Dispositivo.Aggiorna();
+        Tasto(avvio, "H");
         AcquisizioneFotoViewModel foto = (AcquisizioneFotoViewModel)Assert.IsType<AcquisizioneFotoPage>(avvio.Pagina).BindingContext;
         await Sul(avvio, () => { foto.LstFoto.Add(new ArcDocImmagineFile { Data = new byte[] { 1, 2, 3 } }); return foto.RiportaCommand.ExecuteAsync(null); });
-        await Sul(avvio, () => vm.ButtonClick(Memorizza));
+        avvio.Dispositivo.Aggiorna();
+        Tasto(avvio, Memorizza);
 
         Assert.Contains("\"NumeroRiga\":4", Assert.Single(Inviate(server, "SetAssociaImmagini")));
         Assert.Contains("\"NumeroRiga\":4,\"Immagini\":[\"AQID\"]", Assert.Single(Inviate(server, "40595")));

@@ -79,6 +79,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 dettaglio.Numero = context.TrasportoNumero;
                 dettaglio.NumeroRiga = context.TrasportoNumeroRiga;
                 dettaglio.Immagini = new List<byte[]>();
+                dettaglio.Presente = true;
                 dettaglio.Modificato = true;
                 dettaglio.UdmPreviste = new List<NumeroCodice>();
                 dettaglio.UdmLette = new List<NumeroCodice>();
@@ -117,6 +118,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                         dettaglio.Numero = contenuto.DettaglioNumero;
                         dettaglio.NumeroRiga = contenuto.DettaglioNumeroRiga;
                         dettaglio.Immagini = new List<byte[]>();
+                        dettaglio.Presente = true;
                         dettaglio.Modificato = true;
                         dettaglio.UdmPreviste = new List<NumeroCodice>();
                         dettaglio.UdmLette = new List<NumeroCodice>();
@@ -240,6 +242,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                     selezionato.Numero = barcodeScelto.Numero;
                     selezionato.NumeroRiga = barcodeScelto.NumeroRiga;
                     selezionato.Immagini = new List<byte[]>();
+                    selezionato.Presente = true;
                     selezionato.Modificato = true;
                     selezionato.UdmPreviste = new List<NumeroCodice>();
                     selezionato.UdmLette = new List<NumeroCodice>();
@@ -297,11 +300,17 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
             // scan.
             await this.AggiungiUdmVerificata(selezionato, selezionato.UdmLette[0].UdmNumero, selezionato.UdmLette[0].CodiceEsterno);
 
-            // The last matching position in Dettagli becomes the selection.
-            int j = 0;
-            while (j < this.Dettagli.Count)
+            // The last matching position among the rows shown becomes the selection, as
+            // ConfirmEntry, IndiceRiga and AggiornaLista read it.
+            List<DettaglioKey> mostrate = this.Dettagli;
+            if (this.FiltraSoloDaEseguire)
             {
-                DettaglioKey cxb = this.Dettagli[j];
+                this.ApplicaFiltro(ref mostrate);
+            }
+            int j = 0;
+            while (j < mostrate.Count)
+            {
+                DettaglioKey cxb = mostrate[j];
                 if (cxb.Corrisponde(selezionato))
                 {
                     this.IndiceSelezionato = j;

@@ -55,6 +55,11 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
         private int IndiceSelezionato;
         private bool FiltraSoloDaEseguire;
 
+        /// <summary>
+        /// Posizione fra le udm lette della riga selezionata.
+        /// </summary>
+        private int IndiceUdm;
+
         #endregion
 
         #region Costruttore
@@ -109,8 +114,15 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
 
         #region Pulsanti
 
-        private void BtnScansioneUdmPrecedente_Click() { }
-        private void BtnScansioneUdmSucessivo_Click() { }
+        private void BtnScansioneUdmPrecedente_Click()
+        {
+            if (IndiceUdm > 0) IndiceUdm--;
+        }
+
+        private void BtnScansioneUdmSucessivo_Click()
+        {
+            if (IndiceUdm < Dettagli[IndiceRiga()].UdmLette.Count - 1) IndiceUdm++;
+        }
 
         private void BtnOrdiniPrecedente_Click()
         {
@@ -142,7 +154,20 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
             sezioneCorrente = schermata == StringTable.Lookup(47183) ? 0 : schermata == StringTable.Lookup(47193) ? StateCodes.ToIndex(1) : StateCodes.ToIndex(5);
         }
 
-        private async Task BtnClearUdms_Click() { }
+        /// <summary>
+        /// Toglie le udm lette della riga selezionata, che resta da memorizzare.
+        /// </summary>
+        private async Task BtnClearUdms_Click()
+        {
+            int indice = IndiceRiga();
+            DettaglioKey riga = Dettagli[indice];
+            riga.UdmLette = new List<NumeroCodice>();
+            riga.Modificato = true;
+            Dettagli[indice] = riga;
+            IndiceUdm = 0;
+            AggiornaLista();
+        }
+
         private async Task BtnClearCaricoScarico_Click() { }
 
         private async Task BtnFine_Click()
@@ -248,10 +273,6 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
         {
             if (await Init())
             {
-                foreach (DettaglioKey riga in Dettagli)
-                {
-                    await SalvaNumeroRigaAsync(riga);
-                }
                 AggiornaLista();
             }
             IsBusy = false;
