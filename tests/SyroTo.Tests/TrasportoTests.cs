@@ -19,7 +19,7 @@ public class TrasportoTests
     private const string Dettaglio = """{"LstCarichiScarichi":[{"OdlNumeroRiga":1,"ElementoTipo":"ORD","ElementoAnno":2025,"ElementoFiliale":"F1","ElementoNumero":500,"ElementoNumeroRiga":1,"Cliente":"Rossi","ElementoDelViaggio":true},{"OdlNumeroRiga":2,"ElementoTipo":"ORD","ElementoAnno":2025,"ElementoFiliale":"F1","ElementoNumero":501,"ElementoNumeroRiga":1,"Cliente":"Bianchi","ElementoDelViaggio":true}],"LstUdms":[{"Anno":2025,"Filiale":"F1","Numero":77,"DettaglioTipo":"ORD","DettaglioAnno":2025,"DettaglioFiliale":"F1","DettaglioNumero":500,"DettaglioNumeroRiga":1,"Udm":9001,"CodiceEsterno":"EXT1"}],"LstCodiciEsterni":[],"Errore":false}""";
     private const string RigheSalvate = """{"Dati":[{"Codice":40,"NumeroRiga":3,"ElementoTipo":"ORD","ElementoAnno":2025,"ElementoFiliale":"F1","ElementoNumero":501,"ElementoNumeroRiga":1,"Presente":true,"LstUdm":[],"LstImmagini":[]}],"Errore":false}""";
     private const string Ok = """{"Errore":false}""";
-    private const string Fine = "47571", Memorizza = "47202", Successivo = "46422", Pulisci = "46255", Sezione0 = "I", Sezione1 = "J", Sezione5 = "K";
+    private const string Fine = "47571", Memorizza = "47202", Precedente = "45807", Successivo = "46422", Pulisci = "46255", Sezione0 = "I", Sezione1 = "J", Sezione5 = "K";
     private const string Decodifica = "CrossDocking/DecodificaBarcode";
 
     private static readonly LetturaTestate.ContentTestata Viaggio = new() { Anno = 2025, Filiale = "F1", Numero = 10, ProvenienzaAnno = 2025, ProvenienzaFiliale = "F1", ProvenienzaNumero = 77, MotriceTarga = "AB123CD" };
@@ -144,10 +144,37 @@ public class TrasportoTests
 
         Tasto(avvio, Sezione1);
         Tasto(avvio, Pulisci);
+        Tasto(avvio, Sezione5);
         Assert.Equal("Rossi 0/1", vm.Righe[0].Valore);
         avvio.Dispositivo.Esegui("scan U9001");
         Assert.Equal("Rossi 1/1", vm.Righe[0].Valore);
         Assert.Equal(2, Inviate(server, "57878").Count());
+    }
+
+    [Fact]
+    public async Task TheUdmScreenShowsTheSelectedRowsUdmsReadBrowsedAndCleared()
+    {
+        using Avvio avvio = AvvioConServer(out WebService server);
+        server.Risponde("39786", Dettaglio.Replace("\"CodiceEsterno\":\"EXT1\"}", "\"CodiceEsterno\":\"EXT1\"},{\"Anno\":2025,\"Filiale\":\"F1\",\"Numero\":77,\"DettaglioTipo\":\"ORD\",\"DettaglioAnno\":2025,\"DettaglioFiliale\":\"F1\",\"DettaglioNumero\":500,\"DettaglioNumeroRiga\":1,\"Udm\":9002,\"CodiceEsterno\":\"EXT2\"}"));
+        EseguiEntrataTrasportoViaggioViewModel vm = await Viaggio10(avvio);
+        foreach (int udm in new[] { 9001, 9002 })
+        {
+            server.Risponde(Decodifica, Udm(udm));
+            avvio.Dispositivo.Esegui("scan U" + udm);
+        }
+
+        Tasto(avvio, Sezione1);
+        Assert.Equal(new[] { ("9001", "EXT1", true), ("9002", "EXT2", false) }, vm.Righe.Select(r => (r.Descrizione, r.Valore, r.Evidenziato)));
+        Tasto(avvio, Successivo);
+        Tasto(avvio, Successivo);
+        Assert.Equal(new[] { false, true }, vm.Righe.Select(r => r.Evidenziato));
+        Tasto(avvio, Precedente);
+        Assert.Equal(new[] { true, false }, vm.Righe.Select(r => r.Evidenziato));
+        Tasto(avvio, Pulisci);
+        Assert.Empty(vm.Righe);
+
+        Tasto(avvio, Sezione5);
+        Assert.Equal(new[] { "Rossi 0/2", "Bianchi 0/0" }, vm.Righe.Select(r => r.Valore));
     }
 
     [Fact]

@@ -1,5 +1,7 @@
 using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 using SyroTo.Classi;
+using SyroTo.Platforms.Receiver;
+using SyroTo.View.Comuni;
 using SyroTo.ViewModel.Comuni;
 using SyroTo.ViewModel.CrossDocking.Altro;
 using SyroTo.ViewModel.CrossDocking.Composizione;
@@ -251,6 +253,30 @@ public class UscitaTests
         Assert.Contains("\"Anno\":2024,\"Gruppo\":\"G\",\"Numero\":3", Richiesta(server, "40389"));
         Assert.Equal(("Colore", "Rosso"), (caratteristiche.Caratteristiche[0].Descrizione, caratteristiche.Caratteristiche[0].Valore));
         Assert.Contains("\"ListaUdmCaratteristiche\":[{\"Anno\":2024,\"Gruppo\":\"G\",\"Numero\":3,\"CodiceEsterno\":\"SRC1\"}]", Richiesta(server, "CwRecuperaCaratteristiche"));
+    }
+
+    [Fact]
+    public async Task TheCharacteristicsScanOpensTheBarcodePageAndTheCodeTypedThereIsReadAsAScan()
+    {
+        using Avvio avvio = AvvioConServer(out WebService server);
+        UdmCaratteristicheModificaViewModel modifica = new UdmCaratteristicheModificaViewModel(new List<UdmCompleto> { new UdmCompleto(2024, "G", 3, "") });
+        // The page holds a CustomLoader: its scan handler is joined here as the page joins it on appearing.
+        Action<string, string> lettura = (codice, tipo) => modifica.ScansioneEseguita(codice);
+        BarcodeReceiver.OnScann += lettura;
+        try
+        {
+            await Sul(avvio, () => modifica.ScanCommand.ExecuteAsync(null));
+            avvio.Dispositivo.Esegui("show");
+            Assert.IsType<BarcodeSupportoPage>(avvio.Pagina);
+            avvio.Dispositivo.Esegui("type 1 SRC7");
+            avvio.Dispositivo.Esegui("tap " + Labels.Riporta);
+        }
+        finally
+        {
+            BarcodeReceiver.OnScann -= lettura;
+        }
+
+        Assert.Equal("SRC7", modifica.ListaCaratteristiche[1].Valore);
     }
 
     [Fact]

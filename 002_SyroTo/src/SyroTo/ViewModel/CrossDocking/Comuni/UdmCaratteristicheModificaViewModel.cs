@@ -65,9 +65,13 @@ public partial class UdmCaratteristicheModificaViewModel : BaseViewModel
         await Shell.Current.Navigation.PushAsync(new SelezioneAlfaNumericaPage(new SelezioneAlfaNumericaViewModel(Labels.Format(Labels.Barcode), "") { Riporta = codice => ImpostaBarcode(codice) }));
     }
 
+    /// <summary>
+    /// Il barcode sorgente scritto in BarcodeSupportoPage, che lo riporta come una lettura.
+    /// </summary>
     [RelayCommand]
     private async Task Scan()
     {
+        await Shell.Current.GoToAsync(nameof(BarcodeSupportoPage));
     }
 
     /// <summary>

@@ -117,11 +117,13 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
         private void BtnScansioneUdmPrecedente_Click()
         {
             if (IndiceUdm > 0) IndiceUdm--;
+            AggiornaLista();
         }
 
         private void BtnScansioneUdmSucessivo_Click()
         {
             if (IndiceUdm < Dettagli[IndiceRiga()].UdmLette.Count - 1) IndiceUdm++;
+            AggiornaLista();
         }
 
         private void BtnOrdiniPrecedente_Click()
@@ -152,6 +154,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
         private void BtnSchermata_Click(string schermata)
         {
             sezioneCorrente = schermata == StringTable.Lookup(47183) ? 0 : schermata == StringTable.Lookup(47193) ? StateCodes.ToIndex(1) : StateCodes.ToIndex(5);
+            AggiornaLista();
         }
 
         /// <summary>
@@ -344,12 +347,19 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
         }
 
         /// <summary>
-        /// Righe mostrate, con la riga selezionata evidenziata e in rosso quelle non arrivate o con anomalia.
+        /// Righe mostrate, con la riga selezionata evidenziata e in rosso quelle non arrivate o con anomalia;
+        /// nella schermata udm le udm lette della riga selezionata, evidenziata quella corrente.
         /// </summary>
         private void AggiornaLista()
         {
             List<DettaglioKey> lista = Dettagli;
             if (FiltraSoloDaEseguire) ApplicaFiltro(ref lista);
+            if (sezioneCorrente == StateCodes.ToIndex(1))
+            {
+                List<NumeroCodice> udms = IndiceSelezionato < lista.Count ? lista[IndiceSelezionato].UdmLette : new List<NumeroCodice>();
+                Righe = udms.Select((u, i) => new RigaInfo(u.UdmNumero.ToString(), u.CodiceEsterno) { Evidenziato = i == IndiceUdm }).ToList();
+                return;
+            }
             Righe = lista.Select((d, i) => new RigaInfo(FormatHelper.ComposeShortKeyedTag(d.Anno, d.Filiale, d.Numero, d.NumeroRiga), $"{d.Cliente} {d.UdmLette.Count}/{d.UdmPreviste.Count}") { Evidenziato = i == IndiceSelezionato, Colore = d.Presente && !StringChecks.o(d.AnomaliaCodice) ? Colors.Black : Colors.Red }).ToList();
         }
 
