@@ -24,12 +24,11 @@ internal class MethodReplyService
     internal async Task<bool> RequestMethodReply(
         string IdMetodo)
     {
-        // The request body is a fixed StringTable value, the same one WorkOrderService uses as its
-        // initial reply text; IdMetodo is not sent.
+        // The method id is sent as the JSON text of the request, so the reply is that method's.
         ProxyRequest Dati = new()
         {
             Token = SyroTo.Classi.Globale.ProxyKey,
-            Request = StringTable.Lookup(58190)
+            Request = Newtonsoft.Json.JsonConvert.SerializeObject(new MethodReply { IdMetodo = IdMetodo })
         };
 
         ResponseBody<MethodReply> Risposta = await ServiceClient.a<MethodReply>(methodUrl, Dati);

@@ -11,7 +11,7 @@ class SessionLogin
 {
     #region "Variabili di classe"
 
-    private string _ProcedureName = "";
+    private string _ProcedureName = "v1/LoginSessione";
     private string _MessaggioDiErrore = "";
     private string _FirebaseToken = "";
     private bool _TerminaApp = false;

@@ -90,7 +90,7 @@ internal class UpdateChecker
 		proxyRequest.Token = SyroTo.Classi.Globale.ProxyKey;
 		proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(downloadRequest);
 
-		var httpRequest = new HttpRequestMessage(HttpMethod.Post, SyroTo.Classi.Globale.Url + "/" + downloadUrl);
+		var httpRequest = new HttpRequestMessage(HttpMethod.Post, SyroTo.Classi.Globale.Url.TrimEnd('/') + downloadUrl);
 		httpRequest.Content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(proxyRequest), System.Text.Encoding.UTF8, "application/json");
 
 		using var response = await SyroTo.Classi.Globale.HttpClient.SendAsync(httpRequest, HttpCompletionOption.ResponseHeadersRead, cancellationToken);

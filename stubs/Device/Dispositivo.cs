@@ -247,6 +247,9 @@ public sealed class Dispositivo
                 ' ' => Keycode.Space,
                 _ => null
             };
+            // As a scanner's keyboard wedge does: Shift before each upper-case letter.
+            if (carattere is >= 'A' and <= 'Z')
+                Tasto(Keycode.ShiftLeft);
             if (codice != null)
                 Tasto(codice.Value);
         }

@@ -128,6 +128,10 @@ public class AccessoTests
         server.Risponde("59115", """{"Items":["IT","EN"],"Errore":false}""").Risponde("v1/Traduzioni", """{"Traduzioni":{"Fine":"End"},"Errore":false}""");
         LoginViewModel vm = new LoginViewModel();
         await vm.Caricamento;
+        avvio.Dispositivo.Schermo();
+        avvio.Dispositivo.Esegui("tap 3");
+        VisualElement lingue = avvio.Pagina!.FindByName<VisualElement>("LoadingView");
+        Assert.Equal((true, 1.0), (lingue.IsVisible, lingue.Opacity));
 
         await Sul(avvio, () => vm.ScegliLinguaCommand.ExecuteAsync(vm.Lingue[1]));
 

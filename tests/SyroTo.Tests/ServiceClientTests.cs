@@ -35,6 +35,21 @@ public class ServiceClientTests
     }
 
     [Fact]
+    public async Task TheMethodReplyAsksForItsMethodAndTheSessionLoginReachesItsEndpoint()
+    {
+        WebService server = new WebService().Risponde("60209", """{"Risposta":"ok"}""")
+            .Risponde("v1/LoginSessione", """{"TerminaApp":false,"Token":"T1","Errore":false}""");
+        MethodReplyService metodo = new MethodReplyService();
+        SessionLogin sessione = new SessionLogin();
+
+        Assert.True(await metodo.RequestMethodReply("M7"));
+        Assert.True(await sessione.LoginAsync());
+
+        Assert.Contains("\"IdMetodo\":\"M7\"", server.Richieste[0].Corpo.Request);
+        Assert.Equal(("ok", "T1"), (metodo.RispostaWs, sessione.Token));
+    }
+
+    [Fact]
     public async Task TransportFailureGivesEsitoFalseAndTheText()
     {
         new WebService();

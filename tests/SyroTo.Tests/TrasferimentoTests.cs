@@ -214,8 +214,10 @@ public class TrasferimentoTests
     {
         using Avvio avvio = AvvioConServer(out WebService server);
         server.Risponde("38994", """{"Dati":{},"Errore":false}""").Risponde(Movimenti, Nessuna);
-        _ = new TrasferimentoViewModel(false);
+        TrasferimentoViewModel fermo = new TrasferimentoViewModel(false);
         Assert.Equal(Labels.Causale_Trasferimento_Non_Valorizzata_Configurazione, Messaggio(avvio));
+        fermo.Next();
+        Assert.NotNull(fermo.LstInfo);
 
         server.Risponde("38994", Parametri);
         Globale.OperatoreCrDkUbicazione = "";

@@ -116,6 +116,22 @@ public class TrasportoTests
     }
 
     [Fact]
+    public async Task TheRowsListTakesThePageHeightOnceThePageIsMeasured()
+    {
+        using Avvio avvio = AvvioConServer(out WebService server);
+        await Viaggio10(avvio);
+        Page pagina = avvio.Pagina!;
+
+        avvio.Dispositivo.Ui.Invoca(() =>
+        {
+            ((IView)pagina).Arrange(new Rect(0, 0, 400, 0));
+            ((IView)pagina).Arrange(new Rect(0, 0, 400, 800));
+        });
+
+        Assert.Equal(685, pagina.FindByName<VisualElement>("DgvCarichiGeneraleVerticale").HeightRequest);
+    }
+
+    [Fact]
     public async Task AnUnexpectedUdmIsReportedAndNothingIsSaved()
     {
         using Avvio avvio = AvvioConServer(out WebService server);

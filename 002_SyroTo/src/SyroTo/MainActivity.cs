@@ -120,6 +120,9 @@ namespace SyroTo
             // Blocks the UI thread until logout finishes, so it completes before the activity is
             // torn down. Task.Run keeps the awaited work off the UI synchronization context.
             Task.Run(() => App.LogoutEsegui()).Wait();
+            // The receiver registered in OnCreate is released with the activity.
+            if (Globale.MarcaDispositivo.Contains("DATALOGIC"))
+                UnregisterReceiver(Globale.ConfigReceiver);
             base.OnDestroy();
             // Drained after base.OnDestroy and before the readers shut down.
             SaracinescaBarcode.DrainOpen();
@@ -169,7 +172,9 @@ namespace SyroTo
                 {
                     // Carattere barcode (cifra, lettera, simbolo)
                     char c = (char)e.UnicodeChar;
-                    buffer.Append(c);
+                    // I tasti modificatori (Shift) non hanno carattere
+                    if (c != '\0')
+                        buffer.Append(c);
                 }
             }
             if (e.Action == KeyEventActions.Down && (e.KeyCode == Keycode.ButtonL1 || e.KeyCode == Keycode.ButtonR1))

@@ -14,7 +14,7 @@ public enum Keycode
     DpadLeft = 21, DpadRight = 22,
     A = 29, B = 30, C = 31, D = 32, E = 33, F = 34, G = 35, H = 36, I = 37, J = 38, K = 39, L = 40, M = 41,
     N = 42, O = 43, P = 44, Q = 45, R = 46, S = 47, T = 48, U = 49, V = 50, W = 51, X = 52, Y = 53, Z = 54,
-    Period = 56, Tab = 61, Space = 62, Enter = 66, Minus = 69, Slash = 76,
+    Period = 56, ShiftLeft = 59, Tab = 61, Space = 62, Enter = 66, Minus = 69, Slash = 76,
     ButtonL1 = 102, ButtonR1 = 103, Escape = 111, CtrlLeft = 113,
     Numpad0 = 144, Numpad1 = 145, Numpad2 = 146, Numpad3 = 147, Numpad4 = 148,
     Numpad5 = 149, Numpad6 = 150, Numpad7 = 151, Numpad8 = 152, Numpad9 = 153
@@ -32,7 +32,7 @@ public class KeyEvent
 
     public Keycode KeyCode { get; }
 
-    /// <summary>The character the key types, as a scanner's keyboard wedge sends it (upper-case letters).</summary>
+    /// <summary>The character the key types, as a scanner's keyboard wedge sends it (upper-case letters); 0 for a modifier key.</summary>
     public int UnicodeChar => KeyCode switch
     {
         >= Keycode.Num0 and <= Keycode.Num9 => '0' + (KeyCode - Keycode.Num0),

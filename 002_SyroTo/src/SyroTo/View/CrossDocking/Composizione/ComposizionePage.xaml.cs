@@ -14,8 +14,8 @@ public partial class ComposizionePage : ContentPage
     #region Proprietà   
     ComposizioneViewModel Vm;
     /// <summary>
-    /// Starts null, so the first size allocation never matches SchermoOrientamento and always sizes
-    /// and shows one of the two layouts.
+    /// Starts null, so the first size allocation with a height never matches SchermoOrientamento and
+    /// always sizes and shows one of the two layouts.
     /// </summary>
     private string OldOrientation;
     #endregion
@@ -51,7 +51,7 @@ public partial class ComposizionePage : ContentPage
         base.OnSizeAllocated(width, height);
 
         //serve per quando si cambia orientamento devo caricare l'altro datagrid non quello visibile in quel momento!
-        if (OldOrientation == SchermoOrientamento) return;
+        if (height <= 0 || OldOrientation == SchermoOrientamento) return;
 
         //serve per ridefinire l'altezza dello Schermo , la larghezza non serve perchè   HorizontalOptions="FillAndExpand" e largo tutto.
         DefinisciLaGrandezzaConLaDevice(height);

@@ -12,8 +12,8 @@ public partial class ComposizioneUdmPage : ContentPage
     private readonly ComposizioneUdmViewModel ViewModel;
 
     /// <summary>
-    /// Starts null so the first size allocation with a known orientation always applies a layout;
-    /// later calls apply it only when the orientation differs.
+    /// Starts null so the first size allocation with a height and a known orientation always
+    /// applies a layout; later calls apply it only when the orientation differs.
     /// </summary>
     string? Orientamento = null;
     #endregion Dichiarazioni
@@ -40,7 +40,7 @@ public partial class ComposizioneUdmPage : ContentPage
         base.OnSizeAllocated(width, height);
 
         // Controlla se ci sono cambiamenti allrìorientamento
-        if (Orientamento == Globale.SchermoOrientamento)
+        if (height <= 0 || Orientamento == Globale.SchermoOrientamento)
             return;
 
         // Aggiorna la visualizzazione dei contenuti nella pagina

@@ -28,7 +28,7 @@ public partial class TrasferimentoPage : ContentPage
         // OnSizeAllocated fires on every layout pass, so the containers are switched only when the
         // global orientation differs from the last one applied. Grid heights are therefore not
         // recalculated for size changes within the same orientation.
-        if (orientation == Globale.SchermoOrientamento)
+        if (height <= 0 || orientation == Globale.SchermoOrientamento)
             return;
         
         ApplyOrientation(height);

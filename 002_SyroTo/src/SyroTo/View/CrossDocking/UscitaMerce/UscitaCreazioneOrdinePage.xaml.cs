@@ -64,8 +64,8 @@ public partial class UscitaCreazioneOrdinePage : ContentPage
     {
         base.OnSizeAllocated(width, height);
         // OnSizeAllocated fires on every layout pass, so the layout is rebuilt only when the
-        // orientation changes. The null start value makes the first call go through.
-        if (_vecchioSchermoOrientamento == Globale.SchermoOrientamento)
+        // orientation changes. The null start value makes the first call with a height go through.
+        if (height <= 0 || _vecchioSchermoOrientamento == Globale.SchermoOrientamento)
             return;
 
         Riorganizza(height);

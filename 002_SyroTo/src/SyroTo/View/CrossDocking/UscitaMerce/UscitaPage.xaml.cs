@@ -15,9 +15,9 @@ namespace SyroTo.View.CrossDocking.UscitaMerce
         {
             base.OnSizeAllocated(width, height);
             // Skips the re-layout while the orientation is unchanged, because OnSizeAllocated
-            // fires on every size pass. Orientamento starts null, so the first allocation always
-            // lays out.
-            if (Orientamento == Classi.Globale.SchermoOrientamento)
+            // fires on every size pass. Orientamento starts null, so the first allocation with a
+            // height always lays out.
+            if (height <= 0 || Orientamento == Classi.Globale.SchermoOrientamento)
                 return;
             setAltezzaDataGrid(height);
         }

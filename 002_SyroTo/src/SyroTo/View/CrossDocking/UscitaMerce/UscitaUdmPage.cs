@@ -17,7 +17,7 @@ public partial class UscitaUdmPage : ContentPage
         base.OnSizeAllocated(width, height);
         // Relayout only when the orientation differs from the one last applied; size changes
         // within the same orientation keep the current heights.
-        if (SchermoOrientamentoOld == SchermoOrientamento) return;
+        if (height <= 0 || SchermoOrientamentoOld == SchermoOrientamento) return;
         SetDimensioni(height);
     }
     protected override void OnAppearing()

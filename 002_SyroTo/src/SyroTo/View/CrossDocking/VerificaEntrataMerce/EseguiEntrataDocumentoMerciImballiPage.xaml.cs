@@ -21,7 +21,7 @@ public partial class EseguiEntrataDocumentoMerciImballiPage : ContentPage {
     /// </summary>
     protected override void OnSizeAllocated(double width, double height) {
         base.OnSizeAllocated(width, height);
-        if (currentOrientamento == Globale.SchermoOrientamento)
+        if (height <= 0 || currentOrientamento == Globale.SchermoOrientamento)
             return;
         VisualizzaSwitch(height);
     }

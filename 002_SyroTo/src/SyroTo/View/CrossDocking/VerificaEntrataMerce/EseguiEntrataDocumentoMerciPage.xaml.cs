@@ -26,7 +26,7 @@ public partial class EseguiEntrataDocumentoMerciPage : ContentPage
 
         // The orientation is cached from the last layout pass so repeated size allocations with
         // the same orientation skip the container swap and grid resizing.
-        if (OrientamentoCorrente == Globale.SchermoOrientamento)  return;
+        if (height <= 0 || OrientamentoCorrente == Globale.SchermoOrientamento)  return;
                
          GestioneOrientamenti(height);
          

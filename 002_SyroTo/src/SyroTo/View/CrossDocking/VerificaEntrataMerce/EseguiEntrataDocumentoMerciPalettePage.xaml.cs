@@ -24,8 +24,9 @@ public partial class EseguiEntrataDocumentoMerciPalettePage : ContentPage
     {
         base.OnSizeAllocated(width, height);
         // Skips relayout while the global orientation is unchanged, since size allocation also
-        // fires on ordinary resizes; the first call always passes because the field starts null.
-        if (orientamentoCorrente == Classi.Globale.SchermoOrientamento)
+        // fires on ordinary resizes; the first call with a height passes because the field starts
+        // null.
+        if (height <= 0 || orientamentoCorrente == Classi.Globale.SchermoOrientamento)
             return;
         OrientaOrizzontaleVerticale(height);
     }

@@ -34,7 +34,7 @@ public class EseguiEntrataDocumentoPage : ContentPage
     protected override void OnSizeAllocated(double width, double height)
     {
         base.OnSizeAllocated(width, height);
-        if (OrientamentoSchermo == Globale.SchermoOrientamento)
+        if (height <= 0 || OrientamentoSchermo == Globale.SchermoOrientamento)
             return;
 
         AggiornaOrientamento(height);
@@ -86,8 +86,7 @@ public class EseguiEntrataDocumentoPage : ContentPage
         {
             ContainerVerticale.IsVisible = true;
             ContainerOrizzontale.IsVisible = false;
-            // The height passed in can be non-positive (for example -1 before the first real
-            // layout pass), so the grid height is set only from a measured height.
+            // The grid height is set only from a measured height.
             if (height > StateCodes.ToDouble(0))
                 DataGrid_InfoVerticale.HeightRequest = height - StateCodes.ToDouble(50);
         }

@@ -26,9 +26,9 @@ namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
         {
             base.OnSizeAllocated(width, height);
             #region .: Controllo che il dispositivo non sia stato ruotato :.                         
-            // orientamento starts null, so the first size allocation always lays out the page;
+            // orientamento starts null, so the first size allocation with a height lays out the page;
             // later ones re-layout only when Globale.SchermoOrientamento has changed.
-            if (orientamento == Globale.SchermoOrientamento) return;
+            if (height <= 0 || orientamento == Globale.SchermoOrientamento) return;
             #endregion            
             #region .: Aggiorno i controlli per il cambio di orientamento ({Orizzontale;Vertiale}) :.
             GestisciOrients(height);

@@ -33,7 +33,7 @@ public partial class EseguiEntrataNonDefinitaPage : ContentPage
         base.OnSizeAllocated(width, height);
         // Layout is rebuilt only when the global orientation differs from the one last applied;
         // OnSizeAllocated fires often, so repeated calls with an unchanged orientation do nothing.
-        if (SchermoOrientamentoCorrente == Classi.Globale.SchermoOrientamento) return;
+        if (height <= 0 || SchermoOrientamentoCorrente == Classi.Globale.SchermoOrientamento) return;
         ChangeLayoutConfiguration(height);
     }
     protected override void OnAppearing()

@@ -28,7 +28,7 @@ public partial class SceltaOrdineDiLavoroDocumentiPage : ContentPage
         base.OnSizeAllocated(width, height);
 
         //Prevenzione Elaborazioni A Inccimento O Decrecimento (Esempio: Se il Telefono Rimane Verticale E viene Chiuso O Aperto La Tastiera Non verranno Elaborate Le Dimenzioni Della Griglia)
-        if (orientamento == Classi.Globale.SchermoOrientamento) return;
+        if (height <= 0 || orientamento == Classi.Globale.SchermoOrientamento) return;
 
         GestioneOrientamentoSchermata(height);
     }

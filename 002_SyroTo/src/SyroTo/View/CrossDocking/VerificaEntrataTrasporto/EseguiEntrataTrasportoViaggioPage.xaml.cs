@@ -21,7 +21,7 @@ public partial class EseguiEntrataTrasportoViaggioPage : ContentPage
 		base.OnSizeAllocated(width, height);
 		// Layout is rebuilt only when the global orientation value changes; repeated size
 		// allocations with the same orientation leave visibility and list height untouched.
-		if (_schermoOrientamento == Globale.SchermoOrientamento)
+		if (height <= 0 || _schermoOrientamento == Globale.SchermoOrientamento)
 		{
 			return;
 		}

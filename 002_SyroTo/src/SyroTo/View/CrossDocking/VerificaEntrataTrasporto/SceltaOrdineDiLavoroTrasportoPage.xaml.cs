@@ -35,7 +35,7 @@ public class SceltaOrdineDiLavoroTrasportoPage : ContentPage
     protected override void OnSizeAllocated(double width, double height)
     {
         base.OnSizeAllocated(width, height);
-        if (SchermoOrientamento == Globale.SchermoOrientamento) return;
+        if (height <= 0 || SchermoOrientamento == Globale.SchermoOrientamento) return;
         SchermoOrientamento_Aggiornamento(height);
     }
 

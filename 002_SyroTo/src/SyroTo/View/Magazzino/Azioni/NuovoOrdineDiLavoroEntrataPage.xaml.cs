@@ -25,7 +25,7 @@ public partial class NuovoOrdineDiLavoroEntrataPage : ContentPage
         // Layout is recomputed only when the global orientation differs from the one last applied,
         // so repeated size allocations in the same orientation leave the container visibility and
         // grid heights untouched.
-        if (SchermoOrientationCorrente == Globale.SchermoOrientamento)
+        if (height <= 0 || SchermoOrientationCorrente == Globale.SchermoOrientamento)
         {
             return;
         }

@@ -22,9 +22,9 @@ namespace SyroTo.View.Magazzino.Manuale
         {
             base.OnSizeAllocated(width, height);
             // Layout is redone only when the orientation differs from the one last applied; the
-            // field starts null, so the first allocation lays out unless the global value is also
-            // null.
-            if (orientamento == Globale.SchermoOrientamento)
+            // field starts null, so the first allocation with a height lays out unless the global
+            // value is also null.
+            if (height <= 0 || orientamento == Globale.SchermoOrientamento)
             {
                 return;
             }

@@ -25,7 +25,7 @@ public partial class SelezioneAttivitaEseguiPage : ContentPage
 
         // OnSizeAllocated fires often; re-layout only when the global orientation differs from the
         // last one applied. Orientamento starts null, so the first allocation normally lays out.
-        if(Orientamento == Globale.SchermoOrientamento) return;
+        if (height <= 0 || Orientamento == Globale.SchermoOrientamento) return;
 
         SchermoOrientamento(height);
     }

@@ -69,12 +69,15 @@ public partial class TrasferimentoViewModel : BaseViewModel
     public TrasferimentoViewModel(bool ChiusuraDopoDeposito, Udm Udm)
     {
         // Loading runs on a background task, so the object is returned before its state is ready
-        // and load errors are not observed by the caller.
+        // and load errors are not observed by the caller. The empty item is set first, so a command
+        // tapped before the load ends, or after a load stopped by a message, has one to work on.
+        ResetState();
         Task.Run(async () => await LoadAsync(ChiusuraDopoDeposito, Udm));
     }
 
     public TrasferimentoViewModel(bool ChiusuraDopoDeposito)
     {
+        ResetState();
         Task.Run(async () => await LoadAsync(ChiusuraDopoDeposito, new Udm()));
     }
 
