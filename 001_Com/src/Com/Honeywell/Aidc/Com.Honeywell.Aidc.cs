@@ -19,25 +19,25 @@ namespace Com.Honeywell.Aidc {
 		/// Guidance against the old text.
 		/// </summary>
 		[global::Android.Runtime.Register ("GUIDANCE_MOVE_DOWN")]
-		public const string GuidanceMoveDown = (string) "moveDown";
+		public const string GuidanceMoveDown = "moveDown";
 
 		[global::Android.Runtime.Register ("GUIDANCE_MOVE_LEFT")]
-		public const string GuidanceMoveLeft = (string) "moveLeft";
+		public const string GuidanceMoveLeft = "moveLeft";
 
 		[global::Android.Runtime.Register ("GUIDANCE_MOVE_OUT")]
-		public const string GuidanceMoveOut = (string) "moveOut";
+		public const string GuidanceMoveOut = "moveOut";
 
 		[global::Android.Runtime.Register ("GUIDANCE_MOVE_RIGHT")]
-		public const string GuidanceMoveRight = (string) "moveRight";
+		public const string GuidanceMoveRight = "moveRight";
 
 		[global::Android.Runtime.Register ("GUIDANCE_MOVE_UP")]
-		public const string GuidanceMoveUp = (string) "moveUp";
+		public const string GuidanceMoveUp = "moveUp";
 
 		[global::Android.Runtime.Register ("GUIDANCE_SUCCESS")]
-		public const string GuidanceSuccess = (string) "success";
+		public const string GuidanceSuccess = "success";
 
 		[global::Android.Runtime.Register ("GUIDANCE_UNSUPPORTED_SYMBOLOGY")]
-		public const string GuidanceUnsupportedSymbology = (string) "unsupportedSymbology";
+		public const string GuidanceUnsupportedSymbology = "unsupportedSymbology";
 		/// <summary>
 		/// One shared cache of JNI class and method lookups for this type. Every __id string below
 		/// is resolved against it by name and signature. The JNI name must match the one in the
@@ -224,7 +224,7 @@ namespace Com.Honeywell.Aidc {
 			// If a handle is already set, the runtime is activating this object for an instance
 			// Java created first. Going on would build a second Java object and replace the first
 			// one's handle.
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (Handle != IntPtr.Zero)
 				return;
 
 			const string __id = "()V";
@@ -232,7 +232,7 @@ namespace Com.Honeywell.Aidc {
 				// Passing the runtime type means a managed subclass gets its own Java wrapper
 				// class instantiated, not plain SignatureParameters. Without it, Java overrides
 				// would never reach the subclass.
-				var __o = _members.InstanceMethods.StartCreateInstance (__id, ((object) this).GetType (), null);
+				var __o = _members.InstanceMethods.StartCreateInstance (__id, GetType (), null);
 				// The handle has to be set before FinishCreateInstance runs the Java constructor.
 				// Callbacks made during that constructor can then find this managed peer instead
 				// of creating a duplicate.
@@ -251,7 +251,7 @@ namespace Com.Honeywell.Aidc {
 		[global::System.Diagnostics.CodeAnalysis.SuppressMessage("Trimming", "IL2026:RequiresUnreferencedCode", Justification = "The extension method being wrapped will have the necessary trim information attached, assuming that both the wrapper and implementation are producing trim warnings.")]
 		public unsafe SignatureParameters (int aspectRatio, int horizontalOffset, int verticalOffset, int width, int height, int resolution, bool binarized) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (Handle != IntPtr.Zero)
 				return;
 
 			const string __id = "(IIIIIIZ)V";
@@ -269,7 +269,7 @@ namespace Com.Honeywell.Aidc {
 				// binarized takes slot 6 as a JNI boolean, matching the trailing Z. Swapping it
 				// with an int slot would pass a mistyped value with no error at compile time.
 				__args [6] = new JniArgumentValue (binarized);
-				var __o = _members.InstanceMethods.StartCreateInstance (__id, ((object) this).GetType (), __args);
+				var __o = _members.InstanceMethods.StartCreateInstance (__id, GetType (), __args);
 				SetHandle (__o.Handle, JniHandleOwnership.TransferLocalRef);
 				_members.InstanceMethods.FinishCreateInstance (__id, this, __args);
 			} finally {
@@ -320,8 +320,7 @@ namespace Com.Honeywell.Aidc {
 				try {
 					// A Java int comes back as a plain value, so no reference needs releasing. The
 					// same holds for the other int and boolean getters in this class.
-					var __rm = _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
-					return __rm;
+					return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
 				} finally {
 				}
 			}
@@ -382,8 +381,7 @@ namespace Com.Honeywell.Aidc {
 			get {
 				const string __id = "isBinarized.()Z";
 				try {
-					var __rm = _members.InstanceMethods.InvokeVirtualBooleanMethod (__id, this, null);
-					return __rm;
+					return _members.InstanceMethods.InvokeVirtualBooleanMethod (__id, this, null);
 				} finally {
 				}
 			}
@@ -438,8 +436,7 @@ namespace Com.Honeywell.Aidc {
 			get {
 				const string __id = "getHeight.()I";
 				try {
-					var __rm = _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
-					return __rm;
+					return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
 				} finally {
 				}
 			}
@@ -494,8 +491,7 @@ namespace Com.Honeywell.Aidc {
 			get {
 				const string __id = "getHorizontalOffset.()I";
 				try {
-					var __rm = _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
-					return __rm;
+					return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
 				} finally {
 				}
 			}
@@ -550,8 +546,7 @@ namespace Com.Honeywell.Aidc {
 			get {
 				const string __id = "getResolution.()I";
 				try {
-					var __rm = _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
-					return __rm;
+					return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
 				} finally {
 				}
 			}
@@ -606,8 +601,7 @@ namespace Com.Honeywell.Aidc {
 			get {
 				const string __id = "getVerticalOffset.()I";
 				try {
-					var __rm = _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
-					return __rm;
+					return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
 				} finally {
 				}
 			}
@@ -662,8 +656,7 @@ namespace Com.Honeywell.Aidc {
 			get {
 				const string __id = "getWidth.()I";
 				try {
-					var __rm = _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
-					return __rm;
+					return _members.InstanceMethods.InvokeVirtualInt32Method (__id, this, null);
 				} finally {
 				}
 			}
@@ -733,8 +726,7 @@ namespace Com.Honeywell.Aidc {
 				try {
 					// The Java method is called through virtual dispatch. Because this class is
 					// sealed, the call always reaches the Java implementation.
-					var __rm = _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, null);
-					return __rm;
+					return _members.InstanceMethods.InvokeAbstractBooleanMethod (__id, this, null);
 				} finally {
 				}
 			}
