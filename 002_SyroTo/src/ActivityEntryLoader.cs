@@ -57,7 +57,7 @@ internal class ActivityEntryLoader
         };
 
         // The local shadows the error-text field of the same name.
-        ResponseBody<ActivityEntryResponse> rispostaWs = await ServiceClient.a<ActivityEntryResponse>(url, request);
+        ResponseBody<ActivityEntryResponse> rispostaWs = await ServiceClient.PostAsync<ActivityEntryResponse>(url, request);
 
         if (!rispostaWs.Esito)
         {

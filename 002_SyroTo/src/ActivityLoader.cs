@@ -68,7 +68,7 @@ internal class ActivityLoader
 
         // The local shadows the error-text field, so the field is written only through
         // this.rispostaWs below.
-        ResponseBody<ActivityResponse> rispostaWs = await ServiceClient.a<ActivityResponse>(url, request);
+        ResponseBody<ActivityResponse> rispostaWs = await ServiceClient.PostAsync<ActivityResponse>(url, request);
         
         // Transport failure: Esito false means Response is not checked and the lists keep the
         // values of the last successful call.

@@ -32,7 +32,7 @@ internal class ArticleService
         };
 
         SyroTo.Model.ResponseBody<ArticlesResponse> responseBody =
-            await ServiceClient.a<ArticlesResponse>(WsPath, reqItem);
+            await ServiceClient.PostAsync<ArticlesResponse>(WsPath, reqItem);
 
         // Proxy-level failure is checked before the service result, since Response is only
         // meaningful when Esito is true.

@@ -199,7 +199,7 @@ internal class ArticoliService
             // as token.
             proxy.Request = Newtonsoft.Json.JsonConvert.SerializeObject(richiesta);
 
-            data = await ServiceClient.a<ArticoliResponse>(url, proxy);
+            data = await ServiceClient.PostAsync<ArticoliResponse>(url, proxy);
 
             #region Verifiche
 

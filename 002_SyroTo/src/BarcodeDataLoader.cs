@@ -37,7 +37,7 @@ internal class BarcodeDataLoader
         };
         // Societa and the warehouse code both come from the global settings, so the same barcode
         // can decode differently per warehouse.
-        ResponseBody<BarcodeResponse> risposta = await ServiceClient.a<BarcodeResponse>(URL_SelezionaTestata, DatiWs);
+        ResponseBody<BarcodeResponse> risposta = await ServiceClient.PostAsync<BarcodeResponse>(URL_SelezionaTestata, DatiWs);
 
         //esito chiamata
         if (risposta.Esito == false)

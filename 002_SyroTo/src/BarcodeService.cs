@@ -279,7 +279,7 @@ internal class BarcodeService
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(arg)
         };
 
-        var ris = await ServiceClient.a<BarcodeService.BarcodeResponse>(urlGetCatalogoBarcode, dto);
+        var ris = await ServiceClient.PostAsync<BarcodeService.BarcodeResponse>(urlGetCatalogoBarcode, dto);
         // Transport-level failure: the message comes from the client, not from the API.
         if (!ris.Esito)
         {

@@ -56,7 +56,7 @@ internal class BarcodeUdmLookup()
         request.Token = Classi.Globale.ProxyKey;
         request.Request = JsonConvert.SerializeObject(body);
 
-        var result = await ServiceClient.a<BarcodeResponse>(_url, request);
+        var result = await ServiceClient.PostAsync<BarcodeResponse>(_url, request);
         if (!result.Esito)
         {
             _respostaws = result.Errore!;

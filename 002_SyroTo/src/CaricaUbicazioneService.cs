@@ -67,7 +67,7 @@ internal class CaricaUbicazioneService
         };
 
         //Invoco il WebService
-        ResponseBody<CaricaUbicazioneRisposta> aRisposta = await ServiceClient.a<CaricaUbicazioneRisposta>(urlServizio, aRequest);
+        ResponseBody<CaricaUbicazioneRisposta> aRisposta = await ServiceClient.PostAsync<CaricaUbicazioneRisposta>(urlServizio, aRequest);
 
         // Analizzo l'esito del servizio
         if (aRisposta.Esito == false)

@@ -37,7 +37,7 @@ class ClientLookup
         u.Request = JsonConvert.SerializeObject(bodyJson);
 
         // Effettuo l'invio mediante Post
-        var response = await ServiceClient.a<LookupResponse>(address, u);
+        var response = await ServiceClient.PostAsync<LookupResponse>(address, u);
         // Esito false means the transport call itself failed; Response is not read in that case.
         if (response.Esito == false)
         {

@@ -85,7 +85,7 @@ class CommunicationService {
         proxyRequest = new ProxyRequest();
         proxyRequest.Token = SyroTo.Classi.Globale.ProxyKey;
         proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(request);
-        response = await ServiceClient.a<CommunicationService.CommunicationResponse>(serviceName, proxyRequest);
+        response = await ServiceClient.PostAsync<CommunicationService.CommunicationResponse>(serviceName, proxyRequest);
         // Outer failure: the backend response is not inspected.
         if (!response.Esito) {
             rispostaWs = response.Errore;

@@ -78,7 +78,7 @@ internal class CompositionLookup()
         request.Token = Classi.Globale.ProxyKey;
         request.Request = JsonConvert.SerializeObject(body);
 
-        var result = await ServiceClient.a<CompositionResponse>(_url, request);
+        var result = await ServiceClient.PostAsync<CompositionResponse>(_url, request);
         if (!result.Esito)
         {
             _respostaws = result.Errore!;

@@ -39,7 +39,7 @@ internal class BarcodeEntryService
             // The body is serialized to a string and sent inside ProxyRequest.Request, so the
             // payload travels as JSON text nested within the outer request.
             objRequest.Request = JsonConvert.SerializeObject(Body);
-            ResponseBody<EntryResult> response = await ServiceClient.a<EntryResult>(_Comando, objRequest);
+            ResponseBody<EntryResult> response = await ServiceClient.PostAsync<EntryResult>(_Comando, objRequest);
 
             // The transport outcome is checked before the service's own flag. When Esito is false,
             // Response carries no reply, so its error fields would give an empty message in place
@@ -150,7 +150,7 @@ internal class WorkOrderLineService
 
             objRequest.Token = Globale.ProxyKey;
             objRequest.Request = JsonConvert.SerializeObject(Body);
-            ResponseBody<WorkOrderLineResult> response = await ServiceClient.a<WorkOrderLineResult>(_Comando, objRequest);
+            ResponseBody<WorkOrderLineResult> response = await ServiceClient.PostAsync<WorkOrderLineResult>(_Comando, objRequest);
 
             if (response.Esito == false)
             {
@@ -263,7 +263,7 @@ internal class OrderCreationService
 
             objRequest.Token = Globale.ProxyKey;
             objRequest.Request = JsonConvert.SerializeObject(Body);
-            ResponseBody<WithdrawalResult> response = await ServiceClient.a<WithdrawalResult>(_Comando, objRequest);
+            ResponseBody<WithdrawalResult> response = await ServiceClient.PostAsync<WithdrawalResult>(_Comando, objRequest);
 
             if (response.Esito == false)
             {

@@ -27,7 +27,7 @@ internal class ContainerFetcher
 		};
 		// The parameters travel as a JSON string inside ProxyRequest together with the proxy
 		// token, not as a typed body.
-		ResponseBody<ContainerResponse> risposta = await ServiceClient.a<ContainerResponse>(URL_SelezionaTestata, DatiWs);
+		ResponseBody<ContainerResponse> risposta = await ServiceClient.PostAsync<ContainerResponse>(URL_SelezionaTestata, DatiWs);
 
 		//esito chiamata
 		if (risposta.Esito == false)

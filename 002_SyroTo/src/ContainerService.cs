@@ -46,7 +46,7 @@ internal class ContainerService
         ProxyRequest request = new ProxyRequest();
         request.Token = SyroTo.Classi.Globale.ProxyKey;
         request.Request = JsonConvert.SerializeObject(struttura);
-        ResponseBody<ContainerResponse> ret = await ServiceClient.a<ContainerResponse>(_url, request);
+        ResponseBody<ContainerResponse> ret = await ServiceClient.PostAsync<ContainerResponse>(_url, request);
         // Checks the transport first, so ret.Response is read only after the call went through.
         if (!ret.Esito)
         {

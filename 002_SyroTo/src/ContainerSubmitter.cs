@@ -35,7 +35,7 @@ internal class ContainerSubmitter
             Ambito = scope,
             ListaUdm = containers
         };
-        ResponseBody<SubmitResult> responseBody = await ServiceClient.a<SubmitResult>(endpoint, new ProxyRequest
+        ResponseBody<SubmitResult> responseBody = await ServiceClient.PostAsync<SubmitResult>(endpoint, new ProxyRequest
         {
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(body)

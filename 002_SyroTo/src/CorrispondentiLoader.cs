@@ -45,7 +45,7 @@ internal class CorrispondentiLoader
         };
         // Esito reports whether the call itself got through; Response.Errore is the service's own
         // failure flag, checked only when Esito is true.
-        var itm_Risp = await ServiceClient.a<CorrispondentiResponse>(UrlMetodo, uniClient);
+        var itm_Risp = await ServiceClient.PostAsync<CorrispondentiResponse>(UrlMetodo, uniClient);
         if (itm_Risp.Esito)
         {
             if (itm_Risp.Response.Errore)

@@ -57,7 +57,7 @@ internal class CrossDockingSubmitter()
         // serialized here rather than sent as an object.
         request.Request = JsonConvert.SerializeObject(body);
 
-        var result = await ServiceClient.a<SubmitResponse>(_url, request);
+        var result = await ServiceClient.PostAsync<SubmitResponse>(_url, request);
         if (!result.Esito)
         {
             _respostaws = result.Errore!;

@@ -30,7 +30,7 @@ internal class CustomerLookup
         };
         // The call is outside the try block, so anything it throws reaches the caller directly.
         // The catch below only rethrows and does not change that.
-        var resultData = await ServiceClient.a<CustomerResponse>(WsEvasioneOrdiniRicezioneNumero, Request);
+        var resultData = await ServiceClient.PostAsync<CustomerResponse>(WsEvasioneOrdiniRicezioneNumero, Request);
 
         try
         {

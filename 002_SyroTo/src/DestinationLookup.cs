@@ -28,7 +28,7 @@ internal class DestinationLookup
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(RequestData)
         };
-        var resultData = await ServiceClient.a<DestinationResponse>(WsEvasioneOrdiniTrasferimentoClienteNumero, Request);
+        var resultData = await ServiceClient.PostAsync<DestinationResponse>(WsEvasioneOrdiniTrasferimentoClienteNumero, Request);
 
         try
         {

@@ -36,7 +36,7 @@ class DocumentHeaderLookup
         u.Request = JsonConvert.SerializeObject(bodyJson);
 
         // Effettuo l'invio mediante Post
-        var response = await ServiceClient.a<DocumentResponse>(address, u);
+        var response = await ServiceClient.PostAsync<DocumentResponse>(address, u);
         // On transport failure the previous header is kept and only the error text is set.
         if (response.Esito == false)
         {

@@ -44,7 +44,7 @@ internal class DocumentiOrdineLavoroService
         };
 
         //Invoco il WebService
-        ResponseBody<DocumentiOrdineRisposta> aRisposta = await ServiceClient.a<DocumentiOrdineRisposta>(urlServizio, aRequest);
+        ResponseBody<DocumentiOrdineRisposta> aRisposta = await ServiceClient.PostAsync<DocumentiOrdineRisposta>(urlServizio, aRequest);
 
         // Analizzo l'esito del servizio
         if (aRisposta.Esito == false)

@@ -32,7 +32,7 @@ internal class ExitService
         };
 
         SyroTo.Model.ResponseBody<ExitResponse> responseBody =
-            await ServiceClient.a<ExitResponse>(WsPath, reqItem);
+            await ServiceClient.PostAsync<ExitResponse>(WsPath, reqItem);
 
         // Two failure levels: Esito false means the proxy call itself failed, checked first
         // because Response may then hold nothing usable.

@@ -261,9 +261,9 @@ internal class FormatHelper
         if (azione == 0)
             return "";
 
-        // char_ sits between the offset action and DO only when StringChecks.o accepts it.
+        // char_ sits between the offset action and DO only when StringChecks.HasValue accepts it.
         // Otherwise the label has two segments.
-        if (StringChecks.o(char_))
+        if (StringChecks.HasValue(char_))
             return
                 (azione - StateCodes.ToIndex(256)).ToString(StringTable.Lookup(63345)) + StringTable.Lookup(63348) +
                  char_ +
@@ -277,18 +277,18 @@ internal class FormatHelper
     public static string JoinWithSeparatorIfPresent(string char_, string testo, string campo)
     {
 
-        if (StringChecks.o(testo))
+        if (StringChecks.HasValue(testo))
             return testo + StringTable.Lookup(63306) + campo;
         return campo;
     }
     public static string GetReportName(int codice)
     {
         if (codice == 0) return StringTable.Lookup(63108);
-        // The first report with a matching code and a name accepted by StringChecks.o wins. Later
+        // The first report with a matching code and a name accepted by StringChecks.HasValue wins. Later
         // duplicates are ignored.
         foreach (var item in Globale.Reports)
         {
-            if (item.Codice == codice && StringChecks.o(item.PersonalizzatoNome))
+            if (item.Codice == codice && StringChecks.HasValue(item.PersonalizzatoNome))
             {
                 // A zero PersonalizzatoSocieta shows the name bare. Any other value appends a
                 // fixed suffix.
@@ -394,9 +394,9 @@ internal class FormatHelper
     {
         string res_ = "";
 
-        // The name and its separator are prefixed only when StringChecks.n accepts it. NOTE_ is
+        // The name and its separator are prefixed only when StringChecks.HasValue accepts it. NOTE_ is
         // always appended, even when empty.
-        if (StringChecks.o(NOMINATIVO))
+        if (StringChecks.HasValue(NOMINATIVO))
             res_ = NOMINATIVO + StringTable.Lookup(64231);
         res_ += NOTE_;
 

@@ -53,7 +53,7 @@ class GlobalDataLoader
         };
         //
         // Chiamo la Ws
-        var objRes = await ServiceClient.a<GlobalDataResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
+        var objRes = await ServiceClient.PostAsync<GlobalDataResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
         //
         // Leggo i risultati
         if (objRes.Esito)

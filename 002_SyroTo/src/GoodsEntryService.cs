@@ -300,7 +300,7 @@ class GoodsEntryService {
         // travels as a JSON string inside the proxy request.
         proxyRequest.Token = SyroTo.Classi.Globale.ProxyKey;
         proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(request);
-        response = await ServiceClient.a<GoodsEntryService.GoodsEntryResponse>(serviceName, proxyRequest);
+        response = await ServiceClient.PostAsync<GoodsEntryService.GoodsEntryResponse>(serviceName, proxyRequest);
         // Esito false means the call did not get a usable backend answer, such as a transport or
         // proxy failure. In that case only the outer error text is available and Response is not
         // read.

@@ -50,7 +50,7 @@ internal class HeaderQueryService
         // string, not as a nested object.
         request.Token = SyroTo.Classi.Globale.ProxyKey;
         request.Request = JsonConvert.SerializeObject(struttura);
-        ResponseBody<HeaderResponse> ret = await ServiceClient.a<HeaderResponse>(_url, request);
+        ResponseBody<HeaderResponse> ret = await ServiceClient.PostAsync<HeaderResponse>(_url, request);
         // First check: the HTTP call itself failed, and the error text comes from the client, not
         // from the service.
         if (!ret.Esito)

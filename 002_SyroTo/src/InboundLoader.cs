@@ -48,7 +48,7 @@ internal class InboundLoader
             Request = JsonConvert.SerializeObject(parametriWs)
         };
 
-        ResponseBody<InboundResponse> loRispostaWs = await ServiceClient.a<InboundResponse>(nomeWebService, loSgauShell);
+        ResponseBody<InboundResponse> loRispostaWs = await ServiceClient.PostAsync<InboundResponse>(nomeWebService, loSgauShell);
         // Esito false means the call itself failed; service-side errors are reported separately
         // below.
         if (!loRispostaWs.Esito)

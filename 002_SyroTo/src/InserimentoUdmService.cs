@@ -47,7 +47,7 @@ internal class InserimentoUdmService
         };
 
         //Invoco il WebService
-        ResponseBody<InserimentoUdmRisposta> aRisposta = await ServiceClient.a<InserimentoUdmRisposta>(urlServizio, aRequest);
+        ResponseBody<InserimentoUdmRisposta> aRisposta = await ServiceClient.PostAsync<InserimentoUdmRisposta>(urlServizio, aRequest);
 
         // Analizzo l'esito del servizio
         if (aRisposta.Esito == false)

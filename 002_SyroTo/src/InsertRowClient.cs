@@ -82,7 +82,7 @@ internal class InsertRowClient
             Token = Globale.ProxyKey,
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(Request)
         };
-        var risp = await ServiceClient.a<InsertRowResult>(url, requestBody);
+        var risp = await ServiceClient.PostAsync<InsertRowResult>(url, requestBody);
         // A transport or proxy failure is checked first, because Response is not meaningful when
         // Esito is false.
         if (risp.Esito == false)

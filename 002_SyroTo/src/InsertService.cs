@@ -8,7 +8,7 @@ using Library = CyreNia.Magazzino.Mobile.Library;
 internal class InsertService
 {
 	/// <summary>
-	/// Relative to the service base that ServiceClient.a uses; the method name after the
+	/// Relative to the service base that ServiceClient.PostAsync uses; the method name after the
 	/// slash picks the web method.
 	/// </summary>
 	private string wsUrl = "ws_odl_carico_scarico.asmx/OdlCaricoScaricoInserisci";
@@ -62,7 +62,7 @@ internal class InsertService
 		// The payload travels as a JSON string inside the proxy envelope, next to the proxy token.
 		RqsJsn.Request = JsonConvert.SerializeObject(OBJjsn);
 
-		ResponseBody<InsertResponse> respJson = await ServiceClient.a<InsertResponse>(wsUrl, RqsJsn);
+		ResponseBody<InsertResponse> respJson = await ServiceClient.PostAsync<InsertResponse>(wsUrl, RqsJsn);
 		// Esito false is a transport or proxy failure, distinct from an error raised by the
 		// service itself.
 		if (!respJson.Esito)

@@ -27,7 +27,7 @@ internal class ItemListLoader
         {
             Societa = companyCode
         };
-        ResponseBody<ItemsResult> responseBody = await ServiceClient.a<ItemsResult>(endpoint, new ProxyRequest
+        ResponseBody<ItemsResult> responseBody = await ServiceClient.PostAsync<ItemsResult>(endpoint, new ProxyRequest
         {
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(body)

@@ -99,7 +99,7 @@ class LabelPrintService {
         proxyRequest = new ProxyRequest();
         proxyRequest.Token = SyroTo.Classi.Globale.ProxyKey;
         proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(request);
-        response = await ServiceClient.a<LabelPrintService.LabelPrintResponse>(serviceName, proxyRequest);
+        response = await ServiceClient.PostAsync<LabelPrintService.LabelPrintResponse>(serviceName, proxyRequest);
         // Outer failure: the backend response is not inspected.
         if (!response.Esito) {
             rispostaWs = response.Errore;

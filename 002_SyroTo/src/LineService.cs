@@ -94,7 +94,7 @@ internal class LineService
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(arg)
         };
 
-        var ris = await ServiceClient.a<LineService.LineResponse>(urlGetAltri, dto);
+        var ris = await ServiceClient.PostAsync<LineService.LineResponse>(urlGetAltri, dto);
         if (!ris.Esito)
         {
             RispostaWs = ris.Errore;

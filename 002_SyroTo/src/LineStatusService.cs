@@ -95,7 +95,7 @@ internal class LineStatusService
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(arg)
         };
 
-        var ris = await ServiceClient.a<LineStatusService.LineStatusResponse>(urlGetGiacenza, dto);
+        var ris = await ServiceClient.PostAsync<LineStatusService.LineStatusResponse>(urlGetGiacenza, dto);
         if (!ris.Esito)
         {
             RispostaWs = ris.Errore;

@@ -26,7 +26,7 @@ internal class LoadingDetailReader
 
         // A failed call sets only the error text, while a service-side error adds the description
         // and command.
-        ResponseBody<DetailLoadResult> response = await ServiceClient.a<DetailLoadResult>(_servizio, request);
+        ResponseBody<DetailLoadResult> response = await ServiceClient.PostAsync<DetailLoadResult>(_servizio, request);
         if (!response.Esito)
         {
             _rispostaWs = response.Errore;

@@ -47,7 +47,7 @@ internal class LocationCalculator
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(Parametro)
         };
         //-----
-        ResponseBody<LocationResponse> rb = await ServiceClient.a<LocationResponse>(Url, DicParametri);
+        ResponseBody<LocationResponse> rb = await ServiceClient.PostAsync<LocationResponse>(Url, DicParametri);
         //-----
         if (!rb.Esito)
         {

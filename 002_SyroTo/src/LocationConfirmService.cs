@@ -111,7 +111,7 @@ class LocationConfirmService {
         proxyRequest = new ProxyRequest();
         proxyRequest.Token = SyroTo.Classi.Globale.ProxyKey;
         proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(request);
-        response = await ServiceClient.a<LocationConfirmService.LocationConfirmResponse>(serviceName, proxyRequest);
+        response = await ServiceClient.PostAsync<LocationConfirmService.LocationConfirmResponse>(serviceName, proxyRequest);
         // Outer failure: RispostaWs gets the transport error text and Conferma is left unchanged.
         if (!response.Esito) {
             rispostaWs = response.Errore;

@@ -25,7 +25,7 @@ internal class LocationConfirmer
             Societa = Globale.Societa,
             Codice = code,
         };
-        ResponseBody<ConfirmResult> responseBody = await ServiceClient.a<ConfirmResult>(endpoint, new ProxyRequest
+        ResponseBody<ConfirmResult> responseBody = await ServiceClient.PostAsync<ConfirmResult>(endpoint, new ProxyRequest
         {
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(body)

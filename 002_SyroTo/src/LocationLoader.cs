@@ -29,7 +29,7 @@ internal class LocationLoader
             Request = JsonConvert.SerializeObject(parametriWs)
         };
 
-        ResponseBody<LocationResponse> loRispostaWs = await ServiceClient.a<LocationResponse>(nomeWebService, loSgauShell);
+        ResponseBody<LocationResponse> loRispostaWs = await ServiceClient.PostAsync<LocationResponse>(nomeWebService, loSgauShell);
         // Transport or proxy failure; the text comes from the client wrapper, not the service.
         if (!loRispostaWs.Esito)
         {

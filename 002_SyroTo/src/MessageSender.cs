@@ -30,7 +30,7 @@ internal class MessageSender
 		proxyRequest.Token = SyroTo.Classi.Globale.ProxyKey;
 		proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(request);
 
-		var result = await ServiceClient.a<MessageResponse>(logUrl, proxyRequest);
+		var result = await ServiceClient.PostAsync<MessageResponse>(logUrl, proxyRequest);
 		if (result.Esito == false) { wsResponse = result.Errore; return false; }
 		if (result.Response.Errore == true) { wsResponse = result.Response.ErroreDescrizione + " - Comando " + result.Response.ErroreComando; return false; }
 

@@ -31,7 +31,7 @@ internal class MethodReplyService
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(new MethodReply { IdMetodo = IdMetodo })
         };
 
-        ResponseBody<MethodReply> Risposta = await ServiceClient.a<MethodReply>(methodUrl, Dati);
+        ResponseBody<MethodReply> Risposta = await ServiceClient.PostAsync<MethodReply>(methodUrl, Dati);
         if (!Risposta.Esito)
         {
             rispostaWs = Risposta.Errore;

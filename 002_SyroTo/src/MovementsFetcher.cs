@@ -40,7 +40,7 @@ internal class MovementsFetcher
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(Parametro)
         };
         //-----
-        ResponseBody<MovementResponse> rb = await ServiceClient.a<MovementResponse>(Url, DicParametri);
+        ResponseBody<MovementResponse> rb = await ServiceClient.PostAsync<MovementResponse>(Url, DicParametri);
         //-----
         if (!rb.Esito)
         {

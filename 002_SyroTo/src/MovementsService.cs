@@ -35,7 +35,7 @@ internal class MovementsService
 
 		// The request names the operator and the warehouse, sector and location it is tied to, all
 		// read from global session state.
-		var respJson = await ServiceClient.a<MovementsResponse>(wsUrl, request);
+		var respJson = await ServiceClient.PostAsync<MovementsResponse>(wsUrl, request);
 		if (!respJson.Esito)
 		{
 			_RispostaWs = respJson.Errore;

@@ -87,7 +87,7 @@ class OdlElementUpdateService
         request.Token = SyroTo.Classi.Globale.ProxyKey;
         request.Request = Newtonsoft.Json.JsonConvert.SerializeObject(dataOut);
 
-        var responseBody = await ServiceClient.a<OdlElementUpdateService.OdlElementUpdateResponse>(this.WsControllerName, request);
+        var responseBody = await ServiceClient.PostAsync<OdlElementUpdateService.OdlElementUpdateResponse>(this.WsControllerName, request);
 
         // A transport-level failure is checked before Response is read, since Response is used
         // only when Esito is true.

@@ -42,7 +42,7 @@ internal class OdlImageUploader
         // Newtonsoft.Json, so its property names are what the service reads.
         wb.Request = Newtonsoft.Json.JsonConvert.SerializeObject(rqWs);
 
-        ResponseBody<UploadResponse> rspWs = await ServiceClient.a<UploadResponse>(WsUrl, wb);
+        ResponseBody<UploadResponse> rspWs = await ServiceClient.PostAsync<UploadResponse>(WsUrl, wb);
         if (!rspWs.Esito)
         {
             rispostaWs = rspWs.Errore;

@@ -45,7 +45,7 @@ internal class OdlInsertion
             Request = JsonConvert.SerializeObject(Richiesta)
         };
 
-        var Risposta = await ServiceClient.a<InsertResponse>(indirizzoWs, Rchiesta);
+        var Risposta = await ServiceClient.PostAsync<InsertResponse>(indirizzoWs, Rchiesta);
 
         // Esito covers the transport to the proxy; Response.Errore covers the service's own
         // outcome, and only both together mean success.

@@ -103,7 +103,7 @@ class OdlItemService
 
         // The proxy reply has two failure levels: Esito covers the call itself, Response.Errore
         // covers an error reported by the service.
-        var responseBody = await ServiceClient.a<OdlItemService.ItemListResponse>(this.WsControllerName, request);
+        var responseBody = await ServiceClient.PostAsync<OdlItemService.ItemListResponse>(this.WsControllerName, request);
 
         // On failure Items keeps the list from the previous successful load.
         if (responseBody.Esito == false)

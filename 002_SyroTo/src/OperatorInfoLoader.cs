@@ -31,7 +31,7 @@ internal class OperatorInfoLoader
             Societa = Globale.Societa,
             Operatore = Globale.Operatore
         };
-        ResponseBody<OperatorResult> responseBody = await ServiceClient.a<OperatorResult>(endpoint, new ProxyRequest
+        ResponseBody<OperatorResult> responseBody = await ServiceClient.PostAsync<OperatorResult>(endpoint, new ProxyRequest
         {
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(body)

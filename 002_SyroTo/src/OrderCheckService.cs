@@ -64,7 +64,7 @@ internal class OrderCheckService
         };
 
         // Response must not be read unless Esito is true, so the transport check comes first.
-        ResponseBody<OrderResult> response = await ServiceClient.a<OrderResult>(_CrossDockingScansioneCarriolaUscitaEndpoint, request);
+        ResponseBody<OrderResult> response = await ServiceClient.PostAsync<OrderResult>(_CrossDockingScansioneCarriolaUscitaEndpoint, request);
 
         //La chiamata non è andata a buon fine
         if (response.Esito == false)

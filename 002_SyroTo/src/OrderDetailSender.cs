@@ -50,7 +50,7 @@ internal class OrderDetailSender
 
         // The endpoint name comes from the string table, so a lookup that fails would send the
         // request to a wrong address.
-        ResponseBody<DetailResponse> rspWs = await ServiceClient.a<DetailResponse>(WsUrl, wb);
+        ResponseBody<DetailResponse> rspWs = await ServiceClient.PostAsync<DetailResponse>(WsUrl, wb);
         if (!rspWs.Esito)
         {
             rispostaWs = rspWs.Errore;

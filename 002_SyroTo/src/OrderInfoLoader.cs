@@ -49,7 +49,7 @@ internal class OrderInfoLoader
         wb.Token = Globale.ProxyKey;
         wb.Request = Newtonsoft.Json.JsonConvert.SerializeObject(rqWs);
 
-        ResponseBody<InfoResponse> rspWs = await ServiceClient.a<InfoResponse>(WsUrl, wb);
+        ResponseBody<InfoResponse> rspWs = await ServiceClient.PostAsync<InfoResponse>(WsUrl, wb);
         if (!rspWs.Esito)
         {
             rispostaWs = rspWs.Errore;

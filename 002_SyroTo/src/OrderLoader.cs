@@ -54,7 +54,7 @@ internal class OrderLoader
         };
 
         // The local shadows the error-text field of the same name.
-        ResponseBody<OrderResponse> rispostaWs = await ServiceClient.a<OrderResponse>(url, request);
+        ResponseBody<OrderResponse> rispostaWs = await ServiceClient.PostAsync<OrderResponse>(url, request);
 
         if (!rispostaWs.Esito)
         {

@@ -50,7 +50,7 @@ internal class OrdineInserimentoService
         };
 
         //Invoco il WebService
-        ResponseBody<OrdineInserimentoRisposta> aRisposta = await ServiceClient.a<OrdineInserimentoRisposta>(urlServizio, aRequest);
+        ResponseBody<OrdineInserimentoRisposta> aRisposta = await ServiceClient.PostAsync<OrdineInserimentoRisposta>(urlServizio, aRequest);
 
         // Analizzo l'esito del servizio
         if (aRisposta.Esito == false)

@@ -28,7 +28,7 @@ internal class PalletPositionsLoader
 		};
 		// Anno, Filiale and Numero together pick the inventory operation; Societa always comes
 		// from the global settings.
-		ResponseBody<PalletResponse> risposta = await ServiceClient.a<PalletResponse>(URL_SelezionaTestata, DatiWs);
+		ResponseBody<PalletResponse> risposta = await ServiceClient.PostAsync<PalletResponse>(URL_SelezionaTestata, DatiWs);
 
 		//esito chiamata
 		if (risposta.Esito == false)

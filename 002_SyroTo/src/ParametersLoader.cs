@@ -85,7 +85,7 @@ internal class ParametersLoader
 
         // Esito reports whether the proxy call itself worked; Response is only meaningful when
         // Esito is true, hence the two checks in this order.
-        ResponseBody<ParametersResult> response = await ServiceClient.a<ParametersResult>(_CrossDockingParametriEndpoint, request);
+        ResponseBody<ParametersResult> response = await ServiceClient.PostAsync<ParametersResult>(_CrossDockingParametriEndpoint, request);
 
         //La chiamata non è andata a buon fine
         if (response.Esito == false)

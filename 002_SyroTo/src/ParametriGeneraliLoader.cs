@@ -28,7 +28,7 @@ internal class ParametriLoader2
 
         // Exceptions from the request propagate to the caller. The try block below only covers
         // reading the result.
-        var resultData = await ServiceClient.a<ParametriResponse>(WsParametriGeneraliLeggi, Request);
+        var resultData = await ServiceClient.PostAsync<ParametriResponse>(WsParametriGeneraliLeggi, Request);
 
         try
         {

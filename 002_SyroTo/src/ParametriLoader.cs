@@ -38,7 +38,7 @@ internal class ParametriLoader
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(itm_PL)
         };
-        var itm_Risp = await ServiceClient.a<ParametriResponse>(UrlMetodo, uniClient);
+        var itm_Risp = await ServiceClient.PostAsync<ParametriResponse>(UrlMetodo, uniClient);
         if (itm_Risp.Esito)
         {
             if (itm_Risp.Response.Errore)

@@ -26,7 +26,7 @@ internal class PendingStatusLoader
             Request = JsonConvert.SerializeObject(parametriWs)
         };
 
-        ResponseBody<PendingResponse> loRispostaWs = await ServiceClient.a<PendingResponse>(nomeWebService, loSgauShell);
+        ResponseBody<PendingResponse> loRispostaWs = await ServiceClient.PostAsync<PendingResponse>(nomeWebService, loSgauShell);
         // Transport or proxy failure; the service's own error flag is checked next.
         if (!loRispostaWs.Esito)
         {

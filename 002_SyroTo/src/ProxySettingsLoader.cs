@@ -43,7 +43,7 @@ internal class ProxySettingsLoader
             Token = SyroTo.Classi.Globale.ProxyKey,
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(settingsRequest)
         };
-        SyroTo.Model.ResponseBody<ProxySettingsLoader.SettingsResult> risposta = await ServiceClient.a<ProxySettingsLoader.SettingsResult>(this.serviceUrl, requestBody);
+        SyroTo.Model.ResponseBody<ProxySettingsLoader.SettingsResult> risposta = await ServiceClient.PostAsync<ProxySettingsLoader.SettingsResult>(this.serviceUrl, requestBody);
         if (risposta.Esito == false)
         {
             // Transport or envelope failure: the client's own error text is kept as is, and

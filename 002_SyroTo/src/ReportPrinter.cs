@@ -48,7 +48,7 @@ class ReportPrinter
         u.Request = JsonConvert.SerializeObject(bodyJson);
 
         // Effettuo l'invio mediante Post
-        var response = await ServiceClient.a<PrintResponse>(address, u);
+        var response = await ServiceClient.PostAsync<PrintResponse>(address, u);
         // A failed transport call leaves Report, Stampante and Tipologia unchanged from any
         // earlier call.
         if (response.Esito == false)

@@ -41,7 +41,7 @@ internal class RitiriLoader
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(itm_PL)
         };
-        var itm_Risp = await ServiceClient.a<RitiriResponse>(UrlMetodo, uniClient);
+        var itm_Risp = await ServiceClient.PostAsync<RitiriResponse>(UrlMetodo, uniClient);
         if (itm_Risp.Esito)
         {
             if (itm_Risp.Response.Errore)

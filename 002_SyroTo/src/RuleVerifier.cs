@@ -41,7 +41,7 @@ internal class RuleVerifier
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(Parametro)
         };
         //-----
-        ResponseBody<RuleResponse> rb = await ServiceClient.a<RuleResponse>(Url, DicParametri);
+        ResponseBody<RuleResponse> rb = await ServiceClient.PostAsync<RuleResponse>(Url, DicParametri);
         //-----
         if (!rb.Esito)
         {

@@ -63,7 +63,7 @@ internal class ReceiptWsClient
 		};
 
 		// Call web service
-		var esiti = await ServiceClient.a<ReceiptResponse>(_urlRemota, request);
+		var esiti = await ServiceClient.PostAsync<ReceiptResponse>(_urlRemota, request);
 
 		// Two failure levels: a false Esito means the call itself failed and its text is kept as
 		// is; only then is Response read for the service's own error flag.
@@ -150,7 +150,7 @@ internal class BarcodeLookupClient
 		};
 
 		// Call web service
-		var esiti = await ServiceClient.a<BarcodeLookupResponse>(_urlRemota, request);
+		var esiti = await ServiceClient.PostAsync<BarcodeLookupResponse>(_urlRemota, request);
 
 		if (!esiti.Esito)
 		{
@@ -239,7 +239,7 @@ internal class CreateLineClient
 		};
 
 		// Call web service
-		var esiti = await ServiceClient.a<CreateLineResponse>(_urlRemota, request);
+		var esiti = await ServiceClient.PostAsync<CreateLineResponse>(_urlRemota, request);
 
 		if (!esiti.Esito)
 		{

@@ -17,7 +17,7 @@ public static class ServiceClient
     /// assoluto). Esito false con il testo dell'errore in Errore se la chiamata fallisce, altrimenti
     /// Esito true e la risposta letta in Response.
     /// </summary>
-    public static async Task<ResponseBody<T>> a<T>(string url, ProxyRequest request)
+    public static async Task<ResponseBody<T>> PostAsync<T>(string url, ProxyRequest request)
     {
         ResponseBody<T> risposta = new ResponseBody<T>();
         try
@@ -40,7 +40,7 @@ public static class ServiceClient
     /// <summary>
     /// Nome dell'host del web service (quello di Globale.Url).
     /// </summary>
-    public static string v() => new Uri(Globale.Url).Host;
+    public static string GetHostName() => new Uri(Globale.Url).Host;
 
     #endregion
 
@@ -79,8 +79,8 @@ public static class ServiceClient
     /// </summary>
     public static Task<CodiceDescrizione> ShowSelectionAsync(string titolo, List<CodiceDescrizione> voci, string annulla, bool mostraCodice) => SuThreadInterfaccia(async () =>
     {
-        List<string> testi = voci.Select(v => mostraCodice && StringChecks.o(v.Codice) ? $"{v.Codice} - {v.Descrizione}" : v.Descrizione).ToList();
-        string scelta = await Pagina.DisplayActionSheetAsync(titolo, StringChecks.o(annulla) ? annulla : Labels.Fine, null, testi.ToArray());
+        List<string> testi = voci.Select(v => mostraCodice && StringChecks.HasValue(v.Codice) ? $"{v.Codice} - {v.Descrizione}" : v.Descrizione).ToList();
+        string scelta = await Pagina.DisplayActionSheetAsync(titolo, StringChecks.HasValue(annulla) ? annulla : Labels.Fine, null, testi.ToArray());
         int indice = testi.IndexOf(scelta);
         return indice < 0 ? null : voci[indice];
     });
@@ -88,7 +88,7 @@ public static class ServiceClient
     /// <summary>
     /// Torna alla pagina precedente.
     /// </summary>
-    public static void g() => Shell.Current.Navigation.PopAsync();
+    public static void GoBack() => Shell.Current.Navigation.PopAsync();
 
     /// <summary>
     /// Suono di lettura accettata, se l'operatore lo vuole.
@@ -112,7 +112,7 @@ public static class ServiceClient
 
     #region "Colori"
 
-    public enum bqw
+    public enum StatoColore
     {
         Predefinito
     }
@@ -120,7 +120,7 @@ public static class ServiceClient
     /// <summary>
     /// Colore del testo per lo stato indicato.
     /// </summary>
-    public static Color GetColor(bqw stato) => Colors.Black;
+    public static Color GetColor(StatoColore stato) => Colors.Black;
 
     #endregion
 }

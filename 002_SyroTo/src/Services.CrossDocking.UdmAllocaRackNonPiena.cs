@@ -81,7 +81,7 @@ internal class LocationAssignService
             Request = JsonConvert.SerializeObject(Param)
         };
 
-        var RetVal = await ServiceClient.a<AssignResult>(_URL, Req).ConfigureAwait(true);
+        var RetVal = await ServiceClient.PostAsync<AssignResult>(_URL, Req).ConfigureAwait(true);
 
         // Esito false means the call itself failed; Response is not read in that case.
         if (!RetVal.Esito)

@@ -72,7 +72,7 @@ internal class LabelPrintService2
             Request = JsonConvert.SerializeObject(Param)
         };
 
-        var RetVal = await ServiceClient.a<PrintResult>(_URL, Req).ConfigureAwait(true);
+        var RetVal = await ServiceClient.PostAsync<PrintResult>(_URL, Req).ConfigureAwait(true);
 
         if (!RetVal.Esito)
         {

@@ -65,7 +65,7 @@ internal class UdmCheckService
 
         // ConfigureAwait(true) resumes on the caller's context, so UI code after the await stays
         // on the UI thread.
-        var Risposta = await ServiceClient.a<CheckResult>(_URL, Req).ConfigureAwait(true);
+        var Risposta = await ServiceClient.PostAsync<CheckResult>(_URL, Req).ConfigureAwait(true);
 
         if (!Risposta.Esito)
         {

@@ -54,7 +54,7 @@ class SessionLogin
         };
         //
         // Chiamata Ws
-        var objRes = await ServiceClient.a<LoginResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
+        var objRes = await ServiceClient.PostAsync<LoginResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
         //
         // Lettura dei risultati restituiti dal ws
         if (objRes.Esito)

@@ -84,7 +84,7 @@ internal class StockLookupClient
 		// The request struct travels as a JSON string inside the proxy wrapper, not as a nested
 		// object, so the service must parse it a second time.
 		wrapper.Request = JsonConvert.SerializeObject(inputStruct);
-		var wsTracciaResponse = await ServiceClient.a<LookupResult>(url, wrapper);
+		var wsTracciaResponse = await ServiceClient.PostAsync<LookupResult>(url, wrapper);
 		// Esito reports the transport call; a call that reached the service can still carry
 		// Errore, so both flags must be checked before Dati is trusted.
 		if (wsTracciaResponse.Esito)

@@ -6,5 +6,5 @@ public static class StringChecks
     /// <summary>
     /// True quando il testo è valorizzato (non null e non vuoto).
     /// </summary>
-    public static bool o(string valore) => !string.IsNullOrEmpty(valore);
+    public static bool HasValue(string valore) => !string.IsNullOrEmpty(valore);
 }

@@ -30,9 +30,9 @@ internal class TerminationChecker
             Societa = Globale.Societa,
             Utente = Globale.UtenteServerComandi,
             IdSessione = Globale.IdSessioneServerComandi,
-            Ip = Dns.GetHostEntry(ServiceClient.v()).AddressList[0].ToString()
+            Ip = Dns.GetHostEntry(ServiceClient.GetHostName()).AddressList[0].ToString()
         };
-        ResponseBody<TerminationResult> responseBody = await ServiceClient.a<TerminationResult>(endpoint, new ProxyRequest
+        ResponseBody<TerminationResult> responseBody = await ServiceClient.PostAsync<TerminationResult>(endpoint, new ProxyRequest
         {
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(body)

@@ -51,7 +51,7 @@ class TranslationLoader
         };
         //
         // Chiamo la ws
-        var objRes = await ServiceClient.a<TranslationResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
+        var objRes = await ServiceClient.PostAsync<TranslationResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
         //
         // Leggo i dati restituiti dalla ws
         if (objRes.Esito)

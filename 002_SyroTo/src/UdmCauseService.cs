@@ -79,7 +79,7 @@ internal class UdmCauseService
         reqBody.Request = JsonConvert.SerializeObject(modello);
 
         // Invochiamo l'url ws
-        var response = await ServiceClient.a<CharacteristicsResponse>(_cvRecuperaCaratteristicheUdm, reqBody);
+        var response = await ServiceClient.PostAsync<CharacteristicsResponse>(_cvRecuperaCaratteristicheUdm, reqBody);
 
         // Controlliamo il tipo di errore
         if (response.Esito == false)

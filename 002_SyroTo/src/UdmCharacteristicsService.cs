@@ -81,7 +81,7 @@ internal class UdmCharacteristicsService
         reqBody.Request = JsonConvert.SerializeObject(modello);
 
         // Invochiamo l'url ws
-        var response = await ServiceClient.a<ResultResponse>(_cwRecuperaCaratteristiche, reqBody);
+        var response = await ServiceClient.PostAsync<ResultResponse>(_cwRecuperaCaratteristiche, reqBody);
 
         // Controlliamo il tipo di errore
         if (response.Esito == false)

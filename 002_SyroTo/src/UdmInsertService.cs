@@ -125,7 +125,7 @@ internal class UdmInsertService
         };
 
         // Esito must be checked before Response, which is only filled when the proxy call worked.
-        ResponseBody<UdmInsertResult> response = await ServiceClient.a<UdmInsertResult>(_ScansioneUdmUscitaEndpoint, request);
+        ResponseBody<UdmInsertResult> response = await ServiceClient.PostAsync<UdmInsertResult>(_ScansioneUdmUscitaEndpoint, request);
 
         //La chiamata non è andata a buon fine
         if (response.Esito == false)

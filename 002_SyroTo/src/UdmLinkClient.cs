@@ -54,7 +54,7 @@ internal class UdmLinkClient
             Token = Globale.ProxyKey,
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(Request)
         };
-        var risp = await ServiceClient.a<UdmLinkResult>(url, requestBody);
+        var risp = await ServiceClient.PostAsync<UdmLinkResult>(url, requestBody);
         // Proxy-level failure is handled before reading Response, whose fields are unset in that
         // case.
         if (risp.Esito == false)

@@ -17,7 +17,7 @@ internal class UdmQueryService
     // Dichiarazione variabili ws
     private string _ctUdmUbicazione = "CtUdmUbicazione";
     /// <summary>
-    /// Service names are passed to ServiceClient.a as they stand, so they must match
+    /// Service names are passed to ServiceClient.PostAsync as they stand, so they must match
     /// the names the service side exposes.
     /// </summary>
     private string _ctOrdineUdm = "CtOrdineUdm";
@@ -115,7 +115,7 @@ internal class UdmQueryService
         reqBody.Request = JsonConvert.SerializeObject(modello);
 
         // Invochiamo l'url ws
-        var response = await ServiceClient.a<UdmListResponse>(_ctUdmUbicazione, reqBody);
+        var response = await ServiceClient.PostAsync<UdmListResponse>(_ctUdmUbicazione, reqBody);
 
         // Controlliamo il tipo di errore
         if (response.Esito == false)
@@ -161,7 +161,7 @@ internal class UdmQueryService
         reqBody.Request = JsonConvert.SerializeObject(modello);
 
         // Invochiamo l'url ws
-        var response = await ServiceClient.a<UdmListResponse>(_ctOrdineUdm, reqBody);
+        var response = await ServiceClient.PostAsync<UdmListResponse>(_ctOrdineUdm, reqBody);
 
         // Controlliamo il tipo di errore
         if (response.Esito == false)
@@ -203,7 +203,7 @@ internal class UdmQueryService
         reqBody.Request = JsonConvert.SerializeObject(modello);
 
         // Invochiamo l'url ws
-        var response = await ServiceClient.a<UdmListResponse>(_ctUdmUbicazioneEvasaBarcode, reqBody);
+        var response = await ServiceClient.PostAsync<UdmListResponse>(_ctUdmUbicazioneEvasaBarcode, reqBody);
 
         // Controlliamo il tipo di errore
         if (response.Esito == false)

@@ -52,7 +52,7 @@ internal class UpdateChecker
 		proxyRequest.Token = SyroTo.Classi.Globale.ProxyKey;
 		proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(request);
 
-		var result = await ServiceClient.a<UpdateStatus>(checkUrl, proxyRequest);
+		var result = await ServiceClient.PostAsync<UpdateStatus>(checkUrl, proxyRequest);
 		if (result.Esito == false) { wsResponse = result.Errore; return false; }
 		if (result.Response.Errore == true) { wsResponse = result.Response.ErroreDescrizione + " - Comando " + result.Response.ErroreComando; return false; }
 

@@ -55,7 +55,7 @@ internal class UploadImagesClient
         };
         // All photos go in a single call, so one failure rejects the whole batch with no per-image
         // result.
-        var risp = await ServiceClient.a<UploadImagesResult>(url, requestBody);
+        var risp = await ServiceClient.PostAsync<UploadImagesResult>(url, requestBody);
         if (risp.Esito == false)
         {
             rispostaWs = risp.Errore;

@@ -37,7 +37,7 @@ internal class UserQueryService
         ProxyRequest request = new ProxyRequest();
         request.Token = SyroTo.Classi.Globale.ProxyKey;
         request.Request = JsonConvert.SerializeObject(struttura);
-        ResponseBody<UserResponse> ret = await ServiceClient.a<UserResponse>(_url, request);
+        ResponseBody<UserResponse> ret = await ServiceClient.PostAsync<UserResponse>(_url, request);
         // Checks the transport first, so ret.Response is read only after the call went through.
         if (!ret.Esito)
         {

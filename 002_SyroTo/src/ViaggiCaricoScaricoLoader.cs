@@ -46,7 +46,7 @@ internal class ViaggiCaricoScaricoLoader
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(itm_PL)
         };
-        var itm_Risp = await ServiceClient.a<ElencoResponse<Viaggio>>(UrlViaggi, uniClient);
+        var itm_Risp = await ServiceClient.PostAsync<ElencoResponse<Viaggio>>(UrlViaggi, uniClient);
         if (itm_Risp.Esito)
         {
             if (itm_Risp.Response.Errore)
@@ -83,7 +83,7 @@ internal class ViaggiCaricoScaricoLoader
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(itm_PL)
         };
-        var itm_Risp = await ServiceClient.a<ElencoResponse<Spedizione>>(UrlSpedizioni, uniClient);
+        var itm_Risp = await ServiceClient.PostAsync<ElencoResponse<Spedizione>>(UrlSpedizioni, uniClient);
         if (itm_Risp.Esito)
         {
             if (itm_Risp.Response.Errore)

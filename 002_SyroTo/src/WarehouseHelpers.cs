@@ -6,7 +6,7 @@ internal class WarehouseHelpers
 {
   /// <summary>
   /// Entries are keyed by the (id, codice) pair. A new entry gets the barcode only when it passes
-  /// StringChecks.o. For an existing entry, a failing barcode returns early, so eanList is not
+  /// StringChecks.HasValue. For an existing entry, a failing barcode returns early, so eanList is not
   /// merged either.
   /// </summary>
   public static void AddOrMergeDecoder(ref Dictionary<Tuple<int, string>, SyroTo.Model.Magazzino.DecoderArticoli> decoders, int id, string codice, string descrizione, string barcode, List<SyroTo.Model.Magazzino.EanCaratteristica> eanList, string extra1, string extra2)
@@ -15,7 +15,7 @@ internal class WarehouseHelpers
     if (!decoders.ContainsKey(d1))
     {
       List<string> source = new();
-      if (StringChecks.o(barcode))
+      if (StringChecks.HasValue(barcode))
         source.Add(barcode);
       SyroTo.Model.Magazzino.DecoderArticoli di = new();
       di.Add(id, codice, descrizione, source, eanList, "", extra1, extra2);
@@ -23,7 +23,7 @@ internal class WarehouseHelpers
     }
     else
     {
-      if (!StringChecks.o(barcode))
+      if (!StringChecks.HasValue(barcode))
         return;
 
       SyroTo.Model.Magazzino.DecoderArticoli da = decoders[d1];
@@ -90,7 +90,7 @@ internal class WarehouseHelpers
 
   public static Color ParseColor(string valore)
   {
-    return valore == StringTable.Lookup(61315) || valore == StringTable.Lookup(61328) ? Color.FromArgb(StringTable.Lookup(61198)) : ServiceClient.GetColor((ServiceClient.bqw)StateCodes.ToIndex(0));
+    return valore == StringTable.Lookup(61315) || valore == StringTable.Lookup(61328) ? Color.FromArgb(StringTable.Lookup(61198)) : ServiceClient.GetColor((ServiceClient.StatoColore)StateCodes.ToIndex(0));
   }
 
   public static void SplitDateTimeParts(string testo, out DateTime dataOra, out string parteCentrale, out string parteFinale)
@@ -103,7 +103,7 @@ internal class WarehouseHelpers
     for (int i = StateCodes.ToIndex(0); i < parti.Length; i += StateCodes.ToIndex(1))
     {
       string str = parti[i];
-      if (StringChecks.o(str))
+      if (StringChecks.HasValue(str))
       {
         // Part 0 is parsed as the date and part 1 goes to the middle text. Any later non-empty
         // part overwrites parteFinale, so the last one wins. Empty parts leave their output at its

@@ -62,7 +62,7 @@ class WarehouseLoader
         };
         //
         // Chiamo la WS
-        var objRes = await ServiceClient.a<WarehouseResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
+        var objRes = await ServiceClient.PostAsync<WarehouseResponse>(_ProcedureName, new ProxyRequest { Token = Globale.ProxyKey, Request = JsonConvert.SerializeObject(objReq) });
         //
         // Leggo i risultati
         if (objRes.Esito)

@@ -48,7 +48,7 @@ internal class WorkOrderDocumentsLoader()
         request.Token = Classi.Globale.ProxyKey;
         request.Request = JsonConvert.SerializeObject(body);
 
-        var result = await ServiceClient.a<WorkOrderResponse>(_url, request);
+        var result = await ServiceClient.PostAsync<WorkOrderResponse>(_url, request);
         if (!result.Esito)
         {
             _respostaws = result.Errore!;

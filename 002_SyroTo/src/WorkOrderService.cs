@@ -180,7 +180,7 @@ internal class WorkOrderService
             Request = JsonConvert.SerializeObject(Parametri)
         };
 
-        ResponseBody<LineKeyResponse> Risposta = await ServiceClient.a<LineKeyResponse>(fetchAutoIncrementUrl, Dati);
+        ResponseBody<LineKeyResponse> Risposta = await ServiceClient.PostAsync<LineKeyResponse>(fetchAutoIncrementUrl, Dati);
         // Transport failure is checked first; Response is only read after Esito is true.
         if (!Risposta.Esito)
         {
@@ -237,7 +237,7 @@ internal class WorkOrderService
             Request = JsonConvert.SerializeObject(Parametri)
         };
 
-        ResponseBody<ErrorResult> Risposta = await ServiceClient.a<ErrorResult>(updatePropertyUrl, Dati);
+        ResponseBody<ErrorResult> Risposta = await ServiceClient.PostAsync<ErrorResult>(updatePropertyUrl, Dati);
         if (!Risposta.Esito)
         {
             rispostaWs = Risposta.Errore;
@@ -280,7 +280,7 @@ internal class WorkOrderService
             Request = JsonConvert.SerializeObject(Parametri)
         };
 
-        ResponseBody<OrderResponse> Risposta = await ServiceClient.a<OrderResponse>(fetchOrderItemsUrl, Dati);
+        ResponseBody<OrderResponse> Risposta = await ServiceClient.PostAsync<OrderResponse>(fetchOrderItemsUrl, Dati);
         if (!Risposta.Esito)
         {
             rispostaWs = Risposta.Errore;
@@ -320,7 +320,7 @@ internal class WorkOrderService
             Request = JsonConvert.SerializeObject(Parametri)
         };
 
-        ResponseBody<StatusResult> Risposta = await ServiceClient.a<StatusResult>(checkOrderDataUrl, Dati);
+        ResponseBody<StatusResult> Risposta = await ServiceClient.PostAsync<StatusResult>(checkOrderDataUrl, Dati);
         if (!Risposta.Esito)
         {
             rispostaWs = Risposta.Errore;

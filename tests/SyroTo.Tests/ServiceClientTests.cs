@@ -54,7 +54,7 @@ public class ServiceClientTests
     {
         new WebService();
 
-        Model.ResponseBody<object> risposta = await ServiceClient.a<object>("v1/Assente", new ProxyRequest());
+        Model.ResponseBody<object> risposta = await ServiceClient.PostAsync<object>("v1/Assente", new ProxyRequest());
         LocationLoader loader = new LocationLoader();
 
         Assert.False(risposta.Esito);

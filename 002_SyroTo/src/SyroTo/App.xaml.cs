@@ -18,7 +18,7 @@ public partial class App : Application
         Window finestra = new Window(shell);
         finestra.SizeChanged += (s, e) => Globale.SchermoOrientamento = finestra.Width > finestra.Height ? nameof(Globale.enumOrientamentoSchermo.Orizzontale) : Globale.OrientamentoVerticale;
         // Con l'indirizzo del server già impostato si parte dall'accesso.
-        if (StringChecks.o(Globale.Url))
+        if (StringChecks.HasValue(Globale.Url))
             shell.Dispatcher.Dispatch(async () => await shell.GoToAsync("//Login"));
         return finestra;
     }
@@ -28,7 +28,7 @@ public partial class App : Application
     /// </summary>
     public static async Task LogoutEsegui()
     {
-        if (StringChecks.o(Globale.IdSessioneServerComandi))
+        if (StringChecks.HasValue(Globale.IdSessioneServerComandi))
             await new TerminationChecker().CheckTermination();
         Globale.Operatore = "";
         Globale.Utente = "";

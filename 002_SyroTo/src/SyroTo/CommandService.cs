@@ -43,7 +43,7 @@ namespace SyroTo
 
             // The proxy expects the header serialized to a JSON string inside the Request field,
             // not as a nested object, so the body is double-encoded.
-            ResponseBody<CommandResult> oRispostaMag = await ServiceClient.a<CommandResult>(ComandoUrl, oPar2);
+            ResponseBody<CommandResult> oRispostaMag = await ServiceClient.PostAsync<CommandResult>(ComandoUrl, oPar2);
             // Esito false means the call itself failed, so Response is not read and the transport
             // error text is kept instead.
             if (!oRispostaMag.Esito)

@@ -45,7 +45,7 @@ public class AddConverter : IValueConverter
 /// </summary>
 public class IsValorizzatoStringConverter : IValueConverter
 {
-    public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => StringChecks.o(value as string);
+    public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => StringChecks.HasValue(value as string);
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
 }

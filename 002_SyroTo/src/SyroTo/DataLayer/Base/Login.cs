@@ -265,13 +265,13 @@ namespace SyroTo.DataLayer.Base
             // The Ip sent is the first address the proxy host name resolves to, not the device's
             // own address; if resolution returns no addresses, indexing throws instead of
             // returning false.
-            LoginArg.Ip = Dns.GetHostEntry(ServiceClient.v()).AddressList[0].ToString();
+            LoginArg.Ip = Dns.GetHostEntry(ServiceClient.GetHostName()).AddressList[0].ToString();
 
             ProxyRequest requestApi = new ProxyRequest();
             requestApi.Token = Globale.ProxyKey;
             requestApi.Request = JsonConvert.SerializeObject(LoginArg);
 
-            ResponseBody<LoginResponse> resLogin = await ServiceClient.a<LoginResponse>(_ControllerEseguiUtentePassword, requestApi);
+            ResponseBody<LoginResponse> resLogin = await ServiceClient.PostAsync<LoginResponse>(_ControllerEseguiUtentePassword, requestApi);
 
             // Esito false means the call itself failed (transport or proxy), distinct from the
             // service answering with Errore set; the two cases fill RispostaWs from different
@@ -311,13 +311,13 @@ namespace SyroTo.DataLayer.Base
             LoginArg.Societa = Globale.Societa;
             LoginArg.Barcode = Barcode;
 
-            LoginArg.Ip = Dns.GetHostEntry(ServiceClient.v()).AddressList[0].ToString();
+            LoginArg.Ip = Dns.GetHostEntry(ServiceClient.GetHostName()).AddressList[0].ToString();
 
             ProxyRequest requestApi = new ProxyRequest();
             requestApi.Token = Globale.ProxyKey;
             requestApi.Request = JsonConvert.SerializeObject(LoginArg);
 
-            ResponseBody<LoginResponse> resLogin = await ServiceClient.a<LoginResponse>(_ControllerEseguiBarcode, requestApi);
+            ResponseBody<LoginResponse> resLogin = await ServiceClient.PostAsync<LoginResponse>(_ControllerEseguiBarcode, requestApi);
 
             if (!resLogin.Esito)
             {
@@ -351,13 +351,13 @@ namespace SyroTo.DataLayer.Base
             LoginArg.Dominio = Environment.UserDomainName;
             LoginArg.Utente = Environment.UserName;
 
-            LoginArg.Ip = Dns.GetHostEntry(ServiceClient.v()).AddressList[0].ToString();
+            LoginArg.Ip = Dns.GetHostEntry(ServiceClient.GetHostName()).AddressList[0].ToString();
 
             ProxyRequest requestApi = new ProxyRequest();
             requestApi.Token = Globale.ProxyKey;
             requestApi.Request = JsonConvert.SerializeObject(LoginArg);
 
-            ResponseBody<LoginResponse> resLogin = await ServiceClient.a<LoginResponse>(_ControllerEseguiUtenteWindows, requestApi);
+            ResponseBody<LoginResponse> resLogin = await ServiceClient.PostAsync<LoginResponse>(_ControllerEseguiUtenteWindows, requestApi);
 
             if (!resLogin.Esito)
             {

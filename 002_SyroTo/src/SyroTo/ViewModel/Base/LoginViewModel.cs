@@ -39,7 +39,7 @@ public partial class LoginViewModel : BaseViewModel
     [RelayCommand]
     private async Task Accedi()
     {
-        if (!StringChecks.o(Utente) || !StringChecks.o(Password))
+        if (!StringChecks.HasValue(Utente) || !StringChecks.HasValue(Password))
         {
             await ServiceClient.messaggio("Inserire utente e password");
             return;
@@ -80,7 +80,7 @@ public partial class LoginViewModel : BaseViewModel
             }
             Login.Content dati = login.Item;
             Globale.Accesso = dati;
-            Globale.Utente = StringChecks.o(utente) ? utente : dati.Operatore;
+            Globale.Utente = StringChecks.HasValue(utente) ? utente : dati.Operatore;
             Globale.Operatore = dati.Operatore;
             Globale.OperatoreTipo = dati.OperatoreTipo;
             Globale.Lingua = dati.OperatoreLingua;

@@ -73,7 +73,7 @@ public partial class BarcodeSupportoViewModel : BaseViewModel
     /// </summary>
     public async Task GetBarcode()
     {
-        if (!StringChecks.o(Barcode?.Trim()))
+        if (!StringChecks.HasValue(Barcode?.Trim()))
         {
             ServiceClient.NotifyFailure();
             return;

@@ -65,7 +65,7 @@ namespace SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto
                 Request = JsonConvert.SerializeObject(Richiesta)
             };
 
-            var Risposta = await ServiceClient.a<DetailResponse>(indirizzoWs, Rchiesta);
+            var Risposta = await ServiceClient.PostAsync<DetailResponse>(indirizzoWs, Rchiesta);
 
             if (Risposta.Esito)
             {

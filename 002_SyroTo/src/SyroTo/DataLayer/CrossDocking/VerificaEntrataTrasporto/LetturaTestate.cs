@@ -28,7 +28,7 @@ namespace SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto
 
             // Two failure levels: Esito false means the call itself failed, while Response.Errore
             // means the service answered but reported an error.
-            ResponseBody<HeaderLoadResult> response = await ServiceClient.a<HeaderLoadResult>(_servizio, request);
+            ResponseBody<HeaderLoadResult> response = await ServiceClient.PostAsync<HeaderLoadResult>(_servizio, request);
             if (!response.Esito)
             {
                 _rispostaWs = response.Errore;

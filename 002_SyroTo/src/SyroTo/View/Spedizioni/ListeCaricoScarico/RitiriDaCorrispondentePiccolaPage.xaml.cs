@@ -95,7 +95,7 @@ namespace SyroTo.View.Spedizioni.ListeCaricoScarico
         private void ButtonIndietroShortcut_Clicked(object? sender, System.EventArgs e)
         {
             this.GridMenu.IsVisible = false;
-            ServiceClient.g();
+            ServiceClient.GoBack();
         }
 
 

@@ -90,7 +90,7 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
 
         Viaggio Rec = (Viaggio)itemsCarousel.CurrentItem;
         // A trip without a barcode leaves the overlay closed rather than showing an empty code.
-        if (!StringChecks.o(Rec.Barcode))
+        if (!StringChecks.HasValue(Rec.Barcode))
         {
             return;
         }

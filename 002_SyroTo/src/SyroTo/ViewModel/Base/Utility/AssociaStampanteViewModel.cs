@@ -18,7 +18,7 @@ public partial class AssociaStampanteViewModel : BaseViewModel
     public AssociaStampanteViewModel()
     {
         Titolo = Labels.Associa_Stampante;
-        ListaStampanti = StringChecks.o(Globale.OperatoreStampante) ? new List<CodiceDescrizione> { new CodiceDescrizione(Globale.OperatoreStampante, Globale.OperatoreStampante) } : new List<CodiceDescrizione>();
+        ListaStampanti = StringChecks.HasValue(Globale.OperatoreStampante) ? new List<CodiceDescrizione> { new CodiceDescrizione(Globale.OperatoreStampante, Globale.OperatoreStampante) } : new List<CodiceDescrizione>();
         StampanteSelezionata = ListaStampanti.FirstOrDefault();
     }
 
@@ -81,7 +81,7 @@ public partial class AssociaStampanteViewModel : BaseViewModel
             return;
         }
         string stampante = decodifica.Dati.Stampante;
-        if (!StringChecks.o(stampante))
+        if (!StringChecks.HasValue(stampante))
         {
             ServiceClient.NotifyFailure();
             await ServiceClient.messaggio($"{Labels.Associa_Stampante}: {barcode} ?");

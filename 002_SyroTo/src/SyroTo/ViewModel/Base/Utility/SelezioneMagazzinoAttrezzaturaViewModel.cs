@@ -97,7 +97,7 @@ public partial class SelezioneMagazzinoAttrezzaturaViewModel : BaseViewModel
         Globale.MagazzinoCodice = MagazzinoSelezionato.Codice;
         Globale.MagazzinoDescrizione = MagazzinoSelezionato.Descrizione;
         Globale.MagazzinoFiliale = parametri.MagazzinoFiliale;
-        Globale.AttrezzaturaCodice = StringChecks.o(parametri.AttrezzaturaCodice) ? parametri.AttrezzaturaCodice : attrezzatura;
+        Globale.AttrezzaturaCodice = StringChecks.HasValue(parametri.AttrezzaturaCodice) ? parametri.AttrezzaturaCodice : attrezzatura;
         Globale.AttrezzaturaTipo = parametri.AttrezzaturaTipo;
         Globale.OperatoreStampante = parametri.OperatoreStampante;
         Globale.OperatoreSpFiliale = parametri.OperatoreSpFiliale;

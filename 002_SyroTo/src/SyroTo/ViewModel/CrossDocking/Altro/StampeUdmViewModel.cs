@@ -188,7 +188,7 @@ public partial class StampeUdmViewModel : BaseViewModel
 
         if (lettore.Dati.Tipo == TipiBarCode.Udm)
             udms.Add(lettore.Dati.Udm);
-        else if (StringChecks.o(lettore.Dati.Stampante))
+        else if (StringChecks.HasValue(lettore.Dati.Stampante))
             stampante = lettore.Dati.Stampante;
         else
         {

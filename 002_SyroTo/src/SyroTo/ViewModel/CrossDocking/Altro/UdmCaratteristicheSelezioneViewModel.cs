@@ -109,7 +109,7 @@ public partial class UdmCaratteristicheSelezioneViewModel : BaseViewModel
         }
         ParametersLoader.CrossDockingParameters p = parametri.Parametri;
         causali = new[] { p.CausaleEntrata, p.CausaleTrasferimento, p.CausaleComposizione, p.CausaleUscita }
-            .Where(StringChecks.o).Distinct().Select(c => new CodiceDescrizione(c, c)).ToList();
+            .Where(StringChecks.HasValue).Distinct().Select(c => new CodiceDescrizione(c, c)).ToList();
     }
 
     #endregion

@@ -80,7 +80,7 @@ public partial class UdmCaratteristicheModificaViewModel : BaseViewModel
     [RelayCommand]
     private void Elimina()
     {
-        int i = udms.FindLastIndex(u => StringChecks.o(u.CodiceEsterno));
+        int i = udms.FindLastIndex(u => StringChecks.HasValue(u.CodiceEsterno));
         if (i >= 0)
             udms[i] = new UdmCompleto(udms[i].Anno, udms[i].Gruppo, udms[i].Numero, "");
         AggiornaRighe();
@@ -131,7 +131,7 @@ public partial class UdmCaratteristicheModificaViewModel : BaseViewModel
     /// </summary>
     public bool ImpostaBarcode(string barcode)
     {
-        int i = udms.FindIndex(u => !StringChecks.o(u.CodiceEsterno));
+        int i = udms.FindIndex(u => !StringChecks.HasValue(u.CodiceEsterno));
         if (i < 0)
             return false;
         udms[i] = new UdmCompleto(udms[i].Anno, udms[i].Gruppo, udms[i].Numero, barcode);

@@ -76,7 +76,7 @@ public partial class TrasferimentoMassivoViewModel : BaseViewModel
     [RelayCommand]
     private async Task Riporta()
     {
-        if (udms.Count == 0 || !StringChecks.o(destinazione.Codice))
+        if (udms.Count == 0 || !StringChecks.HasValue(destinazione.Codice))
         {
             ServiceClient.NotifyFailure();
             return;

@@ -142,7 +142,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 
             // A location with no warehouse counts as success with nothing changed, so the scan
             // still reports success.
-            if (!StringChecks.o(lookup.Ubicazione.Magazzino))
+            if (!StringChecks.HasValue(lookup.Ubicazione.Magazzino))
             {
                 return true;
             }

@@ -55,7 +55,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 
             Gateway = ws.Parametri;
             // Every submit uses CausaleTrasferimento, so loading stops here when it is missing.
-            if (!StringChecks.o(Gateway.CausaleTrasferimento))
+            if (!StringChecks.HasValue(Gateway.CausaleTrasferimento))
             {
                 ServiceClient.messaggio(Labels.Format(Labels.Causale_Trasferimento_Non_Valorizzata_Configurazione));
                 return false;
@@ -63,7 +63,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
 
             // Without the operator's temporary sector and location, MoveToTemporaryLocationAsync
             // would have no destination to send.
-            if (!StringChecks.o(Globale.OperatoreCrDkUbicazione) || !StringChecks.o(Globale.OperatoreCrDkSettore))
+            if (!StringChecks.HasValue(Globale.OperatoreCrDkUbicazione) || !StringChecks.HasValue(Globale.OperatoreCrDkSettore))
             {
                 ServiceClient.messaggio(Labels.Format(Labels.Ubicazione_Temporanea_Non_Impostata, Globale.Operatore, Globale.MagazzinoDescrizione));
                 return false;

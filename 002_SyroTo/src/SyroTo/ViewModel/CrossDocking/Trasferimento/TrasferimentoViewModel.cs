@@ -520,7 +520,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
         for (int i = 0; i < Entries.Count; i++)
         {
             SectionEntry entry = Entries[i];
-            entry.Attivo = entry.Tipo == TipoDato.Barcode ? CurrentItem.ChiaveUdm.Numero != 0 : StringChecks.o(CurrentItem.CodiceUbicazione);
+            entry.Attivo = entry.Tipo == TipoDato.Barcode ? CurrentItem.ChiaveUdm.Numero != 0 : StringChecks.HasValue(CurrentItem.CodiceUbicazione);
             Entries[i] = entry;
         }
     }
@@ -600,7 +600,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
     /// </summary>
     private bool IsLocationAccepted(string magazzino, string settore, string ubicazione)
     {
-        return StringChecks.o(settore) && StringChecks.o(ubicazione);
+        return StringChecks.HasValue(settore) && StringChecks.HasValue(ubicazione);
     }
 
     /// <summary>

@@ -78,7 +78,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                 await Shell.Current.GoToAsync(nameof(BarcodeSupportoPage));
                 return;
             }
-            if (!StringChecks.o(barcode))
+            if (!StringChecks.HasValue(barcode))
                 return;
             indice = merci.FindIndex(m => m.Codice == barcode);
             if (indice < 0)

@@ -96,8 +96,8 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
             {
                 Lettura.Ubicazione = ubicazione.Ubicazione;
                 Lettura.Settore = ubicazione.Settore;
-                settoreRichiesto = !StringChecks.o(ubicazione.Settore);
-                if (StringChecks.o(ubicazione.PrimaMerceCodice))
+                settoreRichiesto = !StringChecks.HasValue(ubicazione.Settore);
+                if (StringChecks.HasValue(ubicazione.PrimaMerceCodice))
                     primaMerce = new Merce { Codice = ubicazione.PrimaMerceCodice, ImballoCodice = ubicazione.PrimaMerceImballoCodice, PaletteCodice = ubicazione.PrimaMercePaletteCodice };
                 AggiungiPrimaMerce();
             }
@@ -238,7 +238,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// </summary>
         private bool VerificaSettore()
         {
-            return Righe.Count == 0 || !StringChecks.o(Lettura.Settore) || Righe.Exists(r => r.Settore == Lettura.Settore);
+            return Righe.Count == 0 || !StringChecks.HasValue(Lettura.Settore) || Righe.Exists(r => r.Settore == Lettura.Settore);
         }
 
         private void AssegnaSettore(string codice, out bool assegnato)
@@ -393,7 +393,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                 {
                     // A reading that already has a sector is saved directly; otherwise the user
                     // picks one first.
-                    if (StringChecks.o(Lettura.Settore))
+                    if (StringChecks.HasValue(Lettura.Settore))
                     {
                         await Salva();
                     }

@@ -181,15 +181,15 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                     }
                     foreach (var barcode in item.Value)
                     {
-                        if (StringChecks.o(barcode.CaricoLocalita))
+                        if (StringChecks.HasValue(barcode.CaricoLocalita))
                         {
                             cdc.Descrizione += ($"\n{Labels.Carico}: {barcode.CaricoLocalita}");
                         }
-                        if (StringChecks.o(barcode.ScaricoLocalita))
+                        if (StringChecks.HasValue(barcode.ScaricoLocalita))
                         {
                             cdc.Descrizione += ($"\n{Labels.Scarico}: {barcode.ScaricoLocalita}");
                         }
-                        if (StringChecks.o(barcode.DocumentoNumero))
+                        if (StringChecks.HasValue(barcode.DocumentoNumero))
                         {
                             cdc.Descrizione += ($"\nNumero: {barcode.DocumentoNumero} data {(FormatHelper.FormatDateValue(barcode.DocumentoData, false, true))}");
                         }
@@ -225,7 +225,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 // An empty Tipo means no candidate matched the choice, since selezionato still
                 // holds the blank entry from above. A new line is then built from the chosen
                 // barcode.
-                if (!StringChecks.o(selezionato.Tipo))
+                if (!StringChecks.HasValue(selezionato.Tipo))
                 {
                     selezionato = new DettaglioKey();
                     selezionato.ViaggioAnno = this.Dettagli.First().ViaggioAnno;

@@ -133,7 +133,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
             // A row with no element type carries only the tractor and trailer data for the trip;
             // the last such row wins, and these values are sent with every later save.
-            if (!StringChecks.o(item.ElementoTipo))
+            if (!StringChecks.HasValue(item.ElementoTipo))
             {
                 LocMotriceNumeroInterno = item.MotriceNumeroInterno;
                 LocMotriceTarga = item.MotriceTarga;
@@ -247,8 +247,8 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                     dl.Autista = Viaggio.Autista;
                     // Plates read from the trip's vehicle row take priority; the trip header
                     // values are used only when those are empty.
-                    dl.MotriceTarga = StringChecks.o(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
-                    dl.RimorchioTarga = StringChecks.o(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
+                    dl.MotriceTarga = StringChecks.HasValue(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
+                    dl.RimorchioTarga = StringChecks.HasValue(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
 
                     dl.ProvenienzaElemento = new Elemento(TipoElemento.Viaggio, Viaggio.ProvenienzaAnno, Viaggio.ProvenienzaFiliale, Viaggio.ProvenienzaNumero, 0);
                     dl.Elemento = new Elemento(bbe.Tipo, bbe.Anno, bbe.Filiale, bbe.Numero, bbe.NumeroRiga);

@@ -238,7 +238,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
         /// </summary>
         private async Task BtnMotrice_Click()
         {
-            string targa = StringChecks.o(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
+            string targa = StringChecks.HasValue(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
             await Shell.Current.Navigation.PushAsync(new SelezioneAlfaNumericaPage(new SelezioneAlfaNumericaViewModel(Title, targa) { Riporta = t => LocMotriceTarga = t }));
         }
 
@@ -247,7 +247,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
         /// </summary>
         private async Task BtnRimorchio_Click()
         {
-            string targa = StringChecks.o(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
+            string targa = StringChecks.HasValue(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
             await Shell.Current.Navigation.PushAsync(new SelezioneAlfaNumericaPage(new SelezioneAlfaNumericaViewModel(Labels.Format(Labels.Rimorchio), targa) { Riporta = t => LocRimorchioTarga = t }));
         }
 
@@ -360,7 +360,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 Righe = udms.Select((u, i) => new RigaInfo(u.UdmNumero.ToString(), u.CodiceEsterno) { Evidenziato = i == IndiceUdm }).ToList();
                 return;
             }
-            Righe = lista.Select((d, i) => new RigaInfo(FormatHelper.ComposeShortKeyedTag(d.Anno, d.Filiale, d.Numero, d.NumeroRiga), $"{d.Cliente} {d.UdmLette.Count}/{d.UdmPreviste.Count}") { Evidenziato = i == IndiceSelezionato, Colore = d.Presente && !StringChecks.o(d.AnomaliaCodice) ? Colors.Black : Colors.Red }).ToList();
+            Righe = lista.Select((d, i) => new RigaInfo(FormatHelper.ComposeShortKeyedTag(d.Anno, d.Filiale, d.Numero, d.NumeroRiga), $"{d.Cliente} {d.UdmLette.Count}/{d.UdmPreviste.Count}") { Evidenziato = i == IndiceSelezionato, Colore = d.Presente && !StringChecks.HasValue(d.AnomaliaCodice) ? Colors.Black : Colors.Red }).ToList();
         }
 
         #endregion

@@ -167,7 +167,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
         /// </summary>
         private void AggiornaLista()
         {
-            filtrate = testate.FindAll(t => !StringChecks.o(Filtro) || new[] { t.Descrizione, t.MotriceTarga, t.RimorchioTarga, t.Autista, t.CorrispondenteRagioneSociale }.Any(c => c != null && c.Contains(Filtro, StringComparison.OrdinalIgnoreCase)));
+            filtrate = testate.FindAll(t => !StringChecks.HasValue(Filtro) || new[] { t.Descrizione, t.MotriceTarga, t.RimorchioTarga, t.Autista, t.CorrispondenteRagioneSociale }.Any(c => c != null && c.Contains(Filtro, StringComparison.OrdinalIgnoreCase)));
             ListaViaggi = filtrate.Select((t, i) => new RigaInfo(FormatHelper.ComposeKeyedTag(t.Anno, t.Filiale, t.Numero), t.Descrizione, i == IndiceSelezionato)).ToList();
         }
 

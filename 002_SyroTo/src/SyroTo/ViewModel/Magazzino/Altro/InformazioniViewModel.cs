@@ -83,7 +83,7 @@ public partial class InformazioniViewModel : BaseViewModel
     /// </summary>
     private async Task MostraInformazioni()
     {
-        if (!StringChecks.o(Barcode))
+        if (!StringChecks.HasValue(Barcode))
             return;
         IsBusy = true;
         StockLookupClient ws = new StockLookupClient();

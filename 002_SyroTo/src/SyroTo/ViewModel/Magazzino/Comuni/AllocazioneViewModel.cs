@@ -32,7 +32,7 @@ public partial class AllocazioneViewModel : BaseViewModel
     {
         this.ubicazioni = ubicazioni;
         cInfo = info;
-        TitoloPagina = StringChecks.o(udm) ? udm : Labels.Ubicazione;
+        TitoloPagina = StringChecks.HasValue(udm) ? udm : Labels.Ubicazione;
         REFRESH = new AsyncRelayCommand(InfoGiacenza);
         MostraUbicazione();
     }

@@ -46,7 +46,7 @@ public partial class ContenitoreViewModel : BaseViewModel
     [RelayCommand]
     private async Task RiportaAsync()
     {
-        if (!StringChecks.o(contenitore.Codice))
+        if (!StringChecks.HasValue(contenitore.Codice))
             return;
         Riporta?.Invoke(contenitore);
         await Fine();

@@ -231,7 +231,7 @@ public partial class SelezioneAttivitaEseguiViewModel : BaseViewModel
         }
         ListaInfo = righe;
         TestoComandoB = cliente.Codice != 0 ? cliente.RagioneSociale : Labels.Cliente;
-        AbilitaComandoA = attivita.Count > 0 || StringChecks.o(tipo);
+        AbilitaComandoA = attivita.Count > 0 || StringChecks.HasValue(tipo);
         AbilitaComandoB = clienti.Count > 0;
         AbilitaComandoC = VisibileComandoC = AbilitaComandoH = attivita.Count > 0;
         AbilitaComandoF = AbilitaComandoG = attivita.Count > 1;

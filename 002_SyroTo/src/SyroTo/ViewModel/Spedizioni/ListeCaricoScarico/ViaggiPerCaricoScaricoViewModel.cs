@@ -68,7 +68,7 @@ public partial class ViaggiPerCaricoScaricoViewModel : BaseViewModel
     }
 
     [RelayCommand]
-    private void End() => ServiceClient.g();
+    private void End() => ServiceClient.GoBack();
 
     /// <summary>
     /// Apre il viaggio scelto (doppio tocco sulla riga o sulla scheda, o lettura del suo barcode):

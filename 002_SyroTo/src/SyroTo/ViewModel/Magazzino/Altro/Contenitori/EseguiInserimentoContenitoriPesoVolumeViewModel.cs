@@ -63,10 +63,10 @@ public partial class EseguiInserimentoContenitoriPesoVolumeViewModel : BaseViewM
     public string TestoVolume => parametri.CampiContenitoriRduVolume;
     public string TestoPostiPallet => parametri.CampiContenitoriRduPostiPallet;
     public string TestoColli => parametri.CampiContenitoriRduColli;
-    public bool VisibilePeso => StringChecks.o(TestoPeso);
-    public bool VisibileVolume => StringChecks.o(TestoVolume);
-    public bool VisibilePostiPallet => StringChecks.o(TestoPostiPallet);
-    public bool VisibileColli => StringChecks.o(TestoColli);
+    public bool VisibilePeso => StringChecks.HasValue(TestoPeso);
+    public bool VisibileVolume => StringChecks.HasValue(TestoVolume);
+    public bool VisibilePostiPallet => StringChecks.HasValue(TestoPostiPallet);
+    public bool VisibileColli => StringChecks.HasValue(TestoColli);
 
     #endregion
 
