@@ -198,7 +198,7 @@ public class AccessoTests
         Globale.Accesso = new Login.Content { MagazzinoAbilitato = true, AttivazioneModuliMagazzinoLogistica = true };
         MenuViewModel vm = avvio.Dispositivo.Ui.Invoca(() => new MenuViewModel());
 
-        avvio.Dispositivo.Ui.Invoca(() => vm.m("1"));
+        avvio.Dispositivo.Ui.Invoca(() => vm.GestisciSequenza("1"));
         avvio.Dispositivo.Aggiorna();
         MenuBottoniPage sottomenu = Assert.IsType<MenuBottoniPage>(avvio.Pagina);
         Assert.Equal(Labels.Magazzino, sottomenu.Title);
@@ -206,7 +206,7 @@ public class AccessoTests
         avvio.Dispositivo.Esegui("back");
         Globale.SuonoEsatto = true;
         int suoni = AudioManager.Played;
-        avvio.Dispositivo.Ui.Invoca(() => vm.b("magazzino"));
+        avvio.Dispositivo.Ui.Invoca(() => vm.BarCodeRilevato("magazzino"));
         avvio.Dispositivo.Aggiorna();
         Assert.IsType<MenuBottoniPage>(avvio.Pagina);
         Assert.Equal(suoni + 1, AudioManager.Played);

@@ -105,15 +105,15 @@ public class EntrataMerceTests
         using Avvio avvio = AvvioConServer(out WebService server);
         Globale.Codifiche = new List<TipoCodiceDescrizione> { new TipoCodiceDescrizione { Tipo = "Anomalie", Codice = "AN1", Descrizione = "Collo danneggiato" } };
         EseguiEntrataDocumentoViewModel vm = Verifica(avvio, server);
-        await vm.b("COLLO1");
-        await vm.b("ESTERNO9");
+        await vm.BarCodeRilevato("COLLO1");
+        await vm.BarCodeRilevato("ESTERNO9");
 
-        await Sul(avvio, () => vm.an(Costanti.ENTERS));
+        await Sul(avvio, () => vm.GestisciSequenza(Costanti.ENTERS));
         avvio.Dispositivo.Aggiorna();
         ((SelezioneNumericaViewModel)Assert.IsType<SelezioneNumericaPage>(avvio.Pagina).BindingContext).Riporta(2);
-        await Sul(avvio, () => vm.an(Costanti.DOWN));
-        Assert.Equal("Selezione_Anomalia", await Avviso(avvio, () => vm.an(Costanti.ENTERS), 2));
-        await Sul(avvio, () => vm.an("3"));
+        await Sul(avvio, () => vm.GestisciSequenza(Costanti.DOWN));
+        Assert.Equal("Selezione_Anomalia", await Avviso(avvio, () => vm.GestisciSequenza(Costanti.ENTERS), 2));
+        await Sul(avvio, () => vm.GestisciSequenza("3"));
 
         string udm = Richiesta(server, "40301");
         Assert.Contains("\"OdlDatiCodice\":41", udm);
@@ -121,10 +121,10 @@ public class EntrataMerceTests
         Assert.Contains("\"CodiceEsterno\":\"ESTERNO9\"", udm);
         Assert.Contains("\"Ubicazione\":\"U1\",\"Settore\":\"S1\",\"Anomalia\":\"AN1\",\"Deposito\":null,\"QuantitaUdm\":2", udm);
         Assert.Equal(2, server.Richieste.Count(r => r.Percorso == "58632"));
-        await Sul(avvio, () => vm.an("3"));
+        await Sul(avvio, () => vm.GestisciSequenza("3"));
         Assert.Contains("\"Merci\":[{\"Codice\":\"M1\"", Richiesta(server, "40301"));
-        Assert.Contains(nameof(EseguiEntrataDocumentoRiferimentiPage), (await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.an("1")))).ToString());
-        Assert.Contains(nameof(EseguiEntrataDocumentoMerciPage), (await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.an("2")))).ToString());
+        Assert.Contains(nameof(EseguiEntrataDocumentoRiferimentiPage), (await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.GestisciSequenza("1")))).ToString());
+        Assert.Contains(nameof(EseguiEntrataDocumentoMerciPage), (await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.GestisciSequenza("2")))).ToString());
     }
 
     [Fact]
@@ -136,17 +136,17 @@ public class EntrataMerceTests
         vm.Chiusura = () => chiusa = true;
         await Sul(avvio, () => Shell.Current.Navigation.PushAsync(new ContentPage()));
         for (int i = 0; i < 5; i++)
-            await Sul(avvio, () => vm.an(Costanti.DOWN));
-        await Sul(avvio, () => vm.an(Costanti.ENTERS));
+            await Sul(avvio, () => vm.GestisciSequenza(Costanti.DOWN));
+        await Sul(avvio, () => vm.GestisciSequenza(Costanti.ENTERS));
         Assert.True(chiusa);
         Assert.IsNotType<ContentPage>(avvio.Pagina, exactMatch: true);
 
         Globale.Settori = new List<Settore> { new Settore { Codice = "S2", Descrizione = "Banchina", Servizio = "46938" }, new Settore { Codice = "S3", Servizio = "MAG" } };
         vm = Verifica(avvio, server, "");
-        await vm.b("COLLO1");
-        await Sul(avvio, () => vm.an(Costanti.UP));
-        await Sul(avvio, () => vm.an(Costanti.UP));
-        Assert.Equal("Selezione_Settore", await Avviso(avvio, () => vm.an(Costanti.ENTERS)));
+        await vm.BarCodeRilevato("COLLO1");
+        await Sul(avvio, () => vm.GestisciSequenza(Costanti.UP));
+        await Sul(avvio, () => vm.GestisciSequenza(Costanti.UP));
+        Assert.Equal("Selezione_Settore", await Avviso(avvio, () => vm.GestisciSequenza(Costanti.ENTERS)));
         Assert.Contains("\"Settore\":\"S2\"", Richiesta(server, "40301"));
     }
 
@@ -155,26 +155,26 @@ public class EntrataMerceTests
     {
         using Avvio avvio = AvvioConServer(out WebService server);
         EseguiEntrataDocumentoViewModel vm = Verifica(avvio, server);
-        await vm.b("COLLO1");
-        Assert.Equal("Barcode: COLLO1 ?", await Avviso(avvio, () => vm.b("COLLO1")));
+        await vm.BarCodeRilevato("COLLO1");
+        Assert.Equal("Barcode: COLLO1 ?", await Avviso(avvio, () => vm.BarCodeRilevato("COLLO1")));
 
-        Assert.Equal("Eliminare_Tutte_Letture_Effettuate", await Avviso(avvio, () => vm.an("{TASTO_CANCELLA}"), 2));
+        Assert.Equal("Eliminare_Tutte_Letture_Effettuate", await Avviso(avvio, () => vm.GestisciSequenza("{TASTO_CANCELLA}"), 2));
         server.Risponde("59077", """{"Errore":true,"ErroreDescrizione":"Odl chiuso","ErroreComando":"CHK"}""");
-        Assert.Equal("Eliminare_Tutte_Letture_Effettuate", await Avviso(avvio, () => vm.an("{TASTO_CANCELLA}")));
+        Assert.Equal("Eliminare_Tutte_Letture_Effettuate", await Avviso(avvio, () => vm.GestisciSequenza("{TASTO_CANCELLA}")));
         Assert.Single(server.Richieste, r => r.Percorso == "59077");
 
         server.Risponde("40301", """{"Errore":true,"ErroreDescrizione":"Udm non create","ErroreComando":"INS"}""");
-        Assert.Equal("Udm non create40589INS", await Avviso(avvio, () => vm.an("3")));
+        Assert.Equal("Udm non create40589INS", await Avviso(avvio, () => vm.GestisciSequenza("3")));
         Assert.Contains("COLLO1", Richiesta(server, "40301"));
         Assert.Equal(1, server.Richieste.Count(r => r.Percorso == "58632"));
 
         ContentPage documento = new ContentPage();
         await Sul(avvio, () => Shell.Current.Navigation.PushAsync(documento));
         avvio.Dispositivo.Aggiorna();
-        await Sul(avvio, () => vm.an(Costanti.UP));
-        Assert.Equal("Udm non create40589INS", await Avviso(avvio, () => vm.an(Costanti.ENTERS)));
+        await Sul(avvio, () => vm.GestisciSequenza(Costanti.UP));
+        Assert.Equal("Udm non create40589INS", await Avviso(avvio, () => vm.GestisciSequenza(Costanti.ENTERS)));
         server.Risponde("59077", """{"Errore":false}""");
-        Assert.Equal("Eliminare_Tutte_Letture_Effettuate", await Avviso(avvio, () => vm.an("{TASTO_CANCELLA}")));
+        Assert.Equal("Eliminare_Tutte_Letture_Effettuate", await Avviso(avvio, () => vm.GestisciSequenza("{TASTO_CANCELLA}")));
         Assert.Same(documento, avvio.Pagina);
     }
 
@@ -193,7 +193,7 @@ public class EntrataMerceTests
         await merci.Scansiona("M2");
         await merci.Scansiona("M3");
         merci.EliminaCommand.Execute(null);
-        Exception aperta = await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => merci.ScanditSoftwareAttack("1")));
+        Exception aperta = await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => merci.GestisciSequenza("1")));
         Assert.Contains(nameof(EseguiEntrataDocumentoMerciImballiPage), aperta.ToString());
         await Riporta(avvio, () => merci.RiportaCommand.ExecuteAsync(null));
         Assert.Equal(new[] { "M1", "M2" }, riportate.Select(m => m.Codice));
@@ -223,9 +223,9 @@ public class EntrataMerceTests
 
         vm.CercoOggetto("ORD-2");
         vm.CercoOggetto("ORD-3");
-        await vm.ImpostaIndice(Costanti.UP);
-        await vm.ImpostaIndice("{TASTO_CANCELLA}");
-        await Riporta(avvio, () => vm.ImpostaIndice(Costanti.ENTERS));
+        await vm.GestisciSequenza(Costanti.UP);
+        await vm.GestisciSequenza("{TASTO_CANCELLA}");
+        await Riporta(avvio, () => vm.GestisciSequenza(Costanti.ENTERS));
 
         Assert.Equal(new[] { "ORD-1", "ORD-3" }, riportati.Select(r => r.Riferimento));
     }
@@ -246,7 +246,7 @@ public class EntrataMerceTests
             server.Risponde(Decodifica, DocumentoLetto(numero));
             await vm.ManageScann($"DDT{numero}");
         }
-        await Sul(avvio, () => vm.ManageScannOldScanWedge("{TASTO_CANCELLA}"));
+        await Sul(avvio, () => vm.GestisciSequenza("{TASTO_CANCELLA}"));
         Assert.Equal(2, vm.Documenti.Count);
         Assert.True(vm.ActionButtonVisible);
 
@@ -271,7 +271,7 @@ public class EntrataMerceTests
         Assert.Contains("DDT100", await Avviso(avvio, () => vm.ManageScann("DDT100")));
         Assert.Single(vm.Documenti);
 
-        Assert.Equal("Causale chiusa\r\nComando:\r\nINS", await Avviso(avvio, () => vm.ManageScannOldScanWedge(Costanti.ENTERS)));
+        Assert.Equal("Causale chiusa\r\nComando:\r\nINS", await Avviso(avvio, () => vm.GestisciSequenza(Costanti.ENTERS)));
         Assert.DoesNotContain(server.Richieste, r => r.Percorso == Previsti);
     }
 
@@ -301,7 +301,7 @@ public class EntrataMerceTests
         await Sul(avvio, async () =>
         {
             await Shell.Current.Navigation.PushAsync(new ContentPage());
-            await vm.PickingResiduoClick(Costanti.ENTERS);
+            await vm.GestisciSequenza(Costanti.ENTERS);
         });
 
         string ricevuti = Richiesta(server, Ricevimento);

@@ -191,11 +191,11 @@ public class MagazzinoTests
             .Risponde("ws_odl_carico_scarico.asmx/OdlCaricoScaricoInserisci", """{"Dati":{"Anno":2024,"Filiale":"F1","Numero":99},"Errore":false}""");
         NuovoOrdineDiLavoroEntrataViewModel vm = new NuovoOrdineDiLavoroEntrataViewModel();
 
-        await vm.SetOperationeCommand("DDT7");
-        avvio.Dispositivo.Ui.Invoca(() => vm.VaiAMagazzinoCommand("1"));
+        await vm.BarCodeRilevato("DDT7");
+        avvio.Dispositivo.Ui.Invoca(() => vm.GestisciSequenza("1"));
         avvio.Dispositivo.Aggiorna();
         ((SelezioneAlfaNumericaViewModel)avvio.Pagina!.BindingContext).Riporta("RIF9");
-        string chiave = await Avviso(avvio, Sul(avvio, async () => vm.VaiAMagazzinoCommand(Costanti.ENTERS)));
+        string chiave = await Avviso(avvio, Sul(avvio, async () => vm.GestisciSequenza(Costanti.ENTERS)));
 
         Assert.Contains(FormatHelper.FormatOffsetLabel(2024, "F1", 99), chiave);
         Assert.Contains("\"Anno\":2024,\"Filiale\":\"F1\",\"Numero\":7", Richiesta(server, "EvasioneOrdini/Ricezione/Numero"));
@@ -209,9 +209,9 @@ public class MagazzinoTests
         server.Risponde(Traccia, """{"Dati":{},"Errore":false}""").Risponde("ws_odl_carico_scarico.asmx/OdlCaricoScaricoInserisci", Errore);
         NuovoOrdineDiLavoroEntrataViewModel vm = new NuovoOrdineDiLavoroEntrataViewModel();
 
-        Assert.Contains("XYZ", await Avviso(avvio, vm.SetOperationeCommand("XYZ")));
+        Assert.Contains("XYZ", await Avviso(avvio, vm.BarCodeRilevato("XYZ")));
         Assert.DoesNotContain(server.Richieste, r => r.Percorso == "EvasioneOrdini/Ricezione/Numero");
-        Assert.Equal("Rifiutato\r\nComando:\r\nCMD", await Avviso(avvio, Sul(avvio, async () => vm.VaiAMagazzinoCommand(Costanti.ENTERS))));
+        Assert.Equal("Rifiutato\r\nComando:\r\nCMD", await Avviso(avvio, Sul(avvio, async () => vm.GestisciSequenza(Costanti.ENTERS))));
     }
 
     [Fact]

@@ -323,7 +323,7 @@ public class TrasferimentoTests
         await vm.BarCodeEvent("A1");
         Assert.Equal(10, vm.Udms.Count);
         Assert.True(vm.CanGoNext && !vm.CanGoPrevious);
-        await vm.GetSearchAsync(Costanti.DOWN);
+        await vm.GestisciSequenza(Costanti.DOWN);
 
         Assert.Equal(2, vm.Udms.Count);
         Assert.True(vm.CanGoPrevious && !vm.CanGoNext);

@@ -112,7 +112,7 @@ public class UscitaTests
         UscitaViewModel vm = new UscitaViewModel();
         await vm.Caricamento;
 
-        await vm.esegueScrittura("ORD9");
+        await vm.BarCodeRilevato("ORD9");
         Exception apertura = await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.AggiungiDettaglioOrizzontaleCommand.ExecuteAsync(null)));
         Assert.Contains("UscitaUdmPage", apertura.ToString());
         UscitaUdmViewModel udm = new UscitaUdmViewModel(2024, "F1", 9) { Riporta = vm.RiportaUdm };
@@ -142,13 +142,13 @@ public class UscitaTests
         Exception apertura = await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => vm.AggiungiDettaglioOrizzontaleCommand.ExecuteAsync(null)));
         Assert.Contains("UscitaCreazioneOrdinePage", apertura.ToString());
         UscitaCreazioneOrdineViewModel nuovo = new UscitaCreazioneOrdineViewModel("USC") { Riporta = vm.RiportaOrdine };
-        await nuovo.BarcodeScannerCommand("RIF1");
+        await nuovo.BarCodeRilevato("RIF1");
         await Sul(avvio, () => nuovo.AzioneCommand.ExecuteAsync(null));
         avvio.Dispositivo.Aggiorna();
         ((SelezioneNumericaViewModel)avvio.Pagina!.BindingContext).Riporta(42);
         await avvio.Dispositivo.Ui.Invoca(() => Shell.Current.Navigation.PopAsync());
         server.Risponde("CD_GetDatiMagOrdini", Ordini);
-        await Sul(avvio, () => nuovo.CalcolaShortcutCommand(Costanti.ENTERS));
+        await Sul(avvio, () => nuovo.GestisciSequenza(Costanti.ENTERS));
 
         Assert.Contains("\"Causale\":\"USC\",\"Descrizione\":\"\",\"Riferimento\":\"RIF1\",\"Cliente\":42,\"ProvenienzaTipo\":\"\",\"ProvenienzaAnno\":0", Richiesta(server, "ws_odl_carico_scarico.asmx/OdlCaricoScaricoInserisci"));
         Assert.Contains("\"OdlNumero\":9", Richiesta(server, "40102"));
@@ -167,18 +167,18 @@ public class UscitaTests
         UscitaViewModel vm = new UscitaViewModel();
         await vm.Caricamento;
 
-        Task ignoto = vm.esegueScrittura("ORD8");
+        Task ignoto = vm.BarCodeRilevato("ORD8");
         Assert.Contains("ORD8", Avviso(avvio));
         await ignoto;
         server.Risponde(Decodifica, """{"Dati":{"DocumentoAnno":2024,"DocumentoFiliale":"F1","DocumentoNumero":9},"Errore":false}""");
-        Task bloccato = vm.esegueScrittura("ORD9");
+        Task bloccato = vm.BarCodeRilevato("ORD9");
         Assert.Equal("Ordine bloccato37523CHK", Avviso(avvio));
         await bloccato;
         await Sul(avvio, () => vm.EseguiCommand.ExecuteAsync(null));
         Assert.DoesNotContain(server.Richieste, r => r.Percorso is "57681" or "ListareOrdiniDiUscitaPerIdentificativo");
 
         server.Risponde("40102", Ok);
-        await vm.esegueScrittura("ORD9");
+        await vm.BarCodeRilevato("ORD9");
         Task invio = Sul(avvio, () => vm.MettiInPausaCommand.ExecuteAsync(null));
         Assert.Equal("Invio fallito57551SEND", Avviso(avvio));
         await invio;

@@ -45,12 +45,12 @@ public partial class LoginPage : ContentPage
 
 
     #region Eventi Barcode
-    private void OnScann(string nContenitore)
+    private void OnScann(string barcode)
     {
-        // Configuration runs off the UI thread and is not awaited.
+        // The badge login runs off the UI thread and is not awaited.
         Task.Run(async () =>
         {
-            await this.Vm.Config(nContenitore);
+            await this.Vm.AccediBadge(barcode);
         });
     }
 
@@ -58,7 +58,7 @@ public partial class LoginPage : ContentPage
     {
         Task.Run(async () =>
         {
-            await Vm.Config(data);
+            await Vm.AccediBadge(data);
         });
     }
     #endregion

@@ -37,17 +37,17 @@ public partial class MenuPage : ContentPage
     {
         // Scanner events may arrive off the UI thread; the view model call runs on the thread
         // pool, and exceptions inside it are not observed.
-        Task.Run(async () => await viewModel.b(barcode));
+        Task.Run(async () => await viewModel.BarCodeRilevato(barcode));
     }
 
     private void AftBarcodeReceiver(string aftCode, string s)
     {
-        Task.Run(async () => await viewModel.b(aftCode));
+        Task.Run(async () => await viewModel.BarCodeRilevato(aftCode));
     }
 
     private void OnSequenceDetected(object sender, string sequence)
     {
-        viewModel.m(sequence);
+        viewModel.GestisciSequenza(sequence);
     }
 
     protected override void OnSizeAllocated(double width, double height)

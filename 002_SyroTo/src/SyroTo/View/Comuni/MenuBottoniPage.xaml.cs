@@ -33,9 +33,9 @@ public partial class MenuBottoniPage : ContentPage
         base.OnDisappearing();
     }
 
-    private void OnBarcodeScanned(string barcode) => Task.Run(async () => await viewModel.b(barcode));
+    private void OnBarcodeScanned(string barcode) => Task.Run(async () => await viewModel.BarCodeRilevato(barcode));
 
-    private void OnScann(string barcode, string tipo) => Task.Run(async () => await viewModel.b(barcode));
+    private void OnScann(string barcode, string tipo) => Task.Run(async () => await viewModel.BarCodeRilevato(barcode));
 
-    private void OnSequenceDetected(object sender, string sequence) => viewModel.m(sequence);
+    private void OnSequenceDetected(object sender, string sequence) => viewModel.GestisciSequenza(sequence);
 }

@@ -58,7 +58,7 @@ public partial class LoginViewModel : BaseViewModel
     /// <summary>
     /// Accesso con il badge: ogni lettura dello scanner su questa pagina è il badge dell'operatore.
     /// </summary>
-    public async Task Config(string barcode)
+    public async Task AccediBadge(string barcode)
     {
         Login login = new Login();
         await Esegui(login, login.EseguiBarcode(barcode.ToCharArray()), null);

@@ -122,7 +122,7 @@ public partial class MenuViewModel : BaseViewModel
     /// <summary>
     /// Barcode di funzione: il codice di una voce del menu.
     /// </summary>
-    public async Task b(string barcode)
+    public async Task BarCodeRilevato(string barcode)
     {
         VoceMenu voce = Voci.FirstOrDefault(v => string.Equals(v.Codice, barcode, StringComparison.OrdinalIgnoreCase));
         if (voce != null)
@@ -140,7 +140,7 @@ public partial class MenuViewModel : BaseViewModel
     /// <summary>
     /// Scorciatoia da tastiera: il numero di una voce apre la voce, Fine esce.
     /// </summary>
-    public void m(string sequenza)
+    public void GestisciSequenza(string sequenza)
     {
         if (sequenza == Costanti.SCANS)
             _ = Fine();

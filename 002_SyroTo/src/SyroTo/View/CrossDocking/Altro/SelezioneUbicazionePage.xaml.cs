@@ -19,7 +19,7 @@ public partial class SelezioneUbicazionePage
     protected override void OnAppearing()
     {
         base.OnAppearing();
-        BarcodeReceiver.OnScann += this.Test;
+        BarcodeReceiver.OnScann += this.BarcodeReceiver_OnScann;
 
         MainActivity.BarcodeScanned += this.OnBarcodeScanned;
         ShortcutDetector.SequenceDetected += this.OnSequenceDetected;
@@ -30,7 +30,7 @@ public partial class SelezioneUbicazionePage
         // Every handler added in OnAppearing is removed here, so a page that is hidden stops
         // receiving scans and shortcuts, and the next appearance does not register the same
         // handler twice.
-        BarcodeReceiver.OnScann -= this.Test;
+        BarcodeReceiver.OnScann -= this.BarcodeReceiver_OnScann;
         MainActivity.BarcodeScanned -= this.OnBarcodeScanned;
         ShortcutDetector.SequenceDetected -= this.OnSequenceDetected;
         
@@ -44,22 +44,22 @@ public partial class SelezioneUbicazionePage
            // waiting for the scan to be handled.
            Task.Run(async () =>
            {
-               await this.viewModel.Test(code);
+               await this.viewModel.BarCodeRilevato(code);
            });
        }
        
-       private void Test(string code, string model)
+       private void BarcodeReceiver_OnScann(string code, string tipo)
        {
            Task.Run(async () =>
            {
-               await this.viewModel.Test(code);
+               await this.viewModel.BarCodeRilevato(code);
            });
        }
        
        private void OnSequenceDetected(object? sender, string combo)
        {
            // Unlike scans, shortcut combinations are passed on synchronously.
-           this.viewModel.Ciao(combo);
+           this.viewModel.GestisciSequenza(combo);
        }
 
 }

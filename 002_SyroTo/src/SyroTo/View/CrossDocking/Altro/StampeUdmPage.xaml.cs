@@ -57,6 +57,6 @@ public partial class StampeUdmPage : ContentPage
     
     private void OnSequenceDetect(object? sender, string button)
     {
-        _vm.btnBarcodeClick(button);
+        _vm.GestisciSequenza(button);
     }
 }

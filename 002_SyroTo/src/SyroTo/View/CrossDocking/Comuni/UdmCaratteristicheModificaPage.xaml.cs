@@ -71,7 +71,7 @@ namespace SyroTo.View.CrossDocking.Comuni
         {
             // Typed key sequences go straight to the barcode-source command, not through the scan
             // handling.
-            vm.ExecuteBarcodeSorgenteCommand(e);
+            vm.GestisciSequenza(e);
         }
     }
 }

@@ -63,7 +63,7 @@ public partial class TrasferimentoPage : ContentPage
 
     private void OnSequenceDetected(object? sender, string sequence)
     {
-        viewModel.ap(sequence);
+        viewModel.HandleSequence(sequence);
     }
 
     private void ApplyOrientation(double height)

@@ -43,12 +43,12 @@ public partial class UscitaCreazioneOrdinePage : ContentPage
     private void HandleBarcodeScanned(string barcode)
     {
         // Runs on a pool thread and the task is discarded, so exceptions are not observed here.
-        _ = Task.Run(async () => await _viewModel.BarcodeScannerCommand(barcode));
+        _ = Task.Run(async () => await _viewModel.BarCodeRilevato(barcode));
     }
 
     private void BarcodeReceiver_OnScann(string valoreBarcode, string dettaglio)
     {
-        _ = Task.Run(async () => await _viewModel.BarcodeScannerCommand(valoreBarcode));
+        _ = Task.Run(async () => await _viewModel.BarCodeRilevato(valoreBarcode));
     }
 
     private void OnSequenceDetected(object sender, string e)
@@ -56,7 +56,7 @@ public partial class UscitaCreazioneOrdinePage : ContentPage
         // Unlike scans, shortcut handling runs on the UI thread.
         Application.Current.Dispatcher.Dispatch(async () =>
         {
-            await _viewModel.CalcolaShortcutCommand(e);
+            await _viewModel.GestisciSequenza(e);
         });
     }
 

@@ -41,16 +41,16 @@ namespace SyroTo.View.CrossDocking.UscitaMerce
         void OnBarcodeScanned(string barcode)
         {
             // Task.Run keeps the scan callback from waiting on the write. The task is discarded,
-            // so exceptions from esegueScrittura are not observed here.
-            var _t = Task.Run(async () => await Vm.esegueScrittura(barcode));
+            // so exceptions from BarCodeRilevato are not observed here.
+            var _t = Task.Run(async () => await Vm.BarCodeRilevato(barcode));
         }
         void BarcodeReceiver_OnScann(string barcode, string action)
         {
-            var _t = Task.Run(async () => await Vm.esegueScrittura(barcode));
+            var _t = Task.Run(async () => await Vm.BarCodeRilevato(barcode));
         }
         void OnKeySequenceDetected(object? sender, string value)
         {
-            Vm.Recupera(value);
+            Vm.GestisciSequenza(value);
         }
         void setAltezzaDataGrid(double height)
         {

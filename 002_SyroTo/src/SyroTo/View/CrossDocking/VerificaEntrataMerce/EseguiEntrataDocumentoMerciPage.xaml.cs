@@ -76,7 +76,7 @@ public partial class EseguiEntrataDocumentoMerciPage : ContentPage
         // Shortcut handling is marshalled to the UI dispatcher, unlike scans.
         Application.Current!.Dispatcher.Dispatch(async () =>
         {
-            await _vm.ScanditSoftwareAttack(e);
+            await _vm.GestisciSequenza(e);
         });
     }
 

@@ -57,7 +57,7 @@ public partial class EseguiEntrataDocumentoMerciPalettePage : ContentPage
         _ = Task.Run(async () => await viewModel.ScanEventBarcode(barcode));
     }
 
-    void Detector_SequenceDetected(object s, string e) => Application.Current.Dispatcher.Dispatch(async () => await viewModel.IsAttesaShortKey(e));
+    void Detector_SequenceDetected(object s, string e) => Application.Current.Dispatcher.Dispatch(async () => await viewModel.GestisciSequenza(e));
 
 
 

@@ -62,19 +62,19 @@ public class EseguiEntrataDocumentoPage : ContentPage
     private void OnBarcodeScanned(string barcode)
     {
         // Scans are processed off the calling thread and not awaited, so two quick scans can run
-        // on Vm.b concurrently and any exception stays inside the detached task.
-        Task.Run(async () => await Vm.b(barcode));
+        // on Vm.BarCodeRilevato concurrently and any exception stays inside the detached task.
+        Task.Run(async () => await Vm.BarCodeRilevato(barcode));
     }
 
     private void OnReceiverScan(string barcode, string tipo)
     {
-        Task.Run(async () => await Vm.b(barcode));
+        Task.Run(async () => await Vm.BarCodeRilevato(barcode));
     }
 
     private void OnSequenceDetected(object sender, string sequence)
     {
         // Shortcut sequences, unlike scans, are handled on the UI thread through the dispatcher.
-        Application.Current.Dispatcher.Dispatch(async () => await Vm.an(sequence));
+        Application.Current.Dispatcher.Dispatch(async () => await Vm.GestisciSequenza(sequence));
     }
 
     private void AggiornaOrientamento(double height)

@@ -72,11 +72,11 @@ namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
         }
         private void KeyDetector(object sender, string e)
         {
-            // Shortcut sequences are handled on the main thread, and ImpostaIndice is awaited
+            // Shortcut sequences are handled on the main thread, and GestisciSequenza is awaited
             // there.
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
-                await vml.ImpostaIndice(e);
+                await vml.GestisciSequenza(e);
             });
         }
         #endregion

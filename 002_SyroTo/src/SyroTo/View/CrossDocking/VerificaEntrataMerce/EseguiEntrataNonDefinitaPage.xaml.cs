@@ -75,11 +75,11 @@ public partial class EseguiEntrataNonDefinitaPage : ContentPage
 
     private void OnSequenceDetected(object sender, string sequence)
     {
-        // Shortcut handling is marshalled to the main dispatcher because PickingResiduoClick may
+        // Shortcut handling is marshalled to the main dispatcher because GestisciSequenza may
         // touch bound UI state.
         Application.Current.Dispatcher.Dispatch(async () =>
         {
-            await Vm.PickingResiduoClick(sequence);
+            await Vm.GestisciSequenza(sequence);
         });
     }
 

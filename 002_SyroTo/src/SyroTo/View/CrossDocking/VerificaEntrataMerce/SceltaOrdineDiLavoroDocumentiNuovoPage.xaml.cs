@@ -72,6 +72,6 @@ public partial class SceltaOrdineDiLavoroDocumentiNuovoPage : ContentPage
     private void ShortcutDetector_SequenceDetected(object sender, string e)
     {
         // The wedge sequence is handled on the UI thread, unlike the scanner paths.
-        App.Current.Dispatcher.Dispatch(async () => await Vm.ManageScannOldScanWedge(e));
+        App.Current.Dispatcher.Dispatch(async () => await Vm.GestisciSequenza(e));
     }
 }

@@ -55,5 +55,5 @@ public partial class UdmsPage : ContentPage
         => Task.Run(() => Vm.BarCodeEvent(barcodeValue));
 
     private void SequenceDetected(object sender, string e)
-        => Vm.GetSearchAsync(e);
+        => Vm.GestisciSequenza(e);
 }

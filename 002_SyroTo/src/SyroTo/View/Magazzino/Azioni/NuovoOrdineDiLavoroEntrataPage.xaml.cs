@@ -55,19 +55,19 @@ public partial class NuovoOrdineDiLavoroEntrataPage : ContentPage
         // The command runs on a thread-pool thread, off the scanner's event thread.
         Task.Run(async () =>
         {
-            await vm.SetOperationeCommand(obj);
+            await vm.BarCodeRilevato(obj);
         });
     }
     private void BarcodeXFScann(string arg1, string arg2)
     {
         Task.Run(async () =>
         {
-            await vm.SetOperationeCommand(arg1);
+            await vm.BarCodeRilevato(arg1);
         });
     }
     private void ShortcutDetector_SequenceDetected(object? sender, string e)
     {
-        vm.VaiAMagazzinoCommand(e);
+        vm.GestisciSequenza(e);
     }
 
     #endregion Barcode

@@ -65,18 +65,18 @@ public partial class SegnacolliStampaPage : ContentPage
 
     private void MainActivity_BarcodeScanned(string Valore)
     {
-        // Scanner events may come off the UI thread, so f runs on the thread pool.
-        Task.Run(async () => await this.viewModel.f(Valore));
+        // Scanner events may come off the UI thread, so BarCodeRilevato runs on the thread pool.
+        Task.Run(async () => await this.viewModel.BarCodeRilevato(Valore));
     }
 
     private void BarcodeReceiver_OnScann(string Valore, string source)
     {
-        Task.Run(async () => await this.viewModel.f(Valore));
+        Task.Run(async () => await this.viewModel.BarCodeRilevato(Valore));
     }
 
     private void ShortcutDetector_SequenceDetected(object? sender, string s)
     {
-        viewModel.q(s);
+        viewModel.GestisciSequenza(s);
     }
 
     #endregion

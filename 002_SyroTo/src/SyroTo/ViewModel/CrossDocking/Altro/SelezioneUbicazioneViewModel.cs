@@ -164,7 +164,7 @@ public partial class SelezioneUbicazioneViewModel : BaseViewModel
     /// <summary>
     /// Lettura di un barcode (scanner o fotocamera).
     /// </summary>
-    public Task Test(string barcode)
+    public Task BarCodeRilevato(string barcode)
     {
         return Task.CompletedTask;
     }
@@ -172,7 +172,7 @@ public partial class SelezioneUbicazioneViewModel : BaseViewModel
     /// <summary>
     /// Sequenza di tasti rilevata dallo ShortcutDetector.
     /// </summary>
-    public void Ciao(string sequenza)
+    public void GestisciSequenza(string sequenza)
     {
         if (int.TryParse(sequenza, out int numero) && numero >= 1 && numero <= ubicazioni.Count)
             _ = Scegli(numero - 1);

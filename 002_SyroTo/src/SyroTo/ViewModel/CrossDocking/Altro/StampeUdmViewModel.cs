@@ -204,7 +204,7 @@ public partial class StampeUdmViewModel : BaseViewModel
     /// <summary>
     /// Sequenza di tasti rilevata dallo ShortcutDetector: R stampa, Esc chiude.
     /// </summary>
-    public void btnBarcodeClick(string sequenza)
+    public void GestisciSequenza(string sequenza)
     {
         if (sequenza == Costanti.ENTERS && Pulsante9Enabled)
             Pulsante9Command.Execute(null);

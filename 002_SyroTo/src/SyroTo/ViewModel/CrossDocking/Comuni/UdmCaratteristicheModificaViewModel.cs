@@ -159,7 +159,7 @@ public partial class UdmCaratteristicheModificaViewModel : BaseViewModel
     /// Sequenza di tasti rilevata dallo ShortcutDetector: il tasto del barcode manuale apre il
     /// barcode sorgente, R riporta, Esc chiude.
     /// </summary>
-    public void ExecuteBarcodeSorgenteCommand(string sequenza)
+    public void GestisciSequenza(string sequenza)
     {
         if (sequenza == "OPENBARCODEMANUALITEM")
             BarcodeSorgenteCommand.Execute(null);

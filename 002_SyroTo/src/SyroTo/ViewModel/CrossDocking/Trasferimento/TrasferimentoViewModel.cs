@@ -476,7 +476,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
     /// <summary>
     /// Sequenza di tasti rilevata dallo ShortcutDetector.
     /// </summary>
-    public void ap(string sequenza)
+    public void HandleSequence(string sequenza)
     {
         if (sequenza == Costanti.UP)
             Previous();

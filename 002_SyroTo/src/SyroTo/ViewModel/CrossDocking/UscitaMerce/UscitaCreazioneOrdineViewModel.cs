@@ -134,7 +134,7 @@ public partial class UscitaCreazioneOrdineViewModel : BaseViewModel
     /// <summary>
     /// Lettura di un barcode (scanner o fotocamera): il riferimento dell'ordine.
     /// </summary>
-    public Task BarcodeScannerCommand(string barcode)
+    public Task BarCodeRilevato(string barcode)
     {
         riferimento = barcode;
         ServiceClient.NotifySuccess();
@@ -145,7 +145,7 @@ public partial class UscitaCreazioneOrdineViewModel : BaseViewModel
     /// <summary>
     /// Sequenza di tasti rilevata dallo ShortcutDetector: R crea l'ordine, Esc chiude.
     /// </summary>
-    public async Task CalcolaShortcutCommand(string sequenza)
+    public async Task GestisciSequenza(string sequenza)
     {
         if (sequenza == Costanti.ENTERS && PulsanteVisibile)
             await PulsanteCommand.ExecuteAsync(null);

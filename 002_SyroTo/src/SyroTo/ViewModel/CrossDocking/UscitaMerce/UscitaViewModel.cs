@@ -252,7 +252,7 @@ public partial class UscitaViewModel : BaseViewModel
     /// <summary>
     /// Lettura di un barcode (scanner o fotocamera): il barcode di un ordine di uscita lo sceglie.
     /// </summary>
-    public async Task esegueScrittura(string barcode)
+    public async Task BarCodeRilevato(string barcode)
     {
         BarcodeDataLoader lettore = new BarcodeDataLoader();
         if (!await lettore.LoadBarcodeDataAsync(barcode.ToCharArray()))
@@ -280,7 +280,7 @@ public partial class UscitaViewModel : BaseViewModel
     /// <summary>
     /// Sequenza di tasti rilevata dallo ShortcutDetector: Esc chiude, R esegue.
     /// </summary>
-    public void Recupera(string sequenza)
+    public void GestisciSequenza(string sequenza)
     {
         if (sequenza == Costanti.SCANS)
             ChiudiCommand.Execute(null);

@@ -120,7 +120,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// Sequenza della tastiera riconosciuta da ShortcutDetector: le frecce scorrono le merci,
         /// Canc toglie la palette, Invio riporta, Esc chiude.
         /// </summary>
-        public async Task IsAttesaShortKey(string sequenza)
+        public async Task GestisciSequenza(string sequenza)
         {
             switch (sequenza)
             {

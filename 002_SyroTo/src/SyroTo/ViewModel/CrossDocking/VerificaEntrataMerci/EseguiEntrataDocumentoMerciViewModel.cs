@@ -127,7 +127,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// Sequenza della tastiera riconosciuta da ShortcutDetector: le frecce scorrono le merci,
         /// 1 passa agli imballi, Canc toglie, Invio riporta, Esc chiude.
         /// </summary>
-        public async Task ScanditSoftwareAttack(string sequenza)
+        public async Task GestisciSequenza(string sequenza)
         {
             switch (sequenza)
             {

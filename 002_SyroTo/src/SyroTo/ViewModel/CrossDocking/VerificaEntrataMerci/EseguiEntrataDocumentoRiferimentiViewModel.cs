@@ -55,7 +55,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// Sequenza della tastiera riconosciuta da ShortcutDetector: le frecce scorrono i
         /// riferimenti, Canc toglie quello selezionato, Invio riporta, Esc chiude.
         /// </summary>
-        public async Task ImpostaIndice(string sequenza)
+        public async Task GestisciSequenza(string sequenza)
         {
             switch (sequenza)
             {

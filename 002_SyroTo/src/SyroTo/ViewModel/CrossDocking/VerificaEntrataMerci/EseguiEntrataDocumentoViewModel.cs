@@ -115,7 +115,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// Barcode letto dallo scanner: il collo previsto dal documento (segnacollo) o, se non è
         /// previsto, il codice esterno letto; un barcode già letto è rifiutato.
         /// </summary>
-        public async Task b(string barcode)
+        public async Task BarCodeRilevato(string barcode)
         {
             if (Lettura.Barcode.Exists(l => l.CodiceEsterno == barcode))
             {
@@ -133,7 +133,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// Invio esegue il campo selezionato, Canc elimina le letture, Esc chiude; 1 riferimenti,
         /// 2 merci, 3 esegue.
         /// </summary>
-        public async Task an(string sequenza)
+        public async Task GestisciSequenza(string sequenza)
         {
             int campo = Array.IndexOf(Campi, campoSelezionato);
             switch (sequenza)

@@ -170,7 +170,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// Sequenza della tastiera riconosciuta da ShortcutDetector: le frecce scorrono gli
         /// articoli, Canc toglie, Invio memorizza, Esc chiude, 1 rilegge i barcode previsti.
         /// </summary>
-        public async Task PickingResiduoClick(string sequenza)
+        public async Task GestisciSequenza(string sequenza)
         {
             switch (sequenza)
             {

@@ -153,7 +153,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         /// Sequenza della tastiera riconosciuta da ShortcutDetector: Canc toglie l'ultimo
         /// documento, Invio inserisce l'ordine, Esc chiude.
         /// </summary>
-        public async Task ManageScannOldScanWedge(string sequenza)
+        public async Task GestisciSequenza(string sequenza)
         {
             switch (sequenza)
             {

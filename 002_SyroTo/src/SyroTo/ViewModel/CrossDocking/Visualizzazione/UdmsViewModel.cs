@@ -109,7 +109,7 @@ public partial class UdmsViewModel : BaseViewModel
     /// <summary>
     /// Sequenza di tasti rilevata dallo ShortcutDetector.
     /// </summary>
-    public async Task GetSearchAsync(string sequenza)
+    public async Task GestisciSequenza(string sequenza)
     {
         if (sequenza == Costanti.UP)
             Previous();

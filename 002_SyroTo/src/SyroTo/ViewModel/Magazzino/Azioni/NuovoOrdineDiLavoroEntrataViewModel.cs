@@ -26,7 +26,7 @@ public partial class NuovoOrdineDiLavoroEntrataViewModel : BaseViewModel
     /// Barcode arrivato dal lettore: il documento ricevuto letto dà cliente e causale
     /// (CustomerLookup), il suo codice è il riferimento.
     /// </summary>
-    public async Task SetOperationeCommand(string barcode)
+    public async Task BarCodeRilevato(string barcode)
     {
         IsBusy = true;
         StockLookupClient lettura = new StockLookupClient();
@@ -65,7 +65,7 @@ public partial class NuovoOrdineDiLavoroEntrataViewModel : BaseViewModel
     /// Sequenza arrivata dallo ShortcutDetector: 1 cambia il riferimento, conferma salva
     /// l'ordine, fine chiude la pagina.
     /// </summary>
-    public void VaiAMagazzinoCommand(string sequenza)
+    public void GestisciSequenza(string sequenza)
     {
         if (sequenza == "1")
             _ = Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PushAsync(new SelezioneAlfaNumericaPage(new SelezioneAlfaNumericaViewModel(Labels.RIFERIMENTI, riferimento) { Riporta = valore => riferimento = valore })));

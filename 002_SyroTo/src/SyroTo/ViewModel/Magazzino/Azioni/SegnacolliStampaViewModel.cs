@@ -178,7 +178,7 @@ public partial class SegnacolliStampaViewModel : BaseViewModel
     /// <summary>
     /// Barcode arrivato dal lettore.
     /// </summary>
-    public Task f(string barcode)
+    public Task BarCodeRilevato(string barcode)
     {
         return Task.CompletedTask;
     }
@@ -186,7 +186,7 @@ public partial class SegnacolliStampaViewModel : BaseViewModel
     /// <summary>
     /// Sequenza arrivata dallo ShortcutDetector: 1 sceglie il report, conferma stampa, fine esce.
     /// </summary>
-    public void q(string sequenza)
+    public void GestisciSequenza(string sequenza)
     {
         if (sequenza == "1")
             Pulsante1Command.Execute(null);

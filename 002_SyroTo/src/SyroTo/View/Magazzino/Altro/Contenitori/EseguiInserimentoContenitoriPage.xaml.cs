@@ -37,6 +37,6 @@ public partial class EseguiInserimentoContenitoriPage : ContentPage
     }
     private void HandleSequenceDetected(object? sender, string s)
     {
-        cge.ReadBarCodeDataWithCamera(s);
+        cge.GestisciSequenza(s);
     }
 }

@@ -104,7 +104,7 @@ public partial class EseguiInserimentoContenitoriViewModel : BaseViewModel
     /// Sequenza arrivata dallo ShortcutDetector: conferma apre la lettura dei contenitori,
     /// cancella toglie l'ultimo, fine chiude l'inserimento.
     /// </summary>
-    public void ReadBarCodeDataWithCamera(string sequenza)
+    public void GestisciSequenza(string sequenza)
     {
         if (sequenza == Costanti.ENTERS)
             _ = Application.Current.Dispatcher.DispatchAsync(() => Shell.Current.Navigation.PushAsync(new EseguiInserimentoContenitoriMerciContenitoriPage(new EseguiInserimentoContenitoriMerciContenitoriViewModel { Riporta = RiportaContenitori })));
