@@ -15,11 +15,11 @@ namespace SyroTo.View.Base;
 /// </summary>
 public class ConfigurazioneInizialePage : ContentPage
 {
-    readonly ConfigurazioneInizialeViewModel cmy;
+    readonly ConfigurazioneInizialeViewModel viewModel;
     public ConfigurazioneInizialePage(ConfigurazioneInizialeViewModel Vm)
 	{
 		InitializeComponent();
-		BindingContext = cmy = Vm;
+		BindingContext = viewModel = Vm;
     }
 
     protected override void OnAppearing()

@@ -68,22 +68,22 @@ public partial class LoginPage : ContentPage
         // Visibility is read before dispatching, so each call flips the overlay's state.
         if (this.LoadingView!.IsVisible)
         {
-            Application.Current!.Dispatcher.Dispatch(OnOpen);
+            Application.Current!.Dispatcher.Dispatch(HideLoadingView);
         }
         else
         {
-            Application.Current!.Dispatcher.Dispatch(OnClose);
+            Application.Current!.Dispatcher.Dispatch(ShowLoadingView);
         }
     }
 
-    private async void OnOpen()
+    private async void HideLoadingView()
     {
         await this.LoadingView!.FadeToAsync(0.3, 145);
         // Hidden only after the fade completes, so the animation is seen.
         this.LoadingView!.IsVisible = false;
     }
 
-    private async void OnClose()
+    private async void ShowLoadingView()
     {
         // Made visible first, because a hidden view shows no fade.
         this.LoadingView!.IsVisible = true;

@@ -20,14 +20,14 @@ public partial class MenuPage : ContentPage
         // Handlers are static events, so subscribing here and removing them in OnDisappearing
         // keeps only the visible page reacting to scans and avoids duplicate subscriptions each
         // time the page reappears.
-        BarcodeReceiver.OnScann += AftBarcodeReceiver;
+        BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
         MainActivity.BarcodeScanned += MainActivityOnBarcodeScanned;
         ShortcutDetector.SequenceDetected += OnSequenceDetected;
     }
 
     protected override void OnDisappearing()
     {
-        BarcodeReceiver.OnScann -= AftBarcodeReceiver;
+        BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
         MainActivity.BarcodeScanned -= MainActivityOnBarcodeScanned;
         ShortcutDetector.SequenceDetected -= OnSequenceDetected;
         base.OnDisappearing();
@@ -40,9 +40,9 @@ public partial class MenuPage : ContentPage
         Task.Run(async () => await viewModel.BarCodeRilevato(barcode));
     }
 
-    private void AftBarcodeReceiver(string aftCode, string s)
+    private void BarcodeReceiver_OnScann(string barcode, string tipo)
     {
-        Task.Run(async () => await viewModel.BarCodeRilevato(aftCode));
+        Task.Run(async () => await viewModel.BarCodeRilevato(barcode));
     }
 
     private void OnSequenceDetected(object sender, string sequence)

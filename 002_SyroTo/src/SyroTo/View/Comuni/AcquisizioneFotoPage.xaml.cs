@@ -10,13 +10,13 @@ public partial class AcquisizioneFotoPage : ContentPage
     /// <summary>
     /// Kept alongside BindingContext as a typed reference to the view model the XAML binds to.
     /// </summary>
-    readonly AcquisizioneFotoViewModel cmd;
+    readonly AcquisizioneFotoViewModel viewModel;
     public AcquisizioneFotoPage(AcquisizioneFotoViewModel Vm)
     {
         InitializeComponent();
 
         // Must follow InitializeComponent so the XAML bindings resolve against this view model.
-        BindingContext = cmd = Vm;
+        BindingContext = viewModel = Vm;
 
     }
 

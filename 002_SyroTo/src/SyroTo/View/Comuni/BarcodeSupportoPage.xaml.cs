@@ -13,12 +13,12 @@ namespace SyroTo.View.Comuni;
 
 public partial class BarcodeSupportoPage : ContentPage
 {
-    private readonly BarcodeSupportoViewModel cmn;
+    private readonly BarcodeSupportoViewModel viewModel;
 
     public BarcodeSupportoPage(BarcodeSupportoViewModel Vm)
     {
         InitializeComponent();
-        BindingContext = cmn = Vm;
+        BindingContext = viewModel = Vm;
 
         tboxBarcode.Focus();
     }
@@ -55,10 +55,10 @@ public partial class BarcodeSupportoPage : ContentPage
 
     private async void btnDebug_Click(object sender, EventArgs e)
     {
-        if (cmn.ListaBarcodeDebug is not null)
+        if (viewModel.ListaBarcodeDebug is not null)
         {
             // The sheet gets its own list copy of the debug barcodes.
-            var debugControl = new BottomSheet(cmn.ListaBarcodeDebug.ToList());
+            var debugControl = new BottomSheet(viewModel.ListaBarcodeDebug.ToList());
             
             var result = await Application.Current.MainPage.ShowPopupAsync<string>(debugControl, new PopupOptions
             {
@@ -73,18 +73,18 @@ public partial class BarcodeSupportoPage : ContentPage
             // A popup dismissed without a choice gives a null result, and the barcode then stays
             // unchanged.
             if (result != null && result.Result is not null)
-                cmn.Barcode = result.Result;
+                viewModel.Barcode = result.Result;
         }
     }
 
     private async Task OpenBarcodeDebug()
     {
-        await cmn.ConfermaBarcode();
+        await viewModel.ConfermaBarcode();
     }
 
     private async Task OpenBarcodeItem()
     {
-        await cmn.GetBarcode();
+        await viewModel.GetBarcode();
     }
 
 }

@@ -5,13 +5,13 @@ namespace SyroTo.View.Comuni;
 
 public partial class SelezioneAlfaNumericaPage : ContentPage
 {
-    private readonly SelezioneAlfaNumericaViewModel cav;
+    private readonly SelezioneAlfaNumericaViewModel viewModel;
 	public SelezioneAlfaNumericaPage(SelezioneAlfaNumericaViewModel Vm)
 	{
 		InitializeComponent();
         // Il view model resta in un campo così il gestore delle scorciatoie lo chiama senza
         // convertire il BindingContext.
-        BindingContext = cav = Vm;
+        BindingContext = viewModel = Vm;
 	}
 
     protected override void OnAppearing()
@@ -35,19 +35,19 @@ public partial class SelezioneAlfaNumericaPage : ContentPage
         {
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
-                await cav.BtnRiporta_Click();
+                await viewModel.BtnRiporta_Click();
             });
         }
         else if (e == "{TE}" || e == "{TG}")
         {
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
-                await cav.BtnFine_Click();
+                await viewModel.BtnFine_Click();
             });
         }
         else if (e == "{TASTO_CANCELLA}")
         {
-            cav.BtnCancella_Click();
+            viewModel.BtnCancella_Click();
         }
     }
 }

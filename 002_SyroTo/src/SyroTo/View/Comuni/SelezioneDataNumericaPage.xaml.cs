@@ -5,13 +5,13 @@ namespace SyroTo.View.Comuni;
 
 public partial class SelezioneDataNumericaPage : ContentPage
 {
-    private readonly SelezioneDataNumericaViewModel cmv;
+    private readonly SelezioneDataNumericaViewModel viewModel;
 	public SelezioneDataNumericaPage(SelezioneDataNumericaViewModel Vm)
 	{
 		InitializeComponent();
         // Il view model resta in un campo così il gestore delle scorciatoie lo chiama senza
         // convertire il BindingContext.
-        BindingContext = cmv = Vm;
+        BindingContext = viewModel = Vm;
 	}
 
     protected override void OnAppearing()
@@ -33,26 +33,26 @@ public partial class SelezioneDataNumericaPage : ContentPage
         // Una sola cifra va al valore; le sequenze più lunghe sono i tasti con nome.
         if (e.Length == 1 && char.IsNumber(e.ToCharArray()[0]))
         {
-            cmv.CercaLettoreCodice(e);
+            viewModel.CercaLettoreCodice(e);
         }
         else if (e == "{S6}")
         {
             // Sul thread dell'interfaccia: l'evento può arrivare da un altro thread.
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
-                await cmv.BtnRiporta_Click();
+                await viewModel.BtnRiporta_Click();
             });
         }
         else if (e == "{TE}" || e == "{TG}")
         {
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
-                await cmv.BtnFine_Click();
+                await viewModel.BtnFine_Click();
             });
         }
         else if (e == "{TASTO_CANCELLA}")
         {
-            cmv.BtnCancella_Click();
+            viewModel.BtnCancella_Click();
         }
     }
 }

@@ -5,13 +5,13 @@ namespace SyroTo.View.Comuni;
 
 public partial class SelezioneNumericaPage : ContentPage
 {
-    private readonly SelezioneNumericaViewModel cmv;
+    private readonly SelezioneNumericaViewModel viewModel;
 	public SelezioneNumericaPage(SelezioneNumericaViewModel Vm)
 	{
 		InitializeComponent();
         // The view model is kept in a field so the shortcut handler can call it directly without
         // casting BindingContext.
-        BindingContext = cmv = Vm;
+        BindingContext = viewModel = Vm;
 	}
 
     protected override void OnAppearing()
@@ -35,7 +35,7 @@ public partial class SelezioneNumericaPage : ContentPage
         // named hardware keys.
         if (e.Length == 1 && char.IsNumber(e.ToCharArray()[0]))
         {
-            cmv.CercaLettoreCodice(e);
+            viewModel.CercaLettoreCodice(e);
         }
         else if (e == "{S6}")
         {
@@ -43,19 +43,19 @@ public partial class SelezioneNumericaPage : ContentPage
             // raised from another thread.
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
-                await cmv.BtnRiporta_Click();
+                await viewModel.BtnRiporta_Click();
             });
         }
         else if (e == "{TE}" || e == "{TG}")
         {
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
-                await cmv.BtnFine_Click();
+                await viewModel.BtnFine_Click();
             });
         }
         else if (e == "{TASTO_CANCELLA}")
         {
-            cmv.BtnCancella_Click();
+            viewModel.BtnCancella_Click();
         }
     }
 }

@@ -6,11 +6,11 @@ namespace SyroTo.View.Comuni;
 
 public partial class SelezioneReportPage : ContentPage
 {
-    private readonly SelezioneReportViewModel cmw;
+    private readonly SelezioneReportViewModel viewModel;
     public SelezioneReportPage(SelezioneReportViewModel Vm)
     {
         InitializeComponent();
-        BindingContext = cmw = Vm;
+        BindingContext = viewModel = Vm;
     }
 
     protected override void OnAppearing()
@@ -47,7 +47,7 @@ public partial class SelezioneReportPage : ContentPage
             // thread.
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
-                await cmw.BtnRiporta_Click();
+                await viewModel.BtnRiporta_Click();
             });
         }
 

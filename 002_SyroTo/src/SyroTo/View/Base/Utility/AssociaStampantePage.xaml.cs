@@ -49,12 +49,12 @@ public partial class AssociaStampantePage : ContentPage
     /// Two overloads share one name so a single method group can subscribe to both the Bluetooth
     /// reader event and the built-in scanner event.
     /// </summary>
-    private void BarcodeReceiver_OnScann(string Scann)
+    private void BarcodeReceiver_OnScann(string barcode)
     {
         // Task.Run keeps the event source from waiting on the association.
         Task.Run(async () =>
         {
-            await viewModel.AssociaStampante(Scann);
+            await viewModel.AssociaStampante(barcode);
         });
     }
     /// <summary>

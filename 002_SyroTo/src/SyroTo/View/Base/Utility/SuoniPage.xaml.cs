@@ -8,13 +8,13 @@ namespace SyroTo.View.Base.Utility;
 /// </summary>
 public class SuoniPage : ContentPage
 {
-    private readonly SuoniViewModel cpv;
+    private readonly SuoniViewModel viewModel;
     public SuoniPage(SuoniViewModel Vm)
     {
         InitializeComponent();
         // Must follow InitializeComponent so bindings created there resolve against this view
         // model.
-        BindingContext = cpv = Vm;
+        BindingContext = viewModel = Vm;
     }
 
     private void InitializeComponent()

@@ -13,12 +13,12 @@ namespace SyroTo.View.CrossDocking.Altro;
 /// </summary>
 public class AltroPage : ContentPage
 {
-	readonly AltroViewModel cls;
+	readonly AltroViewModel viewModel;
 	public AltroPage(AltroViewModel Vm)
 	{
 		BuildLayout();
 		// Layout is built first; bindings resolve once the context is set here.
-		BindingContext = cls = Vm;
+		BindingContext = viewModel = Vm;
     }
     protected override void OnAppearing()
     {
@@ -37,7 +37,7 @@ public class AltroPage : ContentPage
     }
     void OnSequenceDetected(object s, string seq)
     {
-        cls.ExecuteFromShortcut(seq);
+        viewModel.ExecuteFromShortcut(seq);
     }
 
     void BuildLayout()

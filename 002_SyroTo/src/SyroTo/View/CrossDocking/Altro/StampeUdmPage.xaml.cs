@@ -50,9 +50,9 @@ public partial class StampeUdmPage : ContentPage
         Task.Run(async () => await _vm.GetBarcode(barcode));
     }
 
-    private void OnScann(string Type, string Code)
+    private void OnScann(string barcode, string tipo)
     {
-        Task.Run(async () => await _vm.GetBarcode(Type));
+        Task.Run(async () => await _vm.GetBarcode(barcode));
     }
     
     private void OnSequenceDetect(object? sender, string button)

@@ -72,10 +72,10 @@ public partial class ComposizioneUdmPage : ContentPage
         // is discarded.
         _ = Task.Run(async () => { await ViewModel.GestioneLetturaBarcode(obj); });
     }
-    private void BarcodeReceiver_OnScann(string EventoDaM3, string e)
+    private void BarcodeReceiver_OnScann(string barcode, string tipo)
     {
         // Only the first argument is forwarded as the barcode; the second is ignored.
-        _ = Task.Run(async () => { await ViewModel.GestioneLetturaBarcode(EventoDaM3); });
+        _ = Task.Run(async () => { await ViewModel.GestioneLetturaBarcode(barcode); });
     }
     private void EventoShortcutLettura(object? sender, string comando)
     {

@@ -48,9 +48,9 @@ namespace SyroTo.View.CrossDocking.Comuni
              Task.Run(async () =>await  _vm.ElaboraProvenienzaScannerizzata(barcode));
         }
 
-        private void OnBarcodeReader(string sender, string args)
+        private void OnBarcodeReader(string barcode, string tipo)
         {
-            Task.Run(async () => await _vm.ElaboraProvenienzaScannerizzata(sender));
+            Task.Run(async () => await _vm.ElaboraProvenienzaScannerizzata(barcode));
         }
         private void OnScannerShortcutDetected(object sender, string args)
         {

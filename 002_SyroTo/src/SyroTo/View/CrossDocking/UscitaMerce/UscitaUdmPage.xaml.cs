@@ -44,7 +44,7 @@ public partial class UscitaUdmPage : ContentPage
         // Run off the calling thread so the scan event returns without waiting for the view model.
         _ = Task.Run(async () => await _vm.OnBarcodeDetection(scanned));
     }
-    private void BarcodeReceiver_OnScann(string bc, string repBC) { _ = Task.Run(async () => await _vm.OnBarcodeDetection(bc)); }
+    private void BarcodeReceiver_OnScann(string barcode, string tipo) { _ = Task.Run(async () => await _vm.OnBarcodeDetection(barcode)); }
     private void ShortcutDetector_SequenceDetected(object sender, string e)
     {
         _vm.RispondiScorciatoia(e);

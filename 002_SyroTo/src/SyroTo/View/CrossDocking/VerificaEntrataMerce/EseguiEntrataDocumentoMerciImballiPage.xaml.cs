@@ -29,13 +29,13 @@ public partial class EseguiEntrataDocumentoMerciImballiPage : ContentPage {
         base.OnAppearing();
         // Handlers are attached on appearing and detached on disappearing so a hidden page never
         // reacts to scans or shortcuts.
-        BarcodeReceiver.OnScann += Getbarcode;
-        MainActivity.BarcodeScanned += TakeBarcode;
+        BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned += OnBarcodeScanned;
         Globale.ShortcutDetector.SequenceDetected += ShortcutDetector_SequenceDetected;
     }
     protected override void OnDisappearing() {
-        BarcodeReceiver.OnScann -= Getbarcode;
-        MainActivity.BarcodeScanned -= TakeBarcode;
+        BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned -= OnBarcodeScanned;
         Globale.ShortcutDetector.SequenceDetected -= ShortcutDetector_SequenceDetected;
         base.OnDisappearing();
     }
@@ -43,8 +43,8 @@ public partial class EseguiEntrataDocumentoMerciImballiPage : ContentPage {
     /// Scans arrive off the UI thread and the lookup is pushed to the thread pool, so the view
     /// model must marshal any UI-bound changes itself.
     /// </summary>
-    void TakeBarcode(string obj) => Task.Run(async () => await vm.TrovaMerceBarcode(obj));
-    void Getbarcode(string obj, string comp) => Task.Run(async () => await vm.TrovaMerceBarcode(obj));
+    void OnBarcodeScanned(string barcode) => Task.Run(async () => await vm.TrovaMerceBarcode(barcode));
+    void BarcodeReceiver_OnScann(string barcode, string tipo) => Task.Run(async () => await vm.TrovaMerceBarcode(barcode));
     /// <summary>
     /// Shortcut sequences are dispatched to the UI thread, unlike scanner input.
     /// </summary>

@@ -63,7 +63,7 @@ public partial class EseguiEntrataDocumentoMerciPage : ContentPage
         });
     }
 
-    private void BarcodeReceiver_OnScann(string barcode, string barcode64)
+    private void BarcodeReceiver_OnScann(string barcode, string tipo)
     {
         _ = Task.Run(async () =>
         {
@@ -80,7 +80,7 @@ public partial class EseguiEntrataDocumentoMerciPage : ContentPage
         });
     }
 
-    void GestioneOrientamenti(double AltezzaScherrmo)
+    void GestioneOrientamenti(double altezzaSchermo)
     {
 
         OrientamentoCorrente = Globale.SchermoOrientamento;
@@ -92,16 +92,16 @@ public partial class EseguiEntrataDocumentoMerciPage : ContentPage
 
             // Heights at or below the minimum leave HeightRequest unchanged, so the grid keeps its
             // previous height instead of shrinking.
-            if (AltezzaScherrmo > Costanti.AltezzaMinimaDataGrid)
-                      DataGrid_InfoVerticale.HeightRequest = AltezzaScherrmo - Costanti.SpaceRequest;
+            if (altezzaSchermo > Costanti.AltezzaMinimaDataGrid)
+                      DataGrid_InfoVerticale.HeightRequest = altezzaSchermo - Costanti.SpaceRequest;
         }
         else
         {
             ContainerVerticale.IsVisible = false;
             ContainerOrizzontale.IsVisible = true;
             
-            if (AltezzaScherrmo > Costanti.AltezzaMinimaDataGrid)
-                      DataGrid_InfoOrizzontale.HeightRequest = AltezzaScherrmo;
+            if (altezzaSchermo > Costanti.AltezzaMinimaDataGrid)
+                      DataGrid_InfoOrizzontale.HeightRequest = altezzaSchermo;
                   
 
         }

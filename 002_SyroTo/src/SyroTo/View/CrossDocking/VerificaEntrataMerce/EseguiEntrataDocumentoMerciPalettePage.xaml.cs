@@ -35,24 +35,24 @@ public partial class EseguiEntrataDocumentoMerciPalettePage : ContentPage
         base.OnAppearing();
         // Handlers attach only while the page is visible and detach in OnDisappearing, so scans
         // never reach a page that is off screen.
-        BarcodeReceiver.OnScann += Oscann;
-        MainActivity.BarcodeScanned += ScanCodaBarre;
+        BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned += OnBarcodeScanned;
         ShortcutDetector.SequenceDetected += Detector_SequenceDetected;
     }
     protected override void OnDisappearing()
     {
-        BarcodeReceiver.OnScann -= Oscann;
-        MainActivity.BarcodeScanned -= ScanCodaBarre;
+        BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned -= OnBarcodeScanned;
         ShortcutDetector.SequenceDetected -= Detector_SequenceDetected;
         base.OnDisappearing();
     }
-    void ScanCodaBarre(string barcode)
+    void OnBarcodeScanned(string barcode)
     {
         // Scan callbacks move the view-model work off the caller's thread; shortcut sequences
         // instead run on the UI dispatcher.
         _ = Task.Run(async () => await viewModel.ScanEventBarcode(barcode));
     }
-    void Oscann(string barcode, string type)
+    void BarcodeReceiver_OnScann(string barcode, string type)
     {
         _ = Task.Run(async () => await viewModel.ScanEventBarcode(barcode));
     }

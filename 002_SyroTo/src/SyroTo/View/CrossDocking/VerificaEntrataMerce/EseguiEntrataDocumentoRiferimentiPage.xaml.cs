@@ -12,7 +12,7 @@ namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
     {
         private string orientamento;
         #region Variabili
-        readonly EseguiEntrataDocumentoRiferimentiViewModel vml;
+        readonly EseguiEntrataDocumentoRiferimentiViewModel viewModel;
         #endregion
         #region Controlli 
         #endregion        
@@ -20,7 +20,7 @@ namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
         public EseguiEntrataDocumentoRiferimentiPage(EseguiEntrataDocumentoRiferimentiViewModel Vm)
         {
             InitializeComponent();
-            BindingContext = vml = Vm;
+            BindingContext = viewModel = Vm;
         }
         protected override void OnSizeAllocated(double width, double height)
         {
@@ -31,7 +31,7 @@ namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
             if (height <= 0 || orientamento == Globale.SchermoOrientamento) return;
             #endregion            
             #region .: Aggiorno i controlli per il cambio di orientamento ({Orizzontale;Vertiale}) :.
-            GestisciOrients(height);
+            GestisciOrientamento(height);
             #endregion
         }
         #endregion
@@ -42,46 +42,46 @@ namespace SyroTo.View.CrossDocking.VerificaEntrataMerce
             // Subscribed only while the page is visible, so scans and shortcuts don't reach a
             // hidden page. Each += needs its matching -= in OnDisappearing.
             BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
-            MainActivity.BarcodeScanned += CapturaBarcode_Chiamo;
-            Globale.ShortcutDetector.SequenceDetected += KeyDetector;
+            MainActivity.BarcodeScanned += OnBarcodeScanned;
+            Globale.ShortcutDetector.SequenceDetected += ShortcutDetector_SequenceDetected;
         }
         protected override void OnDisappearing()
         {
             BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
-            MainActivity.BarcodeScanned -= CapturaBarcode_Chiamo;
-            Globale.ShortcutDetector.SequenceDetected -= KeyDetector;
+            MainActivity.BarcodeScanned -= OnBarcodeScanned;
+            Globale.ShortcutDetector.SequenceDetected -= ShortcutDetector_SequenceDetected;
             base.OnDisappearing();
         }
 
 
-        private void CapturaBarcode_Chiamo(string Barcode)
+        private void OnBarcodeScanned(string Barcode)
         {
             // CercoOggetto runs on a pool thread, so anything it changes in the UI must be
             // marshalled to the main thread.
             Task.Run(() =>
             {
-                vml.CercoOggetto(Barcode);
+                viewModel.CercoOggetto(Barcode);
             });
         }
         private void BarcodeReceiver_OnScann(string Barcode, string Tipo)
         {
             Task.Run(() =>
             {
-                vml.CercoOggetto(Barcode);
+                viewModel.CercoOggetto(Barcode);
             });
         }
-        private void KeyDetector(object sender, string e)
+        private void ShortcutDetector_SequenceDetected(object sender, string e)
         {
             // Shortcut sequences are handled on the main thread, and GestisciSequenza is awaited
             // there.
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
-                await vml.GestisciSequenza(e);
+                await viewModel.GestisciSequenza(e);
             });
         }
         #endregion
         #region Private Method
-        private void GestisciOrients(double height)
+        private void GestisciOrientamento(double height)
         {
             // Stored before the layout changes so repeated OnSizeAllocated calls in the same
             // orientation return early.

@@ -39,8 +39,8 @@ public partial class EseguiEntrataNonDefinitaPage : ContentPage
     protected override void OnAppearing()
     {
         base.OnAppearing();
-        BarcodeReceiver.OnScann += OnS_OnScann;
-        MainActivity.BarcodeScanned += OnS_BarcodeScanned;
+        BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned += OnBarcodeScanned;
         Classi.Globale.ShortcutDetector.SequenceDetected += OnSequenceDetected;
     }
 
@@ -49,8 +49,8 @@ public partial class EseguiEntrataNonDefinitaPage : ContentPage
         // Handlers are detached here to match OnAppearing; otherwise scans would keep reaching
         // this page after it is hidden, and a later reappearance would add duplicate
         // subscriptions.
-        BarcodeReceiver.OnScann -= OnS_OnScann;
-        MainActivity.BarcodeScanned -= OnS_BarcodeScanned;
+        BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned -= OnBarcodeScanned;
         Classi.Globale.ShortcutDetector.SequenceDetected -= OnSequenceDetected;
         base.OnDisappearing();
     }
@@ -58,7 +58,7 @@ public partial class EseguiEntrataNonDefinitaPage : ContentPage
     #endregion
 
     #region Gestione Attività
-    private void OnS_BarcodeScanned(string scannedData)
+    private void OnBarcodeScanned(string scannedData)
     {
         // Scanner callbacks may arrive off the UI thread; the insert runs in the background and
         // the result is discarded, so exceptions from InserisciArticoliDaEan are not observed
@@ -66,7 +66,7 @@ public partial class EseguiEntrataNonDefinitaPage : ContentPage
         _ = Task.Run(async () => await Vm.InserisciArticoliDaEan(scannedData));
     }
 
-    void OnS_OnScann(string Barcode, string SiglaBarcode)
+    void BarcodeReceiver_OnScann(string Barcode, string SiglaBarcode)
     {
         // Only the barcode text is used; SiglaBarcode is ignored, so both scanner sources feed the
         // same insert path.

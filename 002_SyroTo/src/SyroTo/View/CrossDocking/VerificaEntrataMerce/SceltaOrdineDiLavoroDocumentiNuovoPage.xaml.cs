@@ -40,7 +40,7 @@ public partial class SceltaOrdineDiLavoroDocumentiNuovoPage : ContentPage
         // Handlers are attached here and detached in OnDisappearing, so scans reach only the
         // visible page and a hidden page is not kept alive by the static events.
         BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
-        MainActivity.BarcodeScanned += BarcodeReader_OnScann_ZXing;
+        MainActivity.BarcodeScanned += MainActivity_BarcodeScanned;
         ShortcutDetector.SequenceDetected += ShortcutDetector_SequenceDetected;
 
     }
@@ -48,7 +48,7 @@ public partial class SceltaOrdineDiLavoroDocumentiNuovoPage : ContentPage
     protected override void OnDisappearing()
     {
         BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
-        MainActivity.BarcodeScanned -= BarcodeReader_OnScann_ZXing;
+        MainActivity.BarcodeScanned -= MainActivity_BarcodeScanned;
         ShortcutDetector.SequenceDetected -= ShortcutDetector_SequenceDetected;
         base.OnDisappearing();
 
@@ -56,16 +56,16 @@ public partial class SceltaOrdineDiLavoroDocumentiNuovoPage : ContentPage
     }
   
 
-    void BarcodeReader_OnScann_ZXing(string Result)
+    void MainActivity_BarcodeScanned(string barcode)
     {
         // Task.Run keeps the scanner callback from waiting on the view model; exceptions from
         // ManageScann are not observed here.
-        Task.Run(async () => await Vm.ManageScann(Result));
+        Task.Run(async () => await Vm.ManageScann(barcode));
     }
 
-    void BarcodeReceiver_OnScann(string Result, string barKey)
+    void BarcodeReceiver_OnScann(string barcode, string tipo)
     {
-        Task.Run(async () => await Vm.ManageScann(Result));
+        Task.Run(async () => await Vm.ManageScann(barcode));
     }
 
     // Metodo invocato quando viene riconosciuta la sequenza nel ShortcutDetector

@@ -37,7 +37,7 @@ public partial class SceltaOrdineDiLavoroDocumentiPage : ContentPage
     /// Shows one layout and hides the other; only the visible grid gets a height request, and a
     /// non-positive height leaves it unchanged.
     /// </summary>
-    private void GestioneOrientamentoSchermata(double groesse)
+    private void GestioneOrientamentoSchermata(double altezza)
     {
         orientamento = Classi.Globale.SchermoOrientamento;
 
@@ -47,14 +47,14 @@ public partial class SceltaOrdineDiLavoroDocumentiPage : ContentPage
             ContainerOrizzontale.IsVisible = false;
 
             // Subtracts 120 to leave room for the two fixed-height button rows below the grid.
-            if (groesse > 0) DataGrid_InfoVerticale.HeightRequest = groesse - 120;
+            if (altezza > 0) DataGrid_InfoVerticale.HeightRequest = altezza - 120;
         }
         else
         {
             ContainerVerticale.IsVisible = false;
             ContainerOrizzontale.IsVisible = true;
 
-            if (groesse > 0) DataGrid_InfoOrizzontale.HeightRequest = groesse;
+            if (altezza > 0) DataGrid_InfoOrizzontale.HeightRequest = altezza;
         }
     }
 
@@ -71,13 +71,13 @@ public partial class SceltaOrdineDiLavoroDocumentiPage : ContentPage
 		base.OnAppearing();
 
 		//Ricezione Scansioni Device Per Aggiornamento Pagina
-		BarcodeReceiver.OnScann += BarcodeReceiverr_OnScann;
+		BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
 
         //Detector Per Scansioni Honeywell
-        MainActivity.BarcodeScanned += ScannedMessage;
+        MainActivity.BarcodeScanned += OnBarcodeScanned;
 
         //Trigger Per Shortcut Tastiera
-        Classi.Globale.ShortcutDetector.SequenceDetected += _Detector_SequenceDetected;
+        Classi.Globale.ShortcutDetector.SequenceDetected += ShortcutDetector_SequenceDetected;
     }
 
     /// <summary>
@@ -87,13 +87,13 @@ public partial class SceltaOrdineDiLavoroDocumentiPage : ContentPage
     protected override void OnDisappearing()
     {
         //Ricezione Scansioni Device Per Aggiornamento Pagina
-        BarcodeReceiver.OnScann -= BarcodeReceiverr_OnScann;
+        BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
 
         //Detector Per Scansioni Honeywell
-        MainActivity.BarcodeScanned -= ScannedMessage;
+        MainActivity.BarcodeScanned -= OnBarcodeScanned;
 
         //Trigger Per Shortcut Tastiera
-        Classi.Globale.ShortcutDetector.SequenceDetected -= _Detector_SequenceDetected;
+        Classi.Globale.ShortcutDetector.SequenceDetected -= ShortcutDetector_SequenceDetected;
 
         base.OnDisappearing();
     }
@@ -101,14 +101,14 @@ public partial class SceltaOrdineDiLavoroDocumentiPage : ContentPage
     /// <summary>
     /// Scans run off the UI thread; the view model must marshal any UI updates itself.
     /// </summary>
-    private async void ScannedMessage(string a) => _ = Task.Run(async () => { await Vm.ControlloBarCodeScansionato(a); });
+    private async void OnBarcodeScanned(string barcode) => _ = Task.Run(async () => { await Vm.ControlloBarCodeScansionato(barcode); });
 
-    private void BarcodeReceiverr_OnScann(string message, string type) => _ = Task.Run(async () => { await Vm.ControlloBarCodeScansionato(message); });
+    private void BarcodeReceiver_OnScann(string barcode, string tipo) => _ = Task.Run(async () => { await Vm.ControlloBarCodeScansionato(barcode); });
 
     /// <summary>
     /// Shortcuts run on the UI thread, unlike scans.
     /// </summary>
-    private void _Detector_SequenceDetected(object sender, string e) { Application.Current.Dispatcher.Dispatch(async () => { await Vm.ControlloShortcutTastiera(e); }); }
+    private void ShortcutDetector_SequenceDetected(object sender, string e) { Application.Current.Dispatcher.Dispatch(async () => { await Vm.ControlloShortcutTastiera(e); }); }
 
 	#endregion
 }

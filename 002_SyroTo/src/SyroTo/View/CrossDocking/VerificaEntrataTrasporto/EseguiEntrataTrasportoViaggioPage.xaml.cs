@@ -55,19 +55,19 @@ public partial class EseguiEntrataTrasportoViaggioPage : ContentPage
 		// Handlers attach on appearing and detach on disappearing, so scans and shortcuts reach
 		// only the visible page and are not subscribed twice.
 		BarcodeReceiver.OnScann += BarCode_OnScann;
-		MainActivity.BarcodeScanned += OnBarCodeReaded;
+		MainActivity.BarcodeScanned += OnBarcodeScanned;
 		global::SyroTo.Classi.Globale.ShortcutDetector.SequenceDetected += HandleShortcutSequence;
 	}
 
 	protected override void OnDisappearing()
 	{
 		BarcodeReceiver.OnScann -= BarCode_OnScann;
-		MainActivity.BarcodeScanned -= OnBarCodeReaded;
+		MainActivity.BarcodeScanned -= OnBarcodeScanned;
 		global::SyroTo.Classi.Globale.ShortcutDetector.SequenceDetected -= HandleShortcutSequence;
 		base.OnDisappearing();
 	}
 
-	private void OnBarCodeReaded(string codice)
+	private void OnBarcodeScanned(string codice)
 	{
 		// Checking runs off the UI thread so the scanner callback returns at once.
 		Task.Run(() => ViewModel.LeggiCodice(codice));

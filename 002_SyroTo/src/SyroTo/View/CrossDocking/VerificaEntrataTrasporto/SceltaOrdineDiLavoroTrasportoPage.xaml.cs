@@ -15,7 +15,7 @@ namespace SyroTo.View.CrossDocking.VerificaEntrataTrasporto;
 public class SceltaOrdineDiLavoroTrasportoPage : ContentPage
 {
     private readonly SceltaOrdineDiLavoroTrasportoViewModel Vm;
-    private string SchermoOrientamento;
+    private string orientamento;
     private Grid ContainerVerticale;
     private CustomDataGrid DataGrid_InfoVerticale;
     private Grid ContainerOrizzontale;
@@ -35,8 +35,8 @@ public class SceltaOrdineDiLavoroTrasportoPage : ContentPage
     protected override void OnSizeAllocated(double width, double height)
     {
         base.OnSizeAllocated(width, height);
-        if (height <= 0 || SchermoOrientamento == Globale.SchermoOrientamento) return;
-        SchermoOrientamento_Aggiornamento(height);
+        if (height <= 0 || orientamento == Globale.SchermoOrientamento) return;
+        AggiornaOrientamento(height);
     }
 
     protected override void OnAppearing()
@@ -63,9 +63,9 @@ public class SceltaOrdineDiLavoroTrasportoPage : ContentPage
     /// Scans run on a thread-pool task so the receiver callback returns at once; the view model
     /// must marshal any UI updates itself.
     /// </summary>
-    private void BarcodeReceiver_OnScann(string x, string y)
+    private void BarcodeReceiver_OnScann(string barcode, string tipo)
     {
-        Task.Run(async () => await Vm.LetturaBarcode(x));
+        Task.Run(async () => await Vm.LetturaBarcode(barcode));
     }
 
     private void MainActivity_BarcodeScanned(string obj)
@@ -81,10 +81,10 @@ public class SceltaOrdineDiLavoroTrasportoPage : ContentPage
     /// Only one container is visible at a time; both stay in the tree and share the same
     /// ItemsSource binding.
     /// </summary>
-    void SchermoOrientamento_Aggiornamento(double height)
+    void AggiornaOrientamento(double height)
     {
-        SchermoOrientamento = Globale.SchermoOrientamento;
-        if (SchermoOrientamento == StringTable.Lookup(6264))
+        orientamento = Globale.SchermoOrientamento;
+        if (orientamento == StringTable.Lookup(6264))
         {
             ContainerVerticale.IsVisible = true;
             ContainerOrizzontale.IsVisible = false;

@@ -31,15 +31,15 @@ public partial class UdmsPage : ContentPage
 
         // Handlers are added only while the page is visible and removed in OnDisappearing, so
         // scans never reach a hidden page.
-        BarcodeReceiver.OnScann += BarcodeScanneder;
-        MainActivity.BarcodeScanned += BarcodeScannedNuovo;
+        BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned += OnBarcodeScanned;
         Classi.Globale.ShortcutDetector.SequenceDetected += SequenceDetected;
     }
 
     protected override void OnDisappearing()
     {
-        BarcodeReceiver.OnScann -= BarcodeScanneder;
-        MainActivity.BarcodeScanned -= BarcodeScannedNuovo;
+        BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned -= OnBarcodeScanned;
         Classi.Globale.ShortcutDetector.SequenceDetected -= SequenceDetected;
 
         base.OnDisappearing();
@@ -48,10 +48,10 @@ public partial class UdmsPage : ContentPage
     /// <summary>
     /// Runs on a pool thread, off the UI thread.
     /// </summary>
-    private void BarcodeScannedNuovo(string barcodeValue)
+    private void OnBarcodeScanned(string barcodeValue)
         => Task.Run(() => Vm.BarCodeEvent(barcodeValue));
 
-    private void BarcodeScanneder(string barcodeValue, string tipo)
+    private void BarcodeReceiver_OnScann(string barcodeValue, string tipo)
         => Task.Run(() => Vm.BarCodeEvent(barcodeValue));
 
     private void SequenceDetected(object sender, string e)

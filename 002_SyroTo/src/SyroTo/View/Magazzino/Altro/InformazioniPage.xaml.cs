@@ -7,12 +7,12 @@ namespace SyroTo.View.Magazzino.Altro;
 
 public partial class InformazioniPage : ContentPage
 {
-    private readonly InformazioniViewModel _vmModel;
+    private readonly InformazioniViewModel _viewModel;
     public InformazioniPage(InformazioniViewModel Vm)
     {
         InitializeComponent();
         // The page and its bindings share this one view model instance.
-        BindingContext = _vmModel = Vm;
+        BindingContext = _viewModel = Vm;
     }
 
     protected override void OnAppearing()
@@ -39,16 +39,16 @@ public partial class InformazioniPage : ContentPage
     {
         // Runs the view model's scan handler on the thread pool, so the event source is not held
         // up by the lookup.
-        _ = Task.Run(async () => await _vmModel.OnScann(barcode));
+        _ = Task.Run(async () => await _viewModel.OnScann(barcode));
     }
 
-    private void BarcodeReceiver_OnScann(string nome, string sValore)
+    private void BarcodeReceiver_OnScann(string barcode, string tipo)
     {
-        _ = Task.Run(async () => await _vmModel.OnScann(nome));
+        _ = Task.Run(async () => await _viewModel.OnScann(barcode));
     }
 
     private void ShortcutDetector_SequenceDetected(object? sender, string e)
     {
-        _vmModel.HandleShortcut(e);
+        _viewModel.HandleShortcut(e);
     }
 }

@@ -53,13 +53,13 @@ public partial class SegnacolliSelezionePage : ContentPage
     }
 
     /// <summary>
-    /// Passes Comando, not Barcode, to the view model; Barcode is not read here.
+    /// Only the barcode goes to the view model; its type is not read here.
     /// </summary>
-    private void BarcodeReceiver_OnScann(string Comando, string Barcode)
+    private void BarcodeReceiver_OnScann(string barcode, string tipo)
     {
         _ = Task.Run(async () =>
         {
-            await _viewModel.ReadBarcodeAsync(Comando);
+            await _viewModel.ReadBarcodeAsync(barcode);
         });
     }
 

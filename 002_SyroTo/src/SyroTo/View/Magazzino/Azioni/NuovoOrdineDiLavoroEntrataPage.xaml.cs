@@ -10,7 +10,7 @@ namespace SyroTo.View.Magazzino.Azioni;
 public partial class NuovoOrdineDiLavoroEntrataPage : ContentPage
 {
     private readonly NuovoOrdineDiLavoroEntrataViewModel vm;
-    private string SchermoOrientationCorrente;
+    private string orientamentoCorrente;
     public NuovoOrdineDiLavoroEntrataPage(NuovoOrdineDiLavoroEntrataViewModel Vm)
     {
         InitializeComponent();
@@ -25,7 +25,7 @@ public partial class NuovoOrdineDiLavoroEntrataPage : ContentPage
         // Layout is recomputed only when the global orientation differs from the one last applied,
         // so repeated size allocations in the same orientation leave the container visibility and
         // grid heights untouched.
-        if (height <= 0 || SchermoOrientationCorrente == Globale.SchermoOrientamento)
+        if (height <= 0 || orientamentoCorrente == Globale.SchermoOrientamento)
         {
             return;
         }
@@ -38,19 +38,19 @@ public partial class NuovoOrdineDiLavoroEntrataPage : ContentPage
         base.OnAppearing();
         // Handlers attach on appearing and detach on disappearing, so scans and shortcuts reach
         // this view model only while the page is shown.
-        BarcodeReceiver.OnScann += this.BarcodeXFScann;
-        MainActivity.BarcodeScanned += OnBarcodeScann;
+        BarcodeReceiver.OnScann += this.BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned += OnBarcodeScanned;
         Globale.ShortcutDetector.SequenceDetected += this.ShortcutDetector_SequenceDetected;
     }
     protected override void OnDisappearing()
     {
-        BarcodeReceiver.OnScann -= this.BarcodeXFScann;
-        MainActivity.BarcodeScanned -= OnBarcodeScann;
+        BarcodeReceiver.OnScann -= this.BarcodeReceiver_OnScann;
+        MainActivity.BarcodeScanned -= OnBarcodeScanned;
         Globale.ShortcutDetector.SequenceDetected -= this.ShortcutDetector_SequenceDetected;
         base.OnDisappearing();
     }
 
-    private void OnBarcodeScann(string obj)
+    private void OnBarcodeScanned(string obj)
     {
         // The command runs on a thread-pool thread, off the scanner's event thread.
         Task.Run(async () =>
@@ -58,11 +58,11 @@ public partial class NuovoOrdineDiLavoroEntrataPage : ContentPage
             await vm.BarCodeRilevato(obj);
         });
     }
-    private void BarcodeXFScann(string arg1, string arg2)
+    private void BarcodeReceiver_OnScann(string barcode, string tipo)
     {
         Task.Run(async () =>
         {
-            await vm.BarCodeRilevato(arg1);
+            await vm.BarCodeRilevato(barcode);
         });
     }
     private void ShortcutDetector_SequenceDetected(object? sender, string e)
@@ -75,8 +75,8 @@ public partial class NuovoOrdineDiLavoroEntrataPage : ContentPage
     {
         // Recorded before switching containers so the next OnSizeAllocated in this orientation
         // returns early.
-        SchermoOrientationCorrente = Globale.SchermoOrientamento;
-        if (SchermoOrientationCorrente == Orientation.Horizontal.Value())
+        orientamentoCorrente = Globale.SchermoOrientamento;
+        if (orientamentoCorrente == Orientation.Horizontal.Value())
         {
             ContainerVerticale.IsVisible = Visibile.No.Valore();
             ContainerOrizzontale.IsVisible = Visibile.Si.Valore();

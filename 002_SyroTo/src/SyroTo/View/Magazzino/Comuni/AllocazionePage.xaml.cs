@@ -21,7 +21,7 @@ namespace SyroTo.View.Magazzino.Comuni {
         }
         protected override void OnAppearing () {
             base.OnAppearing ();
-            global::SyroTo.Platforms.Receiver.BarcodeReceiver.OnScann += TipoScansione;
+            global::SyroTo.Platforms.Receiver.BarcodeReceiver.OnScann += BarcodeReceiver_OnScann;
             global::SyroTo.MainActivity.BarcodeScanned += OnBarcodeScanned;
             // Subscriptions are static events, so every handler added here must be removed in
             // OnDisappearing or a hidden page keeps reacting to scans and holds this instance
@@ -29,7 +29,7 @@ namespace SyroTo.View.Magazzino.Comuni {
             global::SyroTo.Classi.Globale.ShortcutDetector.SequenceDetected += OnShortcutSequence;
         }
         protected override void OnDisappearing () {
-            global::SyroTo.Platforms.Receiver.BarcodeReceiver.OnScann -= TipoScansione;
+            global::SyroTo.Platforms.Receiver.BarcodeReceiver.OnScann -= BarcodeReceiver_OnScann;
             global::SyroTo.MainActivity.BarcodeScanned -= OnBarcodeScanned;
             global::SyroTo.Classi.Globale.ShortcutDetector.SequenceDetected -= OnShortcutSequence;
             base.OnDisappearing ();
@@ -40,7 +40,7 @@ namespace SyroTo.View.Magazzino.Comuni {
             // BarCodeRilevato updates in the UI then happens from a pool thread.
             _ = global::System.Threading.Tasks.Task.Run (async () => await viewModel.BarCodeRilevato (barcode));
         }
-        private void TipoScansione (string barcode, string Device)
+        private void BarcodeReceiver_OnScann(string barcode, string tipo)
         {
             _ = global::System.Threading.Tasks.Task.Run (async () => await viewModel.BarCodeRilevato (barcode));
         }

@@ -27,7 +27,7 @@ public partial class SelezioneAttivitaEseguiPage : ContentPage
         // last one applied. Orientamento starts null, so the first allocation normally lays out.
         if (height <= 0 || Orientamento == Globale.SchermoOrientamento) return;
 
-        SchermoOrientamento(height);
+        AggiornaOrientamento(height);
     }
 
     protected override void OnAppearing()
@@ -35,7 +35,7 @@ public partial class SelezioneAttivitaEseguiPage : ContentPage
         base.OnAppearing();
         BarcodeReceiver.OnScann += GestioneScann;
         MainActivity.BarcodeScanned += GestioneScanEsterna;
-        Globale.ShortcutDetector.SequenceDetected += GestioneClockTouch;
+        Globale.ShortcutDetector.SequenceDetected += GestioneShortcut;
 
         // Disappearing cancels the token, so work restarts only after the page was left. A
         // cancelled source cannot be reused, so a fresh one is made before reinitialising.
@@ -56,7 +56,7 @@ public partial class SelezioneAttivitaEseguiPage : ContentPage
         // duplicate calls.
         BarcodeReceiver.OnScann -= GestioneScann;
         MainActivity.BarcodeScanned -= GestioneScanEsterna;
-        Globale.ShortcutDetector.SequenceDetected -= GestioneClockTouch;
+        Globale.ShortcutDetector.SequenceDetected -= GestioneShortcut;
 
         Vm.ct.Cancel();
         base.OnDisappearing();
@@ -71,21 +71,21 @@ public partial class SelezioneAttivitaEseguiPage : ContentPage
         });
     }
 
-    private void GestioneScann(string s1, string s2)
+    private void GestioneScann(string barcode, string tipo)
     {
         Task.Run(async () =>
         {
             // Only the first value from the reader is used.
-            await Vm.BarCodeRilevato(s1);
+            await Vm.BarCodeRilevato(barcode);
         });
     }
 
-    private void GestioneClockTouch(object arg1, string arg2)
+    private void GestioneShortcut(object sender, string sequenza)
     {
-        Vm.GestioneShortcuts(arg2);
+        Vm.GestioneShortcuts(sequenza);
     }
 
-    private void SchermoOrientamento(double h)
+    private void AggiornaOrientamento(double h)
     {
         Orientamento = Globale.SchermoOrientamento;
 

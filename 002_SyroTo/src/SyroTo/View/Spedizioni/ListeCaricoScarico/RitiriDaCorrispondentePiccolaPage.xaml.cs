@@ -61,7 +61,7 @@ namespace SyroTo.View.Spedizioni.ListeCaricoScarico
             }
         }
 
-        private void Grid_Tapped_1(object? sender, global::Microsoft.Maui.Controls.TappedEventArgs e)
+        private void GridFrame_Tapped(object? sender, global::Microsoft.Maui.Controls.TappedEventArgs e)
         {
             // Tapping the card area only opens the panel; closing goes through a list selection.
             if (this.GridInData.IsVisible == false)

@@ -7,13 +7,13 @@ namespace SyroTo.View.Magazzino.Altro.Contenitori;
 
 public partial class EseguiInserimentoContenitoriMerciContenitoriPage : ContentPage {
 
-    private readonly EseguiInserimentoContenitoriMerciContenitoriViewModel Svm;
+    private readonly EseguiInserimentoContenitoriMerciContenitoriViewModel viewModel;
 
     public EseguiInserimentoContenitoriMerciContenitoriPage( EseguiInserimentoContenitoriMerciContenitoriViewModel Vm ) {
 
         InitializeComponent( );
 
-        BindingContext = Svm = Vm;
+        BindingContext = viewModel = Vm;
 
     }
 
@@ -60,7 +60,7 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriPage : ContentP
         // work; any exception it throws stays in the discarded task.
         Task.Run( async ( ) => {
 
-            await Svm.ExecuteScanBarcode( args );
+            await viewModel.ExecuteScanBarcode( args );
 
         } );
 
@@ -74,7 +74,7 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriPage : ContentP
 
         Task.Run( async ( ) => {
 
-            await Svm.ExecuteScanBarcode( valore );
+            await viewModel.ExecuteScanBarcode( valore );
 
         } );
 
@@ -82,7 +82,7 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriPage : ContentP
 
     private void ShortcutDetector_SequenceDetected( object? sender, string e ) {
 
-        Svm.CheckBarcodeComando( e );
+        viewModel.CheckBarcodeComando( e );
 
     }
 

@@ -5,11 +5,11 @@ namespace SyroTo.View.Magazzino.Altro.Contenitori;
 
 public partial class EseguiInserimentoContenitoriPage : ContentPage
 {
-    private readonly EseguiInserimentoContenitoriViewModel cge;
+    private readonly EseguiInserimentoContenitoriViewModel viewModel;
     public EseguiInserimentoContenitoriPage(EseguiInserimentoContenitoriViewModel Vm)
 	{
 		InitializeComponent();
-        BindingContext = cge = Vm;
+        BindingContext = viewModel = Vm;
     }
     protected override void OnSizeAllocated(double width, double height)
     {
@@ -37,6 +37,6 @@ public partial class EseguiInserimentoContenitoriPage : ContentPage
     }
     private void HandleSequenceDetected(object? sender, string s)
     {
-        cge.GestisciSequenza(s);
+        viewModel.GestisciSequenza(s);
     }
 }

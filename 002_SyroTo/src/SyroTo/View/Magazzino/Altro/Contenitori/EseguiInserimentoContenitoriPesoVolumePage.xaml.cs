@@ -4,10 +4,10 @@ namespace SyroTo.View.Magazzino.Altro.Contenitori;
 
 public partial class EseguiInserimentoContenitoriPesoVolumePage : ContentPage
 {
-    private readonly EseguiInserimentoContenitoriPesoVolumeViewModel cpv;
+    private readonly EseguiInserimentoContenitoriPesoVolumeViewModel viewModel;
     public EseguiInserimentoContenitoriPesoVolumePage(EseguiInserimentoContenitoriPesoVolumeViewModel Vm)
     {
         InitializeComponent();
-        BindingContext = cpv = Vm;
+        BindingContext = viewModel = Vm;
     }
 }
