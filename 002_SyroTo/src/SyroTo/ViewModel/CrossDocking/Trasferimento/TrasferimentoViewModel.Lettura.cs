@@ -40,7 +40,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             }
             else if (tipo == TipiBarCode.Ubicazione)
             {
-                esito = await IsLocationFreeAsync(reader.Dati.Ubicazione);
+                esito = await ProcessLocationAsync(reader.Dati.Ubicazione);
             }
             else if (tipo == TipiBarCode.Sconosciuto || (int)tipo == StateCodes.ToIndex(8))
             {
@@ -233,7 +233,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
         /// Returns false when the data type is neither positionOut nor positionIn, so location
         /// scans do nothing in other modes.
         /// </summary>
-        private async Task<bool> IsLocationFreeAsync(Ubicazione location)
+        private async Task<bool> ProcessLocationAsync(Ubicazione location)
         {
             if (CurrentDataType != TipoDato.positionOut && CurrentDataType != TipoDato.positionIn)
             {

@@ -30,16 +30,16 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             info.Add(new RigaInfo("", ""));
             info.Add(new RigaInfo(Labels.Format(Labels.Richiesto), Labels.Format(Labels.CONFERMA_ALLOCAZIONE), true));
 
-            AllocazionePage ap = new AllocazionePage(new AllocazioneViewModel(loc, nUdm, info) { SelezioneEseguita = new AllocazioneViewModel.SelezioneEseguitaDelegate(OnSelezioneEseguita) });
+            AllocazionePage pagina = new AllocazionePage(new AllocazioneViewModel(loc, nUdm, info) { SelezioneEseguita = OnSelezioneEseguita });
 
-            await Shell.Current.Navigation.PushAsync(ap);
+            await Shell.Current.Navigation.PushAsync(pagina);
 
             return true;
         }
 
-        public async Task<bool> LoadAsync(bool isEditMode, Udm udmSelezionata)
+        public async Task<bool> LoadAsync(bool closeAfterDeposit, Udm udmSelezionata)
         {
-            IsDirty = isEditMode;
+            CloseAfterDeposit = closeAfterDeposit;
             Title = Labels.Trasferimento;
 
             ParametersLoader ws = new ParametersLoader();
@@ -53,9 +53,9 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
                 return false;
             }
 
-            Gateway = ws.Parametri;
+            Parameters = ws.Parametri;
             // Every submit uses CausaleTrasferimento, so loading stops here when it is missing.
-            if (!StringChecks.HasValue(Gateway.CausaleTrasferimento))
+            if (!StringChecks.HasValue(Parameters.CausaleTrasferimento))
             {
                 ServiceClient.messaggio(Labels.Format(Labels.Causale_Trasferimento_Non_Valorizzata_Configurazione));
                 return false;
@@ -113,7 +113,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
         private async Task<bool> DepositCurrentAsync(bool isOk)
         {
             CrossDockingSubmitter ws = new CrossDockingSubmitter();
-            if (!await ws.SubmitAsync(CurrentItem.SettoreDestinazione, CurrentItem.MagazzinoDestinazione, CurrentItem.UbicazioneDestinazione, Gateway.CausaleTrasferimento, new List<UdmCompleto> { new UdmCompleto(CurrentItem.ChiaveUdm.Anno, CurrentItem.ChiaveUdm.Gruppo, CurrentItem.ChiaveUdm.Numero, "") }))
+            if (!await ws.SubmitAsync(CurrentItem.SettoreDestinazione, CurrentItem.MagazzinoDestinazione, CurrentItem.UbicazioneDestinazione, Parameters.CausaleTrasferimento, new List<UdmCompleto> { new UdmCompleto(CurrentItem.ChiaveUdm.Anno, CurrentItem.ChiaveUdm.Gruppo, CurrentItem.ChiaveUdm.Numero, "") }))
             {
                 ServiceClient.rispostaServer(ws.RispostaWs);
                 return false;
@@ -134,9 +134,9 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             if (!await CheckAvailabilityAsync())
                 return false;
 
-            // Outside edit mode the info rows are rebuilt and the screen stays open; in edit mode
-            // the result goes to ConfirmAsync.
-            if (!IsDirty)
+            // Unless the screen closes after the deposit, the info rows are rebuilt and it stays open;
+            // otherwise the result goes to ConfirmAsync.
+            if (!CloseAfterDeposit)
                 return BuildInfoRows();
 
             await ConfirmAsync(true, isOk);
@@ -183,7 +183,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             CrossDockingSubmitter ws = new CrossDockingSubmitter();
             // One request moves all units together, always into the current warehouse rather than
             // the magazzino argument.
-            if (!await ws.SubmitAsync(settore, Globale.MagazzinoCodice, ubicazione, Gateway.CausaleTrasferimento, udms))
+            if (!await ws.SubmitAsync(settore, Globale.MagazzinoCodice, ubicazione, Parameters.CausaleTrasferimento, udms))
             {
                 ServiceClient.rispostaServer(ws.RispostaWs);
                 return false;
@@ -192,7 +192,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
             if (!await CheckAvailabilityAsync())
                 return false;
 
-            if (!IsDirty)
+            if (!CloseAfterDeposit)
                 return BuildInfoRows();
 
             await ConfirmAsync(true, true);
@@ -202,7 +202,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
         private async Task<bool> MoveToTemporaryLocationAsync()
         {
             CrossDockingSubmitter ws = new CrossDockingSubmitter();
-            if (!await ws.SubmitAsync(Globale.OperatoreCrDkSettore, Globale.OperatoreCrDkMagazzino, Globale.OperatoreCrDkUbicazione, Gateway.CausaleTrasferimento, new List<UdmCompleto> { new UdmCompleto(CurrentItem.ChiaveUdm.Anno, CurrentItem.ChiaveUdm.Gruppo, CurrentItem.ChiaveUdm.Numero, "") }))
+            if (!await ws.SubmitAsync(Globale.OperatoreCrDkSettore, Globale.OperatoreCrDkMagazzino, Globale.OperatoreCrDkUbicazione, Parameters.CausaleTrasferimento, new List<UdmCompleto> { new UdmCompleto(CurrentItem.ChiaveUdm.Anno, CurrentItem.ChiaveUdm.Gruppo, CurrentItem.ChiaveUdm.Numero, "") }))
             {
                 ServiceClient.rispostaServer(ws.RispostaWs);
                 return false;

@@ -54,9 +54,9 @@ public partial class TrasferimentoViewModel : BaseViewModel
 
     private BagItem CurrentItem;
 
-    private bool IsDirty;
+    private bool CloseAfterDeposit;
 
-    private ParametersLoader.CrossDockingParameters Gateway;
+    private ParametersLoader.CrossDockingParameters Parameters;
 
     private string SpedizioneType = "";
 
@@ -191,7 +191,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
         return true;
     }
 
-    private bool IsUdmValid(Udm a)
+    private bool IsUdmValid(Udm udm)
     {
         return true;
     }
@@ -428,7 +428,7 @@ public partial class TrasferimentoViewModel : BaseViewModel
     [RelayCommand]
     private async Task Center()
     {
-        SelezioneUbicazioneViewModel selezione = new SelezioneUbicazioneViewModel(CurrentItem.Elemento, Gateway.CausaleTrasferimento) { SelezioneEseguita = OnUbicazioneCalcolata };
+        SelezioneUbicazioneViewModel selezione = new SelezioneUbicazioneViewModel(CurrentItem.Elemento, Parameters.CausaleTrasferimento) { SelezioneEseguita = OnUbicazioneCalcolata };
         await Shell.Current.Navigation.PushAsync(new SelezioneUbicazionePage(selezione));
     }
 

@@ -24,8 +24,8 @@ public struct DettaglioKey
 
     #region Riga del viaggio e provenienza
 
-    public short d;
-    public string e;
+    public short ViaggioNumeroRiga;
+    public string ProvenienzaTipo;
     public short ProvenienzaAnno;
     public string ProvenienzaFiliale;
     public int ProvenienzaNumero;
@@ -35,21 +35,21 @@ public struct DettaglioKey
     #region Dati copiati dalla testata del viaggio
 
     public string CausaleCodice;
-    public string j;
-    public string k;
-    public DateTime l;
-    public int m;
-    public string n;
-    public string o;
-    public string p;
-    public string q;
-    public string r;
-    public string s;
-    public int t;
-    public string u;
-    public string v;
-    public int w;
-    public string x;
+    public string CausaleDescrizione;
+    public string Descrizione;
+    public DateTime Data;
+    public int CorrispondenteCodice;
+    public string CorrispondenteRagioneSociale;
+    public string AssegnatoOperatore1;
+    public string MotriceNumeroInterno;
+    public string MotriceTarga;
+    public string RimorchioNumeroInterno;
+    public string RimorchioTarga;
+    public int VettoreCodice;
+    public string VettoreRagioneSociale;
+    public string AutistaSede;
+    public int AutistaCodice;
+    public string Autista;
 
     #endregion
 
@@ -60,11 +60,11 @@ public struct DettaglioKey
     public string Filiale;
     public int Numero;
     public short NumeroRiga;
-    public string ad;
-    public string ae;
+    public string Carico;
+    public string Scarico;
     public string Cliente;
-    public string ag;
-    public string ah;
+    public string Ddt;
+    public string Merci;
 
     #endregion
 
@@ -76,8 +76,8 @@ public struct DettaglioKey
     public List<byte[]> Immagini;
     public bool Presente;
     public GestioneEntrata Entrata;
-    public bool ap;
-    public bool aq;
+    public bool MovimentoPresente;
+    public bool ElementoDelViaggio;
     public bool Confermato;
     public bool Sospeso;
     public bool Modificato;

@@ -166,48 +166,48 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                                          Value = Barcodes.ToList(),
                                      })
                 {
-                    CodiceDescrizione cdc = new CodiceDescrizione();
+                    CodiceDescrizione voce = new CodiceDescrizione();
                     // This key is rebuilt the same way when the choice is matched back to a
                     // barcode. Both compositions must stay identical or no barcode will match.
-                    cdc.Codice = $"{(FormatHelper.ComposeShortKeyedTag(item.Key.Anno, item.Key.Filiale, item.Key.Numero, item.Key.NumeroRiga))}{(item.Key.Udm)}{(item.Key.CodiceEsterno)}";
-                    cdc.Descrizione = "";
+                    voce.Codice = $"{(FormatHelper.ComposeShortKeyedTag(item.Key.Anno, item.Key.Filiale, item.Key.Numero, item.Key.NumeroRiga))}{(item.Key.Udm)}{(item.Key.CodiceEsterno)}";
+                    voce.Descrizione = "";
                     if (item.Key.Tipo == StringTable.Lookup(45602))
                     {
-                        cdc.Descrizione += (Codifica.UdmOrdine(item.Key.Anno, item.Key.Udm));
+                        voce.Descrizione += (Codifica.UdmOrdine(item.Key.Anno, item.Key.Udm));
                     }
                     if (item.Key.Tipo == StringTable.Lookup(45626))
                     {
-                        cdc.Descrizione += (Codifica.UdmListaOrdini(item.Key.Anno, item.Key.Udm));
+                        voce.Descrizione += (Codifica.UdmListaOrdini(item.Key.Anno, item.Key.Udm));
                     }
                     foreach (var barcode in item.Value)
                     {
                         if (StringChecks.HasValue(barcode.CaricoLocalita))
                         {
-                            cdc.Descrizione += ($"\n{Labels.Carico}: {barcode.CaricoLocalita}");
+                            voce.Descrizione += ($"\n{Labels.Carico}: {barcode.CaricoLocalita}");
                         }
                         if (StringChecks.HasValue(barcode.ScaricoLocalita))
                         {
-                            cdc.Descrizione += ($"\n{Labels.Scarico}: {barcode.ScaricoLocalita}");
+                            voce.Descrizione += ($"\n{Labels.Scarico}: {barcode.ScaricoLocalita}");
                         }
                         if (StringChecks.HasValue(barcode.DocumentoNumero))
                         {
-                            cdc.Descrizione += ($"\nNumero: {barcode.DocumentoNumero} data {(FormatHelper.FormatDateValue(barcode.DocumentoData, false, true))}");
+                            voce.Descrizione += ($"\nNumero: {barcode.DocumentoNumero} data {(FormatHelper.FormatDateValue(barcode.DocumentoData, false, true))}");
                         }
                     }
-                    source.Add(cdc);
+                    source.Add(voce);
                 }
                 // A null result means the operator left the list without choosing.
-                var res4 = await ServiceClient.ShowSelectionAsync("Aggiungi in lista", source, "", false);
-                if (res4 == null)
+                var scelta = await ServiceClient.ShowSelectionAsync("Aggiungi in lista", source, "", false);
+                if (scelta == null)
                 {
                     return false;
                 }
                 BarcodeService.BarcodeItem barcodeScelto = default(BarcodeService.BarcodeItem);
-                foreach (BarcodeService.BarcodeItem barcode2 in barcodeService.Barcodes)
+                foreach (BarcodeService.BarcodeItem barcode in barcodeService.Barcodes)
                 {
-                    if (FormatHelper.ComposeShortKeyedTag(barcode2.Anno, barcode2.Filiale, barcode2.Numero, barcode2.NumeroRiga) + barcode2.UnitOfMeasure.ToString() + barcode2.CodiceEsterno == res4.Codice)
+                    if (FormatHelper.ComposeShortKeyedTag(barcode.Anno, barcode.Filiale, barcode.Numero, barcode.NumeroRiga) + barcode.UnitOfMeasure.ToString() + barcode.CodiceEsterno == scelta.Codice)
                     {
-                        barcodeScelto = barcode2;
+                        barcodeScelto = barcode;
                         break;
                     }
                 }
@@ -310,8 +310,8 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
             int j = 0;
             while (j < mostrate.Count)
             {
-                DettaglioKey cxb = mostrate[j];
-                if (cxb.Corrisponde(selezionato))
+                DettaglioKey mostrata = mostrate[j];
+                if (mostrata.Corrisponde(selezionato))
                 {
                     this.IndiceSelezionato = j;
                 }
@@ -347,14 +347,14 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
 
             // index stays -1 if no line in Dettagli matches the selected one. Reading
             // this.Dettagli[-1] would throw, so a match must exist.
-            DettaglioKey bvf = this.Dettagli[index];
-            bvf.Entrata = entrata;
-            bvf.Modificato = true;
-            this.Dettagli[index] = bvf;
+            DettaglioKey riga = this.Dettagli[index];
+            riga.Entrata = entrata;
+            riga.Modificato = true;
+            this.Dettagli[index] = riga;
 
             // The line is saved before the list is rebuilt, so the refresh shows the confirmed
             // state.
-            await this.Salva(bvf, false);
+            await this.Salva(riga, false);
 
             this.AggiornaLista();
         }

@@ -38,68 +38,68 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
         foreach (var item in callAll.LstCarichiScarichi)
         {
-            DettaglioKey bbe = new DettaglioKey();
-            bbe.ViaggioAnno = Viaggio.Anno;
-            bbe.ViaggioFiliale = Viaggio.Filiale;
-            bbe.ViaggioNumero = Viaggio.Numero;
-            bbe.d = item.OdlNumeroRiga;
+            DettaglioKey dettaglio = new DettaglioKey();
+            dettaglio.ViaggioAnno = Viaggio.Anno;
+            dettaglio.ViaggioFiliale = Viaggio.Filiale;
+            dettaglio.ViaggioNumero = Viaggio.Numero;
+            dettaglio.ViaggioNumeroRiga = item.OdlNumeroRiga;
             // Provenance fields are filled only for elements belonging to the trip; other rows get
             // empty text and zero, so the unit match below pairs them with units recorded under
             // zero provenance.
-            bbe.e = item.ElementoDelViaggio ? Viaggio.ProvenienzaTipo : "";
-            bbe.ProvenienzaAnno = (short)(item.ElementoDelViaggio ? Viaggio.ProvenienzaAnno : 0);
-            bbe.ProvenienzaFiliale = item.ElementoDelViaggio ? Viaggio.ProvenienzaFiliale : "";
-            bbe.ProvenienzaNumero = item.ElementoDelViaggio ? Viaggio.ProvenienzaNumero : 0;
-            bbe.CausaleCodice = Viaggio.CausaleCodice;
-            bbe.j = Viaggio.CausaleDescrizione;
-            bbe.k = Viaggio.Descrizione;
-            bbe.l = Viaggio.Data;
-            bbe.m = Viaggio.CorrispondenteCodice;
-            bbe.n = Viaggio.CorrispondenteRagioneSociale;
-            bbe.o = Viaggio.AssegnatoOperatore1;
-            bbe.p = Viaggio.MotriceNumeroInterno;
-            bbe.q = Viaggio.MotriceTarga;
-            bbe.r = Viaggio.RimorchioNumeroInterno;
-            bbe.s = Viaggio.RimorchioTarga;
-            bbe.t = Viaggio.VettoreCodice;
-            bbe.u = Viaggio.VettoreRagioneSociale;
-            bbe.v = Viaggio.AutistaSede;
-            bbe.w = Viaggio.AutistaCodice;
-            bbe.x = Viaggio.Autista;
-            bbe.Tipo = item.ElementoTipo;
-            bbe.Anno = item.ElementoAnno;
-            bbe.Filiale = item.ElementoFiliale;
-            bbe.Numero = item.ElementoNumero;
-            bbe.NumeroRiga = item.ElementoNumeroRiga;
-            bbe.ad = item.Carico;
-            bbe.ae = item.Scarico;
-            bbe.Cliente = item.Cliente;
-            bbe.ag = item.Ddt;
-            bbe.ah = item.Merci;
-            bbe.UdmLette = new List<NumeroCodice>();
-            bbe.UdmPreviste = new List<NumeroCodice>();
-            bbe.AnomaliaCodice = "";
-            bbe.Immagini = new List<byte[]>();
-            bbe.Presente = true;
-            bbe.Entrata = null;
-            bbe.ap = item.MovimentoPresente;
-            bbe.aq = item.ElementoDelViaggio;
+            dettaglio.ProvenienzaTipo = item.ElementoDelViaggio ? Viaggio.ProvenienzaTipo : "";
+            dettaglio.ProvenienzaAnno = (short)(item.ElementoDelViaggio ? Viaggio.ProvenienzaAnno : 0);
+            dettaglio.ProvenienzaFiliale = item.ElementoDelViaggio ? Viaggio.ProvenienzaFiliale : "";
+            dettaglio.ProvenienzaNumero = item.ElementoDelViaggio ? Viaggio.ProvenienzaNumero : 0;
+            dettaglio.CausaleCodice = Viaggio.CausaleCodice;
+            dettaglio.CausaleDescrizione = Viaggio.CausaleDescrizione;
+            dettaglio.Descrizione = Viaggio.Descrizione;
+            dettaglio.Data = Viaggio.Data;
+            dettaglio.CorrispondenteCodice = Viaggio.CorrispondenteCodice;
+            dettaglio.CorrispondenteRagioneSociale = Viaggio.CorrispondenteRagioneSociale;
+            dettaglio.AssegnatoOperatore1 = Viaggio.AssegnatoOperatore1;
+            dettaglio.MotriceNumeroInterno = Viaggio.MotriceNumeroInterno;
+            dettaglio.MotriceTarga = Viaggio.MotriceTarga;
+            dettaglio.RimorchioNumeroInterno = Viaggio.RimorchioNumeroInterno;
+            dettaglio.RimorchioTarga = Viaggio.RimorchioTarga;
+            dettaglio.VettoreCodice = Viaggio.VettoreCodice;
+            dettaglio.VettoreRagioneSociale = Viaggio.VettoreRagioneSociale;
+            dettaglio.AutistaSede = Viaggio.AutistaSede;
+            dettaglio.AutistaCodice = Viaggio.AutistaCodice;
+            dettaglio.Autista = Viaggio.Autista;
+            dettaglio.Tipo = item.ElementoTipo;
+            dettaglio.Anno = item.ElementoAnno;
+            dettaglio.Filiale = item.ElementoFiliale;
+            dettaglio.Numero = item.ElementoNumero;
+            dettaglio.NumeroRiga = item.ElementoNumeroRiga;
+            dettaglio.Carico = item.Carico;
+            dettaglio.Scarico = item.Scarico;
+            dettaglio.Cliente = item.Cliente;
+            dettaglio.Ddt = item.Ddt;
+            dettaglio.Merci = item.Merci;
+            dettaglio.UdmLette = new List<NumeroCodice>();
+            dettaglio.UdmPreviste = new List<NumeroCodice>();
+            dettaglio.AnomaliaCodice = "";
+            dettaglio.Immagini = new List<byte[]>();
+            dettaglio.Presente = true;
+            dettaglio.Entrata = null;
+            dettaglio.MovimentoPresente = item.MovimentoPresente;
+            dettaglio.ElementoDelViaggio = item.ElementoDelViaggio;
 
             // A unit belongs to this row only when provenance (Provenienza*) and all five detail-key
             // parts match; matching units go into UdmPreviste, while UdmLette holds units already stored on a
             // saved row.
             foreach (var udm in callAll.LstUdms)
             {
-                if (udm.Anno == bbe.ProvenienzaAnno && udm.Filiale == bbe.ProvenienzaFiliale && udm.Numero == bbe.ProvenienzaNumero && udm.DettaglioTipo == bbe.Tipo && udm.DettaglioAnno == bbe.Anno && udm.DettaglioFiliale == bbe.Filiale && udm.DettaglioNumero == bbe.Numero && udm.DettaglioNumeroRiga == bbe.NumeroRiga)
+                if (udm.Anno == dettaglio.ProvenienzaAnno && udm.Filiale == dettaglio.ProvenienzaFiliale && udm.Numero == dettaglio.ProvenienzaNumero && udm.DettaglioTipo == dettaglio.Tipo && udm.DettaglioAnno == dettaglio.Anno && udm.DettaglioFiliale == dettaglio.Filiale && udm.DettaglioNumero == dettaglio.Numero && udm.DettaglioNumeroRiga == dettaglio.NumeroRiga)
                 {
                     NumeroCodice num = new NumeroCodice();
                     num.UdmNumero = udm.Udm;
                     num.CodiceEsterno = udm.CodiceEsterno;
-                    bbe.UdmPreviste.Add(num);
+                    dettaglio.UdmPreviste.Add(num);
                 }
             }
 
-            Dettagli.Add(bbe);
+            Dettagli.Add(dettaglio);
         }
 
         OdlItemService call = new OdlItemService();
@@ -158,46 +158,46 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                     }
                 }
 
-                DettaglioKey bbe = new DettaglioKey();
+                DettaglioKey dettaglio = new DettaglioKey();
 
                 // A saved row with no matching load/unload still gets an entry, built from the
                 // first element's trip data, so First() throws when the trip returned no loads or
                 // unloads.
                 if (index == -1)
                 {
-                    bbe.ViaggioAnno = Dettagli.First().ViaggioAnno;
-                    bbe.ViaggioFiliale = Dettagli.First().ViaggioFiliale;
-                    bbe.ViaggioNumero = Dettagli.First().ViaggioNumero;
-                    bbe.d = 0;
-                    bbe.CausaleCodice = Dettagli.First().CausaleCodice;
-                    bbe.ProvenienzaAnno = 0;
-                    bbe.ProvenienzaFiliale = "";
-                    bbe.ProvenienzaNumero = 0;
-                    bbe.Tipo = StringTable.Lookup(47917);
-                    bbe.Anno = (short)DateTime.Now.Year;
-                    bbe.Filiale = "";
-                    bbe.Numero = 0;
-                    bbe.NumeroRiga = 0;
-                    bbe.Immagini = new List<byte[]>();
-                    bbe.Presente = true;
-                    bbe.UdmPreviste = new List<NumeroCodice>();
-                    bbe.UdmLette = new List<NumeroCodice>();
-                    bbe.ap = false;
-                    bbe.aq = false;
+                    dettaglio.ViaggioAnno = Dettagli.First().ViaggioAnno;
+                    dettaglio.ViaggioFiliale = Dettagli.First().ViaggioFiliale;
+                    dettaglio.ViaggioNumero = Dettagli.First().ViaggioNumero;
+                    dettaglio.ViaggioNumeroRiga = 0;
+                    dettaglio.CausaleCodice = Dettagli.First().CausaleCodice;
+                    dettaglio.ProvenienzaAnno = 0;
+                    dettaglio.ProvenienzaFiliale = "";
+                    dettaglio.ProvenienzaNumero = 0;
+                    dettaglio.Tipo = StringTable.Lookup(47917);
+                    dettaglio.Anno = (short)DateTime.Now.Year;
+                    dettaglio.Filiale = "";
+                    dettaglio.Numero = 0;
+                    dettaglio.NumeroRiga = 0;
+                    dettaglio.Immagini = new List<byte[]>();
+                    dettaglio.Presente = true;
+                    dettaglio.UdmPreviste = new List<NumeroCodice>();
+                    dettaglio.UdmLette = new List<NumeroCodice>();
+                    dettaglio.MovimentoPresente = false;
+                    dettaglio.ElementoDelViaggio = false;
 
-                    Dettagli.Add(bbe);
+                    Dettagli.Add(dettaglio);
                     index = Dettagli.Count - 1;
                 }
 
                 // Fields are then set on the list entry's own value, so new and existing entries
                 // are handled the same way.
-                bbe = Dettagli[index];
+                dettaglio = Dettagli[index];
 
-                bbe.AnomaliaCodice = item.AnomaliaCodice;
+                dettaglio.AnomaliaCodice = item.AnomaliaCodice;
                 // The saved presence flag and issue code replace the defaults set while building
                 // the list.
-                bbe.Presente = item.Presente;
-                bbe.Confermato = true;
+                dettaglio.Presente = item.Presente;
+                dettaglio.Confermato = true;
 
                 item.LstUdm.ForEach(udm =>
                 {
@@ -205,7 +205,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                     // linked.
                     if (!udm.Estratto)
                     {
-                        bbe.UdmLette.Add(new()
+                        dettaglio.UdmLette.Add(new()
                         {
                             UdmNumero = udm.Numero,
                             CodiceEsterno = udm.CodiceEsterno,
@@ -215,7 +215,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
                 item.LstImmagini.ForEach(img =>
                 {
-                    bbe.Immagini.Add(img);
+                    dettaglio.Immagini.Add(img);
                 });
 
 
@@ -223,90 +223,90 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
                 // otherwise Entrata stays as set earlier, null for rows built in this method.
                 if (item.QuantitaTotaleUdm != 0)
                 {
-                    OrdineDiLavoroDocumento dl = new OrdineDiLavoroDocumento();
+                    OrdineDiLavoroDocumento documento = new OrdineDiLavoroDocumento();
 
-                    dl.OdlDettagliDefiniti = true;
-                    dl.OdlAnno = Viaggio.Anno;
-                    dl.OdlFiliale = Viaggio.Filiale;
-                    dl.OdlNumero = Viaggio.Numero;
-                    dl.OdlNumeroRiga = 0;
+                    documento.OdlDettagliDefiniti = true;
+                    documento.OdlAnno = Viaggio.Anno;
+                    documento.OdlFiliale = Viaggio.Filiale;
+                    documento.OdlNumero = Viaggio.Numero;
+                    documento.OdlNumeroRiga = 0;
 
-                    dl.OdlCausaleCodice = Viaggio.CausaleCodice;
+                    documento.OdlCausaleCodice = Viaggio.CausaleCodice;
 
-                    dl.OdlElemento = new Elemento();
-                    dl.OdlDescrizione = Viaggio.Descrizione;
+                    documento.OdlElemento = new Elemento();
+                    documento.OdlDescrizione = Viaggio.Descrizione;
 
-                    dl.OdlData = Viaggio.Data;
+                    documento.OdlData = Viaggio.Data;
 
-                    dl.OdlMerci = new List<Merce>();
+                    documento.OdlMerci = new List<Merce>();
 
-                    dl.OdlBarcodes = new List<Barcode>();
+                    documento.OdlBarcodes = new List<Barcode>();
 
-                    dl.Tipo = bbe.Tipo;
-                    dl.Vettore = Viaggio.VettoreRagioneSociale;
-                    dl.Autista = Viaggio.Autista;
+                    documento.Tipo = dettaglio.Tipo;
+                    documento.Vettore = Viaggio.VettoreRagioneSociale;
+                    documento.Autista = Viaggio.Autista;
                     // Plates read from the trip's vehicle row take priority; the trip header
                     // values are used only when those are empty.
-                    dl.MotriceTarga = StringChecks.HasValue(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
-                    dl.RimorchioTarga = StringChecks.HasValue(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
+                    documento.MotriceTarga = StringChecks.HasValue(LocMotriceTarga) ? LocMotriceTarga : Viaggio.MotriceTarga;
+                    documento.RimorchioTarga = StringChecks.HasValue(LocRimorchioTarga) ? LocRimorchioTarga : Viaggio.RimorchioTarga;
 
-                    dl.ProvenienzaElemento = new Elemento(TipoElemento.Viaggio, Viaggio.ProvenienzaAnno, Viaggio.ProvenienzaFiliale, Viaggio.ProvenienzaNumero, 0);
-                    dl.Elemento = new Elemento(bbe.Tipo, bbe.Anno, bbe.Filiale, bbe.Numero, bbe.NumeroRiga);
+                    documento.ProvenienzaElemento = new Elemento(TipoElemento.Viaggio, Viaggio.ProvenienzaAnno, Viaggio.ProvenienzaFiliale, Viaggio.ProvenienzaNumero, 0);
+                    documento.Elemento = new Elemento(dettaglio.Tipo, dettaglio.Anno, dettaglio.Filiale, dettaglio.Numero, dettaglio.NumeroRiga);
 
-                    dl.Segnacolli = new List<Barcode>();
-                    dl.Riferimenti = new List<Riferimenti>();
+                    documento.Segnacolli = new List<Barcode>();
+                    documento.Riferimenti = new List<Riferimenti>();
 
-                    foreach (var codice in bbe.UdmPreviste)
+                    foreach (var codice in dettaglio.UdmPreviste)
                     {
                         // The barcode source depends on the element type; types matching neither
                         // lookup get an empty source.
                         string src = "";
-                        if (bbe.Tipo == StringTable.Lookup(47883))
+                        if (dettaglio.Tipo == StringTable.Lookup(47883))
                         {
                             src = StringTable.Lookup(47885);
                         }
 
-                        if (bbe.Tipo == StringTable.Lookup(47657))
+                        if (dettaglio.Tipo == StringTable.Lookup(47657))
                         {
                             src = StringTable.Lookup(48621);
                         }
 
-                        Barcode bc = new Barcode(0, "", codice.CodiceEsterno, bbe.Anno, src, codice.UdmNumero);
+                        Barcode bc = new Barcode(0, "", codice.CodiceEsterno, dettaglio.Anno, src, codice.UdmNumero);
 
-                        dl.Segnacolli.Add(bc);
+                        documento.Segnacolli.Add(bc);
                     }
 
                     // Reference-element units become Segnacolli on the document, while the row's
                     // own units become its Barcode list.
-                    List<Barcode> b = new();
+                    List<Barcode> barcodeLetti = new();
 
-                    foreach (var udm in bbe.UdmLette)
+                    foreach (var udm in dettaglio.UdmLette)
                     {
                         string src = "";
-                        if (bbe.Tipo == StringTable.Lookup(47883))
+                        if (dettaglio.Tipo == StringTable.Lookup(47883))
                         {
                             src = StringTable.Lookup(47885);
                         }
 
-                        if (bbe.Tipo == StringTable.Lookup(47657))
+                        if (dettaglio.Tipo == StringTable.Lookup(47657))
                         {
                             src = StringTable.Lookup(48621);
                         }
 
-                        Barcode bc = new Barcode(0, "", udm.CodiceEsterno, bbe.Anno, src, udm.UdmNumero);
-                        b.Add(bc);
+                        Barcode bc = new Barcode(0, "", udm.CodiceEsterno, dettaglio.Anno, src, udm.UdmNumero);
+                        barcodeLetti.Add(bc);
                     }
 
-                    bbe.Entrata = new(dl);
-                    bbe.Entrata.Barcode = b;
-                    bbe.Entrata.Ubicazione = LocUbicazione;
-                    bbe.Entrata.Settore = LocSettore;
-                    bbe.Entrata.QuantitaUdm = item.QuantitaTotaleUdm;
+                    dettaglio.Entrata = new(documento);
+                    dettaglio.Entrata.Barcode = barcodeLetti;
+                    dettaglio.Entrata.Ubicazione = LocUbicazione;
+                    dettaglio.Entrata.Settore = LocSettore;
+                    dettaglio.Entrata.QuantitaUdm = item.QuantitaTotaleUdm;
                 }
 
                 // Writes the entry back in case DettaglioKey is a value type, where the edits
                 // above would otherwise be lost.
-                Dettagli[index] = bbe;
+                Dettagli[index] = dettaglio;
             }
         }
 
@@ -317,12 +317,12 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
     /// Inserts the row on the first save of a detail key and updates it afterwards; photos are
     /// uploaded only after a successful insert or update.
     /// </summary>
-    public async Task Salva(DettaglioKey p, bool salvaImmagini)
+    public async Task Salva(DettaglioKey dettaglio, bool salvaImmagini)
     {
         short NumeroRiga = 0;
         foreach (var item in odlDati)
         {
-            if (item.DettaglioTipo == p.Tipo && item.DettaglioAnno == p.Anno && item.DettaglioFiliale == p.Filiale && item.DettaglioNumero == p.Numero && item.DettaglioNumeroRiga == p.NumeroRiga)
+            if (item.DettaglioTipo == dettaglio.Tipo && item.DettaglioAnno == dettaglio.Anno && item.DettaglioFiliale == dettaglio.Filiale && item.DettaglioNumero == dettaglio.Numero && item.DettaglioNumeroRiga == dettaglio.NumeroRiga)
             {
                 NumeroRiga = item.NumeroRiga;
                 break;
@@ -330,9 +330,9 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         }
 
         int quantita = 0;
-        if (p.Entrata != null)
+        if (dettaglio.Entrata != null)
         {
-            quantita = p.Entrata.QuantitaUdm;
+            quantita = dettaglio.Entrata.QuantitaUdm;
         }
 
         // Zero means no saved row has this key yet, since row numbers taken from saved rows are
@@ -347,7 +347,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             }
 
             InsertRowClient call = new InsertRowClient();
-            if (!await call.InsertRowAsync(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.AnomaliaCodice, p.Presente))
+            if (!await call.InsertRowAsync(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, dettaglio.Tipo, dettaglio.Anno, dettaglio.Filiale, dettaglio.Numero, dettaglio.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, dettaglio.AnomaliaCodice, dettaglio.Presente))
             {
                 await ServiceClient.rispostaServer(call.RispostaWs);
                 return;
@@ -363,11 +363,11 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             new()
             {
                 NumeroRiga = NumeroRiga,
-                DettaglioTipo = p.Tipo,
-                DettaglioAnno = p.Anno,
-                DettaglioFiliale = p.Filiale,
-                DettaglioNumero = p.Numero,
-                DettaglioNumeroRiga = p.NumeroRiga,
+                DettaglioTipo = dettaglio.Tipo,
+                DettaglioAnno = dettaglio.Anno,
+                DettaglioFiliale = dettaglio.Filiale,
+                DettaglioNumero = dettaglio.Numero,
+                DettaglioNumeroRiga = dettaglio.NumeroRiga,
             });
 
             call = null;
@@ -375,7 +375,7 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
         else
         {
             OdlElementUpdateService call = new OdlElementUpdateService();
-            if (!await call.UpdateOdlElement(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.AnomaliaCodice, p.Presente))
+            if (!await call.UpdateOdlElement(idOdl, NumeroRiga, Viaggio.Anno, Viaggio.Filiale, Viaggio.Numero, dettaglio.Tipo, dettaglio.Anno, dettaglio.Filiale, dettaglio.Numero, dettaglio.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, dettaglio.AnomaliaCodice, dettaglio.Presente))
             {
                 await ServiceClient.rispostaServer(call.RispostaWs);
                 return;
@@ -387,11 +387,11 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             UploadImagesClient call = new UploadImagesClient();
             // The upload result is not checked; a failed upload leaves the row saved without
             // photos.
-            await call.UploadImagesAsync(idOdl, NumeroRiga, p.Immagini);
+            await call.UploadImagesAsync(idOdl, NumeroRiga, dettaglio.Immagini);
         }
 
         // La riga memorizzata non è più da eseguire.
-        int indice = Dettagli.FindIndex(d => d.Corrisponde(p));
+        int indice = Dettagli.FindIndex(d => d.Corrisponde(dettaglio));
         DettaglioKey salvata = Dettagli[indice];
         salvata.Modificato = false;
         salvata.Confermato = true;
@@ -402,12 +402,12 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
     /// Links a unit reference at the given position to the row for this key, first inserting the
     /// row if the key has none, so a link always has a row to attach to.
     /// </summary>
-    public async Task SalvaRiferimenti(DettaglioKey p, int posizione, string riferimento)
+    public async Task SalvaRiferimenti(DettaglioKey dettaglio, int posizione, string riferimento)
     {
         short NumeroRiga = 0;
         foreach (var item in odlDati)
         {
-            if (item.DettaglioTipo == p.Tipo && item.DettaglioAnno == p.Anno && item.DettaglioFiliale == p.Filiale && item.DettaglioNumero == p.Numero && item.DettaglioNumeroRiga == p.NumeroRiga)
+            if (item.DettaglioTipo == dettaglio.Tipo && item.DettaglioAnno == dettaglio.Anno && item.DettaglioFiliale == dettaglio.Filiale && item.DettaglioNumero == dettaglio.Numero && item.DettaglioNumeroRiga == dettaglio.NumeroRiga)
             {
                 NumeroRiga = item.NumeroRiga;
                 break;
@@ -422,15 +422,15 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             }
 
             int quantita = 0;
-            if (p.Entrata != null)
+            if (dettaglio.Entrata != null)
             {
-                quantita = p.Entrata.QuantitaUdm;
+                quantita = dettaglio.Entrata.QuantitaUdm;
             }
 
             InsertRowClient call = new InsertRowClient();
             // Trip year, branch and number come from the key here, where Salva takes them from
             // Viaggio; for list entries both hold the same values.
-            if (!await call.InsertRowAsync(idOdl, NumeroRiga, p.ViaggioAnno, p.ViaggioFiliale, p.ViaggioNumero, p.Tipo, p.Anno, p.Filiale, p.Numero, p.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, p.AnomaliaCodice, p.Presente))
+            if (!await call.InsertRowAsync(idOdl, NumeroRiga, dettaglio.ViaggioAnno, dettaglio.ViaggioFiliale, dettaglio.ViaggioNumero, dettaglio.Tipo, dettaglio.Anno, dettaglio.Filiale, dettaglio.Numero, dettaglio.NumeroRiga, LocMotriceNumeroInterno, LocMotriceTarga, LocRimorchioNumeroInterno, LocRimorchioTarga, quantita, dettaglio.AnomaliaCodice, dettaglio.Presente))
             {
                 await ServiceClient.rispostaServer(call.RispostaWs);
                 return;
@@ -444,11 +444,11 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
             new()
             {
                 NumeroRiga = NumeroRiga,
-                DettaglioTipo = p.Tipo,
-                DettaglioAnno = p.Anno,
-                DettaglioFiliale = p.Filiale,
-                DettaglioNumero = p.Numero,
-                DettaglioNumeroRiga = p.NumeroRiga,
+                DettaglioTipo = dettaglio.Tipo,
+                DettaglioAnno = dettaglio.Anno,
+                DettaglioFiliale = dettaglio.Filiale,
+                DettaglioNumero = dettaglio.Numero,
+                DettaglioNumeroRiga = dettaglio.NumeroRiga,
             });
 
             call = null;
@@ -456,6 +456,6 @@ public partial class EseguiEntrataTrasportoViaggioViewModel : BaseViewModel
 
         UdmLinkClient link = new UdmLinkClient();
         // Runs only when a row number exists; a failed insert returns before any link is made.
-        await link.LinkUdmAsync(idOdl, NumeroRiga, p.UdmLette[posizione].UdmNumero, riferimento);
+        await link.LinkUdmAsync(idOdl, NumeroRiga, dettaglio.UdmLette[posizione].UdmNumero, riferimento);
     }
 }
