@@ -39,13 +39,13 @@ internal class OdlInsertion
 
         // The typed request travels as a JSON string inside the proxy envelope, so InsertRequest
         // property names form the wire contract.
-        var Rchiesta = new ProxyRequest()
+        var RichiestaProxy = new ProxyRequest()
         {
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(Richiesta)
         };
 
-        var Risposta = await ServiceClient.PostAsync<InsertResponse>(indirizzoWs, Rchiesta);
+        var Risposta = await ServiceClient.PostAsync<InsertResponse>(indirizzoWs, RichiestaProxy);
 
         // Esito covers the transport to the proxy; Response.Errore covers the service's own
         // outcome, and only both together mean success.

@@ -37,13 +37,13 @@ namespace SyroTo
             oBody.IdSessione = Globale.IdSessioneServerComandi;
 
 
-            ProxyRequest oPar2 = new ProxyRequest();
-            oPar2.Token = Globale.ProxyKey;
-            oPar2.Request = JsonConvert.SerializeObject(oBody);
+            ProxyRequest oPar = new ProxyRequest();
+            oPar.Token = Globale.ProxyKey;
+            oPar.Request = JsonConvert.SerializeObject(oBody);
 
             // The proxy expects the header serialized to a JSON string inside the Request field,
             // not as a nested object, so the body is double-encoded.
-            ResponseBody<CommandResult> oRispostaMag = await ServiceClient.PostAsync<CommandResult>(ComandoUrl, oPar2);
+            ResponseBody<CommandResult> oRispostaMag = await ServiceClient.PostAsync<CommandResult>(ComandoUrl, oPar);
             // Esito false means the call itself failed, so Response is not read and the transport
             // error text is kept instead.
             if (!oRispostaMag.Esito)

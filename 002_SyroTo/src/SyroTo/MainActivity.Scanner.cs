@@ -29,7 +29,7 @@ namespace SyroTo
 
             mHasFocus = hasFocus;
             // Decoders are re-enabled on every focus change, gained or lost.
-            honeywell.EnableC38Decoder();
+            honeywell.EnableC39Decoder();
             honeywell.EnableC128Decoder();
             honeywell.EnableC93Decoder();
             honeywell.EnableGS1128Decoder();

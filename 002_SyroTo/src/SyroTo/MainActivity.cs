@@ -27,14 +27,14 @@ namespace SyroTo
                 windowInsetsController.Hide(WindowInsetsCompat.Type.SystemBars());
                 windowInsetsController.SystemBarsBehavior = (int)WindowInsetsControllerBehavior.ShowTransientBarsBySwipe;
             }
-            string apkpath2 = Android.App.Application.Context.PackageCodePath;
-            using (var fstream = System.IO.File.OpenRead(apkpath2))
+            string apkPath = Android.App.Application.Context.PackageCodePath;
+            using (var fstream = System.IO.File.OpenRead(apkPath))
             {
-                using (MD5 mg1 = MD5.Create())
+                using (MD5 md5 = MD5.Create())
                 {
                     // The MD5 of the installed package, as 32 uppercase hex characters, is stored
                     // for use elsewhere in the app.
-                    Globale.HashCode = Convert.ToHexString(mg1.ComputeHash(fstream));
+                    Globale.HashCode = Convert.ToHexString(md5.ComputeHash(fstream));
                 }
                 // Default scan intake filter. Honeywell and Zebra devices keep this filter, and
                 // Honeywell only changes the extra names.
@@ -46,13 +46,13 @@ namespace SyroTo
                 {
                     //questa modifica fa andar bene lo zoom su Memor 20 UC, e anche su Skorpio X4
                     this.SetScreenDensity(2.75f);
-                    IntentFilter iftg = new IntentFilter("android.intent.action.ASSISTANT");
-                    iftg.AddCategory("android.intent.category.DEFAULT");
-                    iftg.AddCategory("android.intent.category.DEFAULT");
+                    IntentFilter configFilter = new IntentFilter("android.intent.action.ASSISTANT");
+                    configFilter.AddCategory("android.intent.category.DEFAULT");
+                    configFilter.AddCategory("android.intent.category.DEFAULT");
                     if ((int)Android.OS.Build.VERSION.SdkInt >= 33)
-                        RegisterReceiver(Globale.ConfigReceiver, iftg, ReceiverFlags.Exported);
+                        RegisterReceiver(Globale.ConfigReceiver, configFilter, ReceiverFlags.Exported);
                     else
-                        RegisterReceiver(Globale.ConfigReceiver, iftg);
+                        RegisterReceiver(Globale.ConfigReceiver, configFilter);
                     ScannerController.ConfigDataWedge();
                 }
                 if (Globale.MarcaDispositivo.Contains("HONEYWELL"))

@@ -53,13 +53,13 @@ namespace SyroTo
                 {
                     fonts.AddFont(Constants.Constants.IconsFont, Constants.Constants.IconsFontFamily); // icone
                     fonts.AddFont(Constants.Constants.ProductSans, Constants.Constants.ProductRegularFontFamily);
-                    fonts.AddFont(Constants.Constants.RobotoMapVesjan, Constants.Constants.RobotoBlackFontFamily);
+                    fonts.AddFont(Constants.Constants.RobotoBlack, Constants.Constants.RobotoBlackFontFamily);
                 });
 
 #if ANDROID
             // Rende trasparente la tinta di sfondo delle Entry
             Microsoft.Maui.Handlers.EntryHandler.Mapper.AppendToMapping(
-                Constants.Constants.AudioPlayerWidget,
+                Constants.Constants.EntrySenzaSfondo,
                 (h, v) =>
                 {
                     h.PlatformView.BackgroundTintList =

@@ -8,13 +8,13 @@ public static class AppResources
     /// <summary>
     /// Orientamento che mostra il layout verticale.
     /// </summary>
-    public const string Orientamento_Escape = Globale.OrientamentoVerticale;
+    public const string OrientamentoVerticale = Globale.OrientamentoVerticale;
     public const bool Visibile = true;
     public const bool Invisibile = false;
-    public const double ZeroDoubleValore = 0;
+    public const double AltezzaMinima = 0;
 
     /// <summary>
     /// Spazio lasciato sotto la griglia nel layout verticale.
     /// </summary>
-    public const double TrentacinqueDoubleValore = 35;
+    public const double SpazioSottoGriglia = 35;
 }

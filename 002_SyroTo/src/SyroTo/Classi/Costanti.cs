@@ -25,7 +25,7 @@ public static class Costanti
     public const double AltezzaMinimaDataGrid = 120;
     public const double SpaceRequest = 10;
     public const double SizeRettangoloBarcode = 20;
-    public const double SizeTotale0 = 0;
+    public const double SpessoreRettangoloBarcode = 0;
 
     #endregion
 }

@@ -114,7 +114,6 @@ public static class Globale
     }
 
     public const string OrientamentoVerticale = nameof(enumOrientamentoSchermo.Verticale);
-    public const string cVerticali = OrientamentoVerticale;
 
     /// <summary>
     /// Verticale o Orizzontale, secondo le dimensioni della finestra (impostato da App).

@@ -9,7 +9,7 @@ public static class Constants
     public const string IconsFontFamily = "IconsFont";
     public const string ProductSans = "ProductSans-Regular.ttf";
     public const string ProductRegularFontFamily = "ProductRegular";
-    public const string RobotoMapVesjan = "Roboto-Black.ttf";
+    public const string RobotoBlack = "Roboto-Black.ttf";
     public const string RobotoBlackFontFamily = "RobotoBlack";
-    public const string AudioPlayerWidget = "EntrySenzaSfondo";
+    public const string EntrySenzaSfondo = "EntrySenzaSfondo";
 }

@@ -6,22 +6,22 @@ namespace SyroTo.Classi.Structs;
 /// </summary>
 public struct TipoAnnoFilialeNumeroNumeroRiga
 {
-  private string a;
-  private short b;
-  private string c;
-  private int d;
-  private short e;
+  private string _Tipo;
+  private short _Anno;
+  private string _Filiale;
+  private int _Numero;
+  private short _NumeroRiga;
 
   public string Tipo
-  { readonly get { return a; } set { a = value; } }
+  { readonly get { return _Tipo; } set { _Tipo = value; } }
   public short Anno
-  { readonly get { return b; } set { b = value; } }
+  { readonly get { return _Anno; } set { _Anno = value; } }
   public string Filiale
-  { readonly get { return c; } set { c = value; } }
+  { readonly get { return _Filiale; } set { _Filiale = value; } }
   public int Numero
-  { readonly get { return d; } set { d = value; } }
+  { readonly get { return _Numero; } set { _Numero = value; } }
   public short NumeroRiga
-  { readonly get { return e; } set { e = value; } }
+  { readonly get { return _NumeroRiga; } set { _NumeroRiga = value; } }
 
   public TipoAnnoFilialeNumeroNumeroRiga(string ValoreTipo, short ValoreAnno, string ValoreFiliale, int ValoreNumero, short ValoreNumeroRiga)
   {
@@ -35,31 +35,31 @@ public struct TipoAnnoFilialeNumeroNumeroRiga
 
 public struct UbicazioneRichiestaCoordinate
 {
-  private string a;
-  private string b;
+  private string _Valore;
+  private string _Stato;
 
-  public string Valore { readonly get { return a; } set { a = value; } }
-  public string Stato { readonly get { return b; } set { b = value; } }
+  public string Valore { readonly get { return _Valore; } set { _Valore = value; } }
+  public string Stato { readonly get { return _Stato; } set { _Stato = value; } }
 }
 
 public struct Proprieta
 {
-  private int a;
-  private string b;
+  private int _Codice;
+  private string _Valore;
 
-  public int Codice { readonly get { return a; } set { a = value; } }
-  public string Valore { readonly get { return b; } set { b = value; } }
+  public int Codice { readonly get { return _Codice; } set { _Codice = value; } }
+  public string Valore { readonly get { return _Valore; } set { _Valore = value; } }
 }
 
 public struct Ubicazione
 {
-  private string a;
-  private string b;
-  private string c;
+  private string _Magazzino;
+  private string _Settore;
+  private string _Codice;
 
-  public string Magazzino { readonly get { return a; } set { a = value; } }
-  public string Settore { readonly get { return b; } set { b = value; } }
-  public string Codice { readonly get { return c; } set { c = value; } }
+  public string Magazzino { readonly get { return _Magazzino; } set { _Magazzino = value; } }
+  public string Settore { readonly get { return _Settore; } set { _Settore = value; } }
+  public string Codice { readonly get { return _Codice; } set { _Codice = value; } }
 
   /// <summary>
   /// Starts all three parts as empty strings rather than null. default(Ubicazione) and array
@@ -86,16 +86,16 @@ public struct Ubicazione
 /// </summary>
 public struct UbicazioneCalcolata
 {
-  private readonly Ubicazione a;
-  private readonly string b;
+  private readonly Ubicazione _Ubicazione;
+  private readonly string _CriterioDescrizione;
 
-  public readonly Ubicazione Ubicazione { get { return a; } }
-  public readonly string CriterioDescrizione { get { return b; } }
+  public readonly Ubicazione Ubicazione { get { return _Ubicazione; } }
+  public readonly string CriterioDescrizione { get { return _CriterioDescrizione; } }
 
   public UbicazioneCalcolata(string Magazzino, string Settore, string Codice, string CriterioDescrizione)
   {
-    this.a = new Ubicazione(Magazzino, Settore, Codice);
-    this.b = CriterioDescrizione;
+    this._Ubicazione = new Ubicazione(Magazzino, Settore, Codice);
+    this._CriterioDescrizione = CriterioDescrizione;
   }
 }
 
@@ -104,15 +104,15 @@ public struct UbicazioneCalcolata
 /// </summary>
 public struct ArcDocImmagineFile
 {
-  private int a;
-  private short b;
-  private string c;
-  private string d;
-  private byte[] e;
+  private int _Progressivo;
+  private short _NumeroImgFile;
+  private string _FileImmagine;
+  private string _FileName;
+  private byte[] _Data;
 
-  public int Progressivo { readonly get { return a; } set { a = value; } }
-  public short NumeroImgFile { readonly get { return b; } set { b = value; } }
-  public string FileImmagine { readonly get { return c; } set { c = value; } }
-  public string FileName { readonly get { return d; } set { d = value; } }
-  public byte[] Data { readonly get { return e; } set { e = value; } }
+  public int Progressivo { readonly get { return _Progressivo; } set { _Progressivo = value; } }
+  public short NumeroImgFile { readonly get { return _NumeroImgFile; } set { _NumeroImgFile = value; } }
+  public string FileImmagine { readonly get { return _FileImmagine; } set { _FileImmagine = value; } }
+  public string FileName { readonly get { return _FileName; } set { _FileName = value; } }
+  public byte[] Data { readonly get { return _Data; } set { _Data = value; } }
 }

@@ -12,7 +12,7 @@ public class HoneywellScanner
 
     public Task WaitForHoneywellServiceAsync() => Task.CompletedTask;
 
-    public void EnableC38Decoder() => decoder.Add("Code39");
+    public void EnableC39Decoder() => decoder.Add("Code39");
     public void EnableC128Decoder() => decoder.Add("Code128");
     public void EnableC93Decoder() => decoder.Add("Code93");
     public void EnableGS1128Decoder() => decoder.Add("GS1-128");

@@ -65,7 +65,7 @@ public partial class BarcodeSupportoPage : ContentPage
                 Shadow = null,
                 Shape = new RoundRectangle { 
                     CornerRadius = Costanti.SizeRettangoloBarcode,
-                    StrokeThickness = Costanti.SizeTotale0,
+                    StrokeThickness = Costanti.SpessoreRettangoloBarcode,
                     Stroke = Colors.Transparent},
                 PageOverlayColor = Colors.Transparent
             });

@@ -59,13 +59,13 @@ namespace SyroTo.DataLayer.CrossDocking.VerificaEntrataTrasporto
 
             // The detail request is sent as a JSON string inside the proxy envelope with the
             // shared token, so DetailRequest property names must match what the service expects.
-            var Rchiesta = new ProxyRequest()
+            var RichiestaProxy = new ProxyRequest()
             {
                 Token = Globale.ProxyKey,
                 Request = JsonConvert.SerializeObject(Richiesta)
             };
 
-            var Risposta = await ServiceClient.PostAsync<DetailResponse>(indirizzoWs, Rchiesta);
+            var Risposta = await ServiceClient.PostAsync<DetailResponse>(indirizzoWs, RichiestaProxy);
 
             if (Risposta.Esito)
             {

@@ -54,7 +54,7 @@ public partial class UscitaUdmPage : ContentPage
         // Record the orientation before laying out, so later calls in this orientation return
         // early at the check in OnSizeAllocated.
         SchermoOrientamentoOld = SchermoOrientamento;
-        if (SchermoOrientamentoOld == cVerticali)
+        if (SchermoOrientamentoOld == OrientamentoVerticale)
         {
             ContainerVerticale.IsVisible = true;
             ContainerOrizzontale.IsVisible = false;

@@ -51,17 +51,17 @@ public partial class EseguiEntrataDocumentoMerciImballiPage : ContentPage {
     void ShortcutDetector_SequenceDetected(object? sender, string e) => Application.Current!.Dispatcher.Dispatch(async () => await vm.GestisciShortcut(e));
     void VisualizzaSwitch(double height) {
         currentOrientamento = Globale.SchermoOrientamento;
-        if(currentOrientamento == AppResources.Orientamento_Escape) {
+        if(currentOrientamento == AppResources.OrientamentoVerticale) {
             ContainerVerticale.IsVisible = AppResources.Visibile;
             ContainerOrizzontale.IsVisible = AppResources.Invisibile;
             // A zero or negative height from an early layout pass would give a useless grid
             // height, so it is skipped; portrait keeps 35 below the grid, e.g. 600 gives 565.
-            if (height > AppResources.ZeroDoubleValore)
-                DataGrid_InfoVerticale.HeightRequest = height - AppResources.TrentacinqueDoubleValore; }
+            if (height > AppResources.AltezzaMinima)
+                DataGrid_InfoVerticale.HeightRequest = height - AppResources.SpazioSottoGriglia; }
         else {
             ContainerVerticale.IsVisible = AppResources.Invisibile;
             ContainerOrizzontale.IsVisible = AppResources.Visibile;
-            if (height > AppResources.ZeroDoubleValore)
+            if (height > AppResources.AltezzaMinima)
                 DataGrid_InfoOrizzontale.HeightRequest = height;
         }
     }
