@@ -134,7 +134,7 @@ public class TrasferimentoTests
         using Avvio avvio = AvvioConServer(out WebService server);
         server.Risponde("38994", Parametri).Risponde(Movimenti, Udm(7, 8)).Risponde("59382", Ok).Risponde(Decodifica, Ubicazione("M1", "S2", "U9"));
         TrasferimentoViewModel vm = Trasferimento();
-        Assert.True(vm.IsDepositAllVisible);
+        Attendi(() => vm.IsDepositAllVisible);
 
         vm.DepositAllCommand.Execute(null);
         Assert.True(vm.IsDepositAllSelected && !vm.IsDeleteVisible);
