@@ -114,12 +114,12 @@ internal class BarcodeService
 
         private int udm;
         /// <summary>
-        /// Both attributes map the JSON key "Udm" onto UnitOfMeasure, so the property name can
-        /// differ from the wire name whichever serializer reads or writes the item.
+        /// Numero dell'udm: both attributes fix its JSON key "Udm" for whichever serializer reads
+        /// or writes the item.
         /// </summary>
         [Newtonsoft.Json.JsonProperty("Udm")]
         [System.Text.Json.Serialization.JsonPropertyName("Udm")]
-        public int UnitOfMeasure
+        public int Udm
         {
             readonly get { return this.udm; }
             set { this.udm = value; }

@@ -13,9 +13,9 @@ using Classi = SyroTo.Classi;
 internal class BarcodeUdmLookup()
 {
     private string _url = StringTable.Lookup(59155);
-    private string _respostaws = "";
+    private string _rispostaWs = "";
 
-    public string RispostaWs => _respostaws;
+    public string RispostaWs => _rispostaWs;
 
     private Udm _udm;
     public Udm Udm => _udm;
@@ -59,7 +59,7 @@ internal class BarcodeUdmLookup()
         var result = await ServiceClient.PostAsync<BarcodeResponse>(_url, request);
         if (!result.Esito)
         {
-            _respostaws = result.Errore!;
+            _rispostaWs = result.Errore!;
             return false;
         }
         else
@@ -70,7 +70,7 @@ internal class BarcodeUdmLookup()
             {
                 // Description and command are joined with a separator from the string table for a
                 // single display message.
-                _respostaws = result.Response!.ErroreDescrizione + StringTable.Lookup(59068) + result.Response!.ErroreComando;
+                _rispostaWs = result.Response!.ErroreDescrizione + StringTable.Lookup(59068) + result.Response!.ErroreComando;
                 return false;
             }
             else

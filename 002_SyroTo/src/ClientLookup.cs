@@ -32,12 +32,12 @@ class ClientLookup
         };
 
         // Creo la metodologia con cui viene effettuato l'invio
-        ProxyRequest u = new ProxyRequest();
-        u.Token = Globale.ProxyKey;
-        u.Request = JsonConvert.SerializeObject(bodyJson);
+        ProxyRequest proxyRequest = new ProxyRequest();
+        proxyRequest.Token = Globale.ProxyKey;
+        proxyRequest.Request = JsonConvert.SerializeObject(bodyJson);
 
         // Effettuo l'invio mediante Post
-        var response = await ServiceClient.PostAsync<LookupResponse>(address, u);
+        var response = await ServiceClient.PostAsync<LookupResponse>(address, proxyRequest);
         // Esito false means the transport call itself failed; Response is not read in that case.
         if (response.Esito == false)
         {

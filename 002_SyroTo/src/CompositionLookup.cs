@@ -52,8 +52,8 @@ internal class CompositionLookup()
     }
 
     private string _url = StringTable.Lookup(40006);
-    private string _respostaws = "";
-    public string RispostaWs => _respostaws;
+    private string _rispostaWs = "";
+    public string RispostaWs => _rispostaWs;
 
     /// <summary>
     /// Stays at its default, with every list null, until a lookup succeeds.
@@ -81,7 +81,7 @@ internal class CompositionLookup()
         var result = await ServiceClient.PostAsync<CompositionResponse>(_url, request);
         if (!result.Esito)
         {
-            _respostaws = result.Errore!;
+            _rispostaWs = result.Errore!;
             return false;
         }
         else
@@ -90,7 +90,7 @@ internal class CompositionLookup()
             // which arrive through result.Errore.
             if (result.Response!.Errore)
             {
-                _respostaws = result.Response!.ErroreDescrizione + StringTable.Lookup(40505) + result.Response!.ErroreComando;
+                _rispostaWs = result.Response!.ErroreDescrizione + StringTable.Lookup(40505) + result.Response!.ErroreComando;
                 return false;
             }
             else

@@ -18,8 +18,8 @@ internal class CorrispondentiLoader
     {
         get { return _RispostaWs; }
     }
-    private List<Correspondente> _LstCorrispondenti = new List<Correspondente>();
-    public List<Correspondente> LstCorrispondenti
+    private List<Corrispondente> _LstCorrispondenti = new List<Corrispondente>();
+    public List<Corrispondente> LstCorrispondenti
     {
         get { return _LstCorrispondenti; }
     }
@@ -80,17 +80,17 @@ internal class CorrispondentiLoader
     }
     private struct CorrispondentiResponse
     {
-        private List<Correspondente> _Dati;
+        private List<Corrispondente> _Dati;
         private bool _Errore;
         private string _ErroreDescrizione;
         private string _ErroreComando;
-        public List<Correspondente> Dati { readonly get => _Dati; set => _Dati = value; }
+        public List<Corrispondente> Dati { readonly get => _Dati; set => _Dati = value; }
         public bool Errore { readonly get => _Errore; set => _Errore = value; }
         public string ErroreDescrizione { readonly get => _ErroreDescrizione; set => _ErroreDescrizione = value; }
         public string ErroreComando { readonly get => _ErroreComando; set => _ErroreComando = value; }
     }
 
-    public struct Correspondente
+    public struct Corrispondente
     {
         // Properties
         public int Codice { readonly get; set; }

@@ -14,8 +14,8 @@ using Classi = SyroTo.Classi;
 internal class CrossDockingSubmitter()
 {
     private string _url = StringTable.Lookup(59382);
-    private string _respostaws = "";
-    public string RispostaWs => _respostaws;
+    private string _rispostaWs = "";
+    public string RispostaWs => _rispostaWs;
 
     private struct SubmitRequest
     {
@@ -60,7 +60,7 @@ internal class CrossDockingSubmitter()
         var result = await ServiceClient.PostAsync<SubmitResponse>(_url, request);
         if (!result.Esito)
         {
-            _respostaws = result.Errore!;
+            _rispostaWs = result.Errore!;
             return false;
         }
         else
@@ -71,7 +71,7 @@ internal class CrossDockingSubmitter()
             {
                 // The message is the error description and the failing command joined by a fixed
                 // separator from the string table.
-                _respostaws = result.Response!.ErroreDescrizione + StringTable.Lookup(59163) + result.Response!.ErroreComando;
+                _rispostaWs = result.Response!.ErroreDescrizione + StringTable.Lookup(59163) + result.Response!.ErroreComando;
                 return false;
             }
         }

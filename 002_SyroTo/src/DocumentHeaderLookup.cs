@@ -31,12 +31,12 @@ class DocumentHeaderLookup
         };
 
         // Creo la metodologia con cui viene effettuato l'invio
-        ProxyRequest u = new ProxyRequest();
-        u.Token = Globale.ProxyKey;
-        u.Request = JsonConvert.SerializeObject(bodyJson);
+        ProxyRequest proxyRequest = new ProxyRequest();
+        proxyRequest.Token = Globale.ProxyKey;
+        proxyRequest.Request = JsonConvert.SerializeObject(bodyJson);
 
         // Effettuo l'invio mediante Post
-        var response = await ServiceClient.PostAsync<DocumentResponse>(address, u);
+        var response = await ServiceClient.PostAsync<DocumentResponse>(address, proxyRequest);
         // On transport failure the previous header is kept and only the error text is set.
         if (response.Esito == false)
         {

@@ -5,40 +5,40 @@ using System.Globalization;
 internal class FormatHelper
 {
     /// <summary>
-    /// Builds DO, azione_ and the upper-cased char_ joined by one separator. For example, DO=12,
-    /// azione_=3 and char_="a" give "12", separator, "3", separator, "A". A zero azione_ returns an
+    /// Builds numero, anno and the upper-cased filiale joined by one separator. For example, numero=12,
+    /// anno=3 and filiale="a" give "12", separator, "3", separator, "A". A zero anno returns an
     /// empty string instead of a key.
     /// </summary>
-    public static string ComposeKeyedTag(short azione_, string char_, int DO)
+    public static string ComposeKeyedTag(short anno, string filiale, int numero)
     {
-        if (azione_ == 0)
+        if (anno == 0)
             return "";
 
         return
-             DO.ToString() +
+             numero.ToString() +
              StringTable.Lookup(61678) +
-             azione_.ToString() +
+             anno.ToString() +
              StringTable.Lookup(61678) +
-             char_.ToUpper().ToString();
+             filiale.ToUpper();
     }
 
     /// <summary>
-    /// Adds e between DO and azione_. The first separator differs from the two that follow, so
+    /// Adds numeroRiga between numero and anno. The first separator differs from the two that follow, so
     /// segment order matters when splitting.
     /// </summary>
-    public static string ComposeShortKeyedTag(short azione_, string char_, int DO, short e)
+    public static string ComposeShortKeyedTag(short anno, string filiale, int numero, short numeroRiga)
     {
-        if (azione_ == 0)
+        if (anno == 0)
             return "";
 
         return
-             DO.ToString() +
+             numero.ToString() +
              StringTable.Lookup(61676) +
-             e.ToString() +
+             numeroRiga.ToString() +
              StringTable.Lookup(61511) +
-             azione_.ToString() +
+             anno.ToString() +
              StringTable.Lookup(61511) +
-             char_.ToUpper().ToString();
+             filiale.ToUpper();
     }
 
     /// <summary>
@@ -57,7 +57,7 @@ internal class FormatHelper
              StringTable.Lookup(61535) +
              azione_.ToString() +
              StringTable.Lookup(61535) +
-             char_.ToUpper().ToString();
+             char_.ToUpper();
     }
 
     /// <summary>
@@ -78,7 +78,7 @@ internal class FormatHelper
              StringTable.Lookup(62242) +
              azione_.ToString() +
              StringTable.Lookup(62242) +
-             char_.ToUpper().ToString();
+             char_.ToUpper();
     }
 
     public static string ComposeConditionalTag(short azione_, short azioneInv_, short azione, string char_, int DO)
@@ -105,7 +105,7 @@ internal class FormatHelper
              StringTable.Lookup(62919) +
              azione.ToString() +
              StringTable.Lookup(62919) +
-             char_.ToUpper().ToString() +
+             char_.ToUpper() +
              Testo_;
     }
 
@@ -130,7 +130,7 @@ internal class FormatHelper
         return
              DO.ToString() + StringTable.Lookup(62636) +
              c.ToString() + StringTable.Lookup(62630) + azione.ToString() + StringTable.Lookup(62630) +
-             char_.ToUpper().ToString() +
+             char_.ToUpper() +
              Testo_;
     }
 
@@ -153,7 +153,7 @@ internal class FormatHelper
         return
              DO.ToString() + StringTable.Lookup(62698) +
              e.ToString() + StringTable.Lookup(62689) + azione.ToString() + StringTable.Lookup(62689) +
-             char_.ToUpper().ToString() +
+             char_.ToUpper() +
              Testo_;
     }
 
@@ -178,7 +178,7 @@ internal class FormatHelper
         return
              DO.ToString() + StringTable.Lookup(62518) +
              e.ToString() + StringTable.Lookup(62518) + c.ToString() + StringTable.Lookup(62516) + azione.ToString() + StringTable.Lookup(62516) +
-             char_.ToUpper().ToString() +
+             char_.ToUpper() +
              Testo_;
 
     }
@@ -193,7 +193,7 @@ internal class FormatHelper
         return
               DO.ToString() + StringTable.Lookup(62474) +
               azione.ToString() + StringTable.Lookup(62474) +
-             char_.ToUpper().ToString() + StringTable.Lookup(62474) + campo_;
+             char_.ToUpper() + StringTable.Lookup(62474) + campo_;
 
     }
 
@@ -216,7 +216,7 @@ internal class FormatHelper
             return
                   DO.ToString() + StringTable.Lookup(63460) +
                   azione.ToString() + StringTable.Lookup(63460) +
-                 char_.ToUpper().ToString() + StringTable.Lookup(63460) + TESTO_;
+                 char_.ToUpper() + StringTable.Lookup(63460) + TESTO_;
         }
         else
         {
@@ -225,7 +225,7 @@ internal class FormatHelper
                   StringTable.Lookup(63482) +
                   STATO.ToString() + StringTable.Lookup(63460) +
                   azione.ToString() + StringTable.Lookup(63460) +
-                 char_.ToUpper().ToString() + StringTable.Lookup(63460) +
+                 char_.ToUpper() + StringTable.Lookup(63460) +
                  TESTO_;
         }
     }
@@ -256,25 +256,25 @@ internal class FormatHelper
             return valore.ToString(StringTable.Lookup(63443));
         }
     }
-    public static string FormatOffsetLabel(short azione, string char_, int DO)
+    public static string FormatOffsetLabel(short anno, string filiale, int numero)
     {
-        if (azione == 0)
+        if (anno == 0)
             return "";
 
-        // char_ sits between the offset action and DO only when StringChecks.HasValue accepts it.
+        // filiale sits between the offset year and numero only when StringChecks.HasValue accepts it.
         // Otherwise the label has two segments.
-        if (StringChecks.HasValue(char_))
+        if (StringChecks.HasValue(filiale))
             return
-                (azione - StateCodes.ToIndex(256)).ToString(StringTable.Lookup(63345)) + StringTable.Lookup(63348) +
-                 char_ +
-                 StringTable.Lookup(63348) + DO.ToString();
+                (anno - StateCodes.ToIndex(256)).ToString(StringTable.Lookup(63345)) + StringTable.Lookup(63348) +
+                 filiale +
+                 StringTable.Lookup(63348) + numero.ToString();
 
         return
-             (azione - StateCodes.ToIndex(256)).ToString(StringTable.Lookup(63345)) + StringTable.Lookup(63348)
-             + DO.ToString();
+             (anno - StateCodes.ToIndex(256)).ToString(StringTable.Lookup(63345)) + StringTable.Lookup(63348)
+             + numero.ToString();
     }
 
-    public static string JoinWithSeparatorIfPresent(string char_, string testo, string campo)
+    public static string JoinWithSeparatorIfPresent(string magazzino, string testo, string campo)
     {
 
         if (StringChecks.HasValue(testo))

@@ -42,13 +42,13 @@ internal class InboundLoader
 
         // The proxy carries the request as a JSON string plus the token, not as a nested object;
         // the service must deserialize it a second time.
-        ProxyRequest loSgauShell = new ProxyRequest
+        ProxyRequest loRichiestaWs = new ProxyRequest
         {
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(parametriWs)
         };
 
-        ResponseBody<InboundResponse> loRispostaWs = await ServiceClient.PostAsync<InboundResponse>(nomeWebService, loSgauShell);
+        ResponseBody<InboundResponse> loRispostaWs = await ServiceClient.PostAsync<InboundResponse>(nomeWebService, loRichiestaWs);
         // Esito false means the call itself failed; service-side errors are reported separately
         // below.
         if (!loRispostaWs.Esito)

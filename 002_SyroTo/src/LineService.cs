@@ -40,20 +40,16 @@ internal class LineService
         }
     }
 
-    /// <summary>
-    /// Despite the field name esito, Errore true means the API reported an error, as the existing
-    /// comment states.
-    /// </summary>
     private struct LineResponse
     {
         /// <summary>
         /// in risposta ritorna true se c'è un errore
         /// </summary>
-        private bool esito;
+        private bool errore;
         public bool Errore
         {
-            readonly get { return this.esito; }
-            set { this.esito = value; }
+            readonly get { return this.errore; }
+            set { this.errore = value; }
         }
 
         private string errdescrizione;

@@ -40,20 +40,16 @@ internal class LineStatusService
         }
     }
 
-    /// <summary>
-    /// Errore true means the API reported a failure; the field named esito carries the error flag,
-    /// not success.
-    /// </summary>
     private struct LineStatusResponse
     {
         /// <summary>
         /// in risposta ritorna true se c'è un errore
         /// </summary>
-        private bool esito;
+        private bool errore;
         public bool Errore
         {
-            readonly get { return this.esito; }
-            set { this.esito = value; }
+            readonly get { return this.errore; }
+            set { this.errore = value; }
         }
 
         private string errdescrizione;

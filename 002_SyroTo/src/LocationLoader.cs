@@ -23,13 +23,13 @@ internal class LocationLoader
             Numero = number
         };
 
-        ProxyRequest loSgauShell = new ProxyRequest
+        ProxyRequest loRichiestaWs = new ProxyRequest
         {
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(parametriWs)
         };
 
-        ResponseBody<LocationResponse> loRispostaWs = await ServiceClient.PostAsync<LocationResponse>(nomeWebService, loSgauShell);
+        ResponseBody<LocationResponse> loRispostaWs = await ServiceClient.PostAsync<LocationResponse>(nomeWebService, loRichiestaWs);
         // Transport or proxy failure; the text comes from the client wrapper, not the service.
         if (!loRispostaWs.Esito)
         {

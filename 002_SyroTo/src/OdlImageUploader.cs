@@ -36,13 +36,13 @@ internal class OdlImageUploader
             OdlNumero = odlNumero,
             LstImg = lstImg
         };
-        ProxyRequest wb = new();
-        wb.Token = Globale.ProxyKey;
+        ProxyRequest proxyRequest = new();
+        proxyRequest.Token = Globale.ProxyKey;
         // The request body travels as a JSON string inside the proxy envelope, serialized with
         // Newtonsoft.Json, so its property names are what the service reads.
-        wb.Request = Newtonsoft.Json.JsonConvert.SerializeObject(rqWs);
+        proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(rqWs);
 
-        ResponseBody<UploadResponse> rspWs = await ServiceClient.PostAsync<UploadResponse>(WsUrl, wb);
+        ResponseBody<UploadResponse> rspWs = await ServiceClient.PostAsync<UploadResponse>(WsUrl, proxyRequest);
         if (!rspWs.Esito)
         {
             rispostaWs = rspWs.Errore;

@@ -44,13 +44,13 @@ internal class OrderDetailSender
             ArcDocProgressivo = arcDocProgressivo,
             LstImmagini = lstImmagini
         };
-        ProxyRequest wb = new();
-        wb.Token = Globale.ProxyKey;
-        wb.Request = Newtonsoft.Json.JsonConvert.SerializeObject(rqWs);
+        ProxyRequest proxyRequest = new();
+        proxyRequest.Token = Globale.ProxyKey;
+        proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(rqWs);
 
         // The endpoint name comes from the string table, so a lookup that fails would send the
         // request to a wrong address.
-        ResponseBody<DetailResponse> rspWs = await ServiceClient.PostAsync<DetailResponse>(WsUrl, wb);
+        ResponseBody<DetailResponse> rspWs = await ServiceClient.PostAsync<DetailResponse>(WsUrl, proxyRequest);
         if (!rspWs.Esito)
         {
             rispostaWs = rspWs.Errore;

@@ -45,11 +45,11 @@ internal class OrderInfoLoader
             Societa = Globale.Societa,
             Magazzino = Globale.MagazzinoCodice
         };
-        ProxyRequest wb = new();
-        wb.Token = Globale.ProxyKey;
-        wb.Request = Newtonsoft.Json.JsonConvert.SerializeObject(rqWs);
+        ProxyRequest proxyRequest = new();
+        proxyRequest.Token = Globale.ProxyKey;
+        proxyRequest.Request = Newtonsoft.Json.JsonConvert.SerializeObject(rqWs);
 
-        ResponseBody<InfoResponse> rspWs = await ServiceClient.PostAsync<InfoResponse>(WsUrl, wb);
+        ResponseBody<InfoResponse> rspWs = await ServiceClient.PostAsync<InfoResponse>(WsUrl, proxyRequest);
         if (!rspWs.Esito)
         {
             rispostaWs = rspWs.Errore;

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 /// Loads the general mobile settings for the company in Globale.Societa. Only the company is sent,
 /// with no order key.
 /// </summary>
-internal class ParametriLoader2
+internal class ParametriGeneraliLoader
 {
     #region Funzioni e Procedure
 

@@ -20,13 +20,13 @@ internal class PendingStatusLoader
             Numero = number
         };
 
-        ProxyRequest loSgauShell = new ProxyRequest
+        ProxyRequest loRichiestaWs = new ProxyRequest
         {
             Token = Globale.ProxyKey,
             Request = JsonConvert.SerializeObject(parametriWs)
         };
 
-        ResponseBody<PendingResponse> loRispostaWs = await ServiceClient.PostAsync<PendingResponse>(nomeWebService, loSgauShell);
+        ResponseBody<PendingResponse> loRispostaWs = await ServiceClient.PostAsync<PendingResponse>(nomeWebService, loRichiestaWs);
         // Transport or proxy failure; the service's own error flag is checked next.
         if (!loRispostaWs.Esito)
         {

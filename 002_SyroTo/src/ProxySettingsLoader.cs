@@ -1,4 +1,4 @@
-internal class ProxySettingsLoader
+internal class OperatorSettingsLoader
 {
     /// <summary>
     /// Wire shape of the settings request; property names become the JSON keys the service reads,
@@ -19,7 +19,7 @@ internal class ProxySettingsLoader
     /// </summary>
     private struct SettingsResult
     {
-        public ProxySettingsLoader.OperatorSettings Dati { get; set; }
+        public OperatorSettingsLoader.OperatorSettings Dati { get; set; }
         public bool Errore { get; set; }
         public string ErroreDescrizione { get; set; }
         public string ErroreComando { get; set; }
@@ -34,7 +34,7 @@ internal class ProxySettingsLoader
     {
         // Company, operator and warehouse-enabled flag are read from global state at call time, so
         // they must be set before loading.
-        ProxySettingsLoader.SettingsRequest settingsRequest = new ProxySettingsLoader.SettingsRequest() { Societa = SyroTo.Classi.Globale.Societa, Operatore = SyroTo.Classi.Globale.Operatore, Magazzino = magazzino, Attrezzatura = attrezzatura, MagazzinoAbilitato = SyroTo.Classi.Globale.MagazzinoAbilitato };
+        OperatorSettingsLoader.SettingsRequest settingsRequest = new OperatorSettingsLoader.SettingsRequest() { Societa = SyroTo.Classi.Globale.Societa, Operatore = SyroTo.Classi.Globale.Operatore, Magazzino = magazzino, Attrezzatura = attrezzatura, MagazzinoAbilitato = SyroTo.Classi.Globale.MagazzinoAbilitato };
 
         // The settings request is serialized to a JSON string and wrapped with the proxy token, so
         // the proxy receives it as an opaque string field.
@@ -43,7 +43,7 @@ internal class ProxySettingsLoader
             Token = SyroTo.Classi.Globale.ProxyKey,
             Request = Newtonsoft.Json.JsonConvert.SerializeObject(settingsRequest)
         };
-        SyroTo.Model.ResponseBody<ProxySettingsLoader.SettingsResult> risposta = await ServiceClient.PostAsync<ProxySettingsLoader.SettingsResult>(this.serviceUrl, requestBody);
+        SyroTo.Model.ResponseBody<OperatorSettingsLoader.SettingsResult> risposta = await ServiceClient.PostAsync<OperatorSettingsLoader.SettingsResult>(this.serviceUrl, requestBody);
         if (risposta.Esito == false)
         {
             // Transport or envelope failure: the client's own error text is kept as is, and
@@ -76,8 +76,8 @@ internal class ProxySettingsLoader
 
     private string rispostaWs = "";
 
-    private ProxySettingsLoader.OperatorSettings parametri;
-    public ProxySettingsLoader.OperatorSettings Parametri { get => this.parametri; }
+    private OperatorSettingsLoader.OperatorSettings parametri;
+    public OperatorSettingsLoader.OperatorSettings Parametri { get => this.parametri; }
 
     /// <summary>
     /// Settings returned for the operator and equipment. Property names must match the JSON the

@@ -43,12 +43,12 @@ class ReportPrinter
         };
 
         // Creo la metodologia con cui viene effettuato l'invio
-        ProxyRequest u = new ProxyRequest();
-        u.Token = Globale.ProxyKey;
-        u.Request = JsonConvert.SerializeObject(bodyJson);
+        ProxyRequest proxyRequest = new ProxyRequest();
+        proxyRequest.Token = Globale.ProxyKey;
+        proxyRequest.Request = JsonConvert.SerializeObject(bodyJson);
 
         // Effettuo l'invio mediante Post
-        var response = await ServiceClient.PostAsync<PrintResponse>(address, u);
+        var response = await ServiceClient.PostAsync<PrintResponse>(address, proxyRequest);
         // A failed transport call leaves Report, Stampante and Tipologia unchanged from any
         // earlier call.
         if (response.Esito == false)

@@ -10,7 +10,7 @@ using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 /// <summary>
 /// Ritorna un boolean di esito.
 /// </summary>
-internal class LabelPrintService2
+internal class UdmLabelPrintService
 {
     /// <summary>
     /// Sent as JSON; Selezionamento and Stampante are passed through as given by the caller.

@@ -10,7 +10,7 @@ using CyreNia.Magazzino.Mobile.Library.CrossDocking.Structs;
 /// Client for the selettivo OdlSelettivoClose endpoint; on failure RispostaWs holds the transport
 /// error or the server's description and command text.
 /// </summary>
-internal class UdmCheckService
+internal class OdlSelettivoCloseService
 {
     private struct UdmRequest
     {
@@ -41,7 +41,7 @@ internal class UdmCheckService
     string _URL = SyroTo.Classi.Globale.Url + "/selettivo/OdlSelettivoClose";
     private string _RispostaWs = "";
 
-    internal async Task<bool> ValidateUdmAsync(short pAnno,
+    internal async Task<bool> CloseUdmAsync(short pAnno,
                                                string pGruppo,
                                                int pNumero,
                                                byte pNumeroUdm,

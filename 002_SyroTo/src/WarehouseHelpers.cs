@@ -11,34 +11,34 @@ internal class WarehouseHelpers
   /// </summary>
   public static void AddOrMergeDecoder(ref Dictionary<Tuple<int, string>, SyroTo.Model.Magazzino.DecoderArticoli> decoders, int id, string codice, string descrizione, string barcode, List<SyroTo.Model.Magazzino.EanCaratteristica> eanList, string extra1, string extra2)
   {
-    Tuple<int, string> d1 = new(id, codice);
-    if (!decoders.ContainsKey(d1))
+    Tuple<int, string> chiave = new(id, codice);
+    if (!decoders.ContainsKey(chiave))
     {
-      List<string> source = new();
+      List<string> barcodes = new();
       if (StringChecks.HasValue(barcode))
-        source.Add(barcode);
-      SyroTo.Model.Magazzino.DecoderArticoli di = new();
-      di.Add(id, codice, descrizione, source, eanList, "", extra1, extra2);
-      decoders.Add(d1, di);
+        barcodes.Add(barcode);
+      SyroTo.Model.Magazzino.DecoderArticoli nuovo = new();
+      nuovo.Add(id, codice, descrizione, barcodes, eanList, "", extra1, extra2);
+      decoders.Add(chiave, nuovo);
     }
     else
     {
       if (!StringChecks.HasValue(barcode))
         return;
 
-      SyroTo.Model.Magazzino.DecoderArticoli da = decoders[d1];
+      SyroTo.Model.Magazzino.DecoderArticoli esistente = decoders[chiave];
       // Barcodes are appended without a duplicate check, unlike the EAN items below.
-      da.Barcode.Add(barcode);
+      esistente.Barcode.Add(barcode);
       List<SyroTo.Model.Magazzino.EanCaratteristica> eanCaratteristicaList = new();
       // EAN items already present, by their Equals, are skipped. Duplicates inside eanList itself
-      // are all added, because the check looks only at da.Ean.
-      foreach (SyroTo.Model.Magazzino.EanCaratteristica ei in eanList)
+      // are all added, because the check looks only at esistente.Ean.
+      foreach (SyroTo.Model.Magazzino.EanCaratteristica ean in eanList)
       {
-        if (!da.Ean.Contains(ei))
-          eanCaratteristicaList.Add(ei);
+        if (!esistente.Ean.Contains(ean))
+          eanCaratteristicaList.Add(ean);
       }
-      da.Ean.AddRange(eanCaratteristicaList);
-      decoders[d1] = da;
+      esistente.Ean.AddRange(eanCaratteristicaList);
+      decoders[chiave] = esistente;
     }
   }
 

@@ -13,8 +13,8 @@ using Classi = SyroTo.Classi;
 internal class WorkOrderDocumentsLoader()
 {
     private string _url = StringTable.Lookup(40455);
-    private string _respostaws = "";
-    public string RispostaWs => _respostaws;
+    private string _rispostaWs = "";
+    public string RispostaWs => _rispostaWs;
 
     /// <summary>
     /// Starts as an empty list so Info can be enumerated before the first load.
@@ -51,7 +51,7 @@ internal class WorkOrderDocumentsLoader()
         var result = await ServiceClient.PostAsync<WorkOrderResponse>(_url, request);
         if (!result.Esito)
         {
-            _respostaws = result.Errore!;
+            _rispostaWs = result.Errore!;
             return false;
         }
         else
@@ -60,7 +60,7 @@ internal class WorkOrderDocumentsLoader()
             {
                 // Description and command are joined with a string-table separator to form the
                 // message shown to the user.
-                _respostaws = result.Response!.ErroreDescrizione + StringTable.Lookup(40758) + result.Response!.ErroreComando;
+                _rispostaWs = result.Response!.ErroreDescrizione + StringTable.Lookup(40758) + result.Response!.ErroreComando;
                 return false;
             }
             else

@@ -257,7 +257,7 @@ public class MagazzinoTests
     {
         using Avvio avvio = AvvioConServer(out WebService server);
         server.Risponde("OperazioneInventario/TestCategoriaPallet", """{"Dati":3,"Errore":false}""").Risponde("38270", """{"Errore":false}""");
-        ParametriLoader2.MobileParameters parametri = new() { CampiContenitoriRduPesoLordo = "Peso lordo", CampiContenitoriRduPesoLordoObbligatorio = true, CampiContenitoriRduColli = "Colli" };
+        ParametriGeneraliLoader.MobileParameters parametri = new() { CampiContenitoriRduPesoLordo = "Peso lordo", CampiContenitoriRduPesoLordoObbligatorio = true, CampiContenitoriRduColli = "Colli" };
         EseguiInserimentoContenitoriPesoVolumeViewModel vm = new EseguiInserimentoContenitoriPesoVolumeViewModel(2024, "F1", 7, new List<Contenitore> { new() { Codice = "C1" } }, parametri);
         await vm.Caricamento;
         Assert.True(vm.VisibilePeso && vm.VisibileColli && !vm.VisibileVolume);

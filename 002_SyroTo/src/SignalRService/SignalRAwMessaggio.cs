@@ -10,10 +10,10 @@ public static class SignalRAwMessaggio
     /// <summary>
     /// Sequenza che passa all'elemento successivo.
     /// </summary>
-    public static string TastoRimappato1 { get; set; } = Costanti.DOWN;
+    public static string TastoSuccessivo { get; set; } = Costanti.DOWN;
 
     /// <summary>
     /// Sequenza che passa all'elemento precedente.
     /// </summary>
-    public static string TastoRimappato2 { get; set; } = Costanti.UP;
+    public static string TastoPrecedente { get; set; } = Costanti.UP;
 }

@@ -59,7 +59,7 @@ public static class Globale
     /// <summary>
     /// Impostazioni dell'operatore per il magazzino e l'attrezzatura scelti.
     /// </summary>
-    internal static ProxySettingsLoader.OperatorSettings ParametriOperatore { get; set; }
+    internal static OperatorSettingsLoader.OperatorSettings ParametriOperatore { get; set; }
 
     #endregion
 

@@ -31,13 +31,13 @@ public partial class SelezioneReportPage : ContentPage
 
     private void ShortcutDetector_SequenceDetected(object? sender, string e)
     {
-        if (e == SignalRAwMessaggio.TastoRimappato1)
+        if (e == SignalRAwMessaggio.TastoSuccessivo)
         {
             // Null sender and arguments are passed because the slider's click handlers are reused
             // as plain navigation calls.
             sliderReports.ImageButtonSuccessivo_Clicked(null, null);
         }
-        else if (e == SignalRAwMessaggio.TastoRimappato2)
+        else if (e == SignalRAwMessaggio.TastoPrecedente)
         {
             sliderReports.ImageButtonPrecedente_Clicked(null, null);
         }

@@ -39,11 +39,11 @@ public partial class SelezioneAttivitaEseguiPage : ContentPage
 
         // Disappearing cancels the token, so work restarts only after the page was left. A
         // cancelled source cannot be reused, so a fresh one is made before reinitialising.
-        if (Vm.ct.IsCancellationRequested)
+        if (Vm.Annullamento.IsCancellationRequested)
         {
 
             Vm.IsBusy = false;
-            Vm.ct = new CancellationTokenSource();
+            Vm.Annullamento = new CancellationTokenSource();
             Vm.Inizializza();
         }
 
@@ -58,7 +58,7 @@ public partial class SelezioneAttivitaEseguiPage : ContentPage
         MainActivity.BarcodeScanned -= GestioneScanEsterna;
         Globale.ShortcutDetector.SequenceDetected -= GestioneShortcut;
 
-        Vm.ct.Cancel();
+        Vm.Annullamento.Cancel();
         base.OnDisappearing();
     }
 

@@ -84,7 +84,7 @@ public partial class SelezioneMagazzinoAttrezzaturaViewModel : BaseViewModel
         }
         string attrezzatura = AttrezzaturaAbilitata ? AttrezzaturaSelezionata?.Codice ?? "" : "";
         IsBusy = true;
-        ProxySettingsLoader impostazioni = new ProxySettingsLoader();
+        OperatorSettingsLoader impostazioni = new OperatorSettingsLoader();
         bool caricate = await impostazioni.LoadAsync(MagazzinoSelezionato.Codice, attrezzatura);
         IsBusy = false;
         if (!caricate)
@@ -92,7 +92,7 @@ public partial class SelezioneMagazzinoAttrezzaturaViewModel : BaseViewModel
             await ServiceClient.rispostaServer(impostazioni.RispostaWs);
             return;
         }
-        ProxySettingsLoader.OperatorSettings parametri = impostazioni.Parametri;
+        OperatorSettingsLoader.OperatorSettings parametri = impostazioni.Parametri;
         Globale.ParametriOperatore = parametri;
         Globale.MagazzinoCodice = MagazzinoSelezionato.Codice;
         Globale.MagazzinoDescrizione = MagazzinoSelezionato.Descrizione;

@@ -132,7 +132,7 @@ public partial class StampeUdmViewModel : BaseViewModel
     private async Task Pulsante9()
     {
         IsBusy = true;
-        LabelPrintService2 stampa = new LabelPrintService2();
+        UdmLabelPrintService stampa = new UdmLabelPrintService();
         while (udms.Count > 0)
         {
             if (!await stampa.PrintLabelAsync(stampante, udms[0], selezionamento))

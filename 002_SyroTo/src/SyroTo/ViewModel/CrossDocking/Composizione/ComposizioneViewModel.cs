@@ -90,10 +90,10 @@ public partial class ComposizioneViewModel : BaseViewModel
     private async Task Esegui()
     {
         IsBusy = true;
-        UdmCheckService chiusura = new UdmCheckService();
+        OdlSelettivoCloseService chiusura = new OdlSelettivoCloseService();
         for (int i = 0; i < udmComposte.Count; i++)
         {
-            if (!await chiusura.ValidateUdmAsync(anno, filiale, numero, (byte)(i + 1), udmComposte[i]))
+            if (!await chiusura.CloseUdmAsync(anno, filiale, numero, (byte)(i + 1), udmComposte[i]))
             {
                 IsBusy = false;
                 await ServiceClient.rispostaServer(chiusura.RispostaWs);

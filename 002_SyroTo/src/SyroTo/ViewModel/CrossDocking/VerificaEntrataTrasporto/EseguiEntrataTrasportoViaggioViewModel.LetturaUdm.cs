@@ -159,7 +159,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                     return false;
                 }
                 foreach (var item in from x in barcodeService.Barcodes
-                                     group x by new { x.Tipo, x.Anno, x.Filiale, x.Numero, x.NumeroRiga, Udm = x.UnitOfMeasure, x.CodiceEsterno } into Barcodes
+                                     group x by new { x.Tipo, x.Anno, x.Filiale, x.Numero, x.NumeroRiga, Udm = x.Udm, x.CodiceEsterno } into Barcodes
                                      select new
                                      {
                                          Key = Barcodes.Key,
@@ -205,7 +205,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 BarcodeService.BarcodeItem barcodeScelto = default(BarcodeService.BarcodeItem);
                 foreach (BarcodeService.BarcodeItem barcode in barcodeService.Barcodes)
                 {
-                    if (FormatHelper.ComposeShortKeyedTag(barcode.Anno, barcode.Filiale, barcode.Numero, barcode.NumeroRiga) + barcode.UnitOfMeasure.ToString() + barcode.CodiceEsterno == scelta.Codice)
+                    if (FormatHelper.ComposeShortKeyedTag(barcode.Anno, barcode.Filiale, barcode.Numero, barcode.NumeroRiga) + barcode.Udm.ToString() + barcode.CodiceEsterno == scelta.Codice)
                     {
                         barcodeScelto = barcode;
                         break;
@@ -216,7 +216,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 // to the chosen barcode's unit.
                 foreach (DettaglioKey trovato in trovati)
                 {
-                    if (trovato.Tipo == barcodeScelto.Tipo && trovato.Anno == barcodeScelto.Anno && trovato.Filiale == barcodeScelto.Filiale && trovato.Numero == barcodeScelto.Numero && trovato.NumeroRiga == barcodeScelto.NumeroRiga && trovato.UdmLette.Any<NumeroCodice>(s => s.UdmNumero == barcodeScelto.UnitOfMeasure))
+                    if (trovato.Tipo == barcodeScelto.Tipo && trovato.Anno == barcodeScelto.Anno && trovato.Filiale == barcodeScelto.Filiale && trovato.Numero == barcodeScelto.Numero && trovato.NumeroRiga == barcodeScelto.NumeroRiga && trovato.UdmLette.Any<NumeroCodice>(s => s.UdmNumero == barcodeScelto.Udm))
                     {
                         selezionato = trovato;
                         break;
@@ -248,7 +248,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                     selezionato.UdmLette = new List<NumeroCodice>();
                     selezionato.UdmLette.Add(new NumeroCodice
                     {
-                        UdmNumero = barcodeScelto.UnitOfMeasure,
+                        UdmNumero = barcodeScelto.Udm,
                         CodiceEsterno = barcodeScelto.CodiceEsterno,
                     });
                     selezionato.Confermato = false;

@@ -62,7 +62,7 @@ public partial class SelezioneAttivitaEseguiViewModel : BaseViewModel
     /// <summary>
     /// Annullato quando la pagina scompare; la pagina ne crea uno nuovo prima di reinizializzare.
     /// </summary>
-    public CancellationTokenSource ct { get; set; } = new CancellationTokenSource();
+    public CancellationTokenSource Annullamento { get; set; } = new CancellationTokenSource();
 
     /// <summary>
     /// Primo caricamento, avviato alla creazione.
@@ -162,7 +162,7 @@ public partial class SelezioneAttivitaEseguiViewModel : BaseViewModel
     public async Task Inizializza()
     {
         IsBusy = IsCaricamento = true;
-        ParametriLoader2 parametri = new ParametriLoader2();
+        ParametriGeneraliLoader parametri = new ParametriGeneraliLoader();
         if (!await parametri.LoadAsync())
         {
             IsBusy = IsCaricamento = false;

@@ -75,7 +75,7 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
             try
             {
                 CorrispondentiLoader loader = new CorrispondentiLoader();
-                List<CorrispondentiLoader.Correspondente>? retCorr = await loader.LoadCorrispondentiAsync(TxtCorrispondenteCerca) ? loader.LstCorrispondenti : null;
+                List<CorrispondentiLoader.Corrispondente>? retCorr = await loader.LoadCorrispondentiAsync(TxtCorrispondenteCerca) ? loader.LstCorrispondenti : null;
                 // An empty result clears the code and puts a message in the description, so the
                 // field shows that nothing was found.
                 if (retCorr == null || retCorr.Count == 0)
@@ -108,11 +108,11 @@ namespace SyroTo.ViewModel.Spedizioni.ListeCaricoScarico
                 {
                     // The split is done only at the first hyphen, so a name that has hyphens stays
                     // whole. A code that has a hyphen would be split at the wrong place.
-                    string[] gg = lstValore.Split('-', 2);
-                    if (gg.Count() > 1)
+                    string[] parti = lstValore.Split('-', 2);
+                    if (parti.Count() > 1)
                     {
-                        Corrispondente.Codice = gg[0].Trim();
-                        Corrispondente.Descrizione = gg[1].Trim();
+                        Corrispondente.Codice = parti[0].Trim();
+                        Corrispondente.Descrizione = parti[1].Trim();
                     }
                 }
             }

@@ -17,13 +17,13 @@ public partial class EseguiInserimentoContenitoriPesoVolumeViewModel : BaseViewM
     private readonly string filiale;
     private readonly int numero;
     private readonly List<Contenitore> contenitori;
-    private readonly ParametriLoader2.MobileParameters parametri;
+    private readonly ParametriGeneraliLoader.MobileParameters parametri;
 
     #endregion
 
     #region Costruttore
 
-    internal EseguiInserimentoContenitoriPesoVolumeViewModel(short anno, string filiale, int numero, List<Contenitore> contenitori, ParametriLoader2.MobileParameters parametri)
+    internal EseguiInserimentoContenitoriPesoVolumeViewModel(short anno, string filiale, int numero, List<Contenitore> contenitori, ParametriGeneraliLoader.MobileParameters parametri)
     {
         this.anno = anno;
         this.filiale = filiale;

@@ -27,7 +27,7 @@ public partial class EseguiInserimentoContenitoriViewModel : BaseViewModel
     /// <summary>
     /// Parametri generali: quali campi dei contenitori si mostrano e quali sono obbligatori.
     /// </summary>
-    private ParametriLoader2.MobileParameters parametri;
+    private ParametriGeneraliLoader.MobileParameters parametri;
 
     #endregion
 
@@ -126,7 +126,7 @@ public partial class EseguiInserimentoContenitoriViewModel : BaseViewModel
     private async Task Carica()
     {
         IsLoaderVisible = true;
-        ParametriLoader2 ws = new ParametriLoader2();
+        ParametriGeneraliLoader ws = new ParametriGeneraliLoader();
         bool caricati = await ws.LoadAsync();
         IsLoaderVisible = false;
         if (!caricati)
