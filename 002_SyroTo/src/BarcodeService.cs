@@ -267,7 +267,7 @@ internal class BarcodeService
     {
         BarcodeService.BarcodeRequest arg = new()
         {
-            Societa = (short)Globale.Societa,
+            Societa = Globale.Societa,
             CodiceEsterno = codiceesterno
         };
 

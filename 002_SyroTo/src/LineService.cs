@@ -79,7 +79,7 @@ internal class LineService
     {
         LineService.LineRequest arg = new()
         {
-            Societa = (short)Globale.Societa,
+            Societa = Globale.Societa,
             Codice = codice,
             NumeroRiga = numeroRiga
         };

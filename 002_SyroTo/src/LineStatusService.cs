@@ -80,7 +80,7 @@ internal class LineStatusService
     {
         LineStatusService.LineStatusRequest arg = new()
         {
-            Societa = (short)Globale.Societa,
+            Societa = Globale.Societa,
             Codice = codice,
             NumeroRiga = numeroRiga
         };

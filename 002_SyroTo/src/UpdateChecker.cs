@@ -78,8 +78,7 @@ internal class UpdateChecker
 
 	internal async Task<bool> DownloadUpdate(CancellationToken cancellationToken = default)
 	{
-		string fileName = "";
-		fileName = "AggiornamentoMag.apk";
+		string fileName = "AggiornamentoMag.apk";
 
 		DownloadRequest downloadRequest = new DownloadRequest();
 		downloadRequest.Societa = SyroTo.Classi.Globale.Societa;
@@ -113,7 +112,7 @@ internal class UpdateChecker
 
 				if (contentLength.HasValue)
 				{
-					double progress = (double)(totalRead) / (double)(contentLength.Value) * 100;
+					double progress = (double)totalRead / contentLength.Value * 100;
 					ProgressReporter(progress);
 				}
 				else

@@ -28,8 +28,6 @@ namespace SyroTo
 
         public async Task<bool> SendCommandAsync()
         {
-            bool _return = false;
-
             RequestHeader oBody= new RequestHeader();
 
             oBody.Societa = Globale.Societa;
@@ -63,9 +61,7 @@ namespace SyroTo
             }
 
             //ok
-            _return = true;
-
-            return _return;
+            return true;
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ public partial class SelezioneDataNumericaPage : ContentPage
     private void ShortcutDetector_SequenceDetected(object? sender, string e)
     {
         // Una sola cifra va al valore; le sequenze più lunghe sono i tasti con nome.
-        if (e.Length == 1 && char.IsNumber(e.ToCharArray()[0]))
+        if (e.Length == 1 && char.IsNumber(e[0]))
         {
             viewModel.CercaLettoreCodice(e);
         }

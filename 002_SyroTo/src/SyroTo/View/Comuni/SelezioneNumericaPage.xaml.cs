@@ -33,7 +33,7 @@ public partial class SelezioneNumericaPage : ContentPage
     {
         // Only a single digit goes to the numeric input; longer sequences fall through to the
         // named hardware keys.
-        if (e.Length == 1 && char.IsNumber(e.ToCharArray()[0]))
+        if (e.Length == 1 && char.IsNumber(e[0]))
         {
             viewModel.CercaLettoreCodice(e);
         }

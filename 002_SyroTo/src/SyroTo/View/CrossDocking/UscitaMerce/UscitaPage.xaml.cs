@@ -40,13 +40,13 @@ namespace SyroTo.View.CrossDocking.UscitaMerce
         }
         void OnBarcodeScanned(string barcode)
         {
-            // Task.Run keeps the scan callback from waiting on the write. The task is discarded,
+            // Task.Run keeps the scan callback from waiting on the view model. The task is discarded,
             // so exceptions from BarCodeRilevato are not observed here.
-            var _t = Task.Run(async () => await Vm.BarCodeRilevato(barcode));
+            _ = Task.Run(async () => await Vm.BarCodeRilevato(barcode));
         }
-        void BarcodeReceiver_OnScann(string barcode, string action)
+        void BarcodeReceiver_OnScann(string barcode, string tipo)
         {
-            var _t = Task.Run(async () => await Vm.BarCodeRilevato(barcode));
+            _ = Task.Run(async () => await Vm.BarCodeRilevato(barcode));
         }
         void OnKeySequenceDetected(object? sender, string value)
         {

@@ -93,23 +93,23 @@ public partial class EseguiEntrataNonDefinitaPage : ContentPage
         if (SchermoOrientamentoCorrente == $"{Classi.Globale.enumOrientamentoSchermo.Verticale}")
         {
 
-            ContainerVerticale.IsVisible = Convert.ToBoolean(1);
-            ContainerOrizzontale.IsVisible = Convert.ToBoolean(0);
+            ContainerVerticale.IsVisible = true;
+            ContainerOrizzontale.IsVisible = false;
             // Height can be zero or negative before the first real layout pass; skipping it avoids
             // setting an invalid HeightRequest.
-            if (height > Convert.ToDouble(0))
+            if (height > 0)
             {
                 // The grid height leaves 50 units for the rows below it, e.g. a height of 700
                 // gives the grid 650.
-                DataGrid_InfoVerticale.HeightRequest = height-Convert.ToDouble(50);
+                DataGrid_InfoVerticale.HeightRequest = height - 50;
             }
         }
         else
         {
 
-            ContainerVerticale.IsVisible = Convert.ToBoolean(0);
-            ContainerOrizzontale.IsVisible = Convert.ToBoolean(1);
-            if (height > Convert.ToDouble(0))
+            ContainerVerticale.IsVisible = false;
+            ContainerOrizzontale.IsVisible = true;
+            if (height > 0)
             {
                 DataGrid_InfoOrizzontale.HeightRequest = height;
             }

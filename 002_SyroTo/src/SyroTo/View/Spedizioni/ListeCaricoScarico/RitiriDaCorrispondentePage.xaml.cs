@@ -111,9 +111,7 @@ namespace SyroTo.View.Spedizioni.ListeCaricoScarico
             {
                 Application.Current.Dispatcher.Dispatch(async () =>
                 {
-                    await Task.WhenAll(
-                        DatiRicerca.FadeToAsync(0, 125, Easing.Linear)
-                    );
+                    await DatiRicerca.FadeToAsync(0, 125, Easing.Linear);
                     DatiRicerca.IsVisible = false;
                 });
                 return;

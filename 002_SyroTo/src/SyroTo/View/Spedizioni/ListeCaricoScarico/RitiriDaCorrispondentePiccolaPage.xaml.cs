@@ -9,7 +9,7 @@ namespace SyroTo.View.Spedizioni.ListeCaricoScarico
         public RitiriDaCorrispondentePiccolaPage(SyroTo.ViewModel.Spedizioni.ListeCaricoScarico.RitiriDaCorrispondenteViewModel Vm)
         {
             InitializeComponent();
-            this.viewModel = (Vm);
+            this.viewModel = Vm;
             base.BindingContext = viewModel;
         }
         private readonly SyroTo.ViewModel.Spedizioni.ListeCaricoScarico.RitiriDaCorrispondenteViewModel viewModel;

@@ -19,7 +19,7 @@ public partial class ViaggiPerCaricoScaricoDettaglioPiccolaPage : ContentPage
         {
             // Moving back from the first shipment wraps to the last one; for example, with 5
             // items, position 0 goes to index 4.
-            ind = Convert.ToInt32(carouselSpedizioni.ItemsSource.Cast<object>().Count()) - 1;
+            ind = carouselSpedizioni.ItemsSource.Cast<object>().Count() - 1;
         }
         carouselSpedizioni.ScrollTo(ind, animate: true);
 
@@ -29,7 +29,7 @@ public partial class ViaggiPerCaricoScaricoDettaglioPiccolaPage : ContentPage
         int ind = carouselSpedizioni.Position + 1;
         // Moving forward past the last index wraps to the first shipment, so position 4 of 5 goes
         // to 0.
-        if (ind > Convert.ToInt32(carouselSpedizioni.ItemsSource.Cast<object>().Count()) - 1)
+        if (ind > carouselSpedizioni.ItemsSource.Cast<object>().Count() - 1)
         {
             ind = 0;
         }

@@ -72,13 +72,7 @@ public partial class ViaggiPerCaricoScaricoPiccolaPage : ContentPage
         }
 
         Viaggio Rec = (Viaggio)itemsCarousel.CurrentItem;
-        ViaggiPerCaricoScaricoViewModel? vm = viewModel;
-        if (vm == null)
-        {
-            return;
-        }
-
-        vm.Item_ClickCommand.Execute(Rec);
+                viewModel?.Item_ClickCommand.Execute(Rec);
     }
 
     private void ShowBarcodeForCurrentItem(object sender, EventArgs e)

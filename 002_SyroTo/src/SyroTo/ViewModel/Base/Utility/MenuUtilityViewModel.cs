@@ -36,7 +36,7 @@ public partial class MenuUtilityViewModel : BaseViewModel
     /// </summary>
     public void OnSequenceDetected(string sequenza)
     {
-        Task apertura = sequenza switch
+        _ = sequenza switch
         {
             "1" => InvioBarcode(),
             "2" => Suoni(),

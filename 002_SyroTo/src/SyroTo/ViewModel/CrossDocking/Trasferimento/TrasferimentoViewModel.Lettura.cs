@@ -255,7 +255,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
                                             location.Settore,
                                             location.Codice)))
                 {
-                    ServiceClient.rispostaServer(Labels.Format(Labels.Memorizzazione_Deposito_Tutto, Array.Empty<string>()));
+                    ServiceClient.rispostaServer(Labels.Format(Labels.Memorizzazione_Deposito_Tutto));
                     return false;
                 }
             }

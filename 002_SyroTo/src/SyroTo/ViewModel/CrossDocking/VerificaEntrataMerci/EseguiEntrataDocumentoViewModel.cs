@@ -330,12 +330,12 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
         {
             // The selected field decides the action: quantity, anomaly, depot, sector, save, close
             // or process.
-            if ((int)campoSelezionato == StateCodes.ToIndex(131))
+            if (campoSelezionato == StateCodes.ToIndex(131))
             {
-                SelezioneNumericaPage page = new SelezioneNumericaPage(new SelezioneNumericaViewModel(Labels.Format(Labels.Quantita_Udm), (decimal)Lettura.QuantitaUdm, StateCodes.ToIndex(263), false) { Riporta = RiportaQuantita });
+                SelezioneNumericaPage page = new SelezioneNumericaPage(new SelezioneNumericaViewModel(Labels.Format(Labels.Quantita_Udm), Lettura.QuantitaUdm, StateCodes.ToIndex(263), false) { Riporta = RiportaQuantita });
                 await Shell.Current.Navigation.PushAsync(page);
             }
-            else if ((int)campoSelezionato == StateCodes.ToIndex(36))
+            else if (campoSelezionato == StateCodes.ToIndex(36))
             {
                 List<CodiceDescrizione> anomalie = Globale.Anagrafica(TipiAnagrafica.Anomalie);
                 // An empty code entry is put first so the user can clear the anomaly.
@@ -344,13 +344,13 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                 if (anomalia != null)
                     await ImpostaAnomalia(anomalia.Codice, anomalia.Descrizione);
             }
-            else if ((int)campoSelezionato == StateCodes.ToIndex(116))
+            else if (campoSelezionato == StateCodes.ToIndex(116))
             {
                 CodiceDescrizione deposito = await ServiceClient.ShowSelectionAsync(Labels.Format(Labels.Selezione_Deposito), Globale.Anagrafica(TipiAnagrafica.Depositi), "", true);
                 if (deposito != null)
                     await ImpostaDeposito(deposito.Codice, deposito.Descrizione);
             }
-            else if ((int)campoSelezionato == StateCodes.ToIndex(35))
+            else if (campoSelezionato == StateCodes.ToIndex(35))
             {
                 List<CodiceDescrizione> settori = new List<CodiceDescrizione>();
                 // With no rows yet, every sector whose service matches the looked-up value is
@@ -377,11 +377,11 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                 if (selezionato != null)
                     await ImpostaSettore(selezionato.Codice, selezionato.Descrizione);
             }
-            else if ((int)campoSelezionato == StateCodes.ToIndex(29))
+            else if (campoSelezionato == StateCodes.ToIndex(29))
             {
                 await Salva();
             }
-            else if ((int)campoSelezionato == StateCodes.ToIndex(194))
+            else if (campoSelezionato == StateCodes.ToIndex(194))
             {
                 // Without a required sector, closing just flags the request and confirms.
                 if (!settoreRichiesto)
@@ -426,7 +426,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataMerci
                     }
                 }
             }
-            else if ((int)campoSelezionato == StateCodes.ToIndex(5))
+            else if (campoSelezionato == StateCodes.ToIndex(5))
             {
                 await Elabora();
             }

@@ -61,7 +61,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 dettaglio.ViaggioAnno = this.Dettagli.First().ViaggioAnno;
                 dettaglio.ViaggioFiliale = this.Dettagli.First().ViaggioFiliale;
                 dettaglio.ViaggioNumero = this.Dettagli.First().ViaggioNumero;
-                dettaglio.Progressivo = (short)0;
+                dettaglio.Progressivo = 0;
                 dettaglio.Stabilimento = this.Dettagli.First().Stabilimento;
                 dettaglio.Stato = 0;
                 dettaglio.Note = "";
@@ -107,7 +107,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                         dettaglio.ViaggioAnno = this.Dettagli.First().ViaggioAnno;
                         dettaglio.ViaggioFiliale = this.Dettagli.First().ViaggioFiliale;
                         dettaglio.ViaggioNumero = this.Dettagli.First().ViaggioNumero;
-                        dettaglio.Progressivo = (short)0;
+                        dettaglio.Progressivo = 0;
                         dettaglio.Stabilimento = this.Dettagli.First().Stabilimento;
                         dettaglio.Stato = 0;
                         dettaglio.Note = "";
@@ -216,7 +216,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                 // to the chosen barcode's unit.
                 foreach (DettaglioKey trovato in trovati)
                 {
-                    if (trovato.Tipo == barcodeScelto.Tipo && trovato.Anno == barcodeScelto.Anno && trovato.Filiale == barcodeScelto.Filiale && trovato.Numero == barcodeScelto.Numero && trovato.NumeroRiga == barcodeScelto.NumeroRiga && trovato.UdmLette.Any<NumeroCodice>(s => s.UdmNumero == barcodeScelto.Udm))
+                    if (trovato.Tipo == barcodeScelto.Tipo && trovato.Anno == barcodeScelto.Anno && trovato.Filiale == barcodeScelto.Filiale && trovato.Numero == barcodeScelto.Numero && trovato.NumeroRiga == barcodeScelto.NumeroRiga && trovato.UdmLette.Any(s => s.UdmNumero == barcodeScelto.Udm))
                     {
                         selezionato = trovato;
                         break;
@@ -231,7 +231,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
                     selezionato.ViaggioAnno = this.Dettagli.First().ViaggioAnno;
                     selezionato.ViaggioFiliale = this.Dettagli.First().ViaggioFiliale;
                     selezionato.ViaggioNumero = this.Dettagli.First().ViaggioNumero;
-                    selezionato.Progressivo = (short)0;
+                    selezionato.Progressivo = 0;
                     selezionato.Stabilimento = this.Dettagli.First().Stabilimento;
                     selezionato.Stato = 0;
                     selezionato.Note = "";
@@ -261,7 +261,7 @@ namespace SyroTo.ViewModel.CrossDocking.VerificaEntrataTrasporto
             // external code. The list is then left untouched.
             foreach (DettaglioKey dettaglio in this.Dettagli)
             {
-                if (dettaglio.Corrisponde(selezionato) && dettaglio.UdmLette.Any<NumeroCodice>(s => s.UdmNumero == selezionato.UdmLette[0].UdmNumero && s.CodiceEsterno == selezionato.UdmLette[0].CodiceEsterno))
+                if (dettaglio.Corrisponde(selezionato) && dettaglio.UdmLette.Any(s => s.UdmNumero == selezionato.UdmLette[0].UdmNumero && s.CodiceEsterno == selezionato.UdmLette[0].CodiceEsterno))
                 {
                     return false;
                 }

@@ -44,7 +44,7 @@ public partial class MenuSpListeCaricoScaricoViewModel : BaseViewModel
     /// </summary>
     public void OnSequenceDetected(string sequenza)
     {
-        Task apertura = sequenza switch
+        _ = sequenza switch
         {
             "1" => Carico(),
             "2" => Scarico(),

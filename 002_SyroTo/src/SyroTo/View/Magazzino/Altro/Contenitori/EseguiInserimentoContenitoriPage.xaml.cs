@@ -17,7 +17,7 @@ public partial class EseguiInserimentoContenitoriPage : ContentPage
         if (height > 0) // INITIALISED
         {
             // The 50 units leave room for the button rows below the grid.
-            DataGrid_Info.HeightRequest = (height) - 50;
+            DataGrid_Info.HeightRequest = height - 50;
         }
         base.OnSizeAllocated(width, height);
     }
