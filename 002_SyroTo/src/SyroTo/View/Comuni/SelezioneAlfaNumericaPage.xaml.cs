@@ -31,14 +31,14 @@ public partial class SelezioneAlfaNumericaPage : ContentPage
     private void ShortcutDetector_SequenceDetected(object? sender, string e)
     {
         // Le cifre arrivano già al campo di testo; qui solo i tasti con nome.
-        if (e == "{S6}")
+        if (e == Classi.Costanti.ENTERS)
         {
             Application.Current!.Dispatcher.Dispatch(async () =>
             {
                 await viewModel.BtnRiporta_Click();
             });
         }
-        else if (e == "{TE}" || e == "{TG}")
+        else if (e == Classi.Costanti.SCANS || e == "{TG}")
         {
             Application.Current!.Dispatcher.Dispatch(async () =>
             {

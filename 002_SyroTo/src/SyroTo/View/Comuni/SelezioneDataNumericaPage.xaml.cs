@@ -35,7 +35,7 @@ public partial class SelezioneDataNumericaPage : ContentPage
         {
             viewModel.CercaLettoreCodice(e);
         }
-        else if (e == "{S6}")
+        else if (e == Classi.Costanti.ENTERS)
         {
             // Sul thread dell'interfaccia: l'evento può arrivare da un altro thread.
             Application.Current!.Dispatcher.Dispatch(async () =>
@@ -43,7 +43,7 @@ public partial class SelezioneDataNumericaPage : ContentPage
                 await viewModel.BtnRiporta_Click();
             });
         }
-        else if (e == "{TE}" || e == "{TG}")
+        else if (e == Classi.Costanti.SCANS || e == "{TG}")
         {
             Application.Current!.Dispatcher.Dispatch(async () =>
             {

@@ -37,7 +37,7 @@ public partial class SelezioneNumericaPage : ContentPage
         {
             viewModel.CercaLettoreCodice(e);
         }
-        else if (e == "{S6}")
+        else if (e == Classi.Costanti.ENTERS)
         {
             // Async actions are dispatched to the UI thread because the shortcut event may be
             // raised from another thread.
@@ -46,7 +46,7 @@ public partial class SelezioneNumericaPage : ContentPage
                 await viewModel.BtnRiporta_Click();
             });
         }
-        else if (e == "{TE}" || e == "{TG}")
+        else if (e == Classi.Costanti.SCANS || e == "{TG}")
         {
             Application.Current!.Dispatcher.Dispatch(async () =>
             {

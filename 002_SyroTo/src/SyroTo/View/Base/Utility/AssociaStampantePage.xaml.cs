@@ -70,8 +70,8 @@ public partial class AssociaStampantePage : ContentPage
 
     private void ShortcutHandler(object? sender, string Pulsante)
     {
-        if (Pulsante == "NEXT") SliderSelection.ImageButtonSuccessivo_Clicked(null, null);
-        if (Pulsante == "BACK") SliderSelection.ImageButtonPrecedente_Clicked(null, null);
+        if (Pulsante == Classi.Costanti.DOWN) SliderSelection.ImageButtonSuccessivo_Clicked(null, null);
+        if (Pulsante == Classi.Costanti.UP) SliderSelection.ImageButtonPrecedente_Clicked(null, null);
     }
 
 }

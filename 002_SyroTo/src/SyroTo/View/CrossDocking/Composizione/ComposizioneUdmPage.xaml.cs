@@ -95,7 +95,7 @@ public partial class ComposizioneUdmPage : ContentPage
         Orientamento = Globale.SchermoOrientamento;
 
         // Controlla l'orientamento dello schermo
-        if (Orientamento == enumOrientamentoSchermo.Verticale.ToString())
+        if (Orientamento == OrientamentoVerticale)
         {
             // Abilita i Griglia Informazioni
             ContainerVerticale.IsVisible     = true;

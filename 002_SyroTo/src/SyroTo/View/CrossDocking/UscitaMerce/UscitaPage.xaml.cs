@@ -56,7 +56,7 @@ namespace SyroTo.View.CrossDocking.UscitaMerce
         {
             Orientamento = Classi.Globale.SchermoOrientamento;
 
-            if (Orientamento == "Verticale")
+            if (Orientamento == Classi.Globale.OrientamentoVerticale)
             {
                 ContainerVerticale.IsVisible = true;
                 ContainerOrizzontale.IsVisible = false;

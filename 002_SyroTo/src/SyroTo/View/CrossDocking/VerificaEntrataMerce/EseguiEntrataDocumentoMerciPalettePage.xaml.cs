@@ -63,12 +63,12 @@ public partial class EseguiEntrataDocumentoMerciPalettePage : ContentPage
 
 
     /// <summary>
-    /// Any value other than "Verticale" is treated as landscape.
+    /// Any value other than OrientamentoVerticale is treated as landscape.
     /// </summary>
     void OrientaOrizzontaleVerticale(double height)
     {
         orientamentoCorrente = SchermoOrientamento;
-        if (orientamentoCorrente == "Verticale")
+        if (orientamentoCorrente == OrientamentoVerticale)
         {
 
             ContainerOrizzontale.IsVisible = false;

@@ -90,7 +90,7 @@ public partial class EseguiEntrataNonDefinitaPage : ContentPage
     {
         SchermoOrientamentoCorrente = Classi.Globale.SchermoOrientamento;
 
-        if (SchermoOrientamentoCorrente == $"{Classi.Globale.enumOrientamentoSchermo.Verticale}")
+        if (SchermoOrientamentoCorrente == Classi.Globale.OrientamentoVerticale)
         {
 
             ContainerVerticale.IsVisible = true;

@@ -82,12 +82,12 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
                 return false;
             }
 
-            // Anno zero means the code did not yield a full unit. Only types 0 or ToIndex(8) may
+            // Anno zero means the code did not yield a full unit. Only Sconosciuto or type ToIndex(8) may
             // then be resolved by the service from the raw scanned buffer; any other type fails
             // here.
             if (udm.Anno == 0)
             {
-                if ((int)barcodeType != StateCodes.ToIndex(8) && (int)barcodeType != 0)
+                if ((int)barcodeType != StateCodes.ToIndex(8) && barcodeType != TipiBarCode.Sconosciuto)
                 {
                     return false;
                 }

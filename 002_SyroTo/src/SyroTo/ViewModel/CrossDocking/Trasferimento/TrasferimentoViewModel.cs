@@ -265,9 +265,9 @@ public partial class TrasferimentoViewModel : BaseViewModel
             }
             if (entry.Tipo == TipoDato.Barcode)
             {
-                // Item detail rows are shown only when the detected type has the value 1; any
-                // other value leaves just the counter and barcode rows.
-                if ((int)CurrentItem.TipoRilevato != 1)
+                // Item detail rows are shown only when the detected type is Udm; any
+                // other type leaves just the counter and barcode rows.
+                if (CurrentItem.TipoRilevato != TipiBarCode.Udm)
                 {
                     continue;
                 }
