@@ -13,8 +13,7 @@ internal class ContainerService
 {
     #region Variabili
     /// <summary>
-    /// Unlike the other services, the endpoint comes from the string table rather than from
-    /// Globale.Url.
+    /// The endpoint comes from the string table.
     /// </summary>
     private string? _url = StringTable.Lookup(38270);
     private string? _responseWs = "";

@@ -14,7 +14,7 @@ class WarehouseLoader
     private string _ProcedureName = "v1/MagazziniAttrezzature";
     private string _MessaggioDiErrore = "";
     /// <summary>
-    /// Never assigned in the code shown, so OperatoreAttrezzatura always returns an empty string.
+    /// Never assigned, so OperatoreAttrezzatura always returns an empty string.
     /// </summary>
     private string _OperatoreAttrezzatura = "";
     private bool _AttrezzaturaAbilitata = false;

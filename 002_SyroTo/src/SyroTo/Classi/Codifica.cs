@@ -2,7 +2,7 @@ namespace SyroTo.Classi;
 
 /// <summary>
 /// Testo che descrive un'udm (anno e numero) secondo il tipo del suo elemento: ordine o lista
-/// ordini. Il formato arriva con il comportamento della verifica entrata trasporto.
+/// ordini.
 /// </summary>
 public static class Codifica
 {

@@ -247,7 +247,7 @@ namespace SyroTo.ViewModel.CrossDocking.Trasferimento
                 return false;
             }
 
-            // DepositaTutto places every unit at the location. Its failure is reported with a
+            // IsDepositAllSelected places every unit at the location. Its failure is reported with a
             // specific message.
             if (IsDepositAllSelected)
             {
