@@ -196,7 +196,7 @@ public class UscitaTests
         Exception apertura = await Assert.ThrowsAnyAsync<Exception>(() => Sul(avvio, () => altro.ExecuteFromShortcut("1")));
         Assert.Contains("StampeUdmPage", apertura.ToString());
         StampeUdmViewModel vm = new StampeUdmViewModel();
-        await vm.GetBarcode("U55");
+        await vm.BarCodeRilevato("U55");
         vm.Pulsante3Command.Execute(null);
         await Sul(avvio, () => vm.Pulsante9Command.ExecuteAsync(null));
 
@@ -214,9 +214,9 @@ public class UscitaTests
               .Risponde("udm/StampaEtichettaUnitaLogistica", """{"Errore":true,"ErroreDescrizione":"Stampante spenta","ErroreComando":"PRINT"}""");
         StampeUdmViewModel vm = new StampeUdmViewModel();
 
-        await vm.GetBarcode("PRN2");
+        await vm.BarCodeRilevato("PRN2");
         server.Risponde(Decodifica, Udm55);
-        await vm.GetBarcode("U55");
+        await vm.BarCodeRilevato("U55");
         Task stampa = Sul(avvio, () => vm.Pulsante9Command.ExecuteAsync(null));
         Assert.Equal("Stampante spenta - PRINT", Avviso(avvio));
         await stampa;
@@ -237,7 +237,7 @@ public class UscitaTests
         UdmCaratteristicheSelezioneViewModel vm = new UdmCaratteristicheSelezioneViewModel();
         await vm.Caricamento;
 
-        Task lettura = vm.ScannerBehavior("U3");
+        Task lettura = vm.BarCodeRilevato("U3");
         avvio.Dispositivo.Ui.AttendiQuiete();
         Assert.Equal(new[] { "ENT", "USC" }, avvio.Dispositivo.AvvisoAperto!.Pulsanti.Take(2));
         avvio.Dispositivo.Esegui("tap 2");
@@ -290,7 +290,7 @@ public class UscitaTests
         await vm.Caricamento;
         UdmCaratteristicheModificaViewModel modifica = new UdmCaratteristicheModificaViewModel(new List<UdmCompleto> { new UdmCompleto(2024, "G", 3, "") });
 
-        Task lettura = vm.ScannerBehavior("U9");
+        Task lettura = vm.BarCodeRilevato("U9");
         Assert.StartsWith("Udm sconosciuta", Avviso(avvio));
         await lettura;
         Task invio = Sul(avvio, () => modifica.RiportaCommand.ExecuteAsync(null));

@@ -9,10 +9,10 @@ namespace SyroTo.Classi.CustomControls;
 
 public partial class ComboBoxPopup : Popup<Lingua>
 {
-	public ComboBoxPopup(List<Lingua> items, double Width)
+	public ComboBoxPopup(List<Lingua> items, double larghezza)
 	{
 		InitializeComponent();
-		WidthRequest = Width;
+		WidthRequest = larghezza;
 		// Height grows linearly with entry count; an empty list gives zero height.
 		HeightRequest = items.Count * StateCodes.ToIndex(46);
 		list.ItemsSource = items;

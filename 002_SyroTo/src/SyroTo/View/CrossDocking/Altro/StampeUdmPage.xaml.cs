@@ -47,12 +47,12 @@ public partial class StampeUdmPage : ContentPage
     {
         // Runs the view model's barcode handling in the background so the scanner callback returns
         // without waiting for it.
-        Task.Run(async () => await _vm.GetBarcode(barcode));
+        Task.Run(async () => await _vm.BarCodeRilevato(barcode));
     }
 
     private void OnScann(string barcode, string tipo)
     {
-        Task.Run(async () => await _vm.GetBarcode(barcode));
+        Task.Run(async () => await _vm.BarCodeRilevato(barcode));
     }
     
     private void OnSequenceDetect(object? sender, string button)

@@ -80,15 +80,15 @@ public partial class UdmCaratteristicheSelezionePage : ContentPage
 
     private void MainActivityBarcodeScanned(string data)
     {
-        // Runs off the calling thread so the scan event returns at once; ScannerBehavior therefore
+        // Runs off the calling thread so the scan event returns at once; BarCodeRilevato therefore
         // starts off the UI thread, and its exceptions are not observed here.
-        Task.Run(async () => await viewModel.ScannerBehavior(data));
+        Task.Run(async () => await viewModel.BarCodeRilevato(data));
     }
 
     private void OnScan(string data, string dataType)
     {
         // Receiver scans take the same path as MainActivity scans; dataType is not used.
-        Task.Run(async () => await viewModel.ScannerBehavior(data));
+        Task.Run(async () => await viewModel.BarCodeRilevato(data));
     }
 
     void ShortcutDetected(object sender, string sequence)

@@ -176,7 +176,7 @@ public partial class StampeUdmViewModel : BaseViewModel
     /// <summary>
     /// Lettura di un barcode (scanner o fotocamera): una Udm da stampare o la stampante.
     /// </summary>
-    public async Task GetBarcode(string barcode)
+    public async Task BarCodeRilevato(string barcode)
     {
         BarcodeDataLoader lettore = new BarcodeDataLoader();
         if (!await lettore.LoadBarcodeDataAsync(barcode.ToCharArray()))

@@ -119,7 +119,7 @@ public partial class UdmCaratteristicheSelezioneViewModel : BaseViewModel
     /// <summary>
     /// Lettura di un barcode (scanner o fotocamera): il barcode della Udm, subito confermato.
     /// </summary>
-    public async Task ScannerBehavior(string barcode)
+    public async Task BarCodeRilevato(string barcode)
     {
         Barcode = barcode;
         if (await Riporta())

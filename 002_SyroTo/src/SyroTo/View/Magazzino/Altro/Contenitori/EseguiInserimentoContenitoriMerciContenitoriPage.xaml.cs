@@ -82,7 +82,7 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriPage : ContentP
 
     private void ShortcutDetector_SequenceDetected( object? sender, string e ) {
 
-        viewModel.CheckBarcodeComando( e );
+        viewModel.GestisciSequenza( e );
 
     }
 

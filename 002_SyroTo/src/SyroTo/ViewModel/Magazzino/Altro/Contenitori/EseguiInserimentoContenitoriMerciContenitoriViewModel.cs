@@ -125,7 +125,7 @@ public partial class EseguiInserimentoContenitoriMerciContenitoriViewModel : Bas
     /// <summary>
     /// Sequenza arrivata dallo ShortcutDetector.
     /// </summary>
-    public void CheckBarcodeComando(string sequenza)
+    public void GestisciSequenza(string sequenza)
     {
         if (sequenza == "{TASTO_CANCELLA}")
             DeletePreparazione();
