@@ -18,6 +18,7 @@ while (true)
     HttpListenerContext contesto = await listener.GetContextAsync();
     HttpListenerRequest richiesta = contesto.Request;
     using HttpListenerResponse risposta = contesto.Response;
+    risposta.KeepAlive = false;
     string corpo = await new StreamReader(richiesta.InputStream, Encoding.UTF8).ReadToEndAsync();
     string percorso = string.Join('/', Uri.UnescapeDataString(richiesta.Url!.AbsolutePath).Split('/', StringSplitOptions.RemoveEmptyEntries));
     string file = Path.Combine(cartella, percorso + ".json");
